@@ -1,0 +1,344 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.ComponentModel;
+using ZalmenexUi;
+using Tool.Common;
+using Tool.Handler;
+using Tool.Models;
+using Tool.MainForm.Properties;
+using ZalmenexUtility;
+
+namespace Tool.MainForm
+{
+    /// <summary>
+    /// Wires one input page: its button state, tip text, saved input and Enter key, all driven from
+    /// one Nm.
+    /// </summary>
+    static class Btn
+    {
+        public static void SetBtnInputModel(Nm model)
+        {
+            // Moving the mouse over the page puts the cursor straight into the input box.
+            model.Uc.MouseEnter += (object a, EventArgs b) => { model.Tbx.Focus(); }; ;
+
+            // The button stays disabled until the background check finishes and picks its final
+            // role.
+            model.Btn.Enabled = false;
+            model.Btn.Text = Nz.Sv;
+
+            BackgroundWorker bgw = new BackgroundWorker();
+            bgw.WorkerReportsProgress = true;
+            // Runs on the UI thread; not signed in gives the Next button, signed in but unverified
+            // gives the sign-in button, otherwise Next as well.
+            bgw.RunWorkerCompleted += (object a, RunWorkerCompletedEventArgs b) =>
+            {
+                Nm m = (Nm)b.Result;
+                bool isLogin = Gv.A16;
+                bool isVerified = Gv.A10 == Ns.I;
+
+                Tip(m);
+                SetClearBtn(m);
+
+                if (!isLogin)
+                {
+                    SetBtn_Next(m);
+                    return;
+                }
+                if (!isVerified)
+                {
+                    SetBtn_Login(m);
+                    return;
+                }
+
+                SetBtn_WaitSubscribe(m);
+
+            };
+            bgw.DoWork += (object a, DoWorkEventArgs b) =>
+            {
+                Nm m = (Nm)b.Argument;
+
+                // Blocks this worker thread, not the UI, until the startup tasks in Gv.A12 have
+                // finished, so the flags read on completion are settled.
+                Task.WaitAll(Gv.A12);
+
+                // Progress 10 updates the label on the UI thread; progress 50 runs the licence
+                // download there.
+                bgw.ReportProgress(10, m);
+ 
+                if (m.DownloadLicense != null)
+                    bgw.ReportProgress(50, m);
+ 
+                // Hands the same Nm back so the completion handler can cast b.Result.
+                b.Result = b.Argument;
+
+            };
+            bgw.ProgressChanged += (object a, ProgressChangedEventArgs b) =>
+            {
+                Nm m = (Nm)b.UserState;
+                if (b.ProgressPercentage == 10)
+                {
+                    if (m.Lbl != null)
+                    {
+                        // The label shows unless Gv.A19 is set and Gv.A21 is at least Ns.Y.
+                        m.Lbl.Visible = !Gv.A19 || Gv.A21 < Ns.Y;
+                        Oet.Tip(m.Lbl);
+                    }
+                }
+                if (b.ProgressPercentage == 50)
+                {
+                    m.DownloadLicense?.Invoke();
+                }
+            };
+
+            bgw.RunWorkerAsync(model);
+        }
+
+        private static  void SetBtn_Next(Nm m)
+        {
+            SetBtn_Next_Cs(m);
+            InputTbxCsEnter(m);
+        }
+
+        private static void SetBtn_Login(Nm m)
+        {
+            m.Btn.Text = Gv.A18;
+            m.Btn.Enabled = true;
+            // Each call adds another Click handler, so calling this twice on one button opens the
+            // dialog twice per click.
+            m.Btn.Click += (object a, EventArgs b) => { Oet.Of(m.Uc, new Ugd(true)); };
+            // Opens the dialog at once as well as on click.
+            Oet.Of(m.Uc, new Ugd(true));
+        }
+
+        private static  void SetBtn_WaitSubscribe(Nm m)
+        {
+            SetBtn_Next(m);
+        }
+
+        private static void SetBtn_Next_Cs(Nm m)
+        {
+            m.Btn.Image = Resources.next;
+            m.Btn.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            m.Btn.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            m.Btn.TextImageRelation = TextImageRelation.TextBeforeImage;
+            m.Btn.Text = Wa.Wl;
+            m.Btn.Enabled = true;
+            // Like the Enter handler, this adds to the handlers already attached; repeated set-up
+            // multiplies Next calls.
+            m.Btn.Click += (object a, EventArgs b) => { NextBtn(m); };
+        }
+
+
+        /// <summary>
+        /// Validates by page type, then saves the input only when m.Next reports success, so a
+        /// failed step never overwrites the saved text.
+        /// </summary>
+        private static void NextBtn(Nm m)
+        {
+            // Single-address pages; the next branch covers pages taking one address per line, and
+            // any other page skips validation.
+            if (m.Uc is Smn || m.Uc is Sig || m.Uc is Sul || m.Uc is Sdl)
+            {
+                if (!Validate_Plainurl_Cs(m)) return;
+            }
+            else if (m.Uc is Pbh || m.Uc is Sbt || m.Uc is Fbh)
+            {
+                if (!Validate_Multiline_Cs(m)) return;
+            }
+
+            Oet.Csp(m.Uc);
+            var f = m.Next();
+            if (f)
+                SaveTxtWhenNext(m);
+        }
+
+        private static bool Validate_Plainurl_Cs(Nm m)
+        {
+            var url = m.Tbx.Text.Trim();
+            if (string.IsNullOrWhiteSpace(url))
+            {
+                Oet.Message(m.Uc.ParentForm, Wa.Qv, 1500);
+                m.Tbx.Focus();
+                return false;
+            }
+            if (!Obe.IsHttpUrl(url))
+            {
+                Oet.Message(m.Uc.ParentForm, Wa.Mh, 1500);
+                m.Tbx.Focus();
+                return false;
+            }
+
+            try
+            {
+
+                // new Uri can throw even after IsHttpUrl accepts the text; that case is reported
+                // with its own message.
+                var uri = new Uri(url);
+                var h = uri.Host;
+                // Hosts matching any entry in Cof.Us are refused and the box is emptied.
+                if (Cof.Us.Exists(p => h.IsContains(p)))
+                {
+                    Oet.Message(m.Uc.ParentForm, Srs.Xk, 1500);
+                    m.Tbx.Text = "";
+                    m.Tbx.Focus();
+                    return false;
+                }
+            }
+            catch (Exception)
+            {
+                Oet.Message(m.Uc.ParentForm, Wa.Tu, 1500);
+                m.Tbx.Focus();
+                return false;
+            }
+
+            return true;
+        }
+        private static bool Validate_Multiline_Cs(Nm m)
+        {
+
+            if (string.IsNullOrWhiteSpace(m.Tbx.Text.Trim()))
+            {
+                Oet.Message(m.Uc.ParentForm, Wa.Qv, 1500);
+                m.Tbx.Focus();
+                return false;
+            }
+
+            // Blank lines are dropped before checking, so they never count as wrong.
+            var urls = m.Tbx.Lines.Where(p => !string.IsNullOrWhiteSpace(p)).ToList();
+            var wrongs = urls.Where(p => !Obe.IsHttpUrl(p)).ToList();
+
+            if (wrongs.Count > 0)
+            {
+                Oet.Message(m.Uc.ParentForm, Wa.Mh, 1500);
+                // Offending lines go to a text file that is opened for the user rather than shown
+                // in a message.
+                WriteTxtCs(string.Join(Environment.NewLine, wrongs));
+                return false;
+            }
+
+            // Runs after the http check, so this catches lines that look like http addresses but
+            // do not parse.
+            var errUrls = urls.Where(p => p.ToUri() == null).ToList();
+            if (errUrls.Count > 0)
+            {
+                Oet.Message(m.Uc.ParentForm, Srs.Mq, 1500);
+                WriteTxtCs(string.Join(Environment.NewLine, errUrls));
+                return false;
+            }
+
+            // Every remaining line parsed above, so ToUri is not null here; matching hosts are
+            // removed silently unless none are left.
+            urls.RemoveAll(p => Cof.Us.Exists(g => p.ToUri().Host.IsContains(g)));
+
+            if (urls.Count == 0)
+            {
+                Oet.Message(m.Uc.ParentForm, Srs.Xk, 1500);
+                return false;
+            }
+
+
+            // Writes back the filtered list, so blank and refused lines vanish from the box.
+            m.Tbx.Text = string.Join(Environment.NewLine, urls);
+
+            return true;
+        }
+
+        private static void WriteTxtCs(string txt)
+        {
+
+            var p = E.D5 + Ea.Ft + "/" + Srs.Nr + Nz.Uk;
+
+            p.CreateDirByFilePath();
+            System.IO.File.WriteAllText(p, txt, System.Text.Encoding.UTF8);
+
+            if (System.IO.File.Exists(p)) ShellTools.OpenUrl(p);
+
+
+        }
+
+        internal static void InputTbxCsEnter(Nm m)
+        {
+            // Multi-line boxes need Enter for new lines, so only single-line boxes treat it as
+            // Next.
+            if (m.Tbx.Multiline)
+                return;
+
+            m.Tbx.KeyUp += (object a, KeyEventArgs b) =>
+            {
+
+                if (b.KeyData != Keys.Enter) return;
+
+                NextBtn(m);
+
+            };
+        }
+
+        /// <summary>
+        /// One save file per page, named from the MD5 of the control name, so pages with different
+        /// names keep separate input.
+        /// </summary>
+        private static string GetTextWhenNextSaveTxt(Nm m)
+        {
+            var p = E.D6 + Sn.Dr + Nz.Ow + m.Uc.Name.ToMd5() + Nz.Io;
+            p.CreateDirByFilePath();
+            return p;
+        }
+
+        private static void SetClearBtn(Nm m)
+        {
+            // Clear handler is attached first so it works even when no saved text exists.
+            var td = GetTextWhenNextSaveTxt(m);
+
+            if (m.Clear != null)
+            {
+                m.Clear.Visible = false;
+                m.Clear.Click += (object a, EventArgs b) =>
+                {
+                    // Clear removes both the stored entry and the saved file before emptying the
+                    // box.
+                    R1.A3(Stu.Key(m.Tbx, m.Dte));
+                    ZalmenexUtility.FileHelper.DeleteFile(td);
+                    m.Tbx.Text = "";
+                    m.Clear.Visible = false;
+                    m.Tbx.Focus();
+                };
+            }
+            if (!System.IO.File.Exists(td)) return;
+
+            var old = System.IO.File.ReadAllText(td, System.Text.Encoding.UTF8);
+            // An empty or whitespace-only file is treated as no saved input and leaves Clear
+            // hidden.
+            if (string.IsNullOrWhiteSpace(old)) return;
+
+            m.Tbx.Text = old.Trim();
+            if (m.Clear != null) m.Clear.Visible = true;
+        }
+        private static void SaveTxtWhenNext(Nm m)
+        {
+            var td = GetTextWhenNextSaveTxt(m);
+            System.IO.File.WriteAllText(td, m.Tbx.Text.Trim(), System.Text.Encoding.UTF8);
+        }
+
+        private static  void Tip(Nm m)
+        {
+            if (m.Uc is Smn || m.Uc is Sig || m.Uc is Sul || m.Uc is Sdl)
+            {
+                m.Tbx.Tip(Ja.Db);
+            }
+            else if (m.Uc is Pbh || m.Uc is Sbt || m.Uc is Fbh)
+            {
+
+                // Multi-line tip adds Ja.Il to the first line when Gv.A19 is false.
+                string o = Gv.A19 ? (Ja.Nw + Environment.NewLine + Ja.Ea) : (Ja.Nw + Ja.Il + Environment.NewLine + Ja.Ea);
+                m.Tbx.SelectAllText(o);
+
+            }
+ 
+        }
+
+
+
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using Tool.Handler;
+using Tool.Common;
+
+namespace Tool.MainForm
+{
+    /// <summary>
+    /// Removes stored configuration files in E.D5.
+    /// </summary>
+    static class Clean
+    {
+
+        //清除配置数据
+        public static void ClearConfig()
+        {
+
+            // Files deleted, each relative to E.D5.
+            var arr = new[] { 
+                Nz.Bm, Nz.Na, Nz.Yz, Nz.Vv
+                , Srs.Df
+            };
+
+            foreach (var item in arr)
+                ZalmenexUtility.FileHelper.DeleteFile(E.D5 +  item);
+        }
+
+
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LiteDB;
+using Tool.Common;
+using Tool.Models;
+
+namespace Tool.DataAccess
+{
+    internal class DmDa<T> : BsDa<T>
+        where T : IDm, new()
+    {
+        /// <summary>
+        /// 数据库文件名
+        /// </summary>
+        private static string DbName => Common.E.D5 + Common.Ind.TempSaveDir + Common.Sn.Rm;
+
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        public DmDa() : base(DbName)
+        {
+        }
+
+        /// <summary>
+        /// True only if every listed id was deleted, so ids that are missing or repeated give
+        /// false.
+        /// </summary>
+        public bool Delete(List<int> list)
+        {
+            var ids = list.Select(p => new BsonValue(p)).ToArray();
+
+            return Db(db =>
+            {
+                var rt = db.Delete(Query.In("_id", ids));
+                return rt == list.Count;
+            });
+        }
+
+
+        /// <summary>
+        /// 根据类型返回数据列表
+        /// </summary>
+        /// <param name="typeEnum"></param>
+        /// <returns></returns>
+        internal List<T> GetListByTypeEnum(Tem typeEnum)
+        {
+            var type = (int)typeEnum;
+            // Matches the int value of the enum against the field named by Qk.Ne.
+            return Db(db => db.Find(Query.EQ(Qk.Ne, type)).ToList());
+        }
+    }
+
+    internal class DmDa
+    {
+        private static readonly object Obj = new object();
+
+        /// <summary>
+        /// 新增多条记录
+        /// </summary>
+        /// <param name="lists"></param>
+        internal void InsertBulk<T>(List<T> lists) where T : IDm, new()
+        {
+            if (lists == null || lists.Count == 0) return;
+            lock (Obj)
+            {
+                var data = new DmDa<T>();
+                data.Add(lists);
+            }
+        }
+
+        internal List<T> GetList<T>() where T : IDm, new()
+        {
+            var data = new DmDa<T>();
+            return data.GetList() ?? new List<T>();
+        }
+
+        /// <summary>
+        /// Deletes by the _id of each record given.
+        /// </summary>
+        internal bool DeleteBulk<T>(List<T> lists) where T : IDm, new()
+        {
+            if (lists == null || lists.Count == 0) return true;
+            var ids = lists.Select(p => p._id).ToList();
+            return Delete<T>(ids);
+        }
+
+        internal bool Delete<T>(List<int> ids) where T : IDm, new()
+        {
+            if (ids == null || ids.Count == 0) return true;
+            var data = new DmDa<T>();
+            var list = data.GetList();
+            // Keeps only distinct ids that are still stored, so the count check in Delete can
+            // hold.
+            var temp = ids.Join(list, p => p, p => p._id, (p, q) => p).Distinct().ToList();
+            // If none of the ids are stored, there is nothing to delete and the call returns true.
+            return temp.Count <= 0 || data.Delete(temp);
+        }
+
+        internal List<D33> GetListByTypeEnum(Tem typeEnum)
+        {
+            var data = new DmDa<D33>();
+            var list = data.GetListByTypeEnum(typeEnum);
+            // Newest first by CreateDate; a failed read gives an empty list.
+            return list == null ? new List<D33>() : list.OrderByDescending(p => p.CreateDate).ToList();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using DwrUtility;
+using Tool.Models;
+
+namespace Tool.DataAccess
+{
+    /// <summary>
+    /// Store that uses the shared base on its own file path.
+    /// </summary>
+    internal class TslDa<T> : BsDa<T>
+        where T : IDb, new()
+    {
+        /// <summary>
+        /// 数据库文件名
+        /// </summary>
+        private static string DbName => Common.E.D5 + Common.Ro.Td;
+
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        public TslDa() : base(DbName)
+        {
+        }
+    }
+
+}

@@ -1,0 +1,872 @@
+#region 引用命名空间
+
+using System;
+using System.Collections.Generic;
+using System.Data.SqlTypes;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Tool.Common;
+using Tool.DataAccess;
+using Tool.Models;
+using Tool.Parse;
+using Tool.Service;
+using DalsaVel;
+using DwrUtility;
+using RestSharp;
+
+#endregion
+
+namespace Tool.Handler
+{
+    internal class CrawlHandler
+    {
+        #region 变量
+
+        private static readonly TableDataAccess Da = new TableDataAccess();
+        private static readonly MainDataAccessor DaMapper = new MainDataAccessor();
+
+        #endregion
+
+        #region 方法
+
+        #region 采集
+
+        /// <summary>
+        ///     采集
+        /// </summary>
+        /// <param name="urls">要采集的Urls</param>
+        /// <param name="report">报告</param>
+        /// <param name="d">深度</param>
+        /// <param name="dym">变量</param>
+        internal static void RunCrawl(List<string> urls, Action<ReportMessage> report, int d, CrawlState dym)
+        {
+            #region 30005
+
+            // In Collect mode this returns before any work when ParallelCount is above 1 and the
+            // decoded check below does not allow it.
+            if (AppSettings.CurrentMode == CrawlMode.Collect)
+            {
+                if (GlobalFlags.IsTrial)
+                {
+                    string[] keys = GlobalFlags.Settings;
+                    var entity = GlobalFlags.KeyItems.OrderBy(p => p.Id.ToSqlGuid()).ToList();
+                    string serial = entity[Limits.IndexFirst].A;
+                    string data = keys[Limits.IndexSecond + Limits.OffsetTwo] + entity[Limits.IndexFirst].B;
+                    // The token is taken from the first key item after ordering by Id as a SQL
+                    // Guid. That ordering differs from plain Guid ordering, so changing it would
+                    // pick a different item.
+                    if (new JwtDecoder(new JsonSerializerAdapter(), new Base64UrlEncoderAdapter()).GetModel<ServerModel>(serial, data).Smt < Limits.IndexFirst && GlobalFlags.ParallelCount > 1)
+                    {
+                        return;
+                    }
+                }
+                else if (GlobalFlags.ParallelCount > 1)
+                {
+                    return;
+                }
+            }
+
+            #endregion
+
+            #region 验证转换
+
+            ProgressMessenger.Msg(report, Messages.StartMessage);
+
+            #endregion
+
+            #region 初始Temps
+
+            var temps = new List<string>();
+            // Structure and Assigned modes cap the start list at LimitTwo and other modes at
+            // LimitOne. The full list is taken only when IsTrial is set and IsOffline is not.
+            if (AppSettings.CurrentMode == CrawlMode.Structure || AppSettings.CurrentMode == CrawlMode.Assigned)
+            {
+                if (GlobalFlags.IsTrial && !GlobalFlags.IsOffline) temps.AddRange(urls);
+                else temps.AddRange(urls.Take(Limits.LimitTwo));
+            }
+            else
+            {
+                if (GlobalFlags.IsTrial && !GlobalFlags.IsOffline) temps.AddRange(urls);
+                else temps.AddRange(urls.Take(Limits.LimitOne));
+            }
+
+            #endregion
+
+            #region 插入Dls
+
+            var temp = Da.GetList<ResourceRecord>();
+            // Start URLs already stored as records are removed, comparing case-insensitively. A
+            // restart therefore does not insert them a second time.
+            temps = temps.Except(temp, p => p.ToLower(), p => p.ObjectUrl.ToLower()).ToList();
+            var ms = new List<ResourceRecord>();
+            temps.ForEach(u =>
+            {
+                if (UrlCodec.IsNormalizing)
+                {
+                    u = UrlCodec.Canonicalize(u);
+                }
+                ms.Add(AddUrl(u, d));
+            });
+
+            #endregion
+
+            #region Rd
+
+            LoadCaches(dym, report, ms);
+
+            #endregion
+
+            #region 获取总数
+
+            int ps = Scheduler.GetTotalCount();
+
+            #endregion
+
+            #region Handler
+
+            bool s;
+            // The loop runs one batch per pass. It stops when the stop flag is set or when Handler
+            // finds nothing pending.
+            do
+            {
+                s = Handler(ps, report, dym);
+            } while (!AppSettings.IsStopped && s);
+
+            #endregion
+        }
+
+        /// <summary>
+        /// 加载缓存
+        /// </summary>
+        /// <param name="dym"></param>
+        /// <param name="report"></param>
+        /// <param name="ms"></param>
+        private static void LoadCaches(CrawlState dym, Action<ReportMessage> report, List<ResourceRecord> ms)
+        {
+            int n = 1;
+
+            #region Dls
+
+            if (dym.Dls == null)
+            {
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                var lds = Da.GetList<ResourceRecord>();
+
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                dym.Dls = lds.ToDict(p =>
+                {
+                    string url = p.ObjectUrl.ToLowerUrl();
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    return url;
+                }, p => p);
+            }
+            else
+            {
+                // Dls is already in memory, so only the new start records are added. This Add
+                // throws on a key that is already present; the start URLs were checked against
+                // stored records in RunCrawl before reaching here.
+                foreach (ResourceRecord m in ms)
+                {
+                    dym.Dls.Add(m.ObjectUrl, m);
+                }
+            }
+
+            #endregion
+
+            #region Mps
+
+            if (dym.Mps == null)
+            {
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                var ts = DaMapper.GetList<RecordA>();
+
+                if (ts.Count > 0)
+                {
+                    var ds = new List<RecordA>();
+
+                    ts.ForBatch(2000, (ps, s, e) =>
+                    {
+                        ProgressMessenger.Msg(report, string.Format(FormatStrings.Ps, s, e, ts.Count));
+                        foreach (RecordA item in ps)
+                        {
+                            // Saved-file records whose file no longer exists under SaveRoot are
+                            // dropped, so those URLs are not treated as already saved. The check
+                            // is done in batches of 2000 so progress can be reported.
+                            if (!File.Exists(AppSettings.SaveRoot + item.TempPathName + item.TempFileName))
+                            {
+                                ds.Add(item);
+                            }
+                        }
+                    });
+
+                    // Removal happens after the batch pass so the list is not changed while it is
+                    // being walked.
+                    foreach (RecordA item in ds)
+                    {
+                        ts.Remove(item);
+                    }
+                }
+
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                dym.Mps = ts.ToDict(p =>
+                {
+                    string url = p.Url.ToLowerUrl();
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    return url;
+                }, p => p);
+            }
+
+            #endregion
+
+            #region Ers
+
+            if (dym.Ers == null)
+            {
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                var eus = DaMapper.GetList<EnumRecord>();
+
+                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+
+                dym.Ers = eus.ToDict(p =>
+                {
+                    string url = p.Url.ToLowerUrl();
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    return url;
+                }, p => p);
+            }
+
+            #endregion
+        }
+
+        /// <summary>
+        /// Handler
+        /// </summary>
+        /// <param name="ps"></param>
+        /// <param name="report"></param>
+        /// <param name="dym"></param>
+        /// <returns></returns>
+        private static bool Handler(int ps, Action<ReportMessage> report, CrawlState dym)
+        {
+            int total;
+
+            List<ResourceRecord> lists;
+
+            if (AppSettings.CurrentMode == CrawlMode.Structure)
+            {
+                // Structure mode fetches only pending pages (type 1 or 4) at depth 0 or 1.
+                lists = dym.Dls.Select(p => p.Value).Where(p =>
+                    {
+                        if (p.IsDown)
+                        {
+                            return false;
+                        }
+
+                        if (p.Depth > 1)
+                        {
+                            return false;
+                        }
+
+                        if (p.FileCustomType == 1)
+                        {
+                            return true;
+                        }
+
+                        if (p.FileCustomType == 4)
+                        {
+                            return true;
+                        }
+
+                        return false;
+                    }).ToList();
+            }
+            else if (AppSettings.CurrentMode == CrawlMode.Assigned)
+            {
+                // Assigned mode fetches every pending item at depth 0 or 1, whatever its type.
+                lists = dym.Dls.Select(p => p.Value).Where(p =>
+                    {
+                        if (p.IsDown)
+                        {
+                            return false;
+                        }
+
+                        if (p.Depth > 1)
+                        {
+                            return false;
+                        }
+
+                        return true;
+                    }).ToList();
+            }
+            else
+            {
+                var list = dym.Dls.Select(p => p.Value).Where(p =>
+                    {
+                        if (p.IsDown)
+                        {
+                            return false;
+                        }
+
+                        if (p.FileCustomType == 1)
+                        {
+                            return true;
+                        }
+
+                        if (p.FileCustomType == 4)
+                        {
+                            return true;
+                        }
+
+                        return false;
+                    }).OrderBy(p => p.Depth).ThenBy(t => t.CreateDate)
+                    .ToList();
+
+                // Pending pages whose URL is also in Mps, the saved-file cache, go first, up to
+                // 1000. Only when none match does the batch fall back to the first 200 pending
+                // pages, taken by depth and then by creation date. Distinct drops repeats when one
+                // record matches more than once.
+                var joined = list.Join(dym.Mps, p =>
+                {
+                    string url = p.ObjectUrl;
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    return url;
+                }, p => p.Key, (p, q) => p).Distinct().Take(1000).ToList();
+
+                // Handler returns false when this list is empty, and that false ends the loop in
+                // RunCrawl.
+                lists = joined.Count > 0 ? joined : list.Take(200).ToList();
+            }
+
+            if (lists.Count == 0)
+            {
+                ProgressMessenger.Msg(report, Messages.EmptyMessage);
+                Thread.Sleep(1000);
+                return false;
+            }
+
+            // Items already downloaded are counted first, so the progress numbers continue from
+            // the existing total.
+            total = dym.Dls.Count(p => p.Value.IsDown);
+
+            const ItemKind fe = ItemKind.ToDocument;
+
+            string filePath = ProgressMessenger.ToTempPath(fe);
+
+            var ts = ProgressMessenger.ExpList(lists, dym, report, out var exTasks);
+            var renderTotal = total + exTasks.Count;
+
+            var exTItems = exTasks;
+
+            // The extended flag doubles how many of these tasks run at once, from 10 to 20.
+            int d = GlobalFlags.IsExtended ? 20 : 10;
+            exTItems.RunTaskLimited(d, (id, item) =>
+            {
+                if (!StatusChecker.IsSuccessStatus(item.HttpStatusCode) && item.IsHtmlDocument())
+                {
+                    GetPageHyperLink(ref item, item.ReadHtmlSheet<ResourceRecord>());
+                }
+            }, new TaskExt.TaskMessage<ResourceRecord>
+            {
+                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Ql, total, renderTotal)); },
+                Processed = (id, item, s, t) =>
+                {
+                    ProgressMessenger.Msg(report,
+                        $"{Messages.ProcessedPrefix}{total + s}~{total + t}/{renderTotal}：{item.ObjectUrl}");
+                }
+            });
+
+            // ps, the total from the Scheduler, sets how many pages are fetched in parallel.
+            ts.RunTaskLimited(ps, (id, item) =>
+            {
+                CmsGateway.WriteDocument(item, filePath, FetchPage, report);
+            }, new TaskExt.TaskMessage<ResourceRecord>
+            {
+                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Go, renderTotal, dym.Dls.Count)); },
+                Processed = (id, item, s, t) =>
+                {
+                    ProgressMessenger.Msg(report,
+                        $"{Messages.DownloadPrefix}{renderTotal + s}~{renderTotal + t}/{dym.Dls.Count}：{item.ObjectUrl}");
+                }
+            });
+
+            int al = ReadyGate.ValueOrFixed(GlobalFlags.DepthOption);
+            int cl = ReadyGate.ValueOrRandom(GlobalFlags.ItemOption);
+            QueueDiscoveredLinks(lists, dym, report, al, cl);
+
+            ProgressMessenger.Msg(report, Messages.DoneMessage + "\r\n");
+            return true;
+        }
+
+        /// <summary>
+        /// 处理发现的链接
+        /// </summary>
+        /// <param name="lists"></param>
+        /// <param name="dym"></param>
+        /// <param name="report"></param>
+        /// <param name="d"></param>
+        /// <param name="n"></param>
+        private static void QueueDiscoveredLinks(List<ResourceRecord> lists, CrawlState dym, Action<ReportMessage> report, int d, int n)
+        {
+            ProgressMessenger.Msg(report, Messages.ParsingMessage ?? "");
+
+            var pageHyperLinks = new List<PageLink>();
+            // Assigned mode fetches only the given URLs, so the links it finds are never queued.
+            if (AppSettings.CurrentMode != CrawlMode.Assigned)
+            {
+                lists.ForEach(item =>
+                {
+                    if (item.PageHyperLinks != null)
+                    {
+                        pageHyperLinks.AddRange(item.PageHyperLinks);
+                    }
+                });
+            }
+
+            ProgressMessenger.Msg(report, Messages.CollectingMessage ?? "");
+
+            // Links are grouped by their lower-cased target, so the same page linked from many
+            // places is queued only once. It takes the shallowest depth it was seen at, and counts
+            // as an iframe if any of its links was one.
+            var urlDepths = pageHyperLinks.GroupBy(p => new
+            {
+                PageHyperLinkToUrl = p.PageHyperLinkToUrl.ToLowerUrl()
+            }, (k, rs) =>
+            {
+                var us = rs.ToList();
+                return new
+                {
+                    k.PageHyperLinkToUrl,
+                    MinDepth = us.Min(p => p.Depth),
+                    IsIframe = us.Exists(p => p.IsIframe)
+                };
+            }).Where(p =>
+            {
+                string url = p.PageHyperLinkToUrl;
+
+                if (UrlCodec.IsNormalizing)
+                {
+                    url = UrlCodec.Normalize(p.PageHyperLinkToUrl);
+                }
+
+                // 是否已下载
+                if (dym.Dls.ContainsKey(url))
+                {
+                    return false;
+                }
+
+                // 存在排除
+                if (dym.Ers.ContainsKey(url))
+                {
+                    return false;
+                }
+
+                return true;
+            }).ToList();
+
+            var temps = new List<ResourceRecord>();
+
+            urlDepths.ForBatch(2000, (ps, s, t) =>
+            {
+                ProgressMessenger.Msg(report, string.Format("{0}：{1}~{2}/{3}", BatchLabels.BatchLabel, s, t, urlDepths.Count));
+
+                foreach (var item in ps)
+                {
+                    var model = new ResourceRecord
+                    {
+                        PageGuid = Guid.NewGuid(),
+                        ObjectUrl = item.PageHyperLinkToUrl.ToLowerUrl(),
+                        CreateDate = DateTime.Now,
+                        IsDown = false,
+                        Depth = item.MinDepth,
+                        FileCustomType = 0,
+                        IsIframe = item.IsIframe
+                    };
+
+                    string url = model.ObjectUrl;
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    // A URL whose file was already saved reuses the stored type. The extension
+                    // guess below only runs for URLs that are not in Mps.
+                    if (dym.Mps.TryGetValue(url, out var fm))
+                    {
+                        model.ContentType = fm.ContentType;
+                        model.FileCustomType = fm.FileCustomType;
+                        model.FileExtensionName = fm.FileExtensionName;
+                    }
+                    else
+                    {
+                        if (model.FileCustomType == 0)
+                        {
+                            string extension = model.ObjectUrl.GetUrlExtension();
+
+                            // A URL with no extension is queued as type 4, the same as an unknown
+                            // extension, so SelectForRender still treats it as a page candidate.
+                            if (extension.IsWhiteSpace())
+                            {
+                                model.ContentType = "";
+                                model.FileCustomType = 4;
+                                model.FileExtensionName = "";
+                            }
+                            else if (extension.IsEquals(FileExtensions.Uk))
+                            {
+                                model.ContentType = Messages.HtmlLabel;
+                                model.FileCustomType = 1;
+                                model.FileExtensionName = FileExtensions.Uk;
+                            }
+                            else if (AppSettings.DocumentExtensions.Contains(extension))
+                            {
+                                model.ContentType = ExtensionTypes.DocumentContentType;
+                                model.FileCustomType = 2;
+                                model.FileExtensionName = extension.ToLower();
+                            }
+                            else if (AppSettings.ImageExtensions.Contains(extension))
+                            {
+                                model.ContentType = Messages.OtherLabel;
+                                model.FileCustomType = 3;
+                                model.FileExtensionName = extension.ToLower();
+                            }
+                            else
+                            {
+                                model.ContentType = "";
+                                model.FileCustomType = 4;
+                                model.FileExtensionName = "";
+                            }
+                        }
+                    }
+
+                    temps.Add(model);
+                }
+            });
+
+            var ts = temps.OrderBy(p => p.Depth).ToList();
+
+            int m = 1;
+
+            ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+            // Only links picked by SelectForRender are expanded and added to Dls. Adding checks
+            // the key first, so an expanded URL that is already known is skipped.
+            var exItems = LinkExpander.BuildExpandedList(SelectForRender(dym.Dls.Select(p => p.Value).ToList(), d,
+                n, ts));
+
+            var task = new ResultBundle();
+            if (exItems.Count > 0)
+            {
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                task.A = exItems;
+
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+
+                foreach (var item in exItems)
+                {
+                    string url = item.ObjectUrl;
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    if (!dym.Dls.ContainsKey(url))
+                    {
+                        dym.Dls.Add(url, item);
+                    }
+                }
+            }
+
+            // Only Update mode keeps the page-to-link pairs, so they can be stored with the pages.
+            if (AppSettings.CurrentMode == CrawlMode.Update)
+            {
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+
+                var et = new List<PageLinkRecord>();
+                lists.ForEach(p =>
+                {
+                    if (p.PageHyperLinks != null && p.PageHyperLinks.Count > 0)
+                    {
+                        var thm = p.PageHyperLinks.Select(g => new PageLinkRecord
+                        {
+                            PageGuid = p.PageGuid,
+                            HyperLink = g.PageHyperLink,
+                            ToUrl = g.PageHyperLinkToUrl
+                        }).ToList();
+
+                        et.AddRange(thm);
+                    }
+                });
+
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+
+                task.C = et;
+            }
+
+            if (lists.Count > 0)
+            {
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                // Link lists are cleared only after they have been used above, to release memory
+                // before the records are stored.
+                lists.ForEach(p => p.PageHyperLinks = null);
+
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                task.B = lists;
+            }
+
+            RecordCollector.CollectRecords(lists, dym, report, ItemKind.ToDocument, m, task, true);
+        }
+
+        /// <summary>
+        /// 获取页面
+        /// </summary>
+        /// <param name="item"></param>
+        /// <param name="report"></param>
+        /// <returns></returns>
+        private static IRestResponse FetchPage(ResourceRecord item, Action<ReportMessage> report)
+        {
+            // The expiry and start-time checks apply only when IsTrial is not set. Returning null
+            // tells the caller that no response was fetched.
+            if (!GlobalFlags.IsTrial)
+            {
+                // 结束采集
+                if (GlobalFlags.ExpiryTime < DateTime.Now)
+                {
+                    return null;
+                }
+
+                // 采集停止
+                if (DateTime.Now < Scheduler.StartTime)
+                {
+                    return null;
+                }
+            }
+
+            var response = HttpService.FetchResponse(item.ObjectUrl, report);
+            if (!StatusChecker.IsSuccessStatus((int)response.StatusCode))
+            {
+                var type = response.GetFileType();
+
+                if (type == FileTypeEnum.Text)
+                {
+                    item.ContentType = AppConstants.HtmlContentType;
+                    item.FileCustomType = 1;
+                    item.ResUrl = response.ResponseUri.ToString();
+
+                    GetPageHyperLink(ref item, response.Content);
+                }
+                else if (type == FileTypeEnum.Binary)
+                {
+                    item.ContentType = ExtensionTypes.DocumentContentType;
+                    item.FileCustomType = 2;
+                }
+                else
+                {
+                    if (response.ContentType.IsContains(ExtensionTypes.TextContentType) || response.ContentType.IsContains(ExtensionTypes.XmlContentType))
+                    {
+                        item.ContentType = Messages.OtherLabel;
+                    }
+                    else
+                    {
+                        item.ContentType = response.ContentType;
+                    }
+
+                    item.FileCustomType = 3;
+                }
+
+                // Reading the extension from the response may throw. In that case the item falls
+                // back to an empty extension rather than failing the fetch.
+                try
+                {
+                    item.FileExtensionName = response.GetExtensionName() ?? "";
+                }
+                catch (Exception)
+                {
+                    item.FileExtensionName = "";
+                }
+
+                // Falls back to the requested URL when the response has no final URI.
+                item.ResUrl = response.ResponseUri?.ToString() ?? item.ObjectUrl;
+            }
+            else
+            {
+                item.FileCustomType = 0;
+                item.ContentType = "";
+                item.FileExtensionName = "";
+            }
+
+            return response;
+        }
+
+        /// <summary>
+        /// 获取超链接
+        /// </summary>
+        internal static void GetPageHyperLink(ref ResourceRecord item, string content)
+        {
+            // Links are parsed only when the item URL converts to a URI and the content parses as
+            // HTML. Otherwise PageHyperLinks stays as it was.
+            var r = item.ObjectUrl.ToUri2();
+            if (r != null)
+            {
+                var doc = content.AsHtmlDocument();
+                if (doc == null)
+                {
+                    return;
+                }
+
+                item.PageHyperLinks = HyperLinkParser.GetHyperLinkUrl(false, new HtmlParseContext
+                {
+                    Doc = doc,
+                    Html = content,
+                    Guid = item.PageGuid,
+                    Url = item.ObjectUrl,
+                    ResUri = item.ResUrl.ToBothUri(item.ObjectUrl)
+                }, true, true, false);
+
+                int depth = item.Depth + 1;
+                foreach (PageLink ph in item.PageHyperLinks)
+                {
+                    // An iframe's content counts as part of the page that holds it, so it keeps
+                    // the parent's depth. Ordinary links are one level deeper. Without this,
+                    // iframes would be cut off by the depth limit one level early.
+                    ph.Depth = ph.IsIframe ? item.Depth : depth;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 获取获取集合
+        /// </summary>
+        internal static List<ResourceRecord> SelectForRender(List<ResourceRecord> allLists, int d, int n, List<ResourceRecord> temp)
+        {
+            int count = allLists.Count(model =>
+                model.FileCustomType == 1 || model.FileCustomType == 4);
+            // ts starts as the number of free slots for pages: the limit n minus the pages (type 1
+            // or 4) already known. For example, n = 500 with 480 known pages leaves 20 slots. If n
+            // is already used up, ts is zero or negative and Take yields no pages unless iframes
+            // raise it below.
+            var ts = n - count;
+
+            // Iframe candidates are ordered ahead of the rest, and then type 1 before type 4.
+            // Candidates deeper than d are dropped unless they are iframes.
+            List<ResourceRecord> listHml = temp.Where(p => p.FileCustomType == 1 || p.FileCustomType == 4).OrderByDescending(p => p.IsIframe)
+                .ThenBy(p => p.FileCustomType)
+                .Where(p => p.IsIframe || p.Depth <= d)
+                .ToList();
+
+            if (listHml.Count > ts)
+            {
+                int tct = listHml.Count(p => p.IsIframe);
+
+                // Iframe links sort first and may push ts above the free slots, so every iframe
+                // candidate is kept even over the limit. For example, with 3 slots and 5 iframe
+                // links, all 5 iframe links are taken and no other pages are.
+                if (tct > ts)
+                {
+                    ts = tct;
+                }
+            }
+
+            var htmlTemp = listHml.Take(ts).ToList();
+
+            // Documents (type 2) are always included. Type 3 files are included only when
+            // IncludeCustomFiles is set, and neither kind counts against the page limit.
+            var listBody = temp.Where(p =>
+            {
+                if (AppSettings.IncludeCustomFiles && p.FileCustomType == 3)
+                {
+                    return true;
+                }
+
+                return p.FileCustomType == 2;
+            }).ToList();
+
+            // Union removes any record that appears in both lists. Link lists are cleared so the
+            // selected records do not carry them along.
+            return htmlTemp.Union(listBody).Select(p =>
+            {
+                p.PageHyperLinks = null;
+                return p;
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 添加Url
+        /// </summary>
+        /// <param name="url"></param>
+        /// <param name="depth"></param>
+        private static ResourceRecord AddUrl(string url, int depth)
+        {
+            // Assigned start URLs begin as type 4 with no extension. All other modes begin as type
+            // 1 with the Uk extension. Each record is inserted at once, so it is stored even if
+            // the crawl stops early.
+            switch (AppSettings.CurrentMode)
+            {
+                case CrawlMode.Assigned:
+                    {
+                        var pageGuid = Guid.NewGuid();
+                        var plan = new ResourceRecord
+                        {
+                            PageGuid = pageGuid,
+                            ObjectUrl = url,
+                            CreateDate = DateTime.Now,
+                            TempFilePath = ProgressMessenger.ToTempPath(ItemKind.ToDocument),
+                            TempFileName = pageGuid.ToString(),
+                            IsDown = false,
+                            ContentType = null,
+                            HttpStatusCode = 0,
+                            Depth = depth,
+                            FileCustomType = 4,
+                            FileExtensionName = ""
+                        };
+
+                        Da.Insert(plan);
+                        return plan;
+                    }
+                default:
+                    {
+                        var pageGuid = Guid.NewGuid();
+                        var plan = new ResourceRecord
+                        {
+                            PageGuid = pageGuid,
+                            ObjectUrl = url,
+                            CreateDate = DateTime.Now,
+                            TempFilePath = ProgressMessenger.ToTempPath(ItemKind.ToDocument),
+                            TempFileName = pageGuid.ToString(),
+                            IsDown = false,
+                            ContentType = null,
+                            HttpStatusCode = 0,
+                            Depth = depth,
+                            FileCustomType = 1,
+                            FileExtensionName = FileExtensions.Uk
+                        };
+
+                        Da.Insert(plan);
+                        return plan;
+                    }
+            }
+        }
+
+        #endregion
+
+        #endregion
+    }
+}

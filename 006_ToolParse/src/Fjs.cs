@@ -1,0 +1,166 @@
+using DwrUtility;
+using HtmlAgilityPack;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Tool.Common;
+using Tool.Models;
+
+namespace Tool.Parse
+{
+    /// <summary>
+    /// js解析
+    /// </summary>
+    internal class Fjs
+    {
+        /// <summary>
+        /// 解析js里包含的css、js、img、page连接
+        /// </summary>
+        internal static Jdl Gu(string content)
+        {
+            Jdl result = new Jdl();
+            // With the feature switched off, an empty result is returned rather than null, so
+            // callers can always read its lists.
+            if (!Gv.A19)
+            {
+                return result;
+            }
+            if (string.IsNullOrWhiteSpace(content))
+            {
+                return result;
+            }
+
+            // Each kind of link is only searched when its pattern exists; a missing pattern leaves
+            // that list empty.
+            if (Tol.Gd != null)
+            {
+                var img_Datas = Hlh.A(content, Tol.Gd, Ele.Gi);
+                if (img_Datas != null)
+                {
+                    // Duplicates are removed before trimming, so two links that differ only by
+                    // trailing backslashes or spaces both survive as equal strings; longest first
+                    // keeps the order stable by length.
+                    var links = img_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
+                    result.Picture.AddRange(links);
+                }
+            }
+
+            if (Tol.Gb != null)
+            {
+                var js_Datas = Hlh.A(content, Tol.Gb, Ele.Gj);
+                if (js_Datas != null)
+                {
+                    var links = js_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
+                    result.Js.AddRange(links);
+                }
+            }
+
+            if (Tol.Gc != null)
+            {
+                var css_Datas = Hlh.A(content, Tol.Gc, Ele.Gk);
+                if (css_Datas != null)
+                {
+                    var links = css_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
+                    result.Css.AddRange(links);
+                }
+            }
+
+
+            if (Tol.Ga != null)
+            {
+                var Page_Datas = Hlh.A(content, Tol.Ga, Ele.Gl);
+                if (Page_Datas != null)
+                {
+                    var links = Page_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
+                    result.Page.AddRange(links);
+                }
+            }
+
+            return result;
+        }
+
+        internal static void A(D11 param, List<string> links, ref Jds data)
+        {
+            // Empty or null input adds nothing and skips building the page Uri.
+            if (links == null || links.Count == 0)
+            {
+                return;
+            }
+
+            GetValue(param, data.Js, links);
+        }
+
+
+        internal static void B(D11 param, List<string> links, ref Jds data)
+        {
+            if (links == null || links.Count == 0)
+            {
+                return;
+            }
+
+            GetValue(param, data.Picture, links);
+        }
+
+        internal static void C(D11 param, List<string> links, ref Jds data)
+        {
+            if (links == null || links.Count == 0)
+            {
+                return;
+            }
+
+            GetValue(param, data.Css, links);
+        }
+
+        internal static void D(D11 param, List<string> links, ref Jds data)
+        {
+            if (links == null || links.Count == 0)
+            {
+                return;
+            }
+
+            GetValue(param, data.Page, links);
+        }
+
+
+        private static void GetValue(D11 param, List<Jdlm> data, List<string> links)
+        {
+            // A page address that cannot become a Uri drops the whole batch, since every link is
+            // resolved against it.
+            var pageUri = param.PageUrl.ToUri();
+            if (pageUri == null)
+            {
+                return;
+            }
+
+            // Results are collected apart and appended in one call, so the target list only grows
+            // after every link has been tried.
+            List<Jdlm> temp = new List<Jdlm>();
+            foreach (var link in links)
+            {
+                string a = Obe.Es(link);
+                // The unescaped link is resolved against the page, not the script, so relative
+                // paths in a script count from the page that loaded it.
+                string preUrl = Obe.Tru(pageUri, a);
+                // Links that resolve to nothing or to whitespace are dropped; the stored Link
+                // keeps the raw text, not the unescaped one.
+                if (!preUrl.IsWhiteSpace())
+                {
+                    temp.Add(new Jdlm()
+                    {
+                        PageGuid = param.PageGuid,
+                        PageUrl = param.PageUrl,
+                        ScriptGuid = param.ScriptUrlGuid,
+                        ScriptUrl = param.ObjectUrl,
+                        Link = link,
+                        ToUrl = preUrl
+                    });
+                }
+            }
+
+            data.AddRange(temp);
+        }
+
+
+
+    }
+}

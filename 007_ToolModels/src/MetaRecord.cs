@@ -1,0 +1,16 @@
+namespace Tool.Models
+{
+    /// <summary>
+    /// A meta entry with its content, before and after translation.
+    /// </summary>
+    class MetaRecord
+    {
+        public string Meta { get; set; }
+
+        public string ContentValue { get; set; }
+
+        public string TranslatedContent { get; set; }
+
+        public string TranMeta { get; set; }
+    }
+}

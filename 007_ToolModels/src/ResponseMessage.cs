@@ -1,0 +1,16 @@
+using System;
+
+namespace Tool.Models
+{
+    /// <summary>
+    /// A typed message whose Payload carries a progress report.
+    /// </summary>
+    class ResponseMessage
+    {
+        public int Type { get; set; }
+
+        public string Msg { get; set; }
+
+        public ProgressReport Payload { get; set; }
+    }
+}

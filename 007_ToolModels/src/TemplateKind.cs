@@ -1,0 +1,25 @@
+namespace Tool.Models
+{
+    /// <summary>
+    /// Eight templates numbered from 1.
+    /// </summary>
+    internal enum TemplateKind
+    {
+        Style1 = 1,
+
+        Style2 = 2,
+
+        Style3 = 3,
+
+        Style4 = 4,
+
+        Style5 = 5,
+
+        Style6 = 6,
+
+        Style7 = 7,
+
+        Style8 = 8,
+
+    }
+}

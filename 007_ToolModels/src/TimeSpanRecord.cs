@@ -1,0 +1,14 @@
+namespace Tool.Models
+{
+    /// <summary>
+    /// Marks a span for one object; nothing here enforces that Begin is not after End.
+    /// </summary>
+    class TimeSpanRecord
+    {
+        public string ObjectId { get; set; }
+
+        public long Begin { get; set; }
+
+        public long End { get; set; }
+    }
+}
