@@ -9,8 +9,8 @@ namespace Tool.Models
     {
         public int Type { get; set; }
 
-        public string Msg { get; set; }
+        public string Message { get; set; }
 
-        public ProgressReport Payload { get; set; }
+        public ProgressReport Dpm { get; set; }
     }
 }
