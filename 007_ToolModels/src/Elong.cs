@@ -15,5 +15,14 @@ namespace Tool.Models
         public bool Less { get; set; }
 
         public string Code { get; set; }
+
+        /// <summary>Other name of Rounds.</summary>
+        public int Rd { get => Rounds; set => Rounds = value; }
+
+        /// <summary>Other name of Count.</summary>
+        public int N { get => Count; set => Count = value; }
+
+        /// <summary>Other name of Limit.</summary>
+        public int M { get => Limit; set => Limit = value; }
     }
 }

@@ -18,5 +18,17 @@ namespace Tool.Models
         /// Nothing here says whether zero means no cap.
         /// </summary>
         public int MaxCount { get; set; }
+
+        /// <summary>Other name of IsMatch.</summary>
+        public Boolean A { get => IsMatch; set => IsMatch = value; }
+
+        /// <summary>Other name of Includes.</summary>
+        public List<string> B { get => Includes; set => Includes = value; }
+
+        /// <summary>Other name of Excludes.</summary>
+        public List<string> C { get => Excludes; set => Excludes = value; }
+
+        /// <summary>Other name of MaxCount.</summary>
+        public int D { get => MaxCount; set => MaxCount = value; }
     }
 }

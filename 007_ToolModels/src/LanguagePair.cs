@@ -8,5 +8,11 @@ namespace Tool.Models
         public string SourceText { get; set; }
 
         public string TargetText { get; set; }
+
+        /// <summary>Other name of SourceText.</summary>
+        public string A { get => SourceText; set => SourceText = value; }
+
+        /// <summary>Other name of TargetText.</summary>
+        public string B { get => TargetText; set => TargetText = value; }
     }
 }

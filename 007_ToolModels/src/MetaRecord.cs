@@ -12,5 +12,8 @@ namespace Tool.Models
         public string TranslatedContent { get; set; }
 
         public string TranMeta { get; set; }
+
+        /// <summary>Other name of ContentValue.</summary>
+        public string Cv { get => ContentValue; set => ContentValue = value; }
     }
 }

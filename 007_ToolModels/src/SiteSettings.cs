@@ -320,6 +320,315 @@ namespace Tool.Models
         /// Evaluating this default decodes and caches EncodedStrings.XzText on first use.
         /// </summary>
         public string ServerRoot { get; set; } = EncodedStrings.XzText;
+
+        #region 短名（各设置页与处理类读写的名字）
+
+        // 与上面的属性是同一个值的短名
+        public bool B2 { get => IsCaseSensitive; set => IsCaseSensitive = value; }
+
+        public int M1 { get => ProxyType; set => ProxyType = value; }
+
+        public string M2 { get => ProxyHost; set => ProxyHost = value; }
+
+        public int M3 { get => ProxyPort; set => ProxyPort = value; }
+
+        public string M4 { get => ProxyUser; set => ProxyUser = value; }
+
+        public string M5 { get => ProxyPassword; set => ProxyPassword = value; }
+
+        /// <summary>
+        /// 限速（Kb），0 为不限速
+        /// </summary>
+        public int N1 { get => MaxFileCount; set => MaxFileCount = value; }
+
+        /// <summary>
+        /// 最大层级
+        /// </summary>
+        public int N2 { get => MaxDepthLevel; set => MaxDepthLevel = value; }
+
+        public string T1 { get => JsFolder; set => JsFolder = value; }
+
+        public string T2 { get => CssFolder; set => CssFolder = value; }
+
+        public string T3 { get => ImageFolder; set => ImageFolder = value; }
+
+        public string T4 { get => PictureFolder; set => PictureFolder = value; }
+
+        public string T5 { get => FontFolder; set => FontFolder = value; }
+
+        public string T6 { get => FileFolder; set => FileFolder = value; }
+
+        /// <summary>
+        /// 错误链接的处理：页面、js、css、图片、其它、字体。0 替换为本地文件，1 保留原链接（或 "/"）
+        /// </summary>
+        public int A9 { get; set; } = 1;
+
+        public int A14 { get; set; } = 1;
+
+        public int A15 { get; set; } = 1;
+
+        public int A16 { get; set; } = 1;
+
+        public int A17 { get; set; } = 1;
+
+        public int A18 { get; set; } = 1;
+
+        /// <summary>
+        /// 网址替换，每行 "原网址|新网址"
+        /// </summary>
+        public string A11 { get; set; }
+
+        /// <summary>
+        /// 请求头，每行 "名称: 值"
+        /// </summary>
+        public string A12 { get; set; }
+
+        /// <summary>
+        /// 链接按原路径写，不改为相对路径
+        /// </summary>
+        public bool B1 { get; set; }
+
+        /// <summary>
+        /// 识别链接：超链接、脚本、样式、图片、文件，各为方式（0 关，1 默认关键字，2 自定义）与自定义内容（"|" 分隔）
+        /// </summary>
+        public int C2 { get; set; }
+
+        public string C3 { get; set; }
+
+        public int C4 { get; set; }
+
+        public string C5 { get; set; }
+
+        public int C6 { get; set; }
+
+        public string C7 { get; set; }
+
+        public int C8 { get; set; }
+
+        public string C9 { get; set; }
+
+        public int C10 { get; set; }
+
+        public string C11 { get; set; }
+
+        /// <summary>
+        /// 保护词文件、插入词文件、插入个数方式
+        /// </summary>
+        public string D1 { get; set; }
+
+        public string D2 { get; set; }
+
+        public int D3 { get; set; }
+
+        /// <summary>
+        /// 插入短语：短语文件、间隔最小值、最大值、个数方式
+        /// </summary>
+        public string D20 { get; set; }
+
+        public int D21 { get; set; }
+
+        public int D22 { get; set; }
+
+        public int D23 { get; set; }
+
+        /// <summary>
+        /// 随机短语：短语文件、概率（十分之几）、插入次数
+        /// </summary>
+        public string D30 { get; set; }
+
+        public int D31 { get; set; }
+
+        public int D32 { get; set; }
+
+        /// <summary>
+        /// 关键字替换，每行 "原文|新文"
+        /// </summary>
+        public string E1 { get; set; }
+
+        /// <summary>
+        /// 替换 Title、Keywords、Description，E24 为按 Unicode 转义写入
+        /// </summary>
+        public bool E20 { get; set; }
+
+        public string E21 { get; set; }
+
+        public string E22 { get; set; }
+
+        public string E23 { get; set; }
+
+        public bool E24 { get; set; }
+
+        /// <summary>
+        /// 替换页面代码
+        /// </summary>
+        public bool E30 { get; set; }
+
+        public string E31 { get; set; }
+
+        public string E32 { get; set; }
+
+        public string E33 { get; set; }
+
+        public string E34 { get; set; }
+
+        public string E35 { get; set; }
+
+        public string E36 { get; set; }
+
+        public string E37 { get; set; }
+
+        /// <summary>
+        /// canonical 标签：开启、页面范围（IndexPageMode）、域名
+        /// </summary>
+        public bool E40 { get; set; }
+
+        public int E41 { get; set; }
+
+        public string E42 { get; set; }
+
+        /// <summary>
+        /// 随机词：词文件、个数、加空格
+        /// </summary>
+        public string F1 { get; set; }
+
+        public int F2 { get; set; }
+
+        public bool F3 { get; set; }
+
+        /// <summary>
+        /// 删除的内容（每行一个正则）
+        /// </summary>
+        public string G1 { get; set; }
+
+        /// <summary>
+        /// 删除 head 中的注释等标签、link 标签、meta 标签、脚本
+        /// </summary>
+        public bool G2 { get; set; }
+
+        public bool G3 { get; set; }
+
+        public bool G4 { get; set; }
+
+        public bool G5 { get; set; }
+
+        public bool G6 { get; set; }
+
+        public bool G7 { get; set; }
+
+        /// <summary>
+        /// 完成后打开的文件
+        /// </summary>
+        public string I1 { get; set; }
+
+        public int J1 { get; set; }
+
+        public bool J3 { get; set; }
+
+        public bool J4 { get; set; }
+
+        public bool J5 { get; set; }
+
+        public bool J6 { get; set; }
+
+        public bool J7 { get; set; }
+
+        public bool J8 { get; set; }
+
+        /// <summary>
+        /// ARCHIVE.ORG：只取最新版本按原站路径保存、页面结构与原站一致、主域名与二级域名相同
+        /// </summary>
+        public bool K2 { get; set; }
+
+        public bool K3 { get; set; }
+
+        public bool K4 { get; set; }
+
+        /// <summary>
+        /// 代理用于页面、资源内容、资源原始数据、其它请求
+        /// </summary>
+        public bool M6 { get; set; }
+
+        public bool M7 { get; set; }
+
+        public bool M8 { get; set; }
+
+        public bool M9 { get; set; }
+
+        /// <summary>
+        /// 断点续下
+        /// </summary>
+        public bool O1 { get; set; }
+
+        /// <summary>
+        /// 去掉域名：下载网址的域名、其它域名（每行一个）
+        /// </summary>
+        public bool P1 { get; set; }
+
+        public string P2 { get; set; }
+
+        /// <summary>
+        /// 敏感词文件、替代词文件、个数方式
+        /// </summary>
+        public string Q1 { get; set; }
+
+        public string Q2 { get; set; }
+
+        public int Q3 { get; set; }
+
+        /// <summary>
+        /// 随机 id/class：开启、选择器（"|" 分隔）、加 id、加 class、名字长度最小值、最大值
+        /// </summary>
+        public bool R1 { get; set; }
+
+        public string R2 { get; set; }
+
+        public bool R3 { get; set; }
+
+        public bool R4 { get; set; }
+
+        public int R5 { get; set; }
+
+        public int R6 { get; set; }
+
+        /// <summary>
+        /// 关键字链接：开启、关键字（每行一个）、链接
+        /// </summary>
+        public bool R7 { get; set; }
+
+        public string R8 { get; set; }
+
+        public string R9 { get; set; }
+
+        /// <summary>
+        /// 图片属性：开启与三个属性
+        /// </summary>
+        public bool R10 { get; set; }
+
+        public bool R11 { get; set; }
+
+        public bool R12 { get; set; }
+
+        public bool R13 { get; set; }
+
+        /// <summary>
+        /// 导出文件清单、导出首页内容、首页内容、每个清单的文件数、域名
+        /// </summary>
+        public bool S1 { get; set; }
+
+        public bool S2 { get; set; }
+
+        public string S3 { get; set; }
+
+        public int S4 { get; set; } = 5000;
+
+        public string S5 { get; set; }
+
+        /// <summary>
+        /// 修改文件md5值
+        /// </summary>
+        public bool U1 { get; set; }
+
+        #endregion
     }
     #endregion
 }

@@ -8,5 +8,11 @@ namespace Tool.Models
         public string Source { get; set; }
 
         public string Target { get; set; }
+
+        /// <summary>Other name of Source.</summary>
+        public string A { get => Source; set => Source = value; }
+
+        /// <summary>Other name of Target.</summary>
+        public string B { get => Target; set => Target = value; }
     }
 }

@@ -8,5 +8,8 @@ namespace Tool.Models
         public string ObjectId { get; set; }
 
         public long Ticks { get; set; }
+
+        /// <summary>Other name of ObjectId.</summary>
+        public string McId { get => ObjectId; set => ObjectId = value; }
     }
 }

@@ -10,5 +10,8 @@ namespace Tool.Models
         public long Begin { get; set; }
 
         public long End { get; set; }
+
+        /// <summary>Other name of ObjectId.</summary>
+        public string McId { get => ObjectId; set => ObjectId = value; }
     }
 }

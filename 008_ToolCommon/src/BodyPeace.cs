@@ -1,4 +1,6 @@
 using DwrUtility;
+using DalsaVel;
+using HttpUtility = System.Web.HttpUtility;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -438,6 +440,12 @@ namespace Tool.Common
               .ToList();
         }
 
+        internal static List<string> Rtl(string path) => ReadTextLines(path);
+
+        internal static string Rahs(string path, Encoding defaultEncoding) => ReadHtmlText(path, defaultEncoding);
+
+        internal static string Racs(string path, Encoding defaultEncoding) => ReadCssText(path, defaultEncoding);
+
         internal static List<string> SplitTextLines(string s)
         {
             return s.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
@@ -502,6 +510,8 @@ namespace Tool.Common
     internal class Logger
     {
         internal static List<Exception> Exceptions { get; set; } = new List<Exception>();
+
+        internal static List<Exception> Exs { get => Exceptions; set => Exceptions = value; }
 
         internal static void Log(object message, Exception ex = null)
         {
@@ -577,7 +587,7 @@ namespace Tool.Common
                         {
                             u1 = "http://" + u1;
                         }
-                        var uri1 = ObjectExt.ToUri(u1);
+                        var uri1 = StringExtensions2.ToUri(u1);
                         if (uri1 != null)
                         {
                             u = uri1.Host + "/";

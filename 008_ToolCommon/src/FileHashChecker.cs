@@ -20,7 +20,7 @@ namespace Tool.Common
             }
             // A file whose MD5 is null still logs and joins as an empty entry. The method returns
             // true anyway.
-            var pe = string.Join(";", pw.Select(p => { var md = p.ToFileMd5(); if (md == null) { Logger.Log(string.Format(PathTextCache.PathText46, Path.GetFileName(p)), null); return null; } return md.ToLower(); }).ToList());
+            var pe = string.Join(";", pw.Select(p => { var md = p.ComputeFileMd5(); if (md == null) { Logger.Log(string.Format(PathTextCache.PathText46, Path.GetFileName(p)), null); return null; } return md.ToLower(); }).ToList());
             // The per-file lowercase hashes are joined with ";" and hashed again into one value.
             m = pe.ToMd5();
             return true;

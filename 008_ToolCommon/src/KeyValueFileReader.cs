@@ -1,4 +1,5 @@
 using DwrUtility;
+using DalsaVel;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -116,7 +116,7 @@ namespace Tool.Common
                 return html;
             }
 
-            if (Mode == InjectMode.A && path.GetFileNameSafe().IsEqual(ResourceStrings.DecodedText05))
+            if (Mode == InjectMode.ExceptIndexPages && path.GetFileNameSafe().IsEqual(ResourceStrings.DecodedText05))
             {
                 return html;
             }
@@ -148,9 +148,9 @@ namespace Tool.Common
 
         #region 初始化
 
-        internal static void LoadSettings(Tool.Models.ScanModel m)
+        internal static void LoadSettings(ScanModel m)
         {
-            var def = new Tool.Models.ScanModel();
+            var def = new ScanModel();
 
             RootMode = def.A9;
             JsMode = def.A14;

@@ -15,6 +15,11 @@ namespace Tool.Common
         public string IndexContent { get; set; }
         public int FileLimit { get; set; }
         public string Domain { get; set; }
+
+        /// <summary>
+        /// 已授权（AppGlobals.A19）
+        /// </summary>
+        internal static bool A19 => AppGlobals.A19;
     }
     internal class ReportExporter
     {

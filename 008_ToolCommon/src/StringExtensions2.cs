@@ -585,6 +585,10 @@ namespace Tool.Common
             return SharedState.Hosts.Exists(p => host.IndexOf(p, StringComparison.OrdinalIgnoreCase) > -1);
         }
 
+        internal static bool IsContains(this string src, string val) => src.IsContain(val);
+
+        internal static string ToMd5(this string s) => Encryption.Md5Encrypt(s);
+
         internal static string ToMd5Hash(this string s)
         {
             return s.ToMd5();
@@ -933,7 +937,7 @@ namespace Tool.Common
         {
             if (string.IsNullOrWhiteSpace(cssDocument))
             {
-                return new StyleSheet();
+                return new Parser().Parse("");
             }
             var parser = new Parser();
             try
@@ -943,7 +947,7 @@ namespace Tool.Common
             }
             catch (Exception)
             {
-                return new StyleSheet();
+                return new Parser().Parse("");
             }
         }
         #endregion
@@ -1332,5 +1336,7 @@ namespace Tool.Common
             HeaderList = list;
         }
         internal static List<KeyValuePair<string, string>> Headers => HeaderList;
+
+        internal static List<KeyValuePair<string, string>> B => HeaderList;
     }
 }

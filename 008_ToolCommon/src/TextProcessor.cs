@@ -1,4 +1,6 @@
 using DwrUtility;
+using DalsaVel;
+using HttpUtility = System.Web.HttpUtility;
 using HtmlAgilityPack;
 using System;
 using System.Collections.Generic;

@@ -21,7 +21,7 @@ namespace Tool.Common
 
             string s4 = new JwtHelper(s2).EncodeToken(m);
 
-            string s5 = s4.EncryptDes(s3);
+            string s5 = Encryption.Encrypt(s4, s3);
 
             return $"{i1}{SwValues.LeafName}{s5}{SwValues.ChunkKey}";
         }
@@ -40,7 +40,7 @@ namespace Tool.Common
 
                 if (s.LastOrDefault().ToString().ToUpper() != SwValues.ChunkKey) return default;
 
-                int i = s.Substring(xs[IntValues.ValueEight], xs[IntValues.ValueNine]).ToInt();
+                int i = s.Substring(xs[IntValues.ValueEight], xs[IntValues.ValueNine]).ToIntOrZero();
                 if (i < xs[IntValues.ValueTen] || i > xs[IntValues.ValueThree]) return default;
 
                 int[] xs1 = SwValues.DisplayHeading.Split('|').Select(int.Parse).ToArray();
@@ -52,7 +52,7 @@ namespace Tool.Common
 
                 string s4 = s2.Substring(xs1[IntValues.ValueThree], xs1[IntValues.ValueFour]);
 
-                string s5 = s1.DecryptDes(s4);
+                string s5 = Encryption.Decrypt(s1, s4);
 
                 return new JwtHelper(s3).DecodeToken<T>(s5);
 

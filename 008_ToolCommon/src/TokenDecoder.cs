@@ -7,6 +7,18 @@ namespace Tool.Common
 {
     internal class TokenDecoder
     {
+        private JwtReader Reader { get; }
+
+        /// <summary>
+        /// 实例用法与 JwtReader 相同：解码失败时 GetModel 返回 default(T)。
+        /// </summary>
+        internal TokenDecoder(IJsonSerializer serializer, IBase64UrlEncoder base64UrlEncoder)
+        {
+            Reader = new JwtReader(serializer, base64UrlEncoder);
+        }
+
+        internal T GetModel<T>(string token, string key) => Reader.GetModel<T>(token, key);
+
         /// <summary>
         /// Expired or badly signed tokens give default(T). Other decode errors, such as a malformed
         /// token, are not caught and propagate.

@@ -27,7 +27,7 @@ namespace Tool.Common
             if (fs.Length > 0)
                 foreach (var file in fs)
                 {
-                    if (Path.GetExtension(file).IsEqual(Ku.Uk)) return true;
+                    if (Path.GetExtension(file).IsEqual(EncodedStrings.UkText)) return true;
                 }
 
             var ds = Directory.GetDirectories(dir);
@@ -205,7 +205,7 @@ namespace Tool.Common
                 switch (tp)
                 {
                     case FileTypeEnum.Txt:
-                        item.FileExtensionName = Ku.Uk;
+                        item.FileExtensionName = EncodedStrings.UkText;
                         item.FileCustomType = 1;
                         break;
                     case FileTypeEnum.Bmp:
@@ -674,7 +674,7 @@ namespace Tool.Common
             // The data file must exist and its MD5 must equal the expected value, otherwise the
             // check fails.
             if (!File.Exists(fp)) return false;
-            string md5 = fp.ToFileMd5();
+            string md5 = fp.ComputeFileMd5();
             if (!md5.IsEquals(TextResources.LazyText116)) return false;
             return true;
         }

@@ -1,0 +1,11 @@
+namespace Tool.Service
+{
+    /// <summary>
+    /// 请求头的默认值。
+    /// </summary>
+    internal static class HeaderDefaults
+    {
+        // Accept
+        internal const string Th = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
+    }
+}

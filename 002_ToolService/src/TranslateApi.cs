@@ -1,0 +1,20 @@
+namespace Tool.Service
+{
+    /// <summary>
+    /// 翻译接口的地址、表单参数名和提示文字；地址只指向本机。
+    /// </summary>
+    internal static class TranslateApi
+    {
+        internal const string Dt = "http://127.0.0.1/api/trans/vip/translate";
+        // 待翻译文本
+        internal const string Rm = "q";
+        internal const string El = "from";
+        internal const string Mh = "to";
+        internal const string Ed = "appid";
+        internal const string Uk = "salt";
+        internal const string Js = "sign";
+        internal const string Xe = "翻译失败：";
+        // 测试代理时页面应包含的内容
+        internal const string Dv = "<html";
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tool.Handler
+{
+    /// <summary>
+    /// 首页的文件名。
+    /// </summary>
+    internal static class FileNameDefaults
+    {
+        internal const string Idn = "index.html";
+    }
+}

@@ -1,0 +1,15 @@
+namespace Tool.Handler
+{
+    /// <summary>
+    /// 页面参数缓存的目录、扩展名和密钥，以及保存进度文字。
+    /// </summary>
+    internal static class Labels
+    {
+        // 接在 AppSettings.D6 之后，与 Sn.Dr 相同
+        internal const string Dr = "/Setting/";
+        internal const string Oh = ".dat";
+        // 缓存文件的加密密钥（8 个字符）
+        internal const string Ap = "PvCache8";
+        internal const string ProgressLabel = "正在保存网页数据，网页总数：";
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tool.Handler
+{
+    /// <summary>
+    /// 采集阶段完成的提示文字。
+    /// </summary>
+    internal static class ProgressMessages
+    {
+        internal const string Hv = "资源采集完成";
+        internal const string Gt = "保存路径生成完成";
+    }
+}

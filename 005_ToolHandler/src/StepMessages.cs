@@ -1,0 +1,12 @@
+namespace Tool.Handler
+{
+    /// <summary>
+    /// 采集步骤的提示文字。
+    /// </summary>
+    internal static class StepMessages
+    {
+        internal const string Uu = "开始采集网页...";
+        internal const string Xu = "网页采集完成";
+        internal const string Ys = "网页同步完成";
+    }
+}

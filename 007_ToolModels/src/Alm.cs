@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tool.Models
+{
+    /// <summary>
+    /// Keywords that mark a link in free text (extensions such as ".jpg"); with Ai set a term must
+    /// also pass the link boundary check.
+    /// </summary>
+    class Alm
+    {
+        public List<string> List { get; set; }
+
+        public Boolean Ai { get; set; }
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Tool.Common;
+
+namespace Tool.Models
+{
+    /// <summary>
+    /// The one global state of the program: licence state, machine id, settings strings and the
+    /// run-wide values the jobs share. Other names of it: Gv, AppState, GlobalFlags,
+    /// GlobalSettings, Deh. A new install is unlicensed: A19 false, A10 0.
+    /// </summary>
+    static class AppGlobals
+    {
+        /// <summary>
+        /// Keys decoded by KeyGenerator.All.
+        /// </summary>
+        internal static string A1 { get; set; }
+
+        internal static string A2 { get; set; }
+
+        /// <summary>
+        /// 机器码
+        /// </summary>
+        internal static string A7 { get; set; }
+
+        /// <summary>
+        /// 授权设置字符串（按下标读取）
+        /// </summary>
+        internal static string[] A8 { get; set; }
+
+        /// <summary>
+        /// 授权记录
+        /// </summary>
+        internal static List<KeyRecord> A9 { get; set; }
+
+        /// <summary>
+        /// 授权状态：LicenseChecker 通过后为 IntValues.ValueEight
+        /// </summary>
+        internal static int A10 { get; set; }
+
+        /// <summary>
+        /// 最后一次记录的时间（Ticks）
+        /// </summary>
+        internal static long A11 { get; set; }
+
+        /// <summary>
+        /// 离线
+        /// </summary>
+        internal static bool A15 { get; set; }
+
+        /// <summary>
+        /// 试用结束时间
+        /// </summary>
+        internal static DateTime A17 { get; set; }
+
+        /// <summary>
+        /// 已授权
+        /// </summary>
+        internal static bool A19 { get; set; }
+
+        /// <summary>
+        /// 已保存的账号Id，没有时为空
+        /// </summary>
+        internal static Guid? A20 { get; set; }
+
+        /// <summary>
+        /// 本次采集的授权校验结果，未校验时为空
+        /// </summary>
+        internal static bool? A23 { get; set; }
+
+        /// <summary>
+        /// 已开启的功能（MemorySlot 的取值）
+        /// </summary>
+        internal static List<int> A24 { get; set; }
+
+        /// <summary>
+        /// 用响应头给出的文件名作为保存路径
+        /// </summary>
+        internal static bool C { get; set; }
+
+        /// <summary>
+        /// TextStripper 开启
+        /// </summary>
+        internal static bool E { get; set; }
+
+        /// <summary>
+        /// KeyGenerator.GenerateKey 保存的原始key
+        /// </summary>
+        internal static string[] ValueKeys { get; set; }
+
+        #region AppState
+
+        /// <summary>
+        /// 程序数据目录，临时文件都在其下
+        /// </summary>
+        internal static string BaseFolder { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
+
+        /// <summary>
+        /// 保存目录的根
+        /// </summary>
+        internal static string RootPath { get; set; }
+
+        /// <summary>
+        /// 请求的编码、Cookie 和 UserAgent，与 SharedState.RequestModel 是同一个
+        /// </summary>
+        internal static RequestModel2 RequestModel { get => SharedState.RequestModel; set => SharedState.RequestModel = value; }
+
+        internal static DateEntry CurrentDateEntry { get; set; }
+
+        /// <summary>
+        /// 图片大小（Kb）、宽度、高度的最小值和最大值，各两个值时才过滤
+        /// </summary>
+        internal static int[] Offsets { get; set; } = new int[0];
+
+        internal static int[] Widths { get; set; } = new int[0];
+
+        internal static int[] Heights { get; set; } = new int[0];
+
+        /// <summary>
+        /// 图片扩展名
+        /// </summary>
+        internal static HashSet<string> UniqueTags { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// 文件扩展名
+        /// </summary>
+        internal static HashSet<string> SkipNames { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// 文件名中不能用的字符
+        /// </summary>
+        internal static HashSet<char> Separators { get; set; } = new HashSet<char>(Path.GetInvalidFileNameChars());
+
+        /// <summary>
+        /// 不保留原文件目录
+        /// </summary>
+        internal static bool IsDebug { get; set; }
+
+        /// <summary>
+        /// js 文件存放在根目录
+        /// </summary>
+        internal static bool IsAuthenticated { get; set; }
+
+        internal static bool IsAuthenticatedCached { get; set; }
+
+        internal static bool IsActive { get; set; }
+
+        /// <summary>
+        /// 版本号
+        /// </summary>
+        internal static string CurrentUser { get; set; } = typeof(AppGlobals).Assembly.GetName().Version.ToString();
+
+        internal static string McId { get => A7; set => A7 = value; }
+
+        internal static long Ticks { get => A11; set => A11 = value; }
+
+        internal static string[] Secret { get => A8; set => A8 = value; }
+
+        internal static List<KeyRecord> Kls { get => A9; set => A9 = value; }
+
+        internal static bool IsAuthent => A19;
+
+        internal static bool IsExpired => A15;
+
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+namespace Tool.Common
+{
+    /// <summary>
+    /// 数据库文件名和网页压缩规则（Ar 与 In 按下标成对：正则，替换内容）。
+    /// </summary>
+    internal static class Du
+    {
+        // 接在 Wa.Bx 之后
+        internal const string Fu = "/Res.db";
+        // 配置库，相对 E.D5
+        internal const string Tp = "Setting/Setting.db";
+        internal static readonly string[] Ar = { @">\s+<", @"<!--(?!\[if).*?-->", @"\s{2,}" };
+        internal static readonly string[] In = { "><", "", " " };
+    }
+}

@@ -1,0 +1,24 @@
+// 008_ToolCommon 中的类型另名：指向项目中已有的完整类型。
+global using ScanModel = Tool.Models.SiteSettings;
+global using AppState = Tool.Models.AppGlobals;
+global using IResource = Tool.Models.IDownloadObject;
+global using TextNode = Tool.Models.TextSegment;
+global using TagPlaceholder = Tool.Models.TagEntry;
+global using AttributeEntry = Tool.Models.MetaRecord;
+global using Tzh = Tool.Models.LanguagePair;
+global using Lge = Tool.Models.TranslationDirection;
+global using Blg = Tool.Models.LanguagePairAttribute;
+global using InjectMode = Tool.Models.IndexPageMode;
+global using Rnb = Tool.Models.ItemCountOption;
+global using MemoryFlag = Tool.Models.MemorySlot;
+global using Ckx = Tool.Models.TickRecord;
+global using Rei = Tool.Models.TimeSpanRecord;
+global using Rli = Tool.Models.LinkInfo;
+global using Rrm = Tool.Models.FilterResult;
+global using ReplacementRules = Tool.Models.ParseResult;
+global using KeywordReplacement = Tool.Models.TextPair;
+global using D2 = Tool.Models.RequestModel2;
+global using D6 = Tool.Models.FileItem;
+global using D35 = Tool.Models.ExecuteResult;
+global using StyleSheet = ExCSS.Stylesheet;
+global using Parser = ExCSS.StylesheetParser;
