@@ -14,11 +14,15 @@ namespace Tool.MainForm
 {
     /// <summary>
     /// Wires one input page: its button state, tip text, saved input and Enter key, all driven from
-    /// one Nm.
+    /// one WizardStep.
     /// </summary>
     static class Btn
     {
-        public static void SetBtnInputModel(Nm model)
+        internal static void A(WizardStep model) => SetBtnInputModel(model);
+
+        internal static void Bind(WizardStep model) => SetBtnInputModel(model);
+
+        public static void SetBtnInputModel(WizardStep model)
         {
             // Moving the mouse over the page puts the cursor straight into the input box.
             model.Uc.MouseEnter += (object a, EventArgs b) => { model.Tbx.Focus(); }; ;
@@ -34,7 +38,7 @@ namespace Tool.MainForm
             // gives the sign-in button, otherwise Next as well.
             bgw.RunWorkerCompleted += (object a, RunWorkerCompletedEventArgs b) =>
             {
-                Nm m = (Nm)b.Result;
+                WizardStep m = (WizardStep)b.Result;
                 bool isLogin = Gv.A16;
                 bool isVerified = Gv.A10 == Ns.I;
 
@@ -57,7 +61,7 @@ namespace Tool.MainForm
             };
             bgw.DoWork += (object a, DoWorkEventArgs b) =>
             {
-                Nm m = (Nm)b.Argument;
+                WizardStep m = (WizardStep)b.Argument;
 
                 // Blocks this worker thread, not the UI, until the startup tasks in Gv.A12 have
                 // finished, so the flags read on completion are settled.
@@ -70,13 +74,13 @@ namespace Tool.MainForm
                 if (m.DownloadLicense != null)
                     bgw.ReportProgress(50, m);
  
-                // Hands the same Nm back so the completion handler can cast b.Result.
+                // Hands the same WizardStep back so the completion handler can cast b.Result.
                 b.Result = b.Argument;
 
             };
             bgw.ProgressChanged += (object a, ProgressChangedEventArgs b) =>
             {
-                Nm m = (Nm)b.UserState;
+                WizardStep m = (WizardStep)b.UserState;
                 if (b.ProgressPercentage == 10)
                 {
                     if (m.Lbl != null)
@@ -95,13 +99,13 @@ namespace Tool.MainForm
             bgw.RunWorkerAsync(model);
         }
 
-        private static  void SetBtn_Next(Nm m)
+        private static  void SetBtn_Next(WizardStep m)
         {
             SetBtn_Next_Cs(m);
             InputTbxCsEnter(m);
         }
 
-        private static void SetBtn_Login(Nm m)
+        private static void SetBtn_Login(WizardStep m)
         {
             m.Btn.Text = Gv.A18;
             m.Btn.Enabled = true;
@@ -112,12 +116,12 @@ namespace Tool.MainForm
             Oet.Of(m.Uc, new Ugd(true));
         }
 
-        private static  void SetBtn_WaitSubscribe(Nm m)
+        private static  void SetBtn_WaitSubscribe(WizardStep m)
         {
             SetBtn_Next(m);
         }
 
-        private static void SetBtn_Next_Cs(Nm m)
+        private static void SetBtn_Next_Cs(WizardStep m)
         {
             m.Btn.Image = Resources.next;
             m.Btn.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -135,7 +139,7 @@ namespace Tool.MainForm
         /// Validates by page type, then saves the input only when m.Next reports success, so a
         /// failed step never overwrites the saved text.
         /// </summary>
-        private static void NextBtn(Nm m)
+        private static void NextBtn(WizardStep m)
         {
             // Single-address pages; the next branch covers pages taking one address per line, and
             // any other page skips validation.
@@ -154,7 +158,7 @@ namespace Tool.MainForm
                 SaveTxtWhenNext(m);
         }
 
-        private static bool Validate_Plainurl_Cs(Nm m)
+        private static bool Validate_Plainurl_Cs(WizardStep m)
         {
             var url = m.Tbx.Text.Trim();
             if (string.IsNullOrWhiteSpace(url))
@@ -195,7 +199,7 @@ namespace Tool.MainForm
 
             return true;
         }
-        private static bool Validate_Multiline_Cs(Nm m)
+        private static bool Validate_Multiline_Cs(WizardStep m)
         {
 
             if (string.IsNullOrWhiteSpace(m.Tbx.Text.Trim()))
@@ -258,7 +262,7 @@ namespace Tool.MainForm
 
         }
 
-        internal static void InputTbxCsEnter(Nm m)
+        internal static void InputTbxCsEnter(WizardStep m)
         {
             // Multi-line boxes need Enter for new lines, so only single-line boxes treat it as
             // Next.
@@ -279,14 +283,14 @@ namespace Tool.MainForm
         /// One save file per page, named from the MD5 of the control name, so pages with different
         /// names keep separate input.
         /// </summary>
-        private static string GetTextWhenNextSaveTxt(Nm m)
+        private static string GetTextWhenNextSaveTxt(WizardStep m)
         {
             var p = E.D6 + Sn.Dr + Nz.Ow + m.Uc.Name.ToMd5() + Nz.Io;
             p.CreateDirByFilePath();
             return p;
         }
 
-        private static void SetClearBtn(Nm m)
+        private static void SetClearBtn(WizardStep m)
         {
             // Clear handler is attached first so it works even when no saved text exists.
             var td = GetTextWhenNextSaveTxt(m);
@@ -315,13 +319,13 @@ namespace Tool.MainForm
             m.Tbx.Text = old.Trim();
             if (m.Clear != null) m.Clear.Visible = true;
         }
-        private static void SaveTxtWhenNext(Nm m)
+        private static void SaveTxtWhenNext(WizardStep m)
         {
             var td = GetTextWhenNextSaveTxt(m);
             System.IO.File.WriteAllText(td, m.Tbx.Text.Trim(), System.Text.Encoding.UTF8);
         }
 
-        private static  void Tip(Nm m)
+        private static  void Tip(WizardStep m)
         {
             if (m.Uc is Smn || m.Uc is Sig || m.Uc is Sul || m.Uc is Sdl)
             {

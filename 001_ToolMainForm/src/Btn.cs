@@ -7,12 +7,12 @@ namespace Tool.MainForm
 	/// 仅仅是不显示焦点虚线框
 	/// </summary>
 	[ToolboxItem(true)]
-	class Btn : Button
+	class NoFocusButton : Button
 	{
 		/// <summary>
 		/// This behaves like a normal Button, except that no focus rectangle is drawn.
 		/// </summary>
-		public Btn() : base()
+		public NoFocusButton() : base()
 		{
 
 		}

@@ -108,7 +108,7 @@ internal class Ceu
             {
                 // Restores the preset by matching the saved control name, so renaming a radio
                 // button breaks reloading saved rows.
-                if (c is RadioButton cc && cc.Name.IsEquals(pn1.Name))
+                if (c is RadioButton cc && cc.Name.IsEqual(pn1.Name))
                 {
                     cc.Checked = true;
                     break;

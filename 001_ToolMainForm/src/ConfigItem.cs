@@ -1,14 +1,9 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 
 namespace Tool.MainForm

@@ -1,12 +1,7 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 
 namespace Tool.MainForm
@@ -41,5 +36,11 @@ namespace Tool.MainForm
         public TextBox InputBox { get; set; }
         public ComboBox ChoiceBox { get; set; }
         public NumericUpDown NumberBox { get; set; }
+
+        // Stg（Rcm）读的名字
+        public bool Ok { get => Succeeded; set => Succeeded = value; }
+        public TextBox Tbx { get => InputBox; set => InputBox = value; }
+        public ComboBox Cbx { get => ChoiceBox; set => ChoiceBox = value; }
+        public NumericUpDown Nud { get => NumberBox; set => NumberBox = value; }
     }
 }

@@ -1,14 +1,9 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System;
 using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 
 namespace Tool.MainForm
@@ -79,5 +74,18 @@ namespace Tool.MainForm
         public Button BtnAu { get; set; }
         public ProgressBar MainProgress { get; set; }
         public ProgressBar SubProgress { get; set; }
+
+        // DownloadSession（Stu）读取的名称
+        public TextBox Pn => this.PageNumber;
+        public ComboBox Cds => this.CdsChoice;
+        public ComboBox St => this.SortType;
+        public ComboBox Ft => this.FileType;
+        public ComboBox To => this.ToChoice;
+        public ComboBox Bat => this.BatchMode;
+        public CheckBox Dbg => this.DebugMode;
+        public ProgressBar Pgb1 => this.MainProgress;
+        public ProgressBar Pgb2 => this.SubProgress;
+        public Func<UserControl> Ebb => this.BackControl;
+        public Action Edl => this.OnDownload;
     }
 }

@@ -14,7 +14,7 @@ namespace Tool.MainForm
     [ToolboxItem(false)]
     internal class DeadLinkPanel : UserControl
     {
-        private const DownloadMode Dt = DownloadMode.DeadLink;
+        private const DownloadMode Dt = DownloadMode.CheckDeadLinks;
 
         private IContainer components;
         private GroupBox groupBox1;
@@ -308,7 +308,7 @@ namespace Tool.MainForm
             }
 
             // Runs on both success and failure.
-            CleanupRunner.A(ProcessLauncher.Ps);
+            StartupCheck.ProcessSelectedFile(ProcessLauncher.Ps);
 
             CompletionHandler.Act();
         }

@@ -19,7 +19,7 @@ namespace Tool.MainForm
     [ToolboxItem(false)]
     partial class DownloadPanel : UserControl
     {
-        private const DownloadMode Dt = DownloadMode.Batch;
+        private const DownloadMode Dt = DownloadMode.BatchFileDownload;
 
 
         #region 事件
@@ -240,7 +240,7 @@ namespace Tool.MainForm
             Tm.Stop();
             // Stored results are read and removed, so each summary covers only this run.
             var ct = DaRes.GetListAndDelete().OrderBy(p => p.CreateDate).ToList();
-            txtMsg.Text = ConfigFactory.Tm(ResultFileNames.Ks, ct, ProcessLauncher.Ps);
+            txtMsg.Text = WebResourceHelper.BuildResultSummary(ResultFileNames.Ks, ct, ProcessLauncher.Ps);
             CompletionHandler.Act();
         }
 

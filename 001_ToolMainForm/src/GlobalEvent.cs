@@ -55,6 +55,8 @@ namespace Tool.MainForm
         }
 
         internal static HookHandlers Handlers { get => Instance; }
+
+        internal static HookHandlers A => Instance;
     }
 
     /// <summary>
@@ -63,5 +65,7 @@ namespace Tool.MainForm
     internal class HookHandlers
     {
         public List<Func<int, int, bool>> Callbacks { get; set; }
+
+        public List<Func<int, int, bool>> Mc { get => this.Callbacks; set => this.Callbacks = value; }
     }
 }

@@ -1,15 +1,10 @@
-using Handler.Common;
-using DwrUi.Common;
 using DwrUi.Forms;
-using Service;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 using Tool.Models;
 
@@ -30,6 +25,9 @@ namespace Tool.MainForm
         /// 弹窗窗口按钮集合
         /// </summary>
         public List<FormMenuEntry> FormMenus { get; set; }
+
+        public List<ToolMenuEntry> Mms { get => this.MainMenus; set => this.MainMenus = value; }
+        public List<FormMenuEntry> Fms { get => this.FormMenus; set => this.FormMenus = value; }
     }
     /// <summary>
     /// 主窗体页菜单
@@ -54,6 +52,9 @@ namespace Tool.MainForm
         public ToolStripMenuItem Item { get; set; }
 
         public DownloadMode Descriptor { get; set; }
+
+        public DownloadMode Dte => this.Descriptor;
+        public Func<UserControl> Uc => this.PanelFactory;
     }
     /// <summary>
     /// 主窗体弹出窗口菜单

@@ -20,19 +20,19 @@ namespace Tool.MainForm
         /// </summary>
         internal static Mf Load(Mfm self)
         {
-            var ms = new List<Mm>();
-            ms.Add(new Mm(self.menuSiteAll, Dte.SiteAll, () => new Smn()));
-            ms.Add(new Mm(self.menuPageBatch, Dte.PageBatch, () => new Pbh()));
-            ms.Add(new Mm(self.menuSiteBatch, Dte.SiteBatch, () => new Sbt()));
-            ms.Add(new Mm(self.menuSiteImage, Dte.SiteImage, () => new Sig()));
-            ms.Add(new Mm(self.diGenerateLink, Dte.GenerateLink, () => new Sul()));
-            ms.Add(new Mm(self.diDealLink, Dte.DealLink, () => new Sdl()));
-            ms.Add(new Mm(self.diExtractLink, Dte.ExtractLink, () => new Eul()));
-            ms.Add(new Mm(self.diGeneLink, Dte.GeneLink, () => new Gul()));
-            ms.Add(new Mm(self.diDownFile, Dte.DownFile, () => new Fbh()));
-            ms.Add(new Mm(self.diIntegrity, Dte.Integrity, () => new Ity()));
-            ms.Add(new Mm(self.diIncludeLink, Dte.IncludeLink, () => new Bqi()));
-            ms.Add(new Mm(self.diExtractJson, Dte.ExtractJson, () => new Jve()));
+            var ms = new List<ToolMenuEntry>();
+            ms.Add(new ToolMenuEntry(self.menuSiteAll, Dte.SiteDownload, () => new Smn()));
+            ms.Add(new ToolMenuEntry(self.menuPageBatch, Dte.BatchPageDownload, () => new Pbh()));
+            ms.Add(new ToolMenuEntry(self.menuSiteBatch, Dte.BatchSiteDownload, () => new Sbt()));
+            ms.Add(new ToolMenuEntry(self.menuSiteImage, Dte.SiteImageDownload, () => new Sig()));
+            ms.Add(new ToolMenuEntry(self.diGenerateLink, Dte.GenerateSiteUrls, () => new Sul()));
+            ms.Add(new ToolMenuEntry(self.diDealLink, Dte.CheckDeadLinks, () => new Sdl()));
+            ms.Add(new ToolMenuEntry(self.diExtractLink, Dte.ExtractFileLinks, () => new Eul()));
+            ms.Add(new ToolMenuEntry(self.diGeneLink, Dte.DownloadLinkBuilder, () => new Gul()));
+            ms.Add(new ToolMenuEntry(self.diDownFile, Dte.BatchFileDownload, () => new Fbh()));
+            ms.Add(new ToolMenuEntry(self.diIntegrity, Dte.GenerateVerifyCode, () => new Ity()));
+            ms.Add(new ToolMenuEntry(self.diIncludeLink, Dte.ExportBaiduUrls, () => new Bqi()));
+            ms.Add(new ToolMenuEntry(self.diExtractJson, Dte.ExtractFileJson, () => new Jve()));
 
             // Menu items that open a form rather than a page.
             var fms = new List<Fm>();

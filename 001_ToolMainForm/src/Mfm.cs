@@ -28,11 +28,11 @@ namespace Tool.MainForm
             this.InitializeComponent();
             // Def runs before Event, so the saved mode is restored before the menu handlers are
             // attached.
-            var my = Cgf.Gm(this);
+            var my = MfForm.Load(this);
             this.Def(my);
             this.Event(my);
             // The progress window is created once and reused; the status-bar click toggles it
-            // between hidden and shown.
+            // between hidden and shown, so it is only hidden (not disposed) when it closes.
             var download = new Dtn
             {
                 ShowInTaskbar = false
@@ -45,7 +45,7 @@ namespace Tool.MainForm
                 }
                 else
                 {
-                    Oet.Of(this, download);
+                    Oet.Of(this, download, null, false);
                 }
             };
             Oet.Tip(this.tsslSpeed, "点击打开进度窗口");
@@ -55,7 +55,7 @@ namespace Tool.MainForm
             this.Tip();
         }
 
-        private void Cm(Mm mm)
+        private void Cm(ToolMenuEntry mm)
         {
             // While a download is running, switching modes is refused so the active control is not
             // removed from the panel mid-task.

@@ -1,6 +1,3 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -8,11 +5,8 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 using Tool.Models;
-using Common;
 using DwrUtility;
 
 namespace Tool.MainForm

@@ -245,7 +245,7 @@ namespace Tool.MainForm
         /// <param name="tip"></param>
         internal static void SelCtl(this ComboBox cbx, TextBox tbx, Label lbl, Label tip)
         {
-            Opl.A(cbx, tbx, lbl, tip);
+            Cbx.SetCbxInput(cbx, tbx, lbl, tip);
         }
 
         #endregion
@@ -325,7 +325,7 @@ namespace Tool.MainForm
         /// <param name="form"></param>
         /// <param name="msg"></param>
         /// <param name="time"></param>
-        internal static void Message<T>(this T form, string msg, int time) where T : Form
+        internal static void Message<T>(this T form, string msg, int time = 2000) where T : Form
         {
             Tf(form, msg, time, Color.FromArgb(245, 108, 108));
         }
@@ -762,6 +762,14 @@ namespace Tool.MainForm
             if (keyData != Keys.Escape) return false;
             form.Close();
             return true;
+        }
+
+        /// <summary>
+        /// 官网链接带上软件版本号
+        /// </summary>
+        internal static string AsAgu(this string url)
+        {
+            return url + (url.Contains("?") ? "&" : "?") + "v=" + AppGlobals.CurrentUser;
         }
 
         internal static void SelectFolder(this TextBox txt)

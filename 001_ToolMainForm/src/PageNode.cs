@@ -1,13 +1,8 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 
 namespace Tool.MainForm
@@ -19,6 +14,7 @@ namespace Tool.MainForm
     {
         public IUserControl OptionPanel { get; set; }
         public string Name { get; set; }
+        public IUserControl Uc { get => this.OptionPanel; set => this.OptionPanel = value; }
         public string Text { get; set; }
         /// <summary>
         /// Childs is null until assigned, so code walking the tree must allow for that on leaves.

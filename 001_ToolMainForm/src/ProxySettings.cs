@@ -1,12 +1,7 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 
 namespace Tool.MainForm

@@ -1,5 +1,4 @@
 using DwrUtility;
-using Service;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -98,7 +97,7 @@ namespace Tool.MainForm
         /// </summary>
         private static ConfigItem Check(ComboBox cbx, TextBox tbx)
         {
-            var a = DwrUtility.ObjectExt.ToInt(cbx.SelectedValue.ToString());
+            var a = cbx.SelectedValue.ToString().ToInt();
             var mv = tbx.Text.Trim();
 
             if (a == FlagValues.Sv)

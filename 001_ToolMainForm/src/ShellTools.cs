@@ -33,6 +33,10 @@ namespace Tool.MainForm
 
         }
 
+        internal static void Ps(string u) => OpenUrl(u);
+
+        internal static bool Stp(out string path) => SelTxt(out path);
+
         internal static bool ClipboardSetText(string txt)
         {
             bool ok = true;

@@ -12,7 +12,7 @@ using Tool.Common;
 using Tool.Handler;
 using DwrUi.Forms;
 using Tool.Models;
-using Model = Tool.Models.AppState;
+using Model = Tool.Models.AppGlobals;
 
 namespace Tool.MainForm
 {
@@ -22,7 +22,7 @@ namespace Tool.MainForm
         /// <summary>
         /// Rd, Gd and BackgroundRunner.R all receive this same mode.
         /// </summary>
-        private const DownloadMode Dt = DownloadMode.DownSite;
+        private const DownloadMode Dt = DownloadMode.SiteDownload;
         private IContainer components;
         private GroupBox groupBox1;
         private Label label1;
@@ -93,8 +93,8 @@ namespace Tool.MainForm
                 // The fixed indexes below depend on this order by Id, so the list must be sorted
                 // before any index is read.
                 List<SiteRecord> kls = AppState.Kls.OrderBy(p => p.Id.ToSqlGuid()).ToList();
-                string token = kls[IndexConstants.T].Token;
-                string key = secret[IndexConstants.Secret + IndexConstants.Key] + kls[IndexConstants.O].No;
+                string token = kls[IndexConstants.T].A;
+                string key = secret[IndexConstants.Secret + IndexConstants.Key] + kls[IndexConstants.O].B;
                 TokenDecoder jwt = new TokenDecoder(new JsonNetSerializer(), new Base64UrlEncoder());
                 LicenseToken cx = jwt.GetModel<LicenseToken>(token, key);
                 // The licence is accepted only if the token names this machine and its end is
@@ -329,7 +329,7 @@ namespace Tool.MainForm
                 string dirPath =SaveLocation.GetSaveDirPath();
                 if (Directory.Exists(dirPath))
                 {
-                    if (ConfigFactory.Hh(dirPath))
+                    if (WebResourceHelper.DirectoryContainsExtension(dirPath))
                     {
                         txtMsg.Text = msgAry[0] + Environment.NewLine + msgAry[1] + dirPath;
                         ProcessLauncher.Ps(dirPath);
@@ -355,7 +355,7 @@ namespace Tool.MainForm
             }
 
             // These run on every completion path.
-            CleanupRunner.A(ProcessLauncher.Ps);
+            StartupCheck.ProcessSelectedFile(ProcessLauncher.Ps);
             CompletionHandler.Act();
         }
 

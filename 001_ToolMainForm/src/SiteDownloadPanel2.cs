@@ -84,7 +84,7 @@ namespace Tool.MainForm
 
 		private Button btnFoeld;
 
-		private const DownloadMode Dt = DownloadMode.Ssu;
+		private const DownloadMode Dt = DownloadMode.GenerateSiteUrls;
 
 		private static ElapsedTimer Tm
 		{
@@ -135,7 +135,7 @@ namespace Tool.MainForm
 			}
 			tbUrl.Text = url;
 			Flag = false;
-			DownloadSession.Rd(DownloadMode.Ssu, new CrawlSettingsPanel(this, tbUrl)
+			DownloadSession.Rd(DownloadMode.GenerateSiteUrls, new CrawlSettingsPanel(this, tbUrl)
 			{
 				BtnBack = bntBack,
 				BackControl = () => new UrlEntryPanel(),
@@ -276,7 +276,7 @@ namespace Tool.MainForm
 					Logger.Log(LogMessages.Wb, ex);
 				}
 				CrawlWorker.Pl(crawlRequest);
-			}, e, DownloadMode.Ssu);
+			}, e, DownloadMode.GenerateSiteUrls);
 		}
 
 		private void Bgw_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -329,13 +329,13 @@ namespace Tool.MainForm
 			{
 				txtMsg.Text = UiMessages2.Ep;
 			}
-			CleanupRunner.A(ProcessLauncher.Ps);
+			StartupCheck.ProcessSelectedFile(ProcessLauncher.Ps);
 			CompletionHandler.Act();
 		}
 
 		private CrawlRequest Gst()
 		{
-			return DownloadSession.Gd(DownloadMode.Ssu, new CrawlSettingsPanel(this, tbUrl)
+			return DownloadSession.Gd(DownloadMode.GenerateSiteUrls, new CrawlSettingsPanel(this, tbUrl)
 			{
 				Domain = tbDomain,
 				Include = tbInclude,

@@ -26,7 +26,7 @@ namespace Tool.MainForm
 
             ControlBinder.Bind(new WizardStep
             {
-                Descriptor = DownloadMode.整站图片,
+                Descriptor = DownloadMode.SiteImageDownload,
                 Panel = this,
                 Btn = this.btnStart,
                 Next = () =>

@@ -19,7 +19,7 @@ namespace Tool.MainForm
         /// The same mode value keys the panel setup, the settings read and the background run, so
         /// all three must use this one constant.
         /// </summary>
-        private const DownloadMode Dt = DownloadMode.IMG;
+        private const DownloadMode Dt = DownloadMode.SiteImageDownload;
 
         private IContainer components;
         private GroupBox groupBox1;
@@ -310,7 +310,7 @@ namespace Tool.MainForm
             {
                 this.txtMsg.Text = UiMessages2.Ep;
             }
-            CleanupRunner.A(ProcessLauncher.Ps);
+            StartupCheck.ProcessSelectedFile(ProcessLauncher.Ps);
             CompletionHandler.Act();
         }
 

@@ -44,15 +44,15 @@ namespace Tool.MainForm
             {
                 if (m.Urls is RichTextBox richTextBox)
                 {
-                    if (dte == Dte.Sd)
+                    if (dte == Dte.BatchPageDownload)
                     {
                         richTextBox.Tip(Nz.Zt + Qk.He);
                     }
-                    else if (dte == Dte.Dm)
+                    else if (dte == Dte.BatchFileDownload)
                     {
                         richTextBox.Tip(Ea.Pp);
                     }
-                    else if (dte == Dte.Ma)
+                    else if (dte == Dte.BatchSiteDownload)
                     {
                         richTextBox.Tip(Nz.Zt + Qk.Ar);
                     }
@@ -113,7 +113,7 @@ namespace Tool.MainForm
                     // With no saved domain, the first non-blank URL line gives one. For multiline
                     // input with only blank lines, url is null and the field stays empty.
                     var url = m.Urls.Multiline ? m.Urls.Lines.FirstOrDefault(p => !p.IsWhiteSpace()) : m.Urls.Text.Trim();
-                    if (url != null) m.Domain.Text = Ind.C.A13 ? Cms.Ghs(url) : url.ToUri().Host;
+                    if (url != null) m.Domain.Text = Ind.C.A13 ? WebResourceHelper.GetDomainName(url) : url.ToUri().Host;
                 }
             }
             if (m.Include != null)
@@ -170,11 +170,11 @@ namespace Tool.MainForm
                 else if (Gv.A19)
                 {
                     var t = Ind.C?.A12;
-                    if (!t.IsWhiteSpace() && t.Grh(out var hds, out _))
+                    if (!t.IsWhiteSpace() && t.TryParseHeaders(out var hds, out _))
                     {
                         // Find on a list of key/value pairs returns a default pair when no Cookie
                         // header exists, so the cookie box can be set to null here.
-                        var hds1 = hds.Find(p => p.Key.IsEquals("Cookie"));
+                        var hds1 = hds.Find(p => p.Key.IsEqual("Cookie"));
                         m.Cookie.Text = hds1.Value;
                     }
                 }
@@ -196,7 +196,7 @@ namespace Tool.MainForm
                             var index = m.Simulation.Items.Count - 1;
                             for (var i = 0; i < m.Simulation.Items.Count; i++)
                             {
-                                if (((Ci) m.Simulation.Items[i]).RealValue.IsEquals(text))
+                                if (((Ci) m.Simulation.Items[i]).RealValue.IsEqual(text))
                                 {
                                     index = i;
                                     break;
@@ -229,9 +229,9 @@ namespace Tool.MainForm
                 else if (Gv.A19)
                 {
                     var t = Ind.C?.A12;
-                    if (!t.IsWhiteSpace() && t.Grh(out var hds, out _))
+                    if (!t.IsWhiteSpace() && t.TryParseHeaders(out var hds, out _))
                     {
-                        var hds1 = hds.Find(p => p.Key.IsEquals("User-Agent"));
+                        var hds1 = hds.Find(p => p.Key.IsEqual("User-Agent"));
                         if (hds1.Value != null) m.UserAgent.Text = hds1.Value;
                     }
                 }
@@ -432,7 +432,7 @@ namespace Tool.MainForm
                 var invoke = new Action<string>(ph =>
                 {
                     if (!Gv.A19) return;
-                    var list = ph.Rtl();
+                    var list = TextFileReader.Rtl(ph);
                     m.BtnAu.Text = string.Format(Tz.Sb, list.Count);
                     m.BtnAu.Tag = new KeyValue<string, List<string>>(ph, list);
                 });
@@ -496,7 +496,7 @@ namespace Tool.MainForm
             if (m.Domain != null)
             {
                 ds.Domain = string.IsNullOrWhiteSpace(m.Domain.Text)
-                    ? Cms.Ghs(ds.Url.First())
+                    ? WebResourceHelper.GetDomainName(ds.Url.First())
                     : m.Domain.Text.Trim();
             }
 
@@ -537,7 +537,7 @@ namespace Tool.MainForm
             var key = Key(m.Urls, dte);
             R1.A1(ds, key);
 
-            return ds.GetSetting(dte);
+            return CrawlWorkflow.GetSetting(ds, (CrawlMode)dte);
         }
 
         /// <summary>

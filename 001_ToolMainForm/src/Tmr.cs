@@ -20,7 +20,7 @@ namespace Tool.MainForm
                 // time elapsed since construction.
                 var start = (DateTime)((Timer)a).Tag;
                 var end = DateTime.Now;
-                lbl.Text = Cms.Ts(start, end);
+                lbl.Text = WebResourceHelper.FormatElapsedTime(start, end);
             };
             Tm.Tag = DateTime.Now;
             Tm.Interval = 200;

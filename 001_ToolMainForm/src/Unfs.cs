@@ -115,7 +115,7 @@ namespace Tool.MainForm
         {
             if (item == null) return null;
             // Each page control is registered once per name, even when several nodes share it.
-            if (item.Uc != null && !ucs.Exists(p => p.Name.IsEquals(item.Name)))
+            if (item.Uc != null && !ucs.Exists(p => p.Name.IsEqual(item.Name)))
             {
                 ucs.Add(item.Uc);
             }

@@ -28,7 +28,7 @@ namespace Tool.MainForm
 			InitializeComponent();
 			ControlBinder.A(new WizardStep
 			{
-				Descriptor = DownloadMode.Ssu,
+				Descriptor = DownloadMode.GenerateSiteUrls,
 				Panel = this,
 				Btn = btnStart,
 				Next = delegate

@@ -19,7 +19,7 @@ namespace Tool.MainForm
 
             ControlBinder.A(new WizardStep()
             {
-                Descriptor = DownloadMode.Batch,
+                Descriptor = DownloadMode.BatchFileDownload,
                 Panel = this,
                 Btn = btnStart,
                 Next = () =>

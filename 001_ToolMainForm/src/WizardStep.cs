@@ -1,13 +1,8 @@
-using Handler.Common;
-using DwrUi.Common;
-using Service;
 using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
-using Utility;
-using Models;
 using Tool.Handler;
 using Tool.Models;
 
@@ -49,5 +44,12 @@ namespace Tool.MainForm
         /// </summary>
         public Label StatusLabel { get; set; }
         public DownloadMode Descriptor { get; set; }
+
+        // Btn.SetBtnInputModel 读取的名称
+        public UserControl Uc => this.Panel;
+        public TextBoxBase Tbx => this.InputBox;
+        public Label Lbl => this.StatusLabel;
+        public DownloadMode Dte => this.Descriptor;
+        public Action DownloadLicense => this.Finish;
     }
 }

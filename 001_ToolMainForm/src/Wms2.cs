@@ -40,7 +40,7 @@ namespace Tool.MainForm
     /// <summary>
     /// One menu entry; the two Deconstruct overloads allow taking the factory or the page type.
     /// </summary>
-    public class Mm
+    internal class Mm
     {
 
         public void Deconstruct(out ToolStripMenuItem t, out Func<UserControl> uc)
@@ -49,7 +49,7 @@ namespace Tool.MainForm
             uc = Uc;
         }
 
-        public void Deconstruct(out ToolStripMenuItem t, out Tool.Models.Dte dt)
+        public void Deconstruct(out ToolStripMenuItem t, out Dte dt)
         {
             t = Tsmi;
             dt = Dt;
@@ -57,9 +57,9 @@ namespace Tool.MainForm
 
         public ToolStripMenuItem Tsmi { get; set; }
         public Func<UserControl> Uc { get; set; }
-        public Tool.Models.Dte Dt { get; set; }
+        public Dte Dt { get; set; }
 
-        public Mm(ToolStripMenuItem tsmi, Tool.Models.Dte dt, Func<UserControl> uc)
+        public Mm(ToolStripMenuItem tsmi, Dte dt, Func<UserControl> uc)
         {
             Tsmi = tsmi;
             Dt = dt;

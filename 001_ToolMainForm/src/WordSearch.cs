@@ -11,7 +11,7 @@ using Nz = Tool.Common.Nz;
 using Ck = Tool.Common.Ck;
 using Wa = Tool.Common.Wa;
 using Zz = Tool.Common.Zz;
-using Ku = Tool.Models.Ku;
+using Ku = Tool.Models.EncodedStrings;
 
 namespace Tool.MainForm
 {
@@ -78,7 +78,7 @@ namespace Tool.MainForm
                         // Example: Dir C:\site and file C:\site\a\b.html give /a/b.html.
                         var itemP = item.Replace(arg.Dir.TrimEndSlash(), "").Replace("\\", "/");
                         var itemU = new Uri(url + itemP);
-                        var us = arg3.Select(p => RelativeHelper.RelativePathToUrl(itemU, p)).ToList();
+                        var us = arg3.Select(p => itemU.ToAbsoluteUrl(p)).ToList();
                         urls.AddRange(us);
                     }
                     else
@@ -151,7 +151,7 @@ namespace Tool.MainForm
                 var type = new List<string>();
                 // At least one type must be ticked; the "no extension" box adds an empty
                 // extension.
-                if (m.CbxHtml.Checked) type.Add(Ku.Uk);
+                if (m.CbxHtml.Checked) type.Add(Ku.UkText);
                 if (m.CbxJs.Checked) type.Add(Ck.Nq);
                 if (m.CbxCss.Checked) type.Add(Ck.Uy);
                 if (m.CbxNo.Checked) type.Add("");

@@ -24,6 +24,11 @@ namespace Tool.Service
         }
 
         /// <summary>
+        /// Other name of Translate (005 calls it ConversionService.G).
+        /// </summary>
+        internal bool G(string text, out string msg, out string result, TranslateRequest v) => Translate(text, out msg, out result, v);
+
+        /// <summary>
         /// 只获取一次
         /// </summary>
         private static bool? Checked { get; set; }

@@ -20,6 +20,11 @@ namespace Tool.Service
             Urls = urls;
         }
 
+        // Other names used by 005 (ApiClient): Paa = PostForContent, Ga = PostForBytes.
+        internal string Paa<T>(T model) where T : class => PostForContent(model);
+
+        internal byte[] Ga<T>(T model) where T : class => PostForBytes(model);
+
         /// <summary>
         /// Returns null when every URL fails or the list is empty.
         /// </summary>

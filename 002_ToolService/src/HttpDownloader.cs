@@ -84,6 +84,18 @@ namespace Tool.Service
             return FetchPageCore(url, 0, url, report, -1);
         }
 
+        // Other names used by 005 (HttpService): FetchResponse = FetchPage, Grc = FetchModelContent,
+        // Grs = FetchModelContent with retry state (stylesheets), Grf = FetchModelRaw (other files).
+        internal static IRestResponse FetchResponse(string url, string ua, string cookie, Action<ProgressInfo> report, int times = 0, int npi = -1) => FetchPage(url, ua, cookie, report, times, npi);
+
+        internal static IRestResponse FetchResponse(string url, Action<ProgressInfo> report) => FetchPage(url, report);
+
+        internal static IRestResponse Grc<T>(T model, Action<ProgressInfo> report) where T : IDownloadItem => FetchModelContent(model, report);
+
+        internal static IRestResponse Grs<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem => FetchModelContent(model, times, report, npi);
+
+        internal static IRestResponse Grf<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem => FetchModelRaw(model, times, report, npi);
+
         /// <summary>
         /// Returns NotFound for a non-http URL or any exception, and GatewayTimeout after two
         /// timeouts.

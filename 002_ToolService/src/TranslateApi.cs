@@ -1,11 +1,12 @@
 namespace Tool.Service
 {
     /// <summary>
-    /// 翻译接口的地址、表单参数名和提示文字；地址只指向本机。
+    /// 翻译接口的地址、表单参数名和提示文字；地址取自程序设置 ServerUrl。
     /// </summary>
     internal static class TranslateApi
     {
-        internal const string Dt = "http://127.0.0.1/api/trans/vip/translate";
+        // 翻译接口：程序设置 ServerUrl 下的 api/trans/vip/translate（只读一次设置）
+        internal static readonly string Dt = Tool.Common.WebResourceHelper.GetConfigValue("ServerUrl").TrimEndSlash() + "/api/trans/vip/translate";
         // 待翻译文本
         internal const string Rm = "q";
         internal const string El = "from";

@@ -90,5 +90,13 @@ namespace DalsaVel
 
             return dict;
         }
+
+        /// <summary>
+        /// The two-argument form the 005 callers use: duplicate keys keep the first value.
+        /// </summary>
+        internal static Dictionary<TKey, TValue> ToDict<T, TKey, TValue>(this IEnumerable<T> list, Func<T, TKey> key, Func<T, TValue> value)
+        {
+            return list.ToDict(key, value, true);
+        }
     }
 }

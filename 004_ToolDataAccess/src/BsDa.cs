@@ -32,17 +32,17 @@ namespace Tool.DataAccess
         }
 
         private string ConnectionString { get; }
-        private Logger Logger { get; }
 
         #region base
 
-        public void Db(Action<LiteCollection<T>> action)
+        public void Db(Action<ILiteCollection<T>> action)
         {
             // Calls for the same T run one at a time; calls for another T are not held by this
             // lock.
             lock (Obj)
             {
-                using (var db = new LiteDatabase(ConnectionString, null, Logger))
+                // Shared: stores of other types on the same file may open it at the same time.
+                using (var db = new LiteDatabase(new ConnectionString { Filename = ConnectionString, Connection = ConnectionType.Shared }))
                 {
                     var collection = db.GetCollection<T>();
                     try
@@ -63,11 +63,11 @@ namespace Tool.DataAccess
         /// On an exception this returns default: false for bool, 0 for int, null for lists and
         /// records.
         /// </summary>
-        public TReturn Db<TReturn>(Func<LiteCollection<T>, TReturn> func)
+        public TReturn Db<TReturn>(Func<ILiteCollection<T>, TReturn> func)
         {
             lock (Obj)
             {
-                using (var db = new LiteDatabase(ConnectionString, null, Logger))
+                using (var db = new LiteDatabase(new ConnectionString { Filename = ConnectionString, Connection = ConnectionType.Shared }))
                 {
                     var collection = db.GetCollection<T>();
                     try
@@ -239,7 +239,7 @@ namespace Tool.DataAccess
         /// </summary>
         public int Trancate()
         {
-            return Db(db => db.Delete(p => true));
+            return Db(db => db.DeleteMany(p => true));
         }
 
         #endregion
@@ -254,7 +254,7 @@ namespace Tool.DataAccess
             if (m == null) return false;
             return Db(db =>
             {
-                db.Delete(p => true);
+                db.DeleteMany(p => true);
                 m._id = (int) db.Insert(m);
                 return m._id > 0;
             });

@@ -13,7 +13,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.Ind.TempSaveDir + Common.Sn.Rm;
+        private static string DbName => Common.E.D5 + Common.SharedState.TempSaveDir + Common.Sn.Rm;
 
         /// <summary>
         /// 构造方法
@@ -32,7 +32,7 @@ namespace Tool.DataAccess
 
             return Db(db =>
             {
-                var rt = db.Delete(Query.In("_id", ids));
+                var rt = db.DeleteMany(Query.In("_id", ids));
                 return rt == list.Count;
             });
         }

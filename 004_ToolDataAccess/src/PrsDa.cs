@@ -12,7 +12,7 @@ namespace Tool.DataAccess
         /// </summary>
         internal void Prs(string s, string c, string p, string t)
         {
-            using (var r = new LiteDatabase(new FileDiskService(c, false), null, p))
+            using (var r = new LiteDatabase(new ConnectionString { Filename = c, Password = p }))
             {
                 r.GetCollection<Prs>(t).Insert(new Prs
                 {

@@ -1,3 +1,4 @@
+using DalsaVel;
 using DwrUtility;
 using System;
 using System.Linq;
@@ -14,7 +15,7 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Rx);
+            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Rx);
 
             // Removes duplicate background URLs, comparing them according to Scof.ScBgImg. A null
             // URL is keyed as an empty string. Each unique URL gets a new Guid.
@@ -26,7 +27,7 @@ namespace Tool.Handler
                     PageUrl = p.Value.PageUrl
                 }).ToList();
 
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Rx);
+            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Rx);
 
             var list = Start(alist, ItemKind.ImgBg, report, ps, dym);
 

@@ -30,6 +30,14 @@ namespace Tool.Handler
 
         #region 方法
 
+        /// <summary>
+        /// 开始下载时的事件报告（主窗体的调用形式）：起始网址和下载模式。
+        /// </summary>
+        internal void A3(string url, int mode)
+        {
+            new ClientSyncService().ReportEventAsync(url, mode);
+        }
+
         #region 采集
 
         /// <summary>
@@ -56,7 +64,7 @@ namespace Tool.Handler
                     // The token is taken from the first key item after ordering by Id as a SQL
                     // Guid. That ordering differs from plain Guid ordering, so changing it would
                     // pick a different item.
-                    if (new JwtDecoder(new JsonSerializerAdapter(), new Base64UrlEncoderAdapter()).GetModel<ServerModel>(serial, data).Smt < Limits.IndexFirst && GlobalFlags.ParallelCount > 1)
+                    if (new TokenDecoder(new JsonSerializerAdapter(), new Base64UrlEncoderAdapter()).GetModel<ServerModel>(serial, data).Smt < Limits.IndexFirst && GlobalFlags.ParallelCount > 1)
                     {
                         return;
                     }

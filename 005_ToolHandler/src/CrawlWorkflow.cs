@@ -1,4 +1,3 @@
-using DataAccess;
 using DalsaVel;
 using DalsaVel.HtmlSheet;
 using DwrUtility;
@@ -17,7 +16,6 @@ using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
 using Tool.Service;
-using AppContext = Tool.Common.AppContext;
 
 namespace Tool.Handler
 {
@@ -79,7 +77,7 @@ namespace Tool.Handler
 			strs.AddRange(AppSettings.A5);
 			if (AppSettings.A5.Count == 0)
 			{
-				string ghs = (c.A13 ? CmsGateway.Ghs(url) : url.ToUri().Host);
+				string ghs = (c.A13 ? CmsGateway.Ghs(url) : ProgressMessenger.ToUri(url).Host);
 				strs.Add(ghs);
 			}
 			AppContext.Hosts = strs.OrderBy<string, string>((string p) => p).ToList<string>();
@@ -197,7 +195,7 @@ namespace Tool.Handler
 						select p).ToList<KeyRecord>();
 					string str = list[Limits.IndexSecond].A;
 					string str1 = a[Limits.W] + list[Limits.IndexSecond].B;
-					ServerModel rif = (new JwtDecoder(new It(), new C1())).GetModel<ServerModel>(str, str1);
+					ServerModel rif = (new TokenDecoder(new It(), new C1())).GetModel<ServerModel>(str, str1);
 					if (!(rif.McId == nums.McId && rif.End > nums.Ticks))
 					{
 						Logger.Log(LogMessages.Dr, null);

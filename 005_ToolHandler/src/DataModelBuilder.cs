@@ -1,3 +1,4 @@
+using DalsaVel;
 using DwrUtility;
 using System;
 using System.Collections.Generic;
@@ -100,7 +101,7 @@ namespace Tool.Handler
             {
                 // When minifying is on and the indent setting is off, stored paths lose their
                 // leading slash.
-                bool IsMin = AppSettings.D2 && !Tool.Common.AppContext.IndentConfig.B1;
+                bool IsMin = AppSettings.D2 && !AppContext.IndentConfig.B1;
 
                 var subScript = DaUrl.GetList<ScriptLink>().Where(p => p.ScriptType == 4).ToList();
                 // Each link record joins its saved resource by URL; links with no saved resource

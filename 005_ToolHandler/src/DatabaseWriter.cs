@@ -27,7 +27,7 @@ namespace Tool.Handler
                 //检查线程是否结束
                 if (!RunningTask.IsCompleted)
                 {
-                    RunningTask.TaskStatus(1000, n => { Common.ProgressMessenger.Msg(report, BatchLabels.Cu, n); });
+                    RunningTask.TaskStatus(1000, n => { ProgressMessenger.Msg(report, BatchLabels.Cu, n); });
                 }
 
                 Task.WaitAll(RunningTask);

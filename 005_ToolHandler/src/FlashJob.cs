@@ -1,3 +1,4 @@
+using DalsaVel;
 using DwrUtility;
 using System;
 using System.Linq;
@@ -14,7 +15,7 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ed);
+            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ed);
 
             // Removes duplicate Flash URLs, comparing them according to Scof.ScFlash. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
@@ -27,7 +28,7 @@ namespace Tool.Handler
                 })
                 .ToList();
 
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Ed);
+            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Ed);
 
             var list = Start(alist, ItemKind.Flash, report, ps, dym);
 

@@ -1,3 +1,4 @@
+using DalsaVel;
 using DwrUtility;
 using System;
 using System.Linq;
@@ -14,7 +15,7 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Yh);
+            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Yh);
 
             // Removes duplicate font URLs, comparing them according to Scof.ScFont. A null URL
             // becomes an empty key. A null value gives a null PageUrl.
@@ -27,7 +28,7 @@ namespace Tool.Handler
                 })
                 .ToList();
 
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Yh);
+            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Yh);
 
             var list = Start(alist, ItemKind.Font, report, ps, dym);
 

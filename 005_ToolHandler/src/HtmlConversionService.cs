@@ -7,7 +7,6 @@ using System.Threading;
 using Tool.Common;
 using Tool.Models;
 using Tool.Service;
-using AppContext = Tool.Common.AppContext;
 
 namespace Tool.Handler
 {

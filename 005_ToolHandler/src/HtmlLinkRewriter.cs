@@ -7,7 +7,7 @@ using Tool.Common;
 using Tool.Models;
 using Tool.Parse;
 using DwrUtility;
-using DwrUtility.Strings;
+using DalsaVel;
 using DalsaVel.HtmlSheet;
 using Tool.Handler;
 
@@ -31,9 +31,9 @@ namespace Tool.Handler
             // When no charset is declared, or it differs from the requested file encoding, the
             // page's charset is rewritten to the requested encoding before any other processing.
             string enEncodingName = html.GetEncodingByHtml();
-            if (enEncodingName == null || !ProgressMessenger.IsEqual(enEncodingName, Tool.Common.AppContext.RequestModel.FileEncodingName))
+            if (enEncodingName == null || !ProgressMessenger.IsEqual(enEncodingName, AppContext.RequestModel.FileEncodingName))
             {
-                html = html.ReplateHtmlCharsetEncoding(Tool.Common.AppContext.RequestModel.FileEncodingName);
+                html = html.ReplateHtmlCharsetEncoding(AppContext.RequestModel.FileEncodingName);
             }
             html = Dr.Dc(html);
             html = Dcd.A(html);
@@ -92,7 +92,7 @@ namespace Tool.Handler
             ReplaceFileUrlModel(obj, ref doc, html, ref ml);
 
             //删除base标签
-            Parse.HyperLinkParser.RemovePageBaseTag(ref doc);
+            HyperLinkParser.RemovePageBaseTag(ref doc);
 
             // This runs after the base tag is removed, so it works on a page that no longer has a
             // base URL.
@@ -187,7 +187,7 @@ namespace Tool.Handler
                 // This assumes every node returned by the selector has the attribute; nodes are
                 // removed only when both conditions hold.
                 var linkRel = link.Attributes[AppConstants.Qj].Value;
-                if (Tool.Common.AppSettings.G7.Contains(linkRel) && GlobalFlags.IsTrial)
+                if (AppSettings.G7.Contains(linkRel) && GlobalFlags.IsTrial)
                 {
                     link.Remove();
                 }
@@ -272,7 +272,7 @@ namespace Tool.Handler
                         }
 
                         //站外网址
-                        if (Tool.Common.AppSettings.A1 && ProgressMessenger.TryParseUri(obj.ObjectUrl.ToUri2(), item.PageHyperLink, ref value2))
+                        if (AppSettings.A1 && ProgressMessenger.TryParseUri(obj.ObjectUrl.ToUri2(), item.PageHyperLink, out value2))
                         {
                             item.HtmlAttribute.Value = ProgressMessenger.AddMap(Ff.A1() + $"('{value2}');", mum);
                             continue;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using Tool.Common;
 using Tool.Models;
-using AppContext = Tool.Common.AppContext;
 
 namespace Tool.Handler
 {

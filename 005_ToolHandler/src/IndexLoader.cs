@@ -9,7 +9,7 @@ namespace Tool.Handler
     {
         internal static void LoadIndex()
         {
-            AppContext.IndentConfig = new ScanDataAccess<ConversionSettings>().Get();
+            AppContext.IndentConfig = new ScDa<ConversionSettings>().Get();
         }
     }
 }

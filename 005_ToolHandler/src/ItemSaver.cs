@@ -26,27 +26,27 @@ namespace Tool.Handler
 
         internal static void SaveItemType4(PictureRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F4, ItemKind.C);
+            ProgressMessenger.Spn(item, AppSettings.F4, ItemKind.D);
         }
 
         internal static void SaveItemType5(BackgroundImageItem item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F5, ItemKind.Css);
+            ProgressMessenger.Spn(item, AppSettings.F5, ItemKind.E);
         }
 
         internal static void SaveItemType6(FontRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F6, ItemKind.D);
+            ProgressMessenger.Spn(item, AppSettings.F6, ItemKind.F);
         }
 
         internal static void SaveItemType7(FlashRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F7, ItemKind.E);
+            ProgressMessenger.Spn(item, AppSettings.F7, ItemKind.G);
         }
 
         internal static void SaveItemType8(DownloadFile item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F8, ItemKind.F);
+            ProgressMessenger.Spn(item, AppSettings.F8, ItemKind.H);
         }
     }
 }

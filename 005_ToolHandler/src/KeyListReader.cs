@@ -24,7 +24,7 @@ namespace Tool.Handler
             try
             {
                 // If Settings is null, the index throws and is caught, so the method returns null.
-                using (var db = new LiteDatabase(new FileDiskService(GlobalFlags.KeyFilePath, false), null, GlobalFlags.Settings[Limits.P]))
+                using (var db = new LiteDatabase(new ConnectionString { Filename = GlobalFlags.KeyFilePath, Password = GlobalFlags.Settings[Limits.P] }))
                 {
                     return db.GetCollection<KeyRecord>(FileNames.A4()).FindAll().OrderBy(p => p.Id.ToSqlGuid()).ToList();
                 }

@@ -33,7 +33,7 @@ namespace Tool.Handler
 
             try
             {
-                using var LiteDatabase = new LiteDatabase(new FileDiskService(p, false), null, AppConstants.Id);
+                using var LiteDatabase = new LiteDatabase(new ConnectionString { Filename = p, Password = AppConstants.Id });
                 var H = LiteDatabase.GetCollection<LicenseRecord>(CollectionNames.Cm).FindById(1);
                 if (H == null)
                 {
@@ -41,7 +41,7 @@ namespace Tool.Handler
                 }
                 try
                 {
-                    if (Guid.TryParse(H.Value.DecryptDes(AppConstants.Id), out var Id) || H.Aid == Id)
+                    if (Guid.TryParse(Encryption.Decrypt(H.Value, AppConstants.Id), out var Id) || H.Aid == Id)
                     {
                         return Id;
                     }

@@ -406,7 +406,7 @@ namespace Tool.Handler
             }
             else
             {
-                switch (Tool.Common.AppContext.IndentConfig.J1)
+                switch ((CWt.A)AppContext.IndentConfig.J1)
                 {
                     case CWt.A.A1:
                         result = true;

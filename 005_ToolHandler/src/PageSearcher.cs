@@ -21,8 +21,8 @@ namespace Tool.Handler
         private Action<ExecuteResult> Rp { get; }
         #endregion
         #region 数据对象
-        private RecordStore<UrlRecord> Da { get; }
-        private RecordStore<PageLink2> DaPage { get; }
+        private QiDa<UrlRecord> Da { get; }
+        private QiDa<PageLink2> DaPage { get; }
         private SearchOptions Options { get; }
         #endregion
         #region 请求参数
@@ -50,8 +50,8 @@ namespace Tool.Handler
             Path = AppSettings.SaveRoot + AppContext.TempSaveDir + "/";
             ObjectExt.CreateDir(Path);
 
-            Da = new RecordStore<UrlRecord>();
-            DaPage = new RecordStore<PageLink2>();
+            Da = new QiDa<UrlRecord>();
+            DaPage = new QiDa<PageLink2>();
             Rp = rp;
             Options = pm;
         }
@@ -83,21 +83,21 @@ namespace Tool.Handler
                 {
                     if (pn == 1)
                     {
-                        u = $"https://www.baidu.com/s?wd=site%3A{Options.A}&pn={0}&rn={size}&ie=utf-8";
+                        u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.A}&pn={0}&rn={size}&ie=utf-8";
                     }
                     else
                     {
                         // Prefers the newest "next page" link saved by an earlier run for this
                         // page number; without one, it falls back to an offset address, e.g. size
                         // 50 and page 3 gives pn=100.
-                        var tp = (DaPage as BaseStore<PageLink2>).GetList().Where(p => p.A == pn).OrderByDescending(p => p._id).FirstOrDefault();
+                        var tp = (DaPage as BsDa<PageLink2>).GetList().Where(p => p.A == pn).OrderByDescending(p => p._id).FirstOrDefault();
                         if (tp != null)
                         {
                             u = tp.B;
                         }
                         else
                         {
-                            u = $"https://www.baidu.com/s?wd=site%3A{Options.A}&pn={(pn - 1) * size}&rn={size}&ie=utf-8";
+                            u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.A}&pn={(pn - 1) * size}&rn={size}&ie=utf-8";
                         }
                     }
                 }
@@ -114,7 +114,7 @@ namespace Tool.Handler
                 // Fills li with the result links of this page and returns page-number-to-link
                 // pairs used to find the next page.
                 var x = CmsGateway.Rpg(d3, ref li, pn, p => Msg(p));
-                var ms = (Da as BaseStore<UrlRecord>);
+                var ms = (Da as BsDa<UrlRecord>);
                 ms.Add(li.Select(p => new UrlRecord { C = pn, A = p }).ToList());
                 var n = string.Empty;
                 // Only the link for exactly pn + 1 counts; no such link ends paging after this
@@ -122,9 +122,9 @@ namespace Tool.Handler
                 var q = (x.FirstOrDefault(p => p.Key == pn + 1)?.Value);
                 if (!q.IsWhiteSpace())
                 {
-                    n = RelativeHelper.RelativePathToUrl(new Uri("https://www.baidu.com/"),
+                    n = new Uri(ApiEndpoints.Base).ToAbsoluteUrl(
                         q);
-                    (DaPage as BaseStore<PageLink2>).Add(new PageLink2 { A = pn + 1, B = n });
+                    (DaPage as BsDa<PageLink2>).Add(new PageLink2 { A = pn + 1, B = n });
                 }
                 // Pages that yielded no links are not cached, so a later run fetches them again.
                 if (li.Count > 0)
@@ -138,7 +138,7 @@ namespace Tool.Handler
 
             // Records with an empty B are still unresolved, including ones left from earlier runs,
             // so a rerun retries them.
-            var bs = (Da as BaseStore<UrlRecord>).GetList().Where(p => p.B.IsWhiteSpace()).OrderBy(p => p.C).ToList();
+            var bs = (Da as BsDa<UrlRecord>).GetList().Where(p => p.B.IsWhiteSpace()).OrderBy(p => p.C).ToList();
             if (bs.Count > 0)
             {
                 for (var i = 0; i < bs.Count; i++)
@@ -159,7 +159,7 @@ namespace Tool.Handler
                     {
                         po.B = HttpUtility.UrlDecode(do2);
                         Msg($"第{po.C}页：解析地址{i + 1}/{bs.Count}\r\n{po.A}\r\n\r\n指向地址：{po.B}");
-                        (Da as BaseStore<UrlRecord>).Update(po);
+                        (Da as BsDa<UrlRecord>).Update(po);
                     }
                 }
             }
@@ -167,7 +167,7 @@ namespace Tool.Handler
 
             // Records for pages beyond the current limit, kept from earlier runs, are left out of
             // the totals.
-            var ls = (Da as BaseStore<UrlRecord>).GetList().Where(p => p.C <= Options.B).OrderBy(p => p.C).ToList();
+            var ls = (Da as BsDa<UrlRecord>).GetList().Where(p => p.C <= Options.B).OrderBy(p => p.C).ToList();
             if (s)
             {
                 if (ls.Count > 0)

@@ -7,6 +7,7 @@ using Tool.DataAccess;
 using Tool.Models;
 using DwrUtility;
 using DwrUtility.Randoms;
+using DalsaVel;
 
 namespace Tool.Handler
 {
@@ -107,7 +108,7 @@ namespace Tool.Handler
 
             if (AppSettings.CurrentMode == CrawlMode.B || AppSettings.CurrentMode == CrawlMode.A || AppSettings.CurrentMode == CrawlMode.C)
             {
-                if (Tool.Common.AppContext.IndentConfig.B3)
+                if (AppContext.IndentConfig.B3)
                 {
                     var firstUrl = pages.FirstOrDefault();
                     if (firstUrl != null && !pages.Exists(p => p.FilePath.IsEquals(firstUrl.FilePath) && p.FileName.IsEquals(FileNameDefaults.Idn)))

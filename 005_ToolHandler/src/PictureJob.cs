@@ -1,3 +1,4 @@
+using DalsaVel;
 using DwrUtility;
 using DwrUtility.Randoms;
 using System;
@@ -15,7 +16,7 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Pa);
+            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Pa);
 
             // Removes duplicate picture URLs, comparing them according to Scof.ScPic. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
@@ -29,7 +30,7 @@ namespace Tool.Handler
                 .ToList();
 
 
-            Common.ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Pa);
+            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Pa);
 
             var alist = Start(a, ItemKind.ImgR, report, ps, dym);
 

@@ -1,4 +1,3 @@
-using DataAccess;
 using DwrUtility;
 using RestSharp;
 using System;

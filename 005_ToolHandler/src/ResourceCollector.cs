@@ -1,3 +1,4 @@
+using DalsaVel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,6 +6,7 @@ using DwrUtility;
 using Tool.Common;
 using Tool.Models;
 using Tool.Parse;
+using RestSharp;
 
 namespace Tool.Handler
 {
@@ -74,6 +76,77 @@ namespace Tool.Handler
             }
 
             return ext;
+        }
+
+        /// <summary>
+        /// 下载样式表链接（A1 中 IsDownload 为 false 的）指向的样式表，存入 A9（每个地址一个，下载成功的
+        /// FileCustomType 为 7），再按 ParserSettings.C 的开关分析样式表中的背景图片（A3）、字体（A5）和
+        /// @import 的样式表（A1），直到没有新的样式表链接。已下载过的文件（dym.Mps）不再下载。
+        /// </summary>
+        internal static void Gcl(ref DataModel model, Func<IDownloadable, Action<ReportMessage>, IRestResponse> fetch, Action<ReportMessage> report, Action<List<CssFile>, ItemKind> collect, CrawlState dym)
+        {
+            var filePath = ItemKind.Css.ToTempPath();
+            var known = new HashSet<string>(model.A9.Where(p => p.ObjectUrl != null).Select(p => p.ObjectUrl), Scof.ScCss);
+            while (true)
+            {
+                var links = model.A1.Where(p => !p.IsDownload).ToList();
+                if (links.Count == 0)
+                {
+                    break;
+                }
+
+                var files = new List<CssFile>();
+                foreach (var link in links)
+                {
+                    link.IsDownload = true;
+                    if (link.LinkUrl.IsWhiteSpace() || !known.Add(link.LinkUrl))
+                    {
+                        continue;
+                    }
+
+                    files.Add(new CssFile { LinkUrlGuid = link.LinkGuid, ObjectUrl = link.LinkUrl, PageUrl = link.PageUrl });
+                }
+
+                if (files.Count == 0)
+                {
+                    continue;
+                }
+
+                var todo = files.ExpList(dym, report, out _);
+                for (var i = 0; i < todo.Count; i++)
+                {
+                    ProgressMessenger.Msg(report, $"{MessagePrefixes.Cp}{ItemKind.Css.ToTypeName()}{i + 1}/{todo.Count}：{todo[i].ObjectUrl}");
+                    CmsGateway.WriteDocument(todo[i], filePath, (item, rp) => fetch(item, rp), report);
+                }
+
+                collect?.Invoke(todo, ItemKind.Css);
+                model.A9.AddRange(files);
+
+                foreach (var css in files.Where(p => p.FileCustomType == 7))
+                {
+                    var text = ProgressMessenger.ReadSheet(css);
+                    if (text.IsWhiteSpace())
+                    {
+                        continue;
+                    }
+
+                    Gu(new StyleSheetContext
+                    {
+                        Doc = ProgressMessenger.AsStyleSheet(text),
+                        Guid = css.Guid,
+                        Url = css.ObjectUrl,
+                        Uri = ProgressMessenger.ToUri2(css.ResUrl ?? css.ObjectUrl)
+                    }, ref model, ParserSettings.C);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 分析一个样式表（Chd.Gu）。
+        /// </summary>
+        internal static void Gu(StyleSheetContext param, ref DataModel model, ResourceOptions pm)
+        {
+            Chd.Gu(param, ref model, pm);
         }
 
         /// <summary>
@@ -171,7 +244,7 @@ namespace Tool.Handler
             var list2 = Scof.ScJs == Compare.Sc ? list.Except(dbData, p => p.ScriptUrl.ToLower(), p => p.ScriptUrl.ToLower()).ToList() : list.Except(dbData, p => p.ScriptUrl, p => p.ScriptUrl).ToList();
             // In trial mode with IndentConfig.G2 set, URLs that contain ClearMessages.En are
             // dropped.
-            if (GlobalFlags.IsTrial && (Tool.Common.AppContext.IndentConfig?.G2 == true))
+            if (GlobalFlags.IsTrial && (AppContext.IndentConfig?.G2 == true))
             {
                 list2 = list2.Where(p => !ProgressMessenger.IsContain(p.ScriptUrl, ClearMessages.En)).ToList();
             }

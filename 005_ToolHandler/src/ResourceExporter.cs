@@ -1,5 +1,6 @@
 using DwrUtility;
 using DwrUtility.Randoms;
+using DalsaVel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,6 @@ using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
 using Tool.Parse;
-using AppContext = Tool.Common.AppContext;
 
 namespace Tool.Handler
 {

@@ -10,9 +10,10 @@ namespace Tool.Handler
         internal const string Bx = "翻译失败";
         internal const string Nu = "写入翻译结果失败";
         internal const string Ti = "重试翻译 ";
-        // 译文前后各加一个空格，避免与相邻文字连在一起
-        internal const string Ou = " ";
-        internal const string Rp = " ";
+        // 译文放回 TextProcessor.Tokenize 留下的 span 之间（同 StringResources.DecodedText009/010），
+        // 标签的占位符才能还原
+        internal const string Ou = "<span>";
+        internal const string Rp = "</span>";
         internal const string Jl = "提示";
         internal const string Jh = "下载任务已完成";
     }

@@ -1,4 +1,3 @@
-using DataAccess;
 using DwrUtility;
 using LiteDB;
 using RestSharp;
@@ -37,9 +36,9 @@ namespace Tool.Handler
 			}
 			try
 			{
-				using (LiteDatabase liteDatabase = new LiteDatabase(new FileDiskService(str, false), null, Hrs.B, null, 5000, null))
+				using (LiteDatabase liteDatabase = new LiteDatabase(new ConnectionString { Filename = str, Password = Hrs.B }))
 				{
-					LiteCollection<Snm> tz = liteDatabase.GetCollection<Snm>(ClearMessages.Ew);
+					ILiteCollection<Snm> tz = liteDatabase.GetCollection<Snm>(ClearMessages.Ew);
 					Snm snm = tz.FindAll().OrderByDescending<Snm, long>((Snm p) => p.A).FirstOrDefault<Snm>();
 					if (snm != null)
 					{
@@ -62,7 +61,7 @@ namespace Tool.Handler
 			}
 			try
 			{
-				using (LiteDatabase liteDatabase = new LiteDatabase(new FileDiskService(GlobalFlags.SettingsFilePath, false), null, GlobalFlags.DbPassword, null, 5000, null))
+				using (LiteDatabase liteDatabase = new LiteDatabase(new ConnectionString { Filename = GlobalFlags.SettingsFilePath, Password = GlobalFlags.DbPassword }))
 				{
 					SettingsRecord prs = liteDatabase.GetCollection<SettingsRecord>(FileNames.A3()).FindAll().FirstOrDefault<SettingsRecord>();
 					if (!string.IsNullOrWhiteSpace(prs?.S))

@@ -6,6 +6,11 @@ namespace Tool.Handler
 {
     internal class SettingsApplier
     {
+        /// <summary>
+        /// 主窗体的调用形式（JobPreparer.Scs）。
+        /// </summary>
+        internal static void Scs(CrawlConfig m) => ApplySettings(m);
+
         internal static void ApplySettings(CrawlConfig m)
         {
             AppSettings.E4 = m.A9;

@@ -22,7 +22,7 @@ namespace Tool.Handler
             try
             {
                 // The file is opened with GlobalFlags.DbPassword, which must already be set.
-                using (var db = new LiteDatabase(new FileDiskService(GlobalFlags.SettingsFilePath, false), null, GlobalFlags.DbPassword))
+                using (var db = new LiteDatabase(new ConnectionString { Filename = GlobalFlags.SettingsFilePath, Password = GlobalFlags.DbPassword }))
                 {
                     var record = db.GetCollection<SettingsRecord>(FileNames.A3()).FindAll().FirstOrDefault();
                     if (string.IsNullOrWhiteSpace(record?.S))

@@ -1,4 +1,5 @@
 using DwrUtility;
+using DalsaVel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,19 +22,19 @@ namespace Tool.Handler
         {
             // If the sheet text is empty or whitespace, no parsing or rewriting happens, but the
             // text is still written out below.
-            var cont = Common.ProgressMessenger.ReadSheet<CssFile>(css);
+            var cont = ProgressMessenger.ReadSheet<CssFile>(css);
             if (!string.IsNullOrWhiteSpace(cont))
             {
-                var sheet = Common.ProgressMessenger.AsStyleSheet(cont);
+                var sheet = ProgressMessenger.AsStyleSheet(cont);
                 var m1 = new DataModel();
                 // Fills m1 with the background, font and imported-sheet references found in this
                 // sheet, resolved against the sheet's own URL.
-                ResourceCollector.Gu(new StyleSheetContext()
+                Chd.Gu(new StyleSheetContext()
                 {
                     Doc = sheet,
                     Guid = css.Guid,
                     Url = css.ObjectUrl,
-                    Uri = Common.ProgressMessenger.ToUri2(css.ObjectUrl)
+                    Uri = ProgressMessenger.ToUri2(css.ObjectUrl)
                 }, ref m1, ParserSettings.C);
 
                 var li = new List<KeyValue>();
@@ -50,7 +51,7 @@ namespace Tool.Handler
                         {
                             // Builds a path relative to this sheet's own saved location. This
                             // works only when the target has both a path and a file name.
-                            var pa = Common.ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
+                            var pa = ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
                             li.Add(new KeyValue(item.BgImgHref, pa));
                             return;
                         }
@@ -76,7 +77,7 @@ namespace Tool.Handler
                         var url = item.FontUrl;
                         if (dict.A13ObjectUrl.TryGetValue(url, out var im) && im?.FilePath != null && im.FileName != null)
                         {
-                            var pa = Common.ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
+                            var pa = ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
                             li.Add(new KeyValue(item.FontHref, pa));
                             return;
                         }
@@ -100,7 +101,7 @@ namespace Tool.Handler
                         var url = item.LinkUrl;
                         if (dict.A9ObjectUrl.TryGetValue(url, out var im) && im?.FilePath != null && im.FileName != null)
                         {
-                            var pa = Common.ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
+                            var pa = ProgressMessenger.Trp(css.FilePath + css.FileName, im.FilePath + im.FileName);
                             li.Add(new KeyValue(item.LinkHref, pa));
                             return;
                         }

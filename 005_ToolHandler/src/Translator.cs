@@ -1,4 +1,6 @@
 using ZalmenexUtility;
+using DalsaVel;
+using HttpUtility = System.Web.HttpUtility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

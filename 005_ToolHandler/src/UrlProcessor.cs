@@ -9,12 +9,16 @@ using System.Threading.Tasks;
 using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
-using AppContext = Tool.Common.AppContext;
 
 namespace Tool.Handler
 {
 	internal class UrlProcessor
 	{
+		// 主窗体的调用形式（CrawlWorker.B / CrawlWorker.Pl）
+		internal static bool B(List<string> urls, Action<ReportMessage, int> report) => ProcessUrls(urls, report);
+
+		internal static void Pl(CrawlConfig pm) => FlushExceptions(pm);
+
 		/// <summary>
 		/// Runs the whole job for the given start addresses and returns true only when every stage
 		/// finished; any failed check or crawl start stops the job and returns false.
@@ -174,7 +178,7 @@ namespace Tool.Handler
 				string secret = array[Limits.E] + list[Limits.W].B;
 				// The token is checked against the machine id and must still be valid after
 				// LastTicks; otherwise the crawl stops here.
-				ServerModel model = new JwtDecoder(new Ca(), new B1()).GetModel<ServerModel>(token, secret);
+				ServerModel model = new TokenDecoder(new Ca(), new B1()).GetModel<ServerModel>(token, secret);
 				if (!(model.McId == request.McId && model.End > request.Ticks))
 				{
 					Logger.Log(LogMessages.Mh, null);

@@ -1,4 +1,3 @@
-using DataAccess;
 using DwrUtility;
 using LiteDB;
 using RestSharp;
@@ -33,9 +32,9 @@ namespace Tool.Handler
 			}
 			try
 			{
-				using (LiteDatabase liteDatabase = new LiteDatabase(new FileDiskService(GlobalFlags.KeyFilePath, false), null, GlobalFlags.Settings[Limits.P], null, 5000, null))
+				using (LiteDatabase liteDatabase = new LiteDatabase(new ConnectionString { Filename = GlobalFlags.KeyFilePath, Password = GlobalFlags.Settings[Limits.P] }))
 				{
-					LiteCollection<KeyRecord> collection = liteDatabase.GetCollection<KeyRecord>(FileNames.A4());
+					ILiteCollection<KeyRecord> collection = liteDatabase.GetCollection<KeyRecord>(FileNames.A4());
 					List<KeyRecord> list = (
 						from p in collection.FindAll()
 						orderby p.Id.ToSqlGuid()

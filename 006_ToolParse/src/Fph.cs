@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Tool.Common;
 using Tool.Models;
+using Kls = Tool.Models.KeyRecord;
 
 namespace Tool.Parse
 {
@@ -433,9 +434,10 @@ namespace Tool.Parse
             List<string> ss = new List<string>();
             ss.AddRange(csss);
             ss.Add(sels);
-            // Pieces are joined with ";". When no style elements or attributes exist, only the
-            // empty wrapper rule is parsed.
-            StyleSheet? ssc = Obe.AsStyleSheet(string.Join(";", ss));
+            // Pieces are joined with line breaks: a ";" between two rules makes the parser drop the
+            // rule after it. When no style elements or attributes exist, only the empty wrapper
+            // rule is parsed.
+            StyleSheet? ssc = Obe.AsStyleSheet(string.Join("\n", ss));
             Chd.Gu(new D5() { Doc = ssc, Guid = param.Guid, Url = param.Url, Uri = param.BaseUrl ?? param.ResUri }, ref dataModel, pm);
 
             return s;

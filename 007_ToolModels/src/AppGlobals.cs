@@ -50,6 +50,44 @@ namespace Tool.Models
         internal static bool A15 { get; set; }
 
         /// <summary>
+        /// 启动时开始的任务（主窗体的页面等它们结束后再读授权状态）
+        /// </summary>
+        internal static System.Threading.Tasks.Task[] A12 { get; set; } = new System.Threading.Tasks.Task[0];
+
+        /// <summary>
+        /// 本次下载的最大深度（下载页面开始前由 CrawlConfig.A9 设置）
+        /// </summary>
+        internal static int A13 { get; set; }
+
+        /// <summary>
+        /// 本次下载的最多页面（下载页面开始前由 CrawlConfig.A11 设置）
+        /// </summary>
+        internal static int A14 { get; set; }
+
+        /// <summary>
+        /// 已登录
+        /// </summary>
+        internal static bool A16 { get; set; }
+
+        /// <summary>
+        /// 已登录但未验证时下一步按钮的文字
+        /// </summary>
+        internal static string A18 { get; set; } = "请先升级";
+
+        /// <summary>
+        /// 授权等级
+        /// </summary>
+        internal static int A21 { get; set; }
+
+        internal static int FilterDomain { get => A13; set => A13 = value; }
+
+        internal static int FilterUrlExp { get => A14; set => A14 = value; }
+
+        internal static int DepthOption { get => A13; set => A13 = value; }
+
+        internal static int ItemOption { get => A14; set => A14 = value; }
+
+        /// <summary>
         /// 试用结束时间
         /// </summary>
         internal static DateTime A17 { get; set; }
@@ -162,6 +200,69 @@ namespace Tool.Models
         internal static bool IsAuthent => A19;
 
         internal static bool IsExpired => A15;
+
+        #endregion
+
+        #region GlobalFlags（005）
+
+        internal static string MachineSeed { get => A7; set => A7 = value; }
+
+        internal static string[] Settings { get => A8; set => A8 = value; }
+
+        internal static List<KeyRecord> KeyItems { get => A9; set => A9 = value; }
+
+        internal static long LastTicks { get => A11; set => A11 = value; }
+
+        internal static bool IsOffline { get => A15; set => A15 = value; }
+
+        internal static DateTime ExpiryTime { get => A17; set => A17 = value; }
+
+        internal static bool IsTrial { get => A19; set => A19 = value; }
+
+        /// <summary>
+        /// KeyGenerator 得到的第二个 key
+        /// </summary>
+        internal static string B { get => A2; set => A2 = value; }
+
+        /// <summary>
+        /// 只保留响应为脚本（FileCustomType 6）的脚本文件
+        /// </summary>
+        internal static bool D { get; set; }
+
+        /// <summary>
+        /// 网页分析的并发数加倍（10 → 20）
+        /// </summary>
+        internal static bool IsExtended { get; set; }
+
+        /// <summary>
+        /// 同时运行的采集数
+        /// </summary>
+        internal static int ParallelCount { get; set; } = 1;
+
+        /// <summary>
+        /// 授权设置中解密出的配置值（ConfigValidator）
+        /// </summary>
+        internal static int ConfigValue { get; set; }
+
+        /// <summary>
+        /// 授权文件所在目录（AppSettings.D6）
+        /// </summary>
+        internal static string BaseDirectory { get; set; }
+
+        /// <summary>
+        /// 授权设置库（FileNames.A1）
+        /// </summary>
+        internal static string SettingsFilePath { get; set; }
+
+        /// <summary>
+        /// 授权记录库（FileNames.A2）
+        /// </summary>
+        internal static string KeyFilePath { get; set; }
+
+        /// <summary>
+        /// 授权设置库的密码，由机器码算出
+        /// </summary>
+        internal static string DbPassword { get; set; }
 
         #endregion
     }

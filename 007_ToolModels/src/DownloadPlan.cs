@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Tool.Models
@@ -11,13 +12,20 @@ namespace Tool.Models
         public Dictionary<string, TempFileInfo> Mps { get; set; }
 
         public Dictionary<string, DownloadError> Ers { get; set; }
+
+        /// <summary>
+        /// 已知的网址（Dt.db 的 ResourceRecord），按小写（或规范化）网址
+        /// </summary>
+        public Dictionary<string, ResourceRecord> Dls { get; set; }
     }
 
     /// <summary>
     /// A file saved in the temp folder for a URL.
     /// </summary>
-    class TempFileInfo
+    class TempFileInfo : IDm
     {
+        public int _id { get; set; }
+
         public string Url { get; set; }
 
         public string TempPathName { get; set; }
@@ -31,15 +39,31 @@ namespace Tool.Models
         public int FileCustomType { get; set; }
 
         public string ResUrl { get; set; }
+
+        /// <summary>
+        /// The file name the response header gave (Content-Disposition), if any.
+        /// </summary>
+        public string FileHeaderName { get; set; }
+
+        /// <summary>
+        /// The ResourceType value; DmDa looks files up by it (field name Qk.Ne).
+        /// </summary>
+        public int TypeEnum { get; set; }
+
+        public DateTime CreateDate { get; set; }
     }
 
     /// <summary>
     /// A URL whose download ended with an HTTP error status.
     /// </summary>
-    class DownloadError
+    class DownloadError : IDm
     {
+        public int _id { get; set; }
+
         public string Url { get; set; }
 
         public int HttpStatusCode { get; set; }
+
+        public DateTime CreateDate { get; set; }
     }
 }

@@ -5,9 +5,9 @@ namespace Tool.Models
     /// <summary>
     /// A downloaded page or file and where it was saved.
     /// </summary>
-    class FileItem : IDownloadObject
+    class FileItem : IDownloadObject, IDu
     {
-        public int RecordId { get; set; }
+        public int _id { get; set; }
 
         public Guid Guid { get; set; } = Guid.NewGuid();
 

@@ -24,5 +24,11 @@ namespace Tool.Models
         /// 其它
         /// </summary>
         房源 = 4,
+
+        // Other names used by 002 (ProxyKind.F1..F4): page, resource content, raw resource, other.
+        F1 = 广告,
+        F2 = 公安附近,
+        F3 = 楼盘,
+        F4 = 房源,
     }
 }

@@ -15,6 +15,6 @@ namespace Tool.Models
     /// </summary>
     interface IRecord
     {
-        int RecordId { get; set; }
+        int _id { get; set; }
     }
 }

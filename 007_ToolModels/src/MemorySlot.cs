@@ -1,7 +1,7 @@
 namespace Tool.Models
 {
     /// <summary>
-    /// Six numbered slots starting at 1.
+    /// Seven numbered slots starting at 1, with the names the settings pages (Mem) use.
     /// </summary>
     internal enum MemorySlot
     {
@@ -16,6 +16,23 @@ namespace Tool.Models
         Slot5 = 5,
 
         Slot6 = 6,
+
+        Slot7 = 7,
+
+        // 设置页和下载流程的名称（Mem）
+        HtmlrgxM = Slot1,
+
+        HtmlrCpy = Slot2,
+
+        RdinsM = Slot3,
+
+        TkdrpM = Slot4,
+
+        GnfleM = Slot5,
+
+        SjvM = Slot6,
+
+        Qa = Slot7,
     }
 
     

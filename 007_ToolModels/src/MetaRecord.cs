@@ -15,5 +15,8 @@ namespace Tool.Models
 
         /// <summary>Other name of ContentValue.</summary>
         public string Cv { get => ContentValue; set => ContentValue = value; }
+
+        /// <summary>Other name of TranslatedContent (005 Translator).</summary>
+        public string Tcv { get => TranslatedContent; set => TranslatedContent = value; }
     }
 }

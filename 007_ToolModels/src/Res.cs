@@ -8,7 +8,7 @@ namespace Tool.Models
     /// </summary>
     class Res : IRecord
     {
-        public int RecordId { get; set; }
+        public int _id { get; set; }
 
         public List<string> SiteUrls { get; set; }
 

@@ -68,5 +68,36 @@ namespace Tool.Models
         LVHONG = G,
 
         XTAOBAO = H,
+
+        // 005 下载任务的称呼（ItemKind）
+        ToDocument = A,
+
+        Css = B,
+
+        ImgR = D,
+
+        ImgBg = E,
+
+        Font = F,
+
+        File = H,
+
+        // 005 ResourceExporter 的称呼（ItemKind）
+
+        超链接 = A,
+
+        样式 = B,
+
+        JavaScript = C,
+
+        图片 = D,
+
+        背景图片 = E,
+
+        字体 = F,
+
+        Flash = G,
+
+        其它文件 = H,
     }
 }

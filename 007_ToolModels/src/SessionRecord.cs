@@ -1,11 +1,11 @@
 namespace Tool.Models
 {
     /// <summary>
-    /// Keyed by RecordId through IRecord.
+    /// Keyed by _id through IRecord.
     /// </summary>
     class SessionRecord : IRecord
     {
-        public int RecordId { get; set; }
+        public int _id { get; set; }
 
         public long Size { get; set; }
 

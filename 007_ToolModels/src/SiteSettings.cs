@@ -25,7 +25,7 @@ namespace Tool.Models
             }
         }
 
-        public int RecordId { get; set; }
+        public int _id { get; set; }
 
         public bool IsEnabled { get; set; }
 
@@ -359,6 +359,28 @@ namespace Tool.Models
         public string T6 { get => FileFolder; set => FileFolder = value; }
 
         /// <summary>
+        /// 下载界面的默认值（Mtd.Def 填入，配置选项“系统设置”页编辑）：层级、最多页面、页面结构压缩、
+        /// 文件按类型保存、编码、超时秒数、下载外站链接、下载文件、本地目录
+        /// </summary>
+        public int A1 { get => CrawlDepth; set => CrawlDepth = value; }
+
+        public int A2 { get => MaxPageLimit; set => MaxPageLimit = value; }
+
+        public bool A3 { get; set; }
+
+        public bool A4 { get; set; }
+
+        public string A5 { get => SourceSiteLabel; set => SourceSiteLabel = value; }
+
+        public int A6 { get => TimeoutSeconds; set => TimeoutSeconds = value; }
+
+        public bool A7 { get; set; }
+
+        public bool A8 { get; set; }
+
+        public string A10 { get => SaveFolder; set => SaveFolder = value; }
+
+        /// <summary>
         /// 错误链接的处理：页面、js、css、图片、其它、字体。0 替换为本地文件，1 保留原链接（或 "/"）
         /// </summary>
         public int A9 { get; set; } = 1;
@@ -382,6 +404,11 @@ namespace Tool.Models
         /// 请求头，每行 "名称: 值"
         /// </summary>
         public string A12 { get; set; }
+
+        /// <summary>
+        /// 下载页自动填写域名范围时取主域名（包含子域名），否则取网址的主机名
+        /// </summary>
+        public bool A13 { get; set; }
 
         /// <summary>
         /// 链接按原路径写，不改为相对路径
@@ -627,6 +654,65 @@ namespace Tool.Models
         /// 修改文件md5值
         /// </summary>
         public bool U1 { get; set; }
+
+        /// <summary>
+        /// 首页文件名改为 index.html
+        /// </summary>
+        public bool B3 { get; set; }
+
+        /// <summary>
+        /// 状态代码：4xx、5xx 以外另外视为错误的 HTTP 状态代码，以 | 分隔（AllowedIdSet.Si 读）
+        /// </summary>
+        public string B4 { get; set; }
+
+        /// <summary>
+        /// 标签链接：自定义的选择器（Ctm.C2 种类，Ctm.C3 为“选择器:属性”）
+        /// </summary>
+        public List<Ctm> C1 { get; set; } = new List<Ctm>();
+
+        /// <summary>
+        /// 英中翻译：H1 接口 appid，H2 密钥，H3 速度（1 慢 2 中 3 快），H4 启用，H5 方向（TranslationDirection）
+        /// </summary>
+        public string H1 { get; set; }
+
+        public string H2 { get; set; }
+
+        public int H3 { get; set; } = 1;
+
+        public bool H4 { get; set; }
+
+        public int H5 { get; set; }
+
+        /// <summary>
+        /// 排除文件：不下载的扩展名，以 | 分隔
+        /// </summary>
+        public string J2 { get; set; }
+
+        /// <summary>
+        /// 压缩网页：0 不压缩，1 首层压缩，2 全部压缩，3 首层压缩（保留样式代码），4 全部压缩（保留样式代码）
+        /// </summary>
+        public int L1 { get; set; }
+
+        /// <summary>
+        /// 干扰字符：V1 按词库插入，V2 插入控制字符，V3-V4、V5-V6 为间隔，V7-V8 为个数，V9 只插入 \0
+        /// </summary>
+        public bool V1 { get; set; }
+
+        public bool V2 { get; set; }
+
+        public int V3 { get; set; }
+
+        public int V4 { get; set; }
+
+        public int V5 { get; set; }
+
+        public int V6 { get; set; }
+
+        public int V7 { get; set; }
+
+        public int V8 { get; set; }
+
+        public bool V9 { get; set; }
 
         #endregion
     }

@@ -13,5 +13,10 @@ namespace Tool.Models
 
         /// <summary>Other name of ObjectId.</summary>
         public string McId { get => ObjectId; set => ObjectId = value; }
+
+        /// <summary>
+        /// 允许同时运行的采集数（005 的 ServerModel）
+        /// </summary>
+        public int Smt { get; set; }
     }
 }

@@ -9,7 +9,13 @@ namespace Tool.Models
 
         public string Target { get; set; }
 
-        public int RecordId { get; set; }
+        public int _id { get; set; }
+
+        /// <summary>Other name of Source (005 Translator: Trs.A).</summary>
+        public string A { get => Source; set => Source = value; }
+
+        /// <summary>Other name of Target (005 Translator: Trs.B).</summary>
+        public string B { get => Target; set => Target = value; }
 
     }
 }

@@ -44,6 +44,14 @@ namespace Tool.Common
         internal static Alm CurrentQuaternary => QuaternaryRule;
         internal static Alm CurrentQuinary => QuinaryRule;
 
+        // 005/006 的名称：Tol.Si 设置；Ga 超链接、Gb 脚本、Gc 样式、Gd 图片、Ge 文件
+        internal static void Si(ScanModel m) => ApplySettings(m);
+        internal static Alm Ga => PrimaryRule;
+        internal static Alm Gb => SecondaryRule;
+        internal static Alm Gc => TertiaryRule;
+        internal static Alm Gd => QuaternaryRule;
+        internal static Alm Ge => QuinaryRule;
+
         /// <summary>
         /// v &lt;= 0 gives no list. v == 1 uses the built-in default list with Ai set. v == 2 uses
         /// the user's pipe-separated text. Any other value gives no list.

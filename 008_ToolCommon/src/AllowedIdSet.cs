@@ -14,5 +14,19 @@ namespace Tool.Common
         {
             return Codes.Contains(code);
         }
+
+        // 005 的名称（StatusChecker）：IsSuccessStatus = IsAllowed；Si 在每次下载开始时重建错误码
+        // （4xx、5xx，加上设置“状态代码”页中另外的错误码 B4）。
+        internal static bool IsSuccessStatus(int code) => IsAllowed(code);
+
+        internal static void Si(ScanModel c)
+        {
+            Codes.Clear();
+            Codes.UnionWith(Enumerable.Range(400, 200));
+            foreach (var s in (c?.B4 ?? "").Split('|'))
+            {
+                if (int.TryParse(s.Trim(), out var v)) Codes.Add(v);
+            }
+        }
     }
 }

@@ -59,6 +59,11 @@ namespace Tool.Common
             Rules = configs;
         }
 
+        /// <summary>005 的名称：Ct.A / Ct.Rp（匹配替换）</summary>
+        internal static void A(ScanModel sra) => LoadRules(sra);
+
+        internal static string Rp(string s) => ReplaceInHtml(s);
+
         internal static string ReplaceInHtml(string s)
         {
             if (s.IsWhiteSpace()) return s;
@@ -84,6 +89,11 @@ namespace Tool.Common
     internal class RandomLineReplacer
     {
         static Rli Settings { get; set; }
+
+        /// <summary>005 的名称：Lc.Ini / Lc.Rp（添加外链）</summary>
+        internal static void Ini(ScanModel sra) => Initialize(sra);
+
+        internal static string Rp(string s) => ReplaceWithRandomLines(s);
 
         static void Reset()
         {
@@ -160,6 +170,11 @@ namespace Tool.Common
     internal class SplitJoinReplacer
     {
         static Rrm Settings { get; set; }
+
+        /// <summary>005 的名称：Qik.A / Qik.Ar（随机替换）</summary>
+        internal static void A(ScanModel md) => Load(md);
+
+        internal static string Ar(string s) => ApplyReplacements(s);
 
         internal static string ApplyReplacements(string s)
         {
@@ -250,6 +265,11 @@ namespace Tool.Common
     {
         static List<Regex> Patterns { get; set; }
 
+        /// <summary>005 的名称：Dr.Ini / Dr.Dc（删除代码：正则）</summary>
+        internal static void Ini(ScanModel r) => Initialize(r);
+
+        internal static string Dc(string s) => RemoveMatches(s);
+
         private static void Reset()
         {
             Patterns = null;
@@ -338,6 +358,14 @@ namespace Tool.Common
                 return sb.ToString();
             }
         }
+
+        /// <summary>Other names of Encrypt / Decrypt (EncryptionHelper.EncryptDes / DecryptDes).</summary>
+        internal static string EncryptDes(string text, string sKey) => Encrypt(text, sKey);
+
+        internal static string DecryptDes(string text, string sKey) => Decrypt(text, sKey);
+
+        /// <summary>005 的名称（EncryptionHelper.Md5）：第二个参数不用。</summary>
+        internal static string Md5(string str, object encoding) => Md5Encrypt(str);
 
         internal static string Decrypt(string text, string sKey)
         {
@@ -459,6 +487,9 @@ namespace Tool.Common
     {
         internal static ScanModel Config { get; set; } = new ScanModel();
 
+        /// <summary>Other name of Config (Ind.C).</summary>
+        internal static ScanModel C { get => Config; set => Config = value; }
+
         internal static List<KeyValue> KeyValuePairs
         {
             get
@@ -504,6 +535,11 @@ namespace Tool.Common
 
         internal static HashSet<string> HostSet = new HashSet<string>(ComparerConstants.IgnoreCaseComparer);
 
+        // 005 的名称（AppContext）：IndentConfig = Config，Hs = HostSet
+        internal static ScanModel IndentConfig { get => Config; set => Config = value; }
+
+        internal static HashSet<string> Hs { get => HostSet; set => HostSet = value; }
+
 
     }
 
@@ -532,6 +568,9 @@ namespace Tool.Common
 
     internal class UrlExtractor
     {
+        // 005 的名称（Cus.Gn）
+        internal static bool Gn(string l, out string u) => TryExtractUrl(l, out u);
+
         internal static bool TryExtractUrl(string l, out string u)
         {
             u = null;
@@ -602,6 +641,13 @@ namespace Tool.Common
     internal class DirectoryNaming
     {
         private static readonly Regex CleanRegex = new Regex(StringResources.DecodedText007, ComparerConstants.IgnoreCaseSingleLineOptions);
+
+        // 005 的名称（Dms）：Gdn = GetDomainDirName，Gsd = GetUniqueSaveDir，Gtd = GetTaskDirName
+        internal static string Gdn(string domain) => GetDomainDirName(domain);
+
+        internal static string Gsd(string dir) => GetUniqueSaveDir(dir);
+
+        internal static string Gtd(string dir) => GetTaskDirName(dir);
 
         internal static string CleanText(string a)
         {
@@ -949,5 +995,10 @@ namespace Tool.Common
         {
             return File.Exists(a);
         }
+
+        // 005 的名称：FileCheck.Fe / FileCheck.Rsc
+        internal static bool Fe(this string a) => a.FileExists();
+
+        internal static string Rsc(this string name) => name.ToExcludeInvalidCharacters();
     }
 }

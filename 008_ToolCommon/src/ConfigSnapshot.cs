@@ -11,6 +11,9 @@ namespace Tool.Common
         private static string Text5 { get; set; }
         private static string Text6 { get; set; }
 
+        /// <summary>Other name of Initialize (005 calls it Cfp.X; 文件路径).</summary>
+        internal static void X(ScanModel m) => Initialize(m);
+
         /// <summary>
         /// Resets all texts to those of an empty model first, so a disabled or null configuration
         /// leaves no values from a previous run.

@@ -31,6 +31,12 @@ namespace Tool.Common
         internal static readonly RegexOptions IgnoreCaseOptions = RegexOptions.IgnoreCase;
 
         internal static readonly IEqualityComparer<string> IgnoreCaseComparer = StringComparer.OrdinalIgnoreCase;
+
+        /// <summary>001/006 称 Co.Sc，005 称 Compare.Sc</summary>
+        internal static IEqualityComparer<string> Sc => IgnoreCaseComparer;
+
+        /// <summary>001/006 称 Co.Sic，005 称 Compare.Sic</summary>
+        internal static RegexOptions Sic => IgnoreCaseSingleLineOptions;
     }
 
     /// <summary>

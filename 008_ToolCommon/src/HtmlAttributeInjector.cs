@@ -9,6 +9,11 @@ namespace Tool.Common
     {
         private static List<KeyValue> Attributes { get; set; }
 
+        /// <summary>005 的名称：Iaa.A / Iaa.B（标签添加属性：图片）</summary>
+        internal static void A(ScanModel m) => Configure(m);
+
+        internal static void B(ref HtmlDocument doc) => AddAttributesToNodes(ref doc);
+
         /// <summary>
         /// Clears the list first, so nothing is added unless R10 and at least one of R11 to R13 are
         /// set. R12 and R13 add attributes with empty values.

@@ -20,6 +20,11 @@ namespace Tool.Common
         private static int CountMode { get; set; }
         private static List<Regex> Regs { get; set; }
 
+        /// <summary>005 的名称：Rit.A / Rit.B（随机插入）</summary>
+        internal static void A(ScanModel m) => Load(m);
+
+        internal static string B(string s) => Apply(s);
+
         /// <summary>
         /// Clears all state first. Any invalid setting leaves insertion off: a missing or empty
         /// phrase file, spans that are not positive or with minimum above maximum, or a count mode

@@ -29,5 +29,8 @@ namespace Tool.Common
                 AppGlobals.A10 = IntValues.ValueEight; AppGlobals.A19 = true;
             }
         }
+
+        /// <summary>Other name of Validate (005 calls it Cth.In).</summary>
+        internal static void In() => Validate();
     }
 }

@@ -18,6 +18,13 @@ namespace Tool.Common
 
         static bool Enabled { get; set; }
 
+        /// <summary>005 的名称：FileUtil.A / B1 / B2（修改文件）</summary>
+        internal static void A(ScanModel m) => Load(m);
+
+        internal static string B1(string s) => AppendNewline(s);
+
+        internal static bool B2(string p, string np) => IsFileChanged(p, np);
+
         #endregion
 
         #region 初始化
@@ -79,6 +86,11 @@ namespace Tool.Common
         #region 全局变量
 
         static ReplacementRules Rules { get; set; }
+
+        /// <summary>005 的名称：Prd.A / Prd.B（查找插入）</summary>
+        internal static void A(ScanModel md) => LoadRules(md);
+
+        internal static string B(string s) => ProtectText(s);
 
         #endregion
 
@@ -207,6 +219,11 @@ namespace Tool.Common
         #region 全局变量
 
         static ClassRules Rules { get; set; }
+
+        /// <summary>005 的名称：Taa.A / Taa.B（标签添加属性：随机 id/class）</summary>
+        internal static void A(ScanModel m) => Load(m);
+
+        internal static void B(ref HtmlDocument doc) => ApplyRandomClasses(ref doc);
 
         #endregion
 

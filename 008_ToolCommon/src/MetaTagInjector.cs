@@ -12,6 +12,11 @@ namespace Tool.Common
         private static string Keywords { get; set; }
         private static string Description { get; set; }
 
+        /// <summary>005 的名称：Tkd.A / Tkd.B（替换TKD）</summary>
+        internal static void A(ScanModel m) => Configure(m);
+
+        internal static string B(string s) => ApplyMetaTags(s);
+
         /// <summary>
         /// All values are reset first. Each of title, keywords and description is set only when
         /// non-blank, and E24 stores it Unicode-escaped. Enabled can be true with all three left

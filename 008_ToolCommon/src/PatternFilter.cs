@@ -8,6 +8,11 @@ namespace Tool.Common
         private static bool Enabled { get; set; }
         private static Regex Reg { get; set; }
 
+        /// <summary>005 的名称：Dce.A / Dce.B（删除代码）</summary>
+        internal static void A(ScanModel m) => Configure(m);
+
+        internal static string B(string s) => RemovePattern(s);
+
         /// <summary>
         /// Resets first, so the pattern is removed only when G7 is set for this run.
         /// </summary>

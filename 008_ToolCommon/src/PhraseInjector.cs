@@ -17,6 +17,11 @@ namespace Tool.Common
         private static int InsertCount { get; set; }
         private static List<Regex> Regs { get; set; }
 
+        /// <summary>005 的名称：Rpa.A / Rpa.B</summary>
+        internal static void A(ScanModel m) => Load(m);
+
+        internal static string B(string s) => InjectPhrase(s);
+
         /// <summary>
         /// Clears all state first, so a missing or empty phrase file leaves injection off. Phrases
         /// are the trimmed non-blank lines of the UTF-8 file.

@@ -51,5 +51,11 @@ namespace Tool.Common
             if (type == Fte.房源) { if (!SharedState.Config.M9) return null; return Wpx; }
             return null;
         }
+
+        /// <summary>Other name of GetProxyForType (002 calls it ProxyProvider.Gwp).</summary>
+        internal static IWebProxy Gwp(Fte type) => GetProxyForType(type);
+
+        /// <summary>Other name of Initialize (005 calls it Prx.Ini).</summary>
+        internal static void Ini(ScanModel r) => Initialize(r);
     }
 }

@@ -5,7 +5,7 @@ namespace Tool.Common
     /// </summary>
     internal static class Qk
     {
-        internal const string Tn = "http://127.0.0.1/";
+        internal static string Tn => WebResourceHelper.GetConfigValue("ServerUrl");
         internal const string He = "批量下载时最多处理前 2 个网址";
         internal const string Ar = "批量整站下载时最多处理前 2 个网站";
         // 接在临时目录之后
@@ -13,6 +13,6 @@ namespace Tool.Common
         // 注册码库，相对 E.D5
         internal const string Fx = "Setting/KaMi.db";
         // 按类型查询时的字段名
-        internal const string Ne = "Type";
+        internal const string Ne = "TypeEnum";
     }
 }

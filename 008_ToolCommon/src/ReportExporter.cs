@@ -25,6 +25,11 @@ namespace Tool.Common
     {
         private static ExportOptions Options { get; set; }
 
+        /// <summary>005 的名称：GraphBuilder.A / GraphBuilder.B（生成文件）</summary>
+        internal static void A(ScanModel m) => Configure(m);
+
+        internal static void B(List<D6> list, Action<ProgressInfo> report) => SaveExports(list, report);
+
         /// <summary>
         /// Options stays null, and SaveExports does nothing, unless reports or the index file are
         /// requested. A file limit outside 1..50000 falls back to 5000.

@@ -23,6 +23,11 @@ namespace Tool.Common
             }
         }
 
+        /// <summary>005 的名称：ExportSettings.A / ExportSettings.G（断点续下）</summary>
+        internal static void A(ScanModel a) => Load(a);
+
+        internal static bool G => IsActive;
+
         #endregion
 
         #region 初始化
@@ -469,6 +474,13 @@ namespace Tool.Common
 
         #region 初始化
 
+        /// <summary>005 的名称：Diy.A / Diy.B / Diy.C（删除代码：标记的链接和脚本）</summary>
+        internal static void A(ScanModel a) => Load(a);
+
+        internal static bool B(HtmlAttribute item) => MaskAttribute(item);
+
+        internal static string C(string s) => RemoveMarkedSections(s);
+
         internal static void Load(ScanModel a)
         {
             if (!Tool.Models.AppGlobals.A19)
@@ -562,6 +574,9 @@ namespace Tool.Common
 
         static readonly Regex Reg = new Regex(TextDictionary.ConstantText85, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
+        /// <summary>005 的名称：Csh.A</summary>
+        internal static string A(string s) => StripMatches(s);
+
         #endregion
     }
 
@@ -619,6 +634,9 @@ namespace Tool.Common
         static readonly Regex RegCss = new Regex(StringResources.DecodedText111, ComparerConstants.IgnoreCaseSingleLineOptions);
 
         static readonly Regex RegCs = new Regex(StringResources.DecodedText112, ComparerConstants.IgnoreCaseSingleLineOptions);
+
+        /// <summary>005 的名称：Dslc.A</summary>
+        internal static string A(string s, NodeSettings nf) => StripAssets(s, nf);
 
         #endregion
     }

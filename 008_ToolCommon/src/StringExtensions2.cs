@@ -57,6 +57,9 @@ namespace Tool.Common
                 return "";
             }
         }
+        /// <summary>Other name of ToIntOrZero for text (DwrUtility's ToInt on a string).</summary>
+        internal static int ToInt(this string s) => ToIntOrZero(s);
+
         /// <summary>
         /// Returns 0 for null as well as for anything whose text is not an integer.
         /// </summary>
@@ -294,6 +297,13 @@ namespace Tool.Common
                 Dpm = new ProgressDetail(pi, url, v, total)
             });
         }
+
+        /// <summary>Other name of ReportProgress (002 calls it HttpHelper.Dpm).</summary>
+        internal static void Dpm(Action<ProgressInfo> report, int pi) => report.ReportProgress(pi);
+
+        internal static void Dpm(Action<ProgressInfo> report, int pi, string url) => report.ReportProgress(pi, url);
+
+        internal static void Dpm(Action<ProgressInfo> report, int pi, string url, long v, long total) => report.ReportProgress(pi, url, v, total);
 
         internal static void Msg(this Action<D35> report, D35 m)
         {
@@ -587,7 +597,50 @@ namespace Tool.Common
 
         internal static bool IsContains(this string src, string val) => src.IsContain(val);
 
+        // 005 的另名（ProgressMessenger）：Trp = GetRelativePath，ToLowerUrl = ToLowerIfNeeded，
+        // ToUri2 = ToUri，Tes = TrimEndSlashExt，Spn = SetPathAndName，Gp = GetDotPadding。
+        internal static string Trp(this string staticFile, string relativePath) => staticFile.GetRelativePath(relativePath);
+
+        internal static string ToLowerUrl(this string u) => u.ToLowerIfNeeded();
+
+        internal static Uri ToUri2(this string url) => url.ToUri();
+
+        internal static string Tes(this string s) => s.TrimEndSlashExt();
+
+        internal static void Spn<T>(this T item, string defaultName, ResourceType typeEnum) where T : IResource => item.SetPathAndName(defaultName, typeEnum);
+
+        internal static string Gp(this int i) => i.GetDotPadding();
+
+        /// <summary>
+        /// 去掉粘贴的 Cookie 中的换行，换行不能出现在请求头中。
+        /// </summary>
+        internal static string Rcp(this string cookie) => cookie == null ? "" : string.Join(" ", cookie.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim())).Trim();
+
+        /// <summary>
+        /// 去掉 UserAgent 中的换行和首尾空白。
+        /// </summary>
+        internal static string Rua(this string ua) => ua == null ? "" : ua.Replace("\r", "").Replace("\n", "").Trim();
+
+        internal static string EncodeNotAsciiChar(this string s) => s == null ? null : DalsaVel.CookieUtility.EncodeNotAsciiChar(s);
+
         internal static string ToMd5(this string s) => Encryption.Md5Encrypt(s);
+
+        /// <summary>001/005/006 称 ToMd：小写十六进制 MD5</summary>
+        internal static string ToMd(this string s) => s.ToMd5();
+
+        /// <summary>006 称 Obe.Tru：按网页（或 base）地址解析链接，去掉 # 之后的部分</summary>
+        internal static string Tru(this Uri u, string value) => u.ToAbsoluteUrl(value);
+
+        /// <summary>006 称 Obe.Es：还原文字中转义的地址（http:\/\/… → http://…）</summary>
+        internal static string Es(this string s) => s.NormalizeUrl();
+
+        /// <summary>005/006 称 IsMl：空白或不处理的链接值</summary>
+        internal static bool IsMl(this string url) => url.IsSkippableUrl();
+
+        /// <summary>001/005 称 Hm：功能是否开启，未授权时为 false</summary>
+        internal static bool Hm(MemoryFlag mem) => mem.IsFeatureEnabled();
+
+        internal static string ToFileMd5(this string fileName) => fileName.ComputeFileMd5();
 
         internal static string ToMd5Hash(this string s)
         {
@@ -1218,6 +1271,11 @@ namespace Tool.Common
         }
 
         /// <summary>
+        /// 已下载的内容是网页（FileCustomType 1）。
+        /// </summary>
+        internal static bool IsHtmlDocument<T>(this T model) where T : IResource => model.FileCustomType == 1;
+
+        /// <summary>
         /// 读html子网页
         /// </summary>
         /// <returns></returns>
@@ -1338,5 +1396,8 @@ namespace Tool.Common
         internal static List<KeyValuePair<string, string>> Headers => HeaderList;
 
         internal static List<KeyValuePair<string, string>> B => HeaderList;
+
+        /// <summary>005 的名称：Rhs.A（请求报文）</summary>
+        internal static void A(ScanModel m) => LoadHeaders(m);
     }
 }

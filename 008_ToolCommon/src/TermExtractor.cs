@@ -8,6 +8,9 @@ namespace Tool.Common
 {
     internal class TermExtractor
     {
+        /// <summary>001/006 称 Hlh.A</summary>
+        internal static List<string> A(string text, Alm model, Ele element) => ExtractTerms(text, model, element);
+
         private static readonly List<char[]> TerminatorChars = new List<char[]> { MessageTextCache.MessageText08.ToCharArray(), MessageTextCache.MessageText07.ToCharArray(), MessageTextCache.MessageText06.ToCharArray() };
 
         private static HashSet<char> _boundaryChars { get; set; }

@@ -23,6 +23,12 @@ namespace Tool.Common
 
         private static readonly Regex RegDspRn = new Regex(StringResources.DecodedText013, ComparerConstants.IgnoreCaseSingleLineOptions);
 
+        // 005 的名称：Tm.Kd / Ts / Dl / Rb（翻译）
+        internal static List<AttributeEntry> Kd(string s) => ExtractFormatAttributes(s);
+        internal static List<TextNode> Ts(ref string html, out List<TagPlaceholder> map) => Tokenize(ref html, out map);
+        internal static List<TextNode> Dl(List<TextNode> rs) => FilterAndDistinct(rs);
+        internal static void Rb(ref string html, List<TextNode> texts, List<TagPlaceholder> map, Func<TextNode, string> fi) => RestorePlaceholders(ref html, texts, map, fi);
+
         #endregion
 
         #region __去重后· 不存在空原文后其他都是需要翻译的[标记为需要翻译]

@@ -7,6 +7,9 @@ namespace Tool.Common
     {
         internal static void Initialize(ScanModel r) => BandwidthThrottle.Configure(ComputeLimit(r));
 
+        /// <summary>Other name of Initialize (005 calls it Rq.Ini).</summary>
+        internal static void Ini(ScanModel r) => Initialize(r);
+
         /// <summary>
         /// Kb
         /// </summary>

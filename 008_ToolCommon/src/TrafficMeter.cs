@@ -16,6 +16,9 @@ namespace Tool.Common
                 Sz += s;
             }
         }
+
+        /// <summary>Other name of AddBytes (002 calls it ProgressTracker.A from each download's progress).</summary>
+        internal static void A(long s, long t) => AddBytes(s, t);
         /// <summary>
         /// Returns and resets the bytes counted since the last call, in kilobytes rounded up to one
         /// decimal. Example: 1500 bytes give 1.5.

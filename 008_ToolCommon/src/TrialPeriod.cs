@@ -8,6 +8,11 @@ namespace Tool.Common
     {
         internal static DateTime TrialStart { get; set; } = new DateTime(637784064000000000);
 
+        // 005 的名称（Scheduler）：StartTime = TrialStart，GetTotalCount = GetRemainingDays（同时下载数）
+        internal static DateTime StartTime => TrialStart;
+
+        internal static int GetTotalCount() => GetRemainingDays();
+
         internal static int GetRemainingDays()
         {
             // Licensed users get the configured N2 unchanged.

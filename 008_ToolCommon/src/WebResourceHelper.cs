@@ -19,6 +19,32 @@ namespace Tool.Common
 {
     internal class WebResourceHelper
     {
+        #region 005 的名称（CmsGateway）
+
+        internal static object A(string assemblyName, string className, string fieldName) => GetStaticFieldValue(assemblyName, className, fieldName);
+
+        internal static bool B(string assemblyName, string className, string fieldName, object value) => SetStaticFieldValue(assemblyName, className, fieldName, value);
+
+        internal static void WriteDocument<T>(T item, string filePath, Func<T, Action<ProgressInfo>, IRestResponse> func, Action<ProgressInfo> report) where T : class, IResource => DownloadResource(item, filePath, func, report);
+
+        internal static List<Dictionary<string, List<T>>> Gd<T>(List<T> lists, out HashSet<string> paths) where T : class, IResource, new() => GroupDuplicateFiles(lists, out paths);
+
+        internal static List<T> Rn<T>(List<Dictionary<string, List<T>>> items, HashSet<string> ps, Action<ProgressInfo> report, string typeName) where T : class, IResource, new() => AssignUniqueFileNames(items, ps, report, typeName);
+
+        internal static Tzh Btz(Lge lg) => GetLanguagePair(lg);
+
+        internal static string Ghs(string u) => GetDomainName(u);
+
+        internal static bool Cdi() => TimeWindowGuard.IsAllowed();
+
+        internal static string Gcv(string key) => GetConfigValue(key);
+
+        internal static void Cas(string key, string value) => SetConfigValue(key, value);
+
+        internal static List<KeyValue<int, string>> Rpg(string c, ref List<string> links, int pn, Action<string> msg) => ParseSearchPage(c, out links, pn, msg);
+
+        #endregion
+
         internal static bool DirectoryContainsExtension(string dir)
         {
             if (dir.IsWhiteSpace()) return false;
@@ -738,7 +764,7 @@ namespace Tool.Common
                     {
                         // Only result links going through the search engine's redirect address are
                         // collected; duplicates are removed at the end.
-                        if (hr.StartsWith("http://www.baidu.com/link?url=") || hr.StartsWith("https://www.baidu.com/link?url="))
+                        if (hr.StartsWith(GetConfigValue("ServerUrl").TrimEnd('/') + "/link?url="))
                         {
                             msg?.Invoke($"第{pn}页：{hr}");
                             lks.Add(hr);
@@ -826,5 +852,8 @@ namespace Tool.Common
         internal static Action<int, string, string> NtfNone { get; set; }
 
         internal static string UserAgent => PathTextCache.PathText52;
+
+        /// <summary>005 的名称（MetaDefaults.Ua）</summary>
+        internal static string Ua => UserAgent;
     }
 }

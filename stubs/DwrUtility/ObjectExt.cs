@@ -116,6 +116,33 @@ namespace DwrUtility
             return Convert.ToInt32(l);
         }
 
+        /// <summary>The value (a number, or text holding a whole number) as an int; 0 otherwise.</summary>
+        public static int Ti(this object o)
+        {
+            if (o == null) return 0;
+            if (o is int i) return i;
+            return int.TryParse(Convert.ToString(o)?.Trim(), out var v) ? v : 0;
+        }
+
+        /// <summary>
+        /// Each character of the text as a string, with a backslash before the characters the
+        /// pattern matches; repeated characters are dropped unless keepRepeats.
+        /// </summary>
+        public static List<string> Re(this string s, string pattern, bool keepRepeats)
+        {
+            var list = new List<string>();
+            if (string.IsNullOrEmpty(s)) return list;
+            var reg = new Regex(pattern);
+            var seen = new HashSet<char>();
+            foreach (var c in s)
+            {
+                if (!keepRepeats && !seen.Add(c)) continue;
+                var t = c.ToString();
+                list.Add(reg.IsMatch(t) ? "\\" + t : t);
+            }
+            return list;
+        }
+
         /// <summary>
         /// Creates the folder when it is missing. Returns the path, or null when the folder could
         /// not be made.

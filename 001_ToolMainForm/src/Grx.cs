@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DwrUi.Forms;
+using Tool.Common;
+using Tool.Models;
+
+namespace Tool.MainForm
+{
+    /// <summary>
+    /// 规则列表：开头、中间的各段（字符与次数、字符串、常用正则）、结尾，合成的代码显示在 tbxRegex。
+    /// 列表的编辑与删除在 Gue。
+    /// </summary>
+    internal class Grx : BaseForm
+    {
+        internal DataGridView dgvData;
+        internal ComboBox cbxAlign;
+        internal Button btnAddStart;
+        internal Button btnAddEnd;
+        internal Button btnAddChar;
+        internal Button btnAddStr;
+        internal Button btnAddFunc;
+        internal TextBox tbxRegex;
+        internal Button btnOk;
+
+        /// <summary> 规则行（由打开者传入，关闭后仍由打开者持有） </summary>
+        internal List<Gvm> Gvms { get; set; }
+
+        public Grx(List<Gvm> gvms)
+        {
+            Gvms = gvms ?? new List<Gvm>();
+            InitializeComponent();
+
+            cbxAlign.DisplayMember = "Value";
+            cbxAlign.ValueMember = "Key";
+            cbxAlign.DataSource = new List<KeyValuePair<int, string>>
+            {
+                new KeyValuePair<int, string>(0, "不限定位置"),
+                new KeyValuePair<int, string>(1, "从开头匹配（^）"),
+                new KeyValuePair<int, string>(2, "匹配到结尾（$）"),
+                new KeyValuePair<int, string>(3, "完全匹配（^…$）"),
+            };
+            cbxAlign.SelectedIndexChanged += (s, e) => { tbxRegex.Text = Gue.GetReg(this); };
+
+            Gue.Init(this);
+            btnAddStart.Click += (s, e) => { Oet.Of(this, new Srg(Add(Gvt.Start, false)), null, true); };
+            btnAddEnd.Click += (s, e) => { Oet.Of(this, new Srg(Add(Gvt.End, false)), null, true); };
+            btnAddChar.Click += (s, e) => { Oet.Of(this, new Rmrg(Add(Gvt.Match, true)), null, true); };
+            btnAddStr.Click += (s, e) => { Oet.Of(this, new Srg(Add(Gvt.Match, true)), null, true); };
+            btnAddFunc.Click += (s, e) => { Oet.Of(this, new Urg(Add(Gvt.Match, true)), null, true); };
+            btnOk.Click += (s, e) => { Close(); };
+
+            // 已有的行显示出来（选中第一行）
+            if (Gvms.Count > 0) Gue.UpdateRow(this, Gue.GetList(this).First());
+        }
+
+        private Tep Add(Gvt type, bool akh)
+        {
+            return new Tep { Model = null, Type = type, Akh = akh, Action = m => { Gue.AddRow(this, m); } };
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return Oet.Esc(this, msg, keyData);
+        }
+
+        private void InitializeComponent()
+        {
+            SuspendLayout();
+            dgvData = new DataGridView
+            {
+                Name = "dgvData",
+                Location = new Point(12, 50),
+                Size = new Size(660, 300),
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                AllowUserToResizeRows = false,
+                ReadOnly = true,
+                MultiSelect = false,
+                RowHeadersVisible = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                BackgroundColor = Color.White,
+            };
+            dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colCode", HeaderText = "代码", Width = 200 });
+            dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colChar", HeaderText = "说明", Width = 240 });
+            dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colLong", HeaderText = "次数", Width = 110 });
+            var colEdit = new DataGridViewLinkColumn { Name = Nz.Ct, HeaderText = "", Width = 50 };
+            var colDel = new DataGridViewLinkColumn { Name = Nz.Pt, HeaderText = "", Width = 50 };
+            dgvData.Columns.Add(colEdit);
+            dgvData.Columns.Add(colDel);
+            // 列加入表格后再设文字（Mono 在此之前设 Text 会出错）
+            colEdit.Text = "编辑";
+            colEdit.UseColumnTextForLinkValue = true;
+            colDel.Text = "删除";
+            colDel.UseColumnTextForLinkValue = true;
+
+            btnAddStart = new Button { Name = "btnAddStart", Text = "添加开头", Location = new Point(12, 12), Size = new Size(100, 30) };
+            btnAddChar = new Button { Name = "btnAddChar", Text = "添加字符与次数", Location = new Point(118, 12), Size = new Size(130, 30) };
+            btnAddStr = new Button { Name = "btnAddStr", Text = "添加字符串", Location = new Point(254, 12), Size = new Size(100, 30) };
+            btnAddFunc = new Button { Name = "btnAddFunc", Text = "添加常用正则", Location = new Point(360, 12), Size = new Size(110, 30) };
+            btnAddEnd = new Button { Name = "btnAddEnd", Text = "添加结尾", Location = new Point(476, 12), Size = new Size(100, 30) };
+
+            var lblAlign = new Label { Text = "匹配位置", AutoSize = true, Location = new Point(12, 364) };
+            cbxAlign = new ComboBox { Name = "cbxAlign", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(80, 360), Size = new Size(180, 25) };
+            tbxRegex = new TextBox { Name = "tbxRegex", ReadOnly = true, Location = new Point(12, 394), Size = new Size(660, 23) };
+            btnOk = new Button { Name = "btnOk", Text = "确定", Location = new Point(572, 426), Size = new Size(100, 30) };
+
+            AutoScaleMode = AutoScaleMode.None;
+            ClientSize = new Size(684, 468);
+            Controls.AddRange(new Control[] { btnAddStart, btnAddChar, btnAddStr, btnAddFunc, btnAddEnd, dgvData, lblAlign, cbxAlign, tbxRegex, btnOk });
+            Font = new Font("微软雅黑", 12F, FontStyle.Regular, GraphicsUnit.Pixel, 134);
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = "Grx";
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "链接规则";
+            ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using HtmlAgilityPack;
+
+namespace Tool.Models
+{
+    /// <summary>
+    /// 解析一个网页时的公共参数（005 称 HtmlParseContext）。相对地址按 BaseUrl（base 标签）解析，
+    /// 没有 base 标签时按 ResUri。
+    /// </summary>
+    class D3
+    {
+        public HtmlDocument Doc { get; set; }
+
+        public string Html { get; set; }
+
+        /// <summary>
+        /// 网页的 Guid
+        /// </summary>
+        public Guid Guid { get; set; }
+
+        /// <summary>
+        /// 网页的网址
+        /// </summary>
+        public string Url { get; set; }
+
+        /// <summary>
+        /// 解析相对地址用的网址
+        /// </summary>
+        public Uri ResUri { get; set; }
+
+        /// <summary>
+        /// base 标签给出的网址，没有时为空
+        /// </summary>
+        public Uri BaseUrl { get; set; }
+    }
+
+    /// <summary>
+    /// 选择器和要读取的属性，如 img[src] 和 src（005 称 SelectorRule）。
+    /// </summary>
+    class D4
+    {
+        public D4(string selector, string attribute)
+        {
+            Selector = selector;
+            Attribute = attribute;
+        }
+
+        public string Selector { get; set; }
+
+        public string Attribute { get; set; }
+    }
+
+    /// <summary>
+    /// 解析一个样式表时的公共参数（005 称 StyleSheetContext）。相对地址按 Uri 解析。
+    /// </summary>
+    class D5
+    {
+        public StyleSheet Doc { get; set; }
+
+        /// <summary>
+        /// 样式表所在网页或样式表文件的 Guid
+        /// </summary>
+        public Guid Guid { get; set; }
+
+        public string Url { get; set; }
+
+        public Uri Uri { get; set; }
+    }
+
+    /// <summary>
+    /// 脚本中找到的链接，按类型分开（005 称 ParseBuckets）。
+    /// </summary>
+    class Jds
+    {
+        public List<Jdlm> Js { get; set; } = new List<Jdlm>();
+
+        public List<Jdlm> Picture { get; set; } = new List<Jdlm>();
+
+        public List<Jdlm> Css { get; set; } = new List<Jdlm>();
+
+        public List<Jdlm> Page { get; set; } = new List<Jdlm>();
+    }
+
+    /// <summary>
+    /// 从一个脚本的文字中找到的原链接，按类型分开。
+    /// </summary>
+    class Jdl
+    {
+        public List<string> Js { get; set; } = new List<string>();
+
+        public List<string> Picture { get; set; } = new List<string>();
+
+        public List<string> Css { get; set; } = new List<string>();
+
+        public List<string> Page { get; set; } = new List<string>();
+    }
+}

@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using HtmlAgilityPack;
+using Tool.Common;
+using Tool.Models;
+using Tool.Parse;
+using Xunit;
+
+// The jobs keep their state in static classes (AppGlobals, E, SharedState); tests that set it must
+// not run at the same time as others that read it.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tool.Tests
+{
+    /// <summary>
+    /// 006_ToolParse: the links, scripts, styles and images found in a page, as 005 asks for them
+    /// (HyperLinkParser = Fph, PageParser = Phr, ResourceParser = Fjs). Links are resolved against
+    /// the page address, or against the base tag when the page has one.
+    /// </summary>
+    public class ParseTests : IDisposable
+    {
+        private const string PageUrl = "http://127.0.0.1/a/b/page.html";
+
+        private const string Html = @"<html><head>
+<title>t</title>
+<link rel=""stylesheet"" href=""../css/site.css"">
+<link rel=""preload"" href=""font.woff2"">
+<script src=""js/app.js""></script>
+<!--[if lt IE 9]><script src=""ie.js""></script><![endif]-->
+<style>@import ""print.css""; .x{background:url(img/bg.png)} @font-face{font-family:f;src:url(fonts/f.woff)}</style>
+</head><body>
+<a href=""next.html"">1</a>
+<a href=""/c/d.html#top"">2</a>
+<a href=""http://other.host/e.html"">3</a>
+<a href=""javascript:void(0)"">4</a>
+<iframe src=""frame.html""></iframe>
+<img src=""../img/logo.png"">
+<img src=""data:image/png;base64,iVBORw0KGgo="">
+<img srcset=""s-1.jpg 1x, s-2.jpg 2x"">
+<div style=""background:url(/img/div.png)""></div>
+<embed src=""movie.swf"">
+</body></html>";
+
+        private readonly List<D4> b3 = E.B3, b4 = E.B4, b5 = E.B5, c1 = E.C1;
+        private readonly List<string> g4 = E.G4, hosts = SharedState.Hosts;
+        private readonly HashSet<string> g7 = E.G7;
+
+        public ParseTests()
+        {
+            Reset();
+            E.B3 = new List<D4> { new D4("a[href]", "href"), new D4("iframe[src]", "src") };
+            E.B4 = new List<D4> { new D4("img[src]", "src") };
+            E.B5 = new List<D4> { new D4("img[srcset]", "srcset") };
+            E.C1 = new List<D4> { new D4("script[src]", "src") };
+            E.G4 = new List<string> { "javascript:", "mailto:", "#" };
+            E.G7 = new HashSet<string> { "preload" };
+            SharedState.Hosts = new List<string> { "127.0.0.1" };
+        }
+
+        public void Dispose()
+        {
+            Reset();
+            E.B3 = b3; E.B4 = b4; E.B5 = b5; E.C1 = c1; E.G4 = g4; E.G7 = g7;
+            SharedState.Hosts = hosts;
+        }
+
+        private static void Reset()
+        {
+            AppGlobals.A19 = false;
+            AppGlobals.A10 = 0;
+            AppGlobals.A15 = false;
+        }
+
+        /// <summary>
+        /// A licensed install: an unlicensed one skips hyperlinks at random (Hrs.C) and reads no
+        /// scripts inside comments.
+        /// </summary>
+        private static void Licensed()
+        {
+            AppGlobals.A19 = true;
+        }
+
+        private static D3 Context(string html = Html, string url = PageUrl)
+        {
+            var doc = new HtmlDocument();
+            doc.LoadHtml(html);
+            return new D3 { Doc = doc, Html = html, Guid = Guid.NewGuid(), Url = url, ResUri = new Uri(url) };
+        }
+
+        #region 超链接
+
+        [Fact]
+        public void HyperlinksAreResolvedAgainstThePageAndFiltered()
+        {
+            Licensed();
+            var ctx = Context();
+
+            var links = Fph.GetHyperLinkUrl(false, ctx, false, false, true);
+
+            // Relative and root-relative links resolve against the page, the fragment is dropped,
+            // javascript: is skipped and the other host is left out.
+            Assert.Equal(new[] { "http://127.0.0.1/a/b/next.html", "http://127.0.0.1/c/d.html", "http://127.0.0.1/a/b/frame.html" },
+                links.Select(p => p.PageHyperLinkToUrl).ToArray());
+            Assert.All(links, p => Assert.Equal(ctx.Guid, p.PageGuid));
+            Assert.All(links, p => Assert.Equal(1, p.PageType));
+            Assert.Equal("next.html", links[0].PageHyperLink);
+            Assert.Equal("href", links[0].HtmlAttribute.Name);
+            Assert.True(links.Single(p => p.PageHyperLink == "frame.html").IsIframe);
+
+            // With every domain allowed the other host is kept.
+            var all = Fph.GetHyperLinkUrl(true, Context(), false, false, false);
+            Assert.Contains("http://other.host/e.html", all.Select(p => p.PageHyperLinkToUrl));
+            Assert.All(all, p => Assert.Null(p.HtmlAttribute));
+        }
+
+        [Fact]
+        public void ExclusionAndInclusionWordsFilterHyperlinks()
+        {
+            Licensed();
+            E.E5 = new List<string> { "NEXT" };
+            E.A2 = new List<string> { "/a/" };
+            try
+            {
+                var links = Fph.GetHyperLinkUrl(false, Context(), true, true, false);
+
+                Assert.Equal(new[] { "http://127.0.0.1/a/b/frame.html" }, links.Select(p => p.PageHyperLinkToUrl).ToArray());
+            }
+            finally
+            {
+                E.E5 = new List<string>();
+                E.A2 = new List<string>();
+            }
+        }
+
+        [Fact]
+        public void BaseTagDecidesWhereRelativeLinksPoint()
+        {
+            Licensed();
+            var html = Html.Replace("<title>t</title>", @"<title>t</title><base href=""/root/"">");
+            var ctx = Context(html);
+
+            var links = Fph.GetHyperLinkUrl(false, ctx, false, false, false);
+            var model = new DataModel();
+            Fph.GetScriptUrl(ctx, ref model);
+
+            Assert.Equal("http://127.0.0.1/root/next.html", links[0].PageHyperLinkToUrl);
+            Assert.Equal(new Uri("http://127.0.0.1/root/"), ctx.BaseUrl);
+            Assert.Equal("http://127.0.0.1/root/js/app.js", model.A2[0].ScriptUrl);
+
+            var doc = ctx.Doc;
+            Fph.RemovePageBaseTag(ref doc);
+            Assert.Null(doc.DocumentNode.SelectSingleNode("//base"));
+        }
+
+        #endregion
+
+        #region 资源
+
+        [Fact]
+        public void ScriptsAreFoundInTagsAndInComments()
+        {
+            var model = new DataModel();
+            Fph.GetScriptUrl(Context(), ref model);
+
+            // Unlicensed: scripts inside comments are not read.
+            Assert.Equal(new[] { "http://127.0.0.1/a/b/js/app.js" }, model.A2.Select(p => p.ScriptUrl).ToArray());
+            Assert.Equal("js/app.js", model.A2[0].ScriptHref);
+            Assert.Equal(1, model.A2[0].ScriptType);
+            Assert.False(model.A2[0].IsDownload);
+
+            Licensed();
+            model = new DataModel();
+            Fph.GetScriptUrl(Context(), ref model);
+
+            var comment = model.A2.Single(p => p.ScriptType == 2);
+            Assert.Equal("http://127.0.0.1/a/b/ie.js", comment.ScriptUrl);
+            Assert.Equal(HtmlNodeType.Comment, comment.HtmlNode.NodeType);
+        }
+
+        [Fact]
+        public void StylesheetsAreFoundAndPreloadsMarked()
+        {
+            var model = new DataModel();
+            Fph.GetLinkUrl(Context(), ref model);
+
+            Assert.Equal(new[] { "http://127.0.0.1/a/css/site.css", "http://127.0.0.1/a/b/font.woff2" }, model.A1.Select(p => p.LinkUrl).ToArray());
+            Assert.Equal("../css/site.css", model.A1[0].LinkHref);
+            Assert.False(model.A1[0].IsPreFile);
+            Assert.True(model.A1[1].IsPreFile);
+            Assert.All(model.A1, p => Assert.Equal(1, p.LinkType));
+        }
+
+        [Fact]
+        public void ImagesAreFoundWithoutInlineOnesAndSrcsetIsSplit()
+        {
+            var model = new DataModel();
+            var ctx = Context();
+            Fph.GetPictureUrl(ctx, ref model);
+            Fph.GetPictureUrlSrcset(ctx, ref model);
+
+            Assert.Equal(new[] { "http://127.0.0.1/a/img/logo.png" }, model.A4.Where(p => p.PicutureType == 1).Select(p => p.PictureUrl).ToArray());
+            Assert.Equal(new[] { "http://127.0.0.1/a/b/s-1.jpg", "http://127.0.0.1/a/b/s-2.jpg" }, model.A4.Where(p => p.PicutureType == 2).Select(p => p.PictureUrl).ToArray());
+            Assert.Equal(new[] { "s-1.jpg", "s-2.jpg" }, model.A4.Where(p => p.PicutureType == 2).Select(p => p.PictureHref).ToArray());
+
+            // Pictures whose address holds an excluded word are dropped.
+            E.A3 = new List<string> { "LOGO" };
+            try
+            {
+                model = new DataModel();
+                Fph.GetPictureUrl(Context(), ref model);
+                Assert.Empty(model.A4);
+            }
+            finally
+            {
+                E.A3 = new List<string>();
+            }
+        }
+
+        [Fact]
+        public void FlashIsFoundInEmbedTags()
+        {
+            var model = new DataModel();
+            Fph.GetFlashUrl(Context(), ref model);
+
+            Assert.Equal("http://127.0.0.1/a/b/movie.swf", model.A6.Single().FlashUrl);
+        }
+
+        [Fact]
+        public void StylesInThePageGiveBackgroundsFontsAndImports()
+        {
+            var model = new DataModel();
+            var texts = Fph.GetCssDocUrl(Context(), ref model, new ResourceOptions { BgImg = true, Font = true, Link = true });
+
+            Assert.Equal(2, texts.Count);
+            Assert.Equal(new[] { "http://127.0.0.1/a/b/img/bg.png", "http://127.0.0.1/img/div.png" }, model.A3.Select(p => p.BgImgUrl).OrderBy(p => p).ToArray());
+            Assert.Contains(model.A3, p => p.BgImgHref == "img/bg.png");
+            Assert.Equal("http://127.0.0.1/a/b/fonts/f.woff", model.A5.Single().FontUrl);
+            Assert.Equal("http://127.0.0.1/a/b/print.css", model.A1.Single().LinkUrl);
+
+            // Each kind is collected only when its switch is on.
+            model = new DataModel();
+            Fph.GetCssDocUrl(Context(), ref model, new ResourceOptions { Font = true });
+            Assert.Empty(model.A3);
+            Assert.Empty(model.A1);
+            Assert.Single(model.A5);
+        }
+
+        [Fact]
+        public void LinksFoundInAScriptResolveAgainstItsPage()
+        {
+            var script = new EmbedElement { ObjectUrl = "http://127.0.0.1/js/app.js", PageUrl = PageUrl, PageGuid = Guid.NewGuid(), ScriptUrlGuid = Guid.NewGuid() };
+            var buckets = new Jds();
+
+            Fjs.B(script, new List<string> { @"..\/img\/x.png", "" }, ref buckets);
+            Fjs.D(script, new List<string> { "http:\\/\\/127.0.0.1\\/p.html" }, ref buckets);
+
+            var picture = buckets.Picture.Single();
+            Assert.Equal("http://127.0.0.1/a/img/x.png", picture.ToUrl);
+            Assert.Equal(@"..\/img\/x.png", picture.Link);
+            Assert.Equal(script.ScriptUrlGuid, picture.ScriptGuid);
+            Assert.Equal("http://127.0.0.1/p.html", buckets.Page.Single().ToUrl);
+
+            // Unlicensed, nothing is searched in script text.
+            var found = Fjs.Gu("var a = '/img/y.png';");
+            Assert.Empty(found.Picture);
+            Assert.Empty(found.Page);
+        }
+
+        [Fact]
+        public void AnUnlicensedInstallParsesNoPageResources()
+        {
+            SettingsLoader.Initialize(new SiteSettings());
+
+            var result = Phr.GetPageUrl(new ResourceRecord { FileCustomType = 1, ObjectUrl = PageUrl, PageGuid = Guid.NewGuid() });
+
+            Assert.Empty(result.A1);
+            Assert.Empty(result.A2);
+            Assert.Empty(result.A4);
+            Assert.False(StringExtensions2.Hm(MemorySlot.Slot1));
+        }
+
+        #endregion
+    }
+}

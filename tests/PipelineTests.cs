@@ -1,0 +1,398 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Tool.Common;
+using Tool.Handler;
+using Tool.Models;
+using Xunit;
+
+namespace Tool.Tests
+{
+    /// <summary>
+    /// The whole-site download of 005_ToolHandler, run as the download pages run it
+    /// (CrawlWorkflow.GetSetting → SettingsApplier.ApplySettings → UrlProcessor.ProcessUrls) against
+    /// a small site served by an HttpListener on 127.0.0.1, on an unlicensed install (A19 false).
+    /// </summary>
+    public class PipelineTests : IDisposable
+    {
+        private readonly string _root;
+        private readonly HttpListener _listener;
+        private readonly Dictionary<string, KeyValuePair<string, byte[]>> _site = new Dictionary<string, KeyValuePair<string, byte[]>>();
+        private readonly List<string> _requests = new List<string>();
+        private readonly string _base;
+
+        // The saved state that the tests change, put back in Dispose.
+        private readonly string _d5;
+        private readonly string _baseFolder;
+        private readonly string _rootPath;
+        private readonly DateTime _a17;
+        private readonly bool _a19;
+        private readonly SiteSettings _config;
+        private readonly string _tempSaveDir;
+        private readonly string _saveDir;
+
+        private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+
+        public PipelineTests()
+        {
+            _d5 = E.D5;
+            _baseFolder = AppGlobals.BaseFolder;
+            _rootPath = AppGlobals.RootPath;
+            _a17 = AppGlobals.A17;
+            _a19 = AppGlobals.A19;
+            _config = SharedState.Config;
+            _tempSaveDir = SharedState.TempSaveDir;
+            _saveDir = SharedState.SaveDir;
+
+            _root = Path.Combine(Path.GetTempPath(), "pl_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(_root);
+            // The program's data folder (temp files and LiteDB stores) and the save folder.
+            E.D5 = Path.Combine(_root, "data") + Path.DirectorySeparatorChar;
+            AppGlobals.BaseFolder = E.D5;
+            AppGlobals.A19 = false;
+            // A new install is in its trial period: the trial ends after the run.
+            AppGlobals.A17 = DateTime.Now.AddDays(1);
+            SharedState.Config = new SiteSettings();
+            E.IsStopped = false;
+
+            var port = FreePort();
+            _base = $"http://127.0.0.1:{port}/";
+            _listener = new HttpListener();
+            _listener.Prefixes.Add(_base);
+            _listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                _listener.Stop();
+                _listener.Close();
+            }
+            catch (Exception)
+            {
+            }
+            E.D5 = _d5;
+            AppGlobals.BaseFolder = _baseFolder;
+            AppGlobals.RootPath = _rootPath;
+            AppGlobals.A17 = _a17;
+            AppGlobals.A19 = _a19;
+            SharedState.Config = _config;
+            SharedState.TempSaveDir = _tempSaveDir;
+            SharedState.SaveDir = _saveDir;
+            try
+            {
+                Directory.Delete(_root, true);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private void Serve()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try
+                {
+                    ctx = _listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                var path = ctx.Request.Url.AbsolutePath;
+                lock (_requests)
+                {
+                    _requests.Add(path);
+                }
+                if (_site.TryGetValue(path, out var page))
+                {
+                    ctx.Response.StatusCode = 200;
+                    ctx.Response.ContentType = page.Key;
+                    ctx.Response.ContentLength64 = page.Value.Length;
+                    ctx.Response.OutputStream.Write(page.Value, 0, page.Value.Length);
+                }
+                else
+                {
+                    ctx.Response.StatusCode = 404;
+                }
+                ctx.Response.Close();
+            }
+        }
+
+        private void Page(string path, string html) => _site[path] = new KeyValuePair<string, byte[]>("text/html; charset=utf-8", Encoding.UTF8.GetBytes(html));
+
+        private void File(string path, string type, byte[] body) => _site[path] = new KeyValuePair<string, byte[]>(type, body);
+
+        private static string Html(string title, string body) =>
+            "<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + title + "</title>" +
+            "<link rel=\"stylesheet\" href=\"/css/site.css\"><script src=\"/js/app.js\"></script></head><body>" + body + "</body></html>";
+
+        /// <summary>
+        /// Three linked pages, a stylesheet with a background image, a picture and a script; /c.html
+        /// is only reached from /sub/b.html (depth 3), /d.html only from /c.html (depth 4).
+        /// </summary>
+        private void SmallSite()
+        {
+            Page("/", Html("Home", "<a href=\"/a.html\">A</a> <a href=\"sub/b.html\">B</a><img src=\"/img/pic.png\">"));
+            Page("/a.html", Html("A", "<a href=\"/\">Home</a> <a href=\"/sub/b.html\">B</a>"));
+            Page("/sub/b.html", Html("B", "<a href=\"../a.html\">A</a> <a href=\"/c.html\">C</a><img src=\"../img/pic.png\">"));
+            Page("/c.html", Html("C", "<a href=\"/d.html\">D</a>"));
+            Page("/d.html", Html("D", "<p>end</p>"));
+            File("/css/site.css", "text/css", Encoding.UTF8.GetBytes("body{background:url(../img/bg.png) no-repeat}"));
+            File("/img/pic.png", "image/png", Png);
+            File("/img/bg.png", "image/png", Png);
+            File("/js/app.js", "application/javascript", Encoding.UTF8.GetBytes("var site = 1;"));
+        }
+
+        /// <summary>
+        /// What one run left behind: the saved site's folder, the requests the site got, and whether
+        /// the trial's random cuts happened (each is logged): Skipped, HyperLinkParser skipping the
+        /// rest of a page's links (Tw.Jf, on one link in five); Halved, PathNameGenerator keeping
+        /// the first half of the pages (FormatStrings.Jf with Limits.LimitOne, one run in three).
+        /// </summary>
+        private class RunResult
+        {
+            public string Dir;
+            public List<string> Requests;
+            public bool Skipped;
+            public bool Halved;
+        }
+
+        /// <summary>
+        /// Runs the download as SiteDownloadPanel does: the panel's values become the task settings,
+        /// the depth and page count go to AppGlobals (A13, A14), and the worker runs the pipeline.
+        /// Each run gets a fresh data folder and save folder.
+        /// </summary>
+        private RunResult Run(CrawlOptions options)
+        {
+            var run = Guid.NewGuid().ToString("N").Substring(0, 8);
+            E.D5 = Path.Combine(_root, "data_" + run) + Path.DirectorySeparatorChar;
+            AppGlobals.BaseFolder = E.D5;
+            options.DirPath = Path.Combine(_root, "site_" + run);
+            if (string.IsNullOrWhiteSpace(options.Encoding))
+            {
+                options.Encoding = Go.Xy;
+            }
+            lock (_requests)
+            {
+                _requests.Clear();
+            }
+            var cds = options.GetSetting(DownloadMode.SiteDownload);
+            AppGlobals.A13 = cds.A9;
+            AppGlobals.A14 = cds.A11;
+            SettingsApplier.ApplySettings(cds);
+            var ok = UrlProcessor.ProcessUrls(cds.A1, (m, step) => { });
+            Assert.True(ok, "ProcessUrls returned false");
+
+            var logs = Directory.Exists(E.D5 + "Logs") ? string.Join("\n", Directory.GetFiles(E.D5 + "Logs").Select(p => System.IO.File.ReadAllText(p))) : "";
+            lock (_requests)
+            {
+                return new RunResult
+                {
+                    Dir = FilePaths.GetSaveDirPath().Replace('\\', Path.DirectorySeparatorChar),
+                    Requests = _requests.ToList(),
+                    Skipped = logs.Contains(Tw.Jf.Substring(0, Tw.Jf.IndexOf('{'))),
+                    Halved = logs.Contains(string.Format(FormatStrings.Jf, Limits.LimitOne))
+                };
+            }
+        }
+
+        /// <summary>
+        /// The file name a page gets: its name and the page extension the download uses.
+        /// </summary>
+        private static string PageFile(string name) => name + EncodedStrings.UkText;
+
+        private static string Title(string html)
+        {
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml(html);
+            return doc.DocumentNode.SelectSingleNode("//title")?.InnerText ?? "";
+        }
+
+        private static List<string> Hrefs(string html)
+        {
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml(html);
+            return (doc.DocumentNode.SelectNodes("//a[@href]")?.Select(p => p.GetAttributeValue("href", "")) ?? Enumerable.Empty<string>()).ToList();
+        }
+
+        [Fact]
+        public void SmallSiteIsSavedWithLocalLinks()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 5, Pn = 100 });
+
+            // Where each served page is saved, relative to the save folder.
+            var saveAs = new Dictionary<string, string> { { "/", PageFile("index") }, { "/a.html", PageFile("a") }, { "/sub/b.html", "sub/" + PageFile("b") } };
+            var saved = saveAs.Where(p => System.IO.File.Exists(Path.Combine(r.Dir, p.Value))).ToDictionary(p => p.Key, p => p.Value);
+
+            // The home page is always saved; the two pages it links to as well, unless the trial cut
+            // them.
+            Assert.Contains("/", saved.Keys);
+            if (!r.Skipped && !r.Halved)
+            {
+                Assert.Equal(3, saved.Count);
+            }
+
+            foreach (var page in saved)
+            {
+                var html = System.IO.File.ReadAllText(Path.Combine(r.Dir, page.Value), Encoding.UTF8);
+                var source = Encoding.UTF8.GetString(_site[page.Key].Value);
+                Assert.EndsWith(Title(source), Title(html));
+
+                // Each link either keeps its original text or points, relative to this page, at the
+                // saved copy of the page it linked to.
+                var before = Hrefs(source);
+                var after = Hrefs(html);
+                Assert.Equal(before.Count, after.Count);
+                for (var i = 0; i < before.Count; i++)
+                {
+                    var target = new Uri(new Uri(_base.TrimEnd('/') + page.Key), before[i]).AbsolutePath;
+                    if (!saved.ContainsKey(target))
+                    {
+                        // A page that is not saved: the link keeps its text or gets the replacement
+                        // for a broken link, never a path into the saved site.
+                        Assert.False(!after[i].StartsWith("/") && !after[i].Contains(":") && System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(Path.Combine(r.Dir, page.Value)), after[i])), $"{page.Key}: {before[i]} -> {after[i]}");
+                        continue;
+                    }
+                    if (after[i] == before[i])
+                    {
+                        // Left as it was only when the trial skipped the link.
+                        Assert.True(r.Skipped, $"{page.Key}: {before[i]} not rewritten");
+                        continue;
+                    }
+                    // Rewritten: relative to this page, pointing at the saved copy of the page.
+                    var local = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Path.Combine(r.Dir, page.Value)), after[i]));
+                    Assert.Equal(Path.GetFullPath(Path.Combine(r.Dir, saved[target])), local);
+                }
+            }
+
+            // The home page's own links, when nothing was cut.
+            if (!r.Skipped && !r.Halved)
+            {
+                var index = System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8);
+                Assert.Equal(new List<string> { PageFile("a"), "sub/" + PageFile("b") }, Hrefs(index));
+            }
+
+            // An unlicensed install gets no page resources: SettingsLoader turns the stylesheet,
+            // script, picture and background analysis on for a licensed install only. Their
+            // references point at the original site, and nothing of them is fetched or saved.
+            var home = System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8);
+            Assert.Contains("href=\"" + _base + "css/site.css\"", home);
+            Assert.Contains("src=\"" + _base + "img/pic.png\"", home);
+            var files = Directory.GetFiles(r.Dir, "*", SearchOption.AllDirectories);
+            Assert.DoesNotContain(files, p => p.EndsWith(".css") || p.EndsWith(".png") || p.EndsWith(".js"));
+            Assert.DoesNotContain("/css/site.css", r.Requests);
+            Assert.DoesNotContain("/img/bg.png", r.Requests);
+            Assert.DoesNotContain("/js/app.js", r.Requests);
+        }
+
+        [Fact]
+        public void DepthLimitStopsTheCrawl()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 1, Pn = 100 });
+
+            // The start page is level 1; depth 1 fetches no page it links to.
+            Assert.Contains("/", r.Requests);
+            Assert.DoesNotContain("/a.html", r.Requests);
+            Assert.DoesNotContain("/sub/b.html", r.Requests);
+            Assert.True(System.IO.File.Exists(Path.Combine(r.Dir, PageFile("index"))));
+        }
+
+        [Fact]
+        public void TrialCapsTheDepth()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 10, Pn = 100 });
+
+            // The trial's maximum depth (Eb.Nk: 2) applies whatever the panel asks for: the pages
+            // the start page links to (level 2) are fetched, /c.html (level 3) is not.
+            Assert.Equal(2, ReadyGate.ValueOrFixed(10));
+            Assert.Equal(1, ReadyGate.ValueOrFixed(1));
+            Assert.DoesNotContain("/c.html", r.Requests);
+            Assert.DoesNotContain("/d.html", r.Requests);
+            if (!r.Skipped)
+            {
+                Assert.Contains("/a.html", r.Requests);
+                Assert.Contains("/sub/b.html", r.Requests);
+            }
+        }
+
+        [Fact]
+        public void PageCountLimitsTheCrawl()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 5, Pn = 2 });
+            var linked = r.Requests.Where(p => p == "/a.html" || p == "/sub/b.html").Distinct().ToList();
+
+            // Two pages: the start page and one of the two it links to.
+            Assert.True(linked.Count <= 1, string.Join(",", linked));
+            if (!r.Skipped)
+            {
+                Assert.Single(linked);
+            }
+
+            // The trial's page count (Eb.Nk: 100) caps a larger request.
+            Assert.Equal(100, ReadyGate.ValueOrRandom(5000));
+            Assert.Equal(2, ReadyGate.ValueOrRandom(2));
+        }
+
+        [Fact]
+        public void ExcludeRuleDropsMatchingLinks()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 5, Pn = 100, ExpUrl = "sub/" });
+
+            Assert.DoesNotContain("/sub/b.html", r.Requests);
+            if (!r.Skipped)
+            {
+                Assert.Contains("/a.html", r.Requests);
+            }
+        }
+
+        [Fact]
+        public void IncludeRuleIsLockedInTheTrial()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 5, Pn = 100, IncludeUrl = "b.html" });
+
+            // Only a licensed install keeps the include list (SettingsApplier); in the trial every
+            // link of the site is followed.
+            Assert.Empty(E.A2);
+            if (!r.Skipped)
+            {
+                Assert.Contains("/a.html", r.Requests);
+                Assert.Contains("/sub/b.html", r.Requests);
+            }
+        }
+
+        [Fact]
+        public void OnlyOneStartAddressInTheTrial()
+        {
+            SmallSite();
+            var r = Run(new CrawlOptions { Url = new List<string> { _base + "c.html", _base + "a.html" }, Depth = 1, Pn = 100 });
+
+            Assert.Contains("/c.html", r.Requests);
+            Assert.DoesNotContain("/a.html", r.Requests);
+        }
+    }
+}

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using Tool.Common;
+using Tool.Handler;
+using Tool.MainForm;
+using Tool.Models;
+using Xunit;
+
+namespace Tool.Tests
+{
+    /// <summary>
+    /// 工具（issue 14）：下载链接生成器、生成资源验证代码；配置选项保存后下载读到（issue 15）；
+    /// 软件升级的检查（issue 16）。HTTP 由测试在 127.0.0.1 上开的 HttpListener 回答。
+    /// </summary>
+    public class ToolsTests
+    {
+        /// <summary> 在空闲端口上回答 count 次请求：每次由 answer 给出内容，返回基地址（以 / 结尾） </summary>
+        private static string Serve(int count, Func<HttpListenerRequest, byte[]> answer, string contentType = "text/plain")
+        {
+            var tl = new TcpListener(IPAddress.Loopback, 0);
+            tl.Start();
+            var port = ((IPEndPoint)tl.LocalEndpoint).Port;
+            tl.Stop();
+            var prefix = "http://127.0.0.1:" + port + "/";
+            var hl = new HttpListener();
+            hl.Prefixes.Add(prefix);
+            hl.Start();
+            Task.Run(() =>
+            {
+                for (var i = 0; i < count; i++)
+                {
+                    var ctx = hl.GetContext();
+                    var body = answer(ctx.Request);
+                    ctx.Response.ContentType = contentType;
+                    ctx.Response.ContentLength64 = body.Length;
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+                hl.Close();
+            });
+            return prefix;
+        }
+
+        [Fact]
+        public void LinkGeneratorExpandsNumberRangeAndLetterList()
+        {
+            using (var gul = new Gul())
+            {
+                var grx = gul.Grx;
+                // 与规则窗口的“添加”按钮相同：编辑器保存时由 Gue.AddRow 加入规则列表
+                using (var f = new Rmrg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                {
+                    f.rbnCr2.Checked = true; // 数字字符
+                    f.rbnLong6A.Text = "1";  // 次数范围 1 到 1
+                    f.rbnLong6B.Text = "1";
+                    Teu.Save(f);
+                }
+                using (var s = new Srg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                {
+                    s.tbxRegexs.Text = "a" + Environment.NewLine + "b";
+                    Sue.Save(s);
+                }
+                Assert.Equal(2, grx.Gvms.Count);
+                Assert.Equal("([0-9]{1,1})((?:a|b))", grx.tbxRegex.Text);
+
+                gul.tbxUrl.Text = "http://127.0.0.1/p(*)_(*).html";
+                var list = Gul.Generate(gul.tbxUrl.Text, Gue.GetList(grx), out var msg);
+                Assert.Null(msg);
+                var expected = Enumerable.Range(0, 10).SelectMany(n => new[] { "a", "b" }.Select(c => "http://127.0.0.1/p" + n + "_" + c + ".html")).ToList();
+                Assert.Equal(expected, list);
+
+                // 常用正则（Urg/Uum）没有上限，不能生成链接
+                using (var u = new Urg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                {
+                    u.rbnQq.Checked = true;
+                    Uum.Save(u);
+                }
+                Assert.Null(Gul.Generate("http://127.0.0.1/p(*)_(*)_(*).html", Gue.GetList(grx), out msg));
+                Assert.False(string.IsNullOrEmpty(msg));
+            }
+        }
+
+        [Fact]
+        public void IntegrityOfAServedFileMatchesItsHash()
+        {
+            var data = Encoding.UTF8.GetBytes("console.log('integrity');\n");
+            var url = Serve(1, r => data, "application/javascript") + "lib/a.js";
+            var tag = Ity.Generate(url, "sha384", out var msg);
+            string expected;
+            using (var h = SHA384.Create()) expected = "sha384-" + Convert.ToBase64String(h.ComputeHash(data));
+            Assert.Null(msg);
+            Assert.Equal("<script src=\"" + url + "\" integrity=\"" + expected + "\" crossorigin=\"anonymous\"></script>", tag);
+
+            // 空地址与取不到的地址都报告原因
+            Assert.Null(Ity.Generate("", "sha384", out msg));
+            Assert.False(string.IsNullOrEmpty(msg));
+            var tl = new TcpListener(IPAddress.Loopback, 0);
+            tl.Start();
+            var closed = ((IPEndPoint)tl.LocalEndpoint).Port;
+            tl.Stop();
+            Assert.Null(Ity.Generate("http://127.0.0.1:" + closed + "/a.css", "sha256", out msg));
+            Assert.False(string.IsNullOrEmpty(msg));
+        }
+
+        [Fact]
+        public void SettingSavedThroughItsPageIsWhatTheDownloadReads()
+        {
+            var d5 = E.D5;
+            E.D5 = Path.Combine(Path.GetTempPath(), "ToolsTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(E.D5);
+            try
+            {
+                using (var stg = new Stg())
+                {
+                    stg.Show();
+                    // 未授权时，只对授权版开放的设置页不显示
+                    Assert.False(AppGlobals.A19);
+                    foreach (var hidden in new[] { "Hlk", "Itc", "Sri", "Tdk", "Gf", "ArchiveOptionsPanel" })
+                        Assert.Empty(stg.Controls.Find(hidden, true));
+                    var page = (Ssc)stg.Controls.Find("Ssc", true).Single();
+                    page.tbxB4.Text = "302 | 999";
+                    Assert.Equal("状态代码应为 100 到 599 的数字：999", Save(stg));
+
+                    page.tbxB4.Text = "302";
+                    Assert.Null(Save(stg));
+                }
+
+                // 下载开始时读取保存的配置（IndexLoader），状态代码由 StatusChecker.Si 读入
+                IndexLoader.LoadIndex();
+                Assert.Equal("302", SharedState.IndentConfig.B4);
+                AllowedIdSet.Si(SharedState.IndentConfig);
+                Assert.True(AllowedIdSet.IsAllowed(302));
+                Assert.False(AllowedIdSet.IsAllowed(200));
+            }
+            finally
+            {
+                AllowedIdSet.Si(null);
+                E.D5 = d5;
+            }
+        }
+
+        /// <summary> 点“保存”：返回提示的错误，保存成功时为 null </summary>
+        private static string Save(Stg stg)
+        {
+            string error = null;
+            var pages = (List<IUserControl>)typeof(Stg).GetProperty("Ucs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stg);
+            foreach (var p in pages)
+            {
+                var r = p.SetValue(p, new SiteSettings());
+                if (!r.Ok)
+                {
+                    error = r.Msg;
+                    break;
+                }
+            }
+            typeof(Stg).GetMethod("btnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stg, new object[] { null, EventArgs.Empty });
+            return error;
+        }
+
+        [Fact]
+        public void UpgradeCheckTellsNewerFromUpToDate()
+        {
+            var paths = new List<string>();
+            var answers = new Queue<string>(new[] { "9.9.9.9", "1.2.0.0" });
+            var url = Serve(2, r =>
+            {
+                paths.Add(r.Url.AbsolutePath);
+                return Encoding.UTF8.GetBytes(answers.Dequeue());
+            });
+
+            Assert.True(Ugd.Check(url, "1.2.0.0", out var newest));
+            Assert.Equal("9.9.9.9", newest);
+            Assert.False(Ugd.Check(url, "1.2.0.0", out newest));
+            Assert.Equal("1.2.0.0", newest);
+            Assert.Equal(new[] { "/api/upgrade", "/api/upgrade" }, paths);
+        }
+    }
+}
