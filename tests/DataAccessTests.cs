@@ -171,9 +171,11 @@ namespace Tool.Tests
         [Fact]
         public void RegistrationStoreGivesTheLatestCode()
         {
-            Directory.CreateDirectory(_root + "/Setting");
+            // The store's file is fixed on its first use in the process, which another test may
+            // have made: make sure its folder exists wherever it is.
+            var file = (string)typeof(KaMiDa).GetField("ConnString", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
             var da = new KaMiDa();
-            Assert.Null(da.GetKaMi());
 
             Assert.True(da.AddKaMi("k1", "s1"));
             Assert.True(da.AddKaMi("k2", "s2"));

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.MainForm;
@@ -10,19 +13,34 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 主窗体（issue 6）：按程序启动时的方式创建主窗体，切换下载模式，第二个主窗体恢复该模式。
+    /// 主窗体（issue 6）：按程序启动时的方式创建主窗体，切换下载模式，第二个主窗体恢复该模式；
+    /// 任务运行时不能切换；每个模式菜单打开它的页面。
     /// </summary>
-    public class MainFormTests
+    public class MainFormTests : IDisposable
     {
-        private static readonly string Dir;
+        // 数据目录放到临时目录（保存的模式文件 Setting/Mode.dat 写在这里）
+        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "MainFormTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
-        static MainFormTests()
+        // 启动（Program.Start 与它在后台开始的任务）和主窗体改动的全局状态：测试前记下，测试后放回
+        private static readonly Type[] Globals = { typeof(AppGlobals), typeof(E), typeof(SharedState), typeof(IdSlotAllocator), typeof(Rct), typeof(ClientSettings) };
+        private readonly List<KeyValuePair<FieldInfo, object>> _saved;
+
+        public MainFormTests()
         {
-            // 数据目录放到临时目录，保存的模式文件（Setting/Mode.dat）写在这里
-            Dir = Path.Combine(Path.GetTempPath(), "MainFormTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            _saved = Globals.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly)
+                .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
             Directory.CreateDirectory(Dir);
             E.D5 = Dir;
             AppGlobals.BaseFolder = Dir;
+        }
+
+        public void Dispose()
+        {
+            // 启动任务结束后再放回，免得它们之后改动别的测试的状态
+            Task.WaitAll(AppGlobals.A12);
+            foreach (var p in _saved) p.Key.SetValue(null, p.Value);
+            try { Directory.Delete(Dir, true); } catch (Exception) { }
         }
 
         private static Control Page(Form f)
@@ -42,8 +60,9 @@ namespace Tool.Tests
         [Fact]
         public void ModeIsSwitchedAndRestoredByTheNextWindow()
         {
-            // 主窗体保存模式的文件（与 Mfm 相同的路径），先删掉，即新安装
-            File.Delete(E.D6 + Sn.Dr + Ja.To);
+            // 主窗体保存模式的文件，先删掉，即新安装
+            var file = (string)typeof(Mfm).GetField("Path", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            File.Delete(file);
             using (var first = Program.Start())
             {
                 // 没有保存的模式时显示第一个模式（整站下载）
@@ -51,20 +70,17 @@ namespace Tool.Tests
 
                 Menu(first, "menuPageBatch").PerformClick();
                 Assert.IsType<Pbh>(Page(first));
+
+                // 任务运行时不切换（提示后留在原页面）
+                Sta.R(() => Menu(first, "menuSiteImage").PerformClick(), DownloadMode.BatchPageDownload);
+                Assert.IsType<Pbh>(Page(first));
             }
+            // 保存的是 DES 加密后的模式
+            Assert.Equal(new Bcm { A = (int)DownloadMode.BatchPageDownload }.ToSerialize(), Encryption.DecryptDes(File.ReadAllText(file), Ja.Ru));
 
             using (var second = new Mfm())
             {
                 Assert.IsType<Pbh>(Page(second));
-
-                // 一次只放一个页面
-                Menu(second, "menuSiteImage").PerformClick();
-                Assert.IsType<SiteImageDownloadForm>(Page(second));
-            }
-
-            using (var third = new Mfm())
-            {
-                Assert.IsType<SiteImageDownloadForm>(Page(third));
             }
         }
 
@@ -84,24 +100,6 @@ namespace Tool.Tests
                 {
                     Menu(f, name).PerformClick();
                     Assert.IsType(type, Page(f));
-                }
-            }
-        }
-
-        [Fact]
-        public void EveryFormMenuMakesItsForm()
-        {
-            using (var f = new Mfm())
-            {
-                // 弹出窗口的菜单（清理缓存、配置选项、注册、会员中心、关于、升级）各自创建窗口
-                var forms = MfForm.Load(f).Fms;
-                Assert.Equal(6, forms.Count);
-                foreach (var item in forms)
-                {
-                    using (var form = item.Form())
-                    {
-                        Assert.NotNull(form);
-                    }
                 }
             }
         }

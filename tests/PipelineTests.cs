@@ -6,17 +6,24 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using Tool.Common;
 using Tool.Handler;
+using Tool.MainForm;
 using Tool.Models;
 using Xunit;
 
 namespace Tool.Tests
 {
     /// <summary>
-    /// The whole-site download of 005_ToolHandler, run as the download pages run it
-    /// (CrawlWorkflow.GetSetting → SettingsApplier.ApplySettings → UrlProcessor.ProcessUrls) against
-    /// a small site served by an HttpListener on 127.0.0.1, on an unlicensed install (A19 false).
+    /// 整站下载 (issue 7), 批量网页下载 and 批量整站下载 (issue 8) against a small site served by an
+    /// HttpListener on 127.0.0.1, on an unlicensed install in its trial (A19 false, trial end A17
+    /// tomorrow). The job tests go through the main window's pages as the program joins them (first
+    /// step → second step → its start button); the rule tests run the pipeline as those pages run it
+    /// (CrawlWorkflow.GetSetting → SettingsApplier.ApplySettings → UrlProcessor.ProcessUrls).
+    /// The trial cuts pages and links at random (each cut is logged), so where a cut explains a
+    /// missing page or link the tests check that the cut was logged instead.
     /// </summary>
     public class PipelineTests : IDisposable
     {
@@ -35,6 +42,10 @@ namespace Tool.Tests
         private readonly SiteSettings _config;
         private readonly string _tempSaveDir;
         private readonly string _saveDir;
+        private readonly int _a13;
+        private readonly int _a14;
+        private readonly Task[] _a12;
+        private readonly SynchronizationContext _context;
 
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
 
@@ -48,6 +59,10 @@ namespace Tool.Tests
             _config = SharedState.Config;
             _tempSaveDir = SharedState.TempSaveDir;
             _saveDir = SharedState.SaveDir;
+            _a13 = AppGlobals.A13;
+            _a14 = AppGlobals.A14;
+            _a12 = AppGlobals.A12;
+            _context = SynchronizationContext.Current;
 
             _root = Path.Combine(Path.GetTempPath(), "pl_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_root);
@@ -59,6 +74,8 @@ namespace Tool.Tests
             AppGlobals.A17 = DateTime.Now.AddDays(1);
             SharedState.Config = new SiteSettings();
             E.IsStopped = false;
+            // The start-up tasks the first steps wait for are done.
+            AppGlobals.A12 = new Task[0];
 
             var port = FreePort();
             _base = $"http://127.0.0.1:{port}/";
@@ -86,6 +103,11 @@ namespace Tool.Tests
             SharedState.Config = _config;
             SharedState.TempSaveDir = _tempSaveDir;
             SharedState.SaveDir = _saveDir;
+            AppGlobals.A13 = _a13;
+            AppGlobals.A14 = _a14;
+            AppGlobals.A12 = _a12;
+            E.IsStopped = false;
+            SynchronizationContext.SetSynchronizationContext(_context);
             try
             {
                 Directory.Delete(_root, true);
@@ -201,7 +223,15 @@ namespace Tool.Tests
             SettingsApplier.ApplySettings(cds);
             var ok = UrlProcessor.ProcessUrls(cds.A1, (m, step) => { });
             Assert.True(ok, "ProcessUrls returned false");
+            return Result();
+        }
 
+        /// <summary>
+        /// The saved folder of the last run, the requests the site got and the trial's cuts logged
+        /// in the data folder.
+        /// </summary>
+        private RunResult Result()
+        {
             var logs = Directory.Exists(E.D5 + "Logs") ? string.Join("\n", Directory.GetFiles(E.D5 + "Logs").Select(p => System.IO.File.ReadAllText(p))) : "";
             lock (_requests)
             {
@@ -213,6 +243,89 @@ namespace Tool.Tests
                     Halved = logs.Contains(string.Format(FormatStrings.Jf, Limits.LimitOne))
                 };
             }
+        }
+
+        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
+
+        private static void Pump(Func<bool> done, int seconds)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Runs a job as the user does: the first step (made by <paramref name="step"/>, as the menu
+        /// makes it) hosted in a window, its 下一步 waited for (it is wired once the start-up tasks
+        /// are done), its input typed (<paramref name="input"/>) and 下一步 clicked; on the second
+        /// step the save folder typed and 开始下载 clicked, and the window's messages pumped until the
+        /// run has ended (the second step sets its progress bar to 100 only then). Returns the text
+        /// the second step shows at the end.
+        /// </summary>
+        private string RunPages(Func<UserControl> step, Action input, string save)
+        {
+            // The background workers report back to the window's thread, as in the program.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            using (var form = new Form { Width = 1100, Height = 720 })
+            {
+                var page = step();
+                form.Controls.Add(page);
+                form.Show();
+                var next = Find<Button>(page, "btnStart");
+                Pump(() => next.Enabled, 30);
+                Assert.True(next.Enabled, "下一步 was not wired");
+                input();
+                next.PerformClick();
+
+                Find<TextBox>(page, "txtPath").Text = save;
+                var bar = Find<ProgressBar>(page, "pgb1");
+                Find<Button>(page, "btnDl").PerformClick();
+                Pump(() => bar.Value == 100, 180);
+                var msg = Find<TextBox>(page, "txtMsg").Text;
+                Assert.True(bar.Value == 100, "the run did not end: " + msg);
+                return msg;
+            }
+        }
+
+        /// <summary>
+        /// Checks a saved page against the page served: same title (the trial may prefix it), and
+        /// each link either points, relative to the saved page, at the saved copy of the page it
+        /// linked to, or (its target not saved) into no saved file. A link to a saved page that was
+        /// left as it was is allowed only when the trial's link cut was logged. Returns the links
+        /// that were rewritten.
+        /// </summary>
+        private int CheckLinks(RunResult r, Dictionary<string, string> saved, string path)
+        {
+            var rewritten = 0;
+            var file = Path.Combine(r.Dir, saved[path]);
+            var html = System.IO.File.ReadAllText(file, Encoding.UTF8);
+            var source = Encoding.UTF8.GetString(_site[path].Value);
+            Assert.EndsWith(Title(source), Title(html));
+
+            var before = Hrefs(source);
+            var after = Hrefs(html);
+            Assert.Equal(before.Count, after.Count);
+            for (var i = 0; i < before.Count; i++)
+            {
+                var target = new Uri(new Uri(_base.TrimEnd('/') + path), before[i]).AbsolutePath;
+                if (!saved.ContainsKey(target))
+                {
+                    Assert.False(!after[i].StartsWith("/") && !after[i].Contains(":") && System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(file), after[i])), $"{path}: {before[i]} -> {after[i]}");
+                    continue;
+                }
+                if (after[i] == before[i])
+                {
+                    Assert.True(r.Skipped, $"{path}: {before[i]} not rewritten");
+                    continue;
+                }
+                var local = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), after[i]));
+                Assert.Equal(Path.GetFullPath(Path.Combine(r.Dir, saved[target])), local);
+                rewritten++;
+            }
+            return rewritten;
         }
 
         /// <summary>
@@ -234,75 +347,122 @@ namespace Tool.Tests
             return (doc.DocumentNode.SelectNodes("//a[@href]")?.Select(p => p.GetAttributeValue("href", "")) ?? Enumerable.Empty<string>()).ToList();
         }
 
+        /// <summary>
+        /// The pages of <paramref name="saveAs"/> (served path → file relative to the save folder)
+        /// that the run saved.
+        /// </summary>
+        private static Dictionary<string, string> Saved(RunResult r, Dictionary<string, string> saveAs) =>
+            saveAs.Where(p => System.IO.File.Exists(Path.Combine(r.Dir, p.Value))).ToDictionary(p => p.Key, p => p.Value);
+
+        /// <summary>
+        /// What the second step shows at the end of a run that saved pages: done, and the folder.
+        /// </summary>
+        private static string Done() => ButtonTexts.Wp.Split('|')[0] + Environment.NewLine + ButtonTexts.Wp.Split('|')[1] + FilePaths.GetSaveDirPath();
+
+        /// <summary>
+        /// 整站下载 as the user runs it: the address typed into Smn, 下一步, the save folder typed
+        /// into SiteDownloadPanel, 开始下载.
+        /// </summary>
         [Fact]
-        public void SmallSiteIsSavedWithLocalLinks()
+        public void WholeSiteDownloadFromTheMainWindow()
         {
             SmallSite();
-            var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 5, Pn = 100 });
+            Smn smn = null;
+            var msg = RunPages(() => smn = new Smn(), () => smn.tbxUrl.Text = _base, Path.Combine(_root, "save"));
+            var r = Result();
+            var saved = Saved(r, new Dictionary<string, string> { { "/", PageFile("index") }, { "/a.html", PageFile("a") }, { "/sub/b.html", "sub/" + PageFile("b") } });
 
-            // Where each served page is saved, relative to the save folder.
-            var saveAs = new Dictionary<string, string> { { "/", PageFile("index") }, { "/a.html", PageFile("a") }, { "/sub/b.html", "sub/" + PageFile("b") } };
-            var saved = saveAs.Where(p => System.IO.File.Exists(Path.Combine(r.Dir, p.Value))).ToDictionary(p => p.Key, p => p.Value);
-
-            // The home page is always saved; the two pages it links to as well, unless the trial cut
-            // them.
-            Assert.Contains("/", saved.Keys);
+            // The home page and the two pages it links to, unless the trial cut them.
+            if (!r.Halved)
+            {
+                Assert.Contains("/", saved.Keys);
+            }
             if (!r.Skipped && !r.Halved)
             {
                 Assert.Equal(3, saved.Count);
             }
+            Assert.True(saved.Count > 0 || r.Halved, "nothing saved");
+            Assert.Equal(saved.Count > 0 ? Done() : string.Format(TipTexts.Zy, Environment.NewLine, Environment.NewLine), msg);
 
-            foreach (var page in saved)
-            {
-                var html = System.IO.File.ReadAllText(Path.Combine(r.Dir, page.Value), Encoding.UTF8);
-                var source = Encoding.UTF8.GetString(_site[page.Key].Value);
-                Assert.EndsWith(Title(source), Title(html));
-
-                // Each link either keeps its original text or points, relative to this page, at the
-                // saved copy of the page it linked to.
-                var before = Hrefs(source);
-                var after = Hrefs(html);
-                Assert.Equal(before.Count, after.Count);
-                for (var i = 0; i < before.Count; i++)
-                {
-                    var target = new Uri(new Uri(_base.TrimEnd('/') + page.Key), before[i]).AbsolutePath;
-                    if (!saved.ContainsKey(target))
-                    {
-                        // A page that is not saved: the link keeps its text or gets the replacement
-                        // for a broken link, never a path into the saved site.
-                        Assert.False(!after[i].StartsWith("/") && !after[i].Contains(":") && System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(Path.Combine(r.Dir, page.Value)), after[i])), $"{page.Key}: {before[i]} -> {after[i]}");
-                        continue;
-                    }
-                    if (after[i] == before[i])
-                    {
-                        // Left as it was only when the trial skipped the link.
-                        Assert.True(r.Skipped, $"{page.Key}: {before[i]} not rewritten");
-                        continue;
-                    }
-                    // Rewritten: relative to this page, pointing at the saved copy of the page.
-                    var local = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Path.Combine(r.Dir, page.Value)), after[i]));
-                    Assert.Equal(Path.GetFullPath(Path.Combine(r.Dir, saved[target])), local);
-                }
-            }
-
-            // The home page's own links, when nothing was cut.
+            // The saved pages link to each other's saved copies.
+            var rewritten = saved.Keys.Sum(p => CheckLinks(r, saved, p));
             if (!r.Skipped && !r.Halved)
             {
-                var index = System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8);
-                Assert.Equal(new List<string> { PageFile("a"), "sub/" + PageFile("b") }, Hrefs(index));
+                Assert.Equal(new List<string> { PageFile("a"), "sub/" + PageFile("b") }, Hrefs(System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8)));
             }
+            Assert.True(rewritten > 0 || r.Skipped || r.Halved, "no link rewritten");
 
             // An unlicensed install gets no page resources: SettingsLoader turns the stylesheet,
             // script, picture and background analysis on for a licensed install only. Their
             // references point at the original site, and nothing of them is fetched or saved.
-            var home = System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8);
-            Assert.Contains("href=\"" + _base + "css/site.css\"", home);
-            Assert.Contains("src=\"" + _base + "img/pic.png\"", home);
-            var files = Directory.GetFiles(r.Dir, "*", SearchOption.AllDirectories);
+            if (saved.ContainsKey("/"))
+            {
+                var home = System.IO.File.ReadAllText(Path.Combine(r.Dir, PageFile("index")), Encoding.UTF8);
+                Assert.Contains("href=\"" + _base + "css/site.css\"", home);
+                Assert.Contains("src=\"" + _base + "img/pic.png\"", home);
+            }
+            var files = Directory.Exists(r.Dir) ? Directory.GetFiles(r.Dir, "*", SearchOption.AllDirectories) : new string[0];
             Assert.DoesNotContain(files, p => p.EndsWith(".css") || p.EndsWith(".png") || p.EndsWith(".js"));
             Assert.DoesNotContain("/css/site.css", r.Requests);
             Assert.DoesNotContain("/img/bg.png", r.Requests);
             Assert.DoesNotContain("/js/app.js", r.Requests);
+        }
+
+        /// <summary>
+        /// 批量网页下载 as the user runs it: two addresses (and an empty line) typed into Pbh, 下一步,
+        /// the save folder typed into its second step, 开始下载. Each page is saved, with no page it
+        /// links to (depth 1).
+        /// </summary>
+        [Fact]
+        public void BatchPageDownloadFromTheMainWindow()
+        {
+            SmallSite();
+            Page("/a.html", Html("A", "<a href=\"/sub/b.html\">B</a> <a href=\"/c.html\">C</a>"));
+            Pbh pbh = null;
+            var msg = RunPages(() => pbh = new Pbh(), () => pbh.tbUrls.rtb.Text = _base + "a.html\n\n" + _base + "sub/b.html", Path.Combine(_root, "save"));
+            var r = Result();
+            var saved = Saved(r, new Dictionary<string, string> { { "/a.html", PageFile("a") }, { "/sub/b.html", "sub/" + PageFile("b") } });
+
+            Assert.Contains("/a.html", r.Requests);
+            Assert.Contains("/sub/b.html", r.Requests);
+            Assert.DoesNotContain("/c.html", r.Requests);
+            Assert.DoesNotContain("/", r.Requests);
+            // Both pages, unless the trial kept only the first half of them.
+            Assert.Equal(r.Halved ? 1 : 2, saved.Count);
+            Assert.Equal(Done(), msg);
+
+            // The two pages link to each other's saved copies; C, not downloaded, is not local.
+            var rewritten = saved.Keys.Sum(p => CheckLinks(r, saved, p));
+            Assert.True(rewritten > 0 || r.Skipped || r.Halved, "no link rewritten");
+        }
+
+        /// <summary>
+        /// 批量整站下载 (its menu item hidden; the saved mode can select it): each address is
+        /// downloaded as a whole site on its own, and the results are summed up in a report page.
+        /// The stop flag that a 停止下载 in an earlier job leaves set must not end this one after
+        /// its first site.
+        /// </summary>
+        [Fact]
+        public void BatchSiteDownloadRunsEachSite()
+        {
+            SmallSite();
+            E.IsStopped = true;
+            Sbt sbt = null;
+            var msg = RunPages(() => sbt = new Sbt(), () => sbt.tbUrls.rtb.Text = _base + "\n" + _base + "c.html", Path.Combine(_root, "save"));
+            var r = Result();
+
+            // The first site from its home page (its depth capped by the trial, so no /c.html), the
+            // second from /c.html, which links to /d.html (unless the trial skipped the link).
+            Assert.Contains("/", r.Requests);
+            Assert.Contains("/c.html", r.Requests);
+            if (!r.Skipped)
+            {
+                Assert.Contains("/d.html", r.Requests);
+            }
+            var report = System.IO.File.ReadAllText(PathHelper.FullPath, Encoding.UTF8);
+            Assert.Contains("href=\"" + _base + "\"", report);
+            Assert.Contains("href=\"" + _base + "c.html\"", report);
+            Assert.Equal(RuValues.WidthPercent.Split('|')[0] + Environment.NewLine + RuValues.WidthPercent.Split('|')[1] + PathHelper.BasePath, msg);
         }
 
         [Fact]
@@ -311,11 +471,12 @@ namespace Tool.Tests
             SmallSite();
             var r = Run(new CrawlOptions { Url = new List<string> { _base }, Depth = 1, Pn = 100 });
 
-            // The start page is level 1; depth 1 fetches no page it links to.
+            // The start page is level 1; depth 1 fetches no page it links to. It is saved, unless
+            // the trial kept the first half (none) of the one page.
             Assert.Contains("/", r.Requests);
             Assert.DoesNotContain("/a.html", r.Requests);
             Assert.DoesNotContain("/sub/b.html", r.Requests);
-            Assert.True(System.IO.File.Exists(Path.Combine(r.Dir, PageFile("index"))));
+            Assert.Equal(!r.Halved, System.IO.File.Exists(Path.Combine(r.Dir, PageFile("index"))));
         }
 
         [Fact]

@@ -41,6 +41,8 @@ namespace Tool.Tests
                     var body = answer(ctx.Request);
                     ctx.Response.ContentType = contentType;
                     ctx.Response.ContentLength64 = body.Length;
+                    // 不保持连接：Mono 的 HttpListener 在关闭时会向保持着的连接再写一个空回答，客户端把它读进内容
+                    ctx.Response.KeepAlive = false;
                     ctx.Response.OutputStream.Write(body, 0, body.Length);
                     ctx.Response.Close();
                 }
@@ -70,6 +72,8 @@ namespace Tool.Tests
                 }
                 Assert.Equal(2, grx.Gvms.Count);
                 Assert.Equal("([0-9]{1,1})((?:a|b))", grx.tbxRegex.Text);
+                // 每行的“编辑”“删除”链接有文字（Mono 不把列的 UseColumnTextForLinkValue 带给新行）
+                Assert.All(grx.dgvData.Rows.Cast<System.Windows.Forms.DataGridViewRow>(), r => Assert.Equal(new object[] { "编辑", "删除" }, new[] { r.Cells[Nz.Ct].FormattedValue, r.Cells[Nz.Pt].FormattedValue }));
 
                 gul.tbxUrl.Text = "http://127.0.0.1/p(*)_(*).html";
                 var list = Gul.Generate(gul.tbxUrl.Text, Gue.GetList(grx), out var msg);
@@ -113,9 +117,10 @@ namespace Tool.Tests
         [Fact]
         public void SettingSavedThroughItsPageIsWhatTheDownloadReads()
         {
-            var d5 = E.D5;
-            E.D5 = Path.Combine(Path.GetTempPath(), "ToolsTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
-            Directory.CreateDirectory(E.D5);
+            // Stg 的数据层在第一次用到 Stg 时定下文件（E.D5 + Du.Tp），所以不改 E.D5：先留下原来的设置文件，最后放回
+            var db = E.D5 + Du.Tp;
+            var saved = File.Exists(db) ? File.ReadAllBytes(db) : null;
+            var config = SharedState.IndentConfig;
             try
             {
                 using (var stg = new Stg())
@@ -133,7 +138,10 @@ namespace Tool.Tests
                     Assert.Null(Save(stg));
                 }
 
-                // 下载开始时读取保存的配置（IndexLoader），状态代码由 StatusChecker.Si 读入
+                // 保存后，本次运行的下一次下载读的就是它（Stg 把读回的配置交给 SharedState）
+                Assert.Equal("302", SharedState.IndentConfig.B4);
+                // 下次启动时读取保存的配置（IndexLoader），下载开始时状态代码由 StatusChecker.Si 读入
+                SharedState.IndentConfig = new SiteSettings();
                 IndexLoader.LoadIndex();
                 Assert.Equal("302", SharedState.IndentConfig.B4);
                 AllowedIdSet.Si(SharedState.IndentConfig);
@@ -143,7 +151,9 @@ namespace Tool.Tests
             finally
             {
                 AllowedIdSet.Si(null);
-                E.D5 = d5;
+                SharedState.IndentConfig = config;
+                if (saved != null) File.WriteAllBytes(db, saved);
+                else File.Delete(db);
             }
         }
 

@@ -19,7 +19,8 @@ namespace Tool.MainForm
     [ToolboxItem(false)]
     internal class BatchDownloadPanel : UserControl
     {
-        private static readonly ResDa<Res> DaRes = new ResDa<Res>();
+        // 每次用时按当前的数据目录（E.D5）打开结果库
+        private static ResDa<Res> DaRes => new ResDa<Res>();
         private static ElapsedTimer Tm { get; set; }
 
         private readonly DownloadMode Dt;
@@ -37,8 +38,8 @@ namespace Tool.MainForm
             this.Dt = mode;
             this.back = back;
             InitializeComponent();
-            // 试用版只保留前两个网址
-            tbUrl.Text = string.Join("\r\n", AppState.A19 ? urls : urls.Take(2).ToList());
+            // 试用版只保留前两个网址；RichTextBox 的换行是 "\n"（Mono 下 "\r\n" 会使 Lines 出错）
+            tbUrl.Text = string.Join("\n", AppState.A19 ? urls : urls.Take(2).ToList());
             if (!AppState.A19) UiHelper.Tip(tbUrl, Dt == DownloadMode.BatchSiteDownload ? Qk.Ar : Qk.He);
             DownloadSession.Rd(Dt, this.Settings(true));
         }
@@ -199,7 +200,7 @@ namespace Tool.MainForm
             grid.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 90));
             grid.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
 
-            tbUrl = new LineTextBox { Dock = DockStyle.Fill, Name = "tbUrl", Height = 150 };
+            tbUrl = new LineTextBox { Dock = DockStyle.Fill, Name = "tbUrl", Height = 150, WordWrap = false };
             tbDepth = site ? new TextBox { Dock = DockStyle.Fill, Name = "tbDepth", Text = "3" } : null;
             tbPn = site ? new TextBox { Dock = DockStyle.Fill, Name = "tbPn", Text = "500" } : null;
             tbCookie = new TextBox { Dock = DockStyle.Fill, Name = "tbCookie" };

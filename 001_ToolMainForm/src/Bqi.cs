@@ -78,12 +78,7 @@ namespace Tool.MainForm
                 tbxPi.Focus();
                 return;
             }
-            // 试用版最多查询 DefaultPageSize 页
-            if (!Gv.A19 && pages > AppInfo.DefaultPageSize)
-            {
-                pages = AppInfo.DefaultPageSize;
-                tbxPi.Text = pages.ToString();
-            }
+            // 试用版的页数上限在 PageSearcher.LoadPage（只加载前 2 页）
 
             txtDomain.Text = domain;
             Last = null;
@@ -109,7 +104,7 @@ namespace Tool.MainForm
         {
             this.groupBox1 = new GroupBox { Location = new Point(11, 11), Size = new Size(996, 612), Text = "导出百度收录网址", Name = "groupBox1" };
             this.txtDomain = new TextBox { Location = new Point(110, 40), Size = new Size(420, 26), Name = "txtDomain" };
-            this.tbxPi = new TextBox { Location = new Point(640, 40), Size = new Size(80, 26), Name = "tbxPi", Text = "5" };
+            this.tbxPi = new TextBox { Location = new Point(640, 40), Size = new Size(80, 26), Name = "tbxPi", Text = AppInfo.DefaultPageSize.ToString() };
             this.tbnSearch = new Button { Location = new Point(740, 36), Size = new Size(150, 34), Name = "tbnSearch", Text = "开始查询" };
             this.txtMsg = new TextBox { Location = new Point(20, 90), Size = new Size(956, 500), Name = "txtMsg", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
             this.groupBox1.Controls.Add(new Label { Location = new Point(20, 43), AutoSize = true, Text = "查询域名" });

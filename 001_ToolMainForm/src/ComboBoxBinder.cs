@@ -7,15 +7,15 @@ using Tool.Common;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// 下拉框的选项（Cbe 是它的另一个名字）。绑定的选项以 Key 为值（SelectedValue，整数的文字）、
-    /// 以 Value 为显示文字；其余是文字选项。
+    /// 下拉框的选项（Cbe 是它的另一个名字）。绑定的选项以 Key 为值（SelectedValue：枚举的为整数，
+    /// 其余为整数的文字）、以 Value 为显示文字；其余是文字选项。
     /// </summary>
     internal static class ComboBoxBinder
     {
         /// <summary>
         /// 绑定选项，选中第一项
         /// </summary>
-        private static void Bind(ComboBox cbx, IEnumerable<KeyValue<string, string>> items)
+        private static void Bind<TK>(ComboBox cbx, IEnumerable<KeyValue<TK, string>> items)
         {
             // 页面还没放进窗体时也立即绑定，之后按 SelectedValue 取值、选中才有效
             if (cbx.BindingContext == null) cbx.BindingContext = new BindingContext();
@@ -42,7 +42,7 @@ namespace Tool.MainForm
         /// </summary>
         internal static void Set<T>(this ComboBox cbx) where T : struct, Enum
         {
-            Bind(cbx, EnumHelper.GetValueDescriptionDict<T>().Select(p => Kv(p.Key, p.Value)));
+            Bind(cbx, EnumHelper.GetValueDescriptionDict<T>().Select(p => new KeyValue<int, string>(p.Key, p.Value)));
         }
 
         /// <summary>
@@ -88,9 +88,9 @@ namespace Tool.MainForm
         internal static void SetSt(this ComboBox cbx) => Texts(cbx, Inh.Same, "按类型统一保存");
 
         /// <summary>
-        /// 文件名：与原站一致，或按网址重新命名
+        /// 文件结构：与原站一致，或按类型统一保存（文件都放在设置的文件目录中）
         /// </summary>
-        internal static void SetFt(this ComboBox cbx) => Texts(cbx, Inh.Same, "按网址重新命名");
+        internal static void SetFt(this ComboBox cbx) => Texts(cbx, Inh.Same, "按类型统一保存");
 
         /// <summary>
         /// 编码：与原站一致（不转换）或转换成的编码

@@ -122,7 +122,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    cbTo.SelectedValue = "600";
+                    cbTo.SelectedValue = 600;
                     cbTo.Focus();
                     return;
                 }

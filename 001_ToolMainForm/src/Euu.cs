@@ -31,7 +31,6 @@ namespace Tool.MainForm
                 m.Btn.TextImageRelation = TextImageRelation.ImageBeforeText;
             }
             m.Tip?.Tip();
-            UiHelper.AddTip(self.Controls);
         }
     }
 }

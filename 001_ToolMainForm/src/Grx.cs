@@ -95,6 +95,8 @@ namespace Tool.MainForm
             colEdit.UseColumnTextForLinkValue = true;
             colDel.Text = "删除";
             colDel.UseColumnTextForLinkValue = true;
+            // Mono 新加的行不带列的 UseColumnTextForLinkValue（链接不显示、点不到）：逐格设上
+            dgvData.RowsAdded += (s, e) => { for (var i = e.RowIndex; i < e.RowIndex + e.RowCount; i++) foreach (var c in new[] { colEdit, colDel }) ((DataGridViewLinkCell)dgvData.Rows[i].Cells[c.Index]).UseColumnTextForLinkValue = true; };
 
             btnAddStart = new Button { Name = "btnAddStart", Text = "添加开头", Location = new Point(12, 12), Size = new Size(100, 30) };
             btnAddChar = new Button { Name = "btnAddChar", Text = "添加字符与次数", Location = new Point(118, 12), Size = new Size(130, 30) };

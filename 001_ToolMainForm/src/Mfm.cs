@@ -26,6 +26,8 @@ namespace Tool.MainForm
         internal Mfm()
         {
             this.InitializeComponent();
+            // Mono 只在菜单项已在菜单栏上时登记快捷键，而设计器先加入菜单栏再设快捷键：重新设一次（Ctrl+D、Ctrl+F）
+            foreach (var mi in new[] { this.menuClean, this.menuOpt }) { var k = mi.ShortcutKeys; mi.ShortcutKeys = Keys.None; mi.ShortcutKeys = k; }
             // Def runs before Event, so the saved mode is restored before the menu handlers are
             // attached.
             var my = MfForm.Load(this);
@@ -102,13 +104,14 @@ namespace Tool.MainForm
 
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)
         {
-            // Restoring only acts when the window is minimized. Activate comes before
-            // ShowInTaskbar and the state change.
+            // Restoring only acts when the window is minimized. The state changes before
+            // ShowInTaskbar: under Mono, ShowInTaskbar makes a new window handle, and one made while
+            // minimized stays hidden.
             if (this.WindowState == FormWindowState.Minimized)
             {
                 this.Activate();
-                this.ShowInTaskbar = true;
                 this.WindowState = FormWindowState.Normal;
+                this.ShowInTaskbar = true;
             }
         }
 
@@ -204,11 +207,12 @@ namespace Tool.MainForm
                 }
             };
             // Hiding removes the taskbar button and leaves only the tray icon. From then on,
-            // Mts.NtfNone routes notifications to tray balloons.
+            // Mts.NtfNone routes notifications to tray balloons. ShowInTaskbar comes first: under
+            // Mono it makes a new window handle, which would lose the minimized state.
             this.HideWin.Click += (s, e) =>
             {
-                this.WindowState = FormWindowState.Minimized;
                 this.ShowInTaskbar = false;
+                this.WindowState = FormWindowState.Minimized;
                 this.notifyIcon1.ShowBalloonTip(2000, Ro.Bj, Ro.Lz, ToolTipIcon.Info);
                 Mts.NtfNone = (a,b,c) =>
                 {

@@ -462,6 +462,8 @@ namespace Tool.MainForm
             else
             {
                 form.Hide();
+                // 只隐藏而没有关闭的模态窗口，Mono 不会重新启用父窗口
+                self.Enabled = true;
                 // When the form is kept for reuse, it is only hidden, and the parent is raised so
                 // focus does not fall to another window.
                 self.BringToFront();

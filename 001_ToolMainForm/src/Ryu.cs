@@ -21,7 +21,7 @@ namespace Tool.MainForm
         internal static void A(Rum m)
         {
             m.A.SelectAllText("输入要查询收录的域名，例如 www.example.com");
-            m.B.SelectAllText(Gv.A19 ? "查询的结果页数" : $"查询的结果页数（试用版最多 {Tool.Common.AppInfo.DefaultPageSize} 页）");
+            m.B.SelectAllText(Gv.A19 ? "查询的结果页数" : "查询的结果页数（试用版只查询前 2 页）");
             m.B.KeyPress += (s, e) =>
             {
                 if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar)) e.Handled = true;

@@ -13,6 +13,8 @@ namespace Tool.Handler
 
         internal static void ApplySettings(CrawlConfig m)
         {
+            // 上一次停止下载（CancelState.E1）留下的停止标志，在新的一次开始时清除
+            AppSettings.IsStopped = false;
             AppSettings.E4 = m.A9;
             AppSettings.A5 = m.A2.StringToList(new[] { '|' });
             AppSettings.A1 = m.A7;

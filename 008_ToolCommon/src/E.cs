@@ -127,9 +127,9 @@ namespace Tool.Common
         internal static bool D2 { get; set; }
 
         /// <summary>
-        /// 文件类型与原站不同
+        /// 文件结构与原站不同（批量文件下载的“文件结构”）：即 UrlHelper.GetFileNameAndPath 读取的 AppGlobals.IsDebug（不保留原文件目录）
         /// </summary>
-        internal static bool D2A { get; set; }
+        internal static bool D2A { get => AppGlobals.IsDebug; set => AppGlobals.IsDebug = value; }
 
         internal static bool D3 { get; set; }
 
@@ -183,13 +183,13 @@ namespace Tool.Common
         internal static int G10 { get; set; }
 
         /// <summary>
-        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限
+        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 CmsGateway.Img 读取的 AppGlobals.Widths、Heights、Offsets
         /// </summary>
-        internal static int[] G14 { get; set; } = new int[0];
+        internal static int[] G14 { get => AppGlobals.Widths; set => AppGlobals.Widths = value; }
 
-        internal static int[] G15 { get; set; } = new int[0];
+        internal static int[] G15 { get => AppGlobals.Heights; set => AppGlobals.Heights = value; }
 
-        internal static int[] G16 { get; set; } = new int[0];
+        internal static int[] G16 { get => AppGlobals.Offsets; set => AppGlobals.Offsets = value; }
 
         /// <summary>
         /// 整站图片下载时也下载背景图片
