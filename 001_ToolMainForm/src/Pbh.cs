@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Drawing;
@@ -10,7 +11,29 @@ namespace Tool.MainForm
     /// 批量网页下载的第一步：每行输入一个网页地址（也可从文本文件导入），下一步是下载参数。
     /// </summary>
     [ToolboxItem(false)]
-    internal class Pbh : UserControl
+    internal class Pbh : AddressListStep
+    {
+        internal Pbh() : base(DownloadMode.BatchPageDownload, "批量网页下载", () => new Pbh())
+        {
+        }
+    }
+
+    /// <summary>
+    /// 批量整站下载的第一步：每行输入一个网站地址（也可从文本文件导入），下一步逐个下载整站。
+    /// </summary>
+    [ToolboxItem(false)]
+    internal class Sbt : AddressListStep
+    {
+        internal Sbt() : base(DownloadMode.BatchSiteDownload, "批量整站下载", () => new Sbt())
+        {
+        }
+    }
+
+    /// <summary>
+    /// 每行输入一个地址的第一步（Pbh、Sbt）：下一步是 BatchDownloadPanel，back 给出返回时的新一页。
+    /// </summary>
+    [ToolboxItem(false)]
+    internal class AddressListStep : UserControl
     {
         private Label label1;
         internal Lrt tbUrls;
@@ -19,13 +42,15 @@ namespace Tool.MainForm
         private LinkLabel lbClear;
         private LinkLabel lbImport;
 
-        internal Pbh()
+        protected AddressListStep(DownloadMode mode, string title, Func<UserControl> back)
         {
             InitializeComponent();
+            this.groupBox1.Text = title;
+            this.Name = GetType().Name;
             tbUrls.SelRtb();
             ControlBinder.A(new WizardStep
             {
-                Descriptor = DownloadMode.BatchPageDownload,
+                Descriptor = mode,
                 Panel = this,
                 Btn = btnStart,
                 Next = () =>
@@ -33,7 +58,7 @@ namespace Tool.MainForm
                     // 先取出输入，再清空本页（输入框随之移除），下一步放进同一个控件
                     var urls = tbUrls.Lines.Where(p => !string.IsNullOrWhiteSpace(p)).Select(p => p.Trim()).ToList();
                     Controls.Clear();
-                    Controls.Add(new BatchDownloadPanel(urls, DownloadMode.BatchPageDownload, () => new Pbh()));
+                    Controls.Add(new BatchDownloadPanel(urls, mode, back));
                     return true;
                 },
                 InputBox = tbUrls.rtb,
@@ -87,11 +112,9 @@ namespace Tool.MainForm
             this.groupBox1.Padding = new Padding(6);
             this.groupBox1.Size = new Size(996, 612);
             this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "批量网页下载";
             this.AutoScaleMode = AutoScaleMode.None;
             this.Controls.Add(this.groupBox1);
             this.Font = new Font("微软雅黑", 12F, FontStyle.Regular, GraphicsUnit.Pixel, 134);
-            this.Name = "Pbh";
             this.Padding = new Padding(8);
             this.Size = new Size(1018, 634);
             this.groupBox1.ResumeLayout(false);

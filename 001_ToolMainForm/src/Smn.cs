@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -9,7 +10,29 @@ namespace Tool.MainForm
     /// 整站下载的第一步：输入网站地址，下一步是下载参数（SiteDownloadPanel）。
     /// </summary>
     [ToolboxItem(false)]
-    internal class Smn : UserControl
+    internal class Smn : AddressStep
+    {
+        internal Smn() : base(DownloadMode.SiteDownload, "整站下载", url => new SiteDownloadPanel(url))
+        {
+        }
+    }
+
+    /// <summary>
+    /// 检查网站死链接的第一步：输入网站地址，下一步是检查参数（DeadLinkPanel）。
+    /// </summary>
+    [ToolboxItem(false)]
+    internal class Sdl : AddressStep
+    {
+        internal Sdl() : base(DownloadMode.CheckDeadLinks, "检查网站死链接", url => new DeadLinkPanel(url))
+        {
+        }
+    }
+
+    /// <summary>
+    /// 输入一个网站地址的第一步（Smn、Sdl）：下一步的控件由 next 按地址给出。
+    /// </summary>
+    [ToolboxItem(false)]
+    internal class AddressStep : UserControl
     {
         private Label label1;
         internal TextBox tbxUrl;
@@ -17,12 +40,14 @@ namespace Tool.MainForm
         private GroupBox groupBox1;
         private LinkLabel lbClear;
 
-        internal Smn()
+        protected AddressStep(DownloadMode mode, string title, Func<string, Control> next)
         {
             InitializeComponent();
+            this.groupBox1.Text = title;
+            this.Name = GetType().Name;
             ControlBinder.A(new WizardStep
             {
-                Descriptor = DownloadMode.SiteDownload,
+                Descriptor = mode,
                 Panel = this,
                 Btn = btnStart,
                 Next = () =>
@@ -30,7 +55,7 @@ namespace Tool.MainForm
                     // 先取出输入，再清空本页（输入框随之移除），下一步放进同一个控件
                     var url = tbxUrl.Text.Trim();
                     Controls.Clear();
-                    Controls.Add(new SiteDownloadPanel(url));
+                    Controls.Add(next(url));
                     return true;
                 },
                 InputBox = tbxUrl,
@@ -81,11 +106,9 @@ namespace Tool.MainForm
             this.groupBox1.Padding = new Padding(6);
             this.groupBox1.Size = new Size(996, 612);
             this.groupBox1.TabStop = false;
-            this.groupBox1.Text = "整站下载";
             this.AutoScaleMode = AutoScaleMode.None;
             this.Controls.Add(this.groupBox1);
             this.Font = new Font("微软雅黑", 12F, FontStyle.Regular, GraphicsUnit.Pixel, 134);
-            this.Name = "Smn";
             this.Padding = new Padding(8);
             this.Size = new Size(1018, 634);
             this.groupBox1.ResumeLayout(false);

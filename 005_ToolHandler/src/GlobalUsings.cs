@@ -85,3 +85,4 @@ global using Toh = Tool.Common.TokenService;
 global using Mem = Tool.Models.MemorySlot;
 global using ChecksumRequest = Tool.Models.TickRecord;
 global using Cus = Tool.Common.UrlExtractor;
+global using LogRecord = Tool.Handler.ClientRecord;

@@ -107,46 +107,10 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 同步时发送的客户端信息：A 时间（Ticks），B 已授权，C 机器码，E 版本，F 授权设置的第一项，
+    /// 同步时发送的客户端信息（随日志上传的 LogRecord 也是它）：A 时间（Ticks），B 已授权，C 机器码，E 版本，F 授权设置的第一项，
     /// G-O 本机信息（ClientInfo），P 客户端标记。
     /// </summary>
     internal class ClientRecord
-    {
-        public long A { get; set; }
-
-        public bool B { get; set; }
-
-        public string C { get; set; }
-
-        public string E { get; set; }
-
-        public string F { get; set; }
-
-        public string G { get; set; }
-
-        public string H { get; set; }
-
-        public string I { get; set; }
-
-        public string J { get; set; }
-
-        public string K { get; set; }
-
-        public string L { get; set; }
-
-        public string M { get; set; }
-
-        public string N { get; set; }
-
-        public string O { get; set; }
-
-        public string P { get; set; }
-    }
-
-    /// <summary>
-    /// 随日志上传的客户端信息，字段与 ClientRecord 相同。
-    /// </summary>
-    internal class LogRecord
     {
         public long A { get; set; }
 
