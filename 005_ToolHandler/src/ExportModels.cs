@@ -90,37 +90,4 @@ namespace Tool.Handler
 
         public string B { get; set; }
     }
-
-    /// <summary>
-    /// RichEdit 的段落格式（PARAFORMAT2），供 Winh.SendMessage 使用。
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-    internal struct Pft
-    {
-        public int cbSize;
-        public uint dwMask;
-        public short wNumbering;
-        public short wReserved;
-        public int dxStartIndent;
-        public int dxRightIndent;
-        public int dxOffset;
-        public short wAlignment;
-        public short cTabCount;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
-        public int[] rgxTabs;
-        public int dySpaceBefore;
-        public int dySpaceAfter;
-        public int dyLineSpacing;
-        public short sStyle;
-        public byte bLineSpacingRule;
-        public byte bOutlineLevel;
-        public short wShadingWeight;
-        public short wShadingStyle;
-        public short wNumberingStart;
-        public short wNumberingStyle;
-        public short wNumberingTab;
-        public short wBorderSpace;
-        public short wBorderWidth;
-        public short wBorders;
-    }
 }

@@ -86,3 +86,4 @@ global using Mem = Tool.Models.MemorySlot;
 global using ChecksumRequest = Tool.Models.TickRecord;
 global using Cus = Tool.Common.UrlExtractor;
 global using LogRecord = Tool.Handler.ClientRecord;
+global using Pft = Tool.Models.ParagraphFormat;
