@@ -28,7 +28,7 @@ namespace Tool.MainForm
         internal void Show(object sender, string msg)
         {
             if (string.IsNullOrEmpty(msg)) return;
-            if (sender is Control c)
+            if (sender is Control c && c.TopLevelControl != null)
             {
                 _tip.Show(msg, c, 0, c.Height + 2, _tip.AutoPopDelay);
             }
