@@ -44,6 +44,7 @@ namespace Tool.MainForm
             model.Code = value.Code;
             model.CharDesc = value.CharDesc;
             model.LongDesc = value.LongDesc;
+            model.SimDesc = value.SimDesc;
             model.Echar = value.Echar;
             model.Elong = value.Elong;
             self.Md.Action(model);
