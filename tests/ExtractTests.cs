@@ -75,6 +75,12 @@ namespace Tool.Tests
                 Assert.Equal(string.Format(Nz.Xv, 0, result), m.TbxMsg.Text);
                 Assert.Empty(Directory.GetFiles(result));
             }
+
+            // 授权检查之后的取词（ExtractTerms 通过检查后这样调用，模型同 WordSearch）：每个含关键字的链接一条，无关键字的行没有
+            var text = "<a href=\"http://127.0.0.1/f/a.zip\">A</a> and <a href='/docs/b.pdf'>B</a>\n"
+                + ".x { background: url(\"files/c.zip\"); } var u = \"http://127.0.0.1/d.rar\";\nnothing here";
+            Assert.Equal(new[] { "http://127.0.0.1/f/a.zip", "/docs/b.pdf", "files/c.zip" },
+                TermExtractor.ExtractTermsFromLines(text, new Alm { Ai = false, List = "zip|pdf".Split('|').ToList() }, default(Ele)));
         }
 
         [Fact]
