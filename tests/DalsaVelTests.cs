@@ -41,6 +41,11 @@ namespace Tool.Tests
 
             response.ChangeResponseContentRawBytesEncoding("utf-8");
             Assert.Equal(page, Encoding.UTF8.GetString(response.RawBytes));
+
+            // No body and nothing to tell the charset by: the content is empty, not an error.
+            var empty = new RestResponse { ContentType = "text/html", ResponseUri = new Uri("http://127.0.0.1/x") };
+            Assert.True(empty.ResetResponseContentValue());
+            Assert.Equal("", empty.Content);
         }
 
         [Fact]

@@ -86,6 +86,8 @@ namespace DalsaVel
                 else if (response.ContentType.IsContain("image/svg+xml")) { return ".svg"; }
                 else if (response.ContentType.IsContain("image/tiff")) { return ".tif"; }
                 else if (response.ContentType.IsContain("image/vnd.wap.wbmp")) { return ".wbmp"; }
+                // Not an image content type: the type came from the URL, so its extension is kept.
+                else if (GetContentType(response.ContentType) != FileTypeEnum.Image) { return GetExtensionName(response.ResponseUri); }
 
                 return ".jpg";
             }
@@ -99,7 +101,7 @@ namespace DalsaVel
             }
             else if (fileType == FileTypeEnum.Icon)
             {
-                return ".icon";
+                return ".ico";
             }
             else if (fileType == FileTypeEnum.Json)
             {
@@ -152,10 +154,10 @@ namespace DalsaVel
 
                 foreach (var key in keys)
                 {
-                    var keyValue = key.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries).
+                    var keyValue = key.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries).
                         Select(p => p.Trim()).ToList();
 
-                    // Requiring exactly two parts skips values that contain a second '='.
+                    // Split at the first '=' only, so a value may hold another '='.
                     // StartsWith also matches "filename*".
                     if (keyValue[0].StartsWith("filename") && keyValue.Count == 2)
                     {
@@ -335,7 +337,7 @@ namespace DalsaVel
                 return FileTypeEnum.Json;
 
             }
-            else if (extensionName.IsEquals(".icon"))
+            else if (extensionName.IsEquals(".ico"))
             {
                 return FileTypeEnum.Icon;
 

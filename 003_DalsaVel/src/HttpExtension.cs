@@ -81,7 +81,7 @@ namespace DalsaVel
                 {
                     continue;
                 }
-                var keyValue = item.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                var keyValue = item.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries).ToList();
                 if (keyValue.Count == 2)
                 {
                     if (keyValue[0].Trim().StartsWith("filename", StringComparison.OrdinalIgnoreCase))
@@ -90,6 +90,11 @@ namespace DalsaVel
                         // to bytes and decoding them as UTF-8 recovers non-ASCII file names that
                         // the server sent as raw UTF-8.
                         name = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO8859-1").GetBytes(keyValue[1].Trim(new char[] { ' ', '"' })));
+                        // filename*=charset'language'percent-encoded-name
+                        if (keyValue[0].Trim().EndsWith("*"))
+                        {
+                            name = Uri.UnescapeDataString(name.Substring(name.LastIndexOf('\'') + 1));
+                        }
                         break;
 
                     }
@@ -430,11 +435,19 @@ namespace DalsaVel
       
          
                 string v = str;
+                // A character outside the basic plane is two chars; they are encoded together.
+                var high = "";
                 foreach (var c in v)
                 {
+                    if (char.IsHighSurrogate(c))
+                    {
+                        high = c.ToString();
+                        continue;
+                    }
                     if (c > 127)
                     {
-                        var tempStr = System.Web.HttpUtility.UrlEncode(c.ToString());
+                        var tempStr = System.Web.HttpUtility.UrlEncode(high + c);
+                        high = "";
                         data.AddRange(tempStr.ToCharArray());
                     }
                     else
@@ -1014,7 +1027,8 @@ namespace DalsaVel
             // When no Referer is given, the request URL itself is sent as the Referer, escaped so
             // that non-ASCII characters are allowed.
             var referer = (string.IsNullOrWhiteSpace(param.Referer) ? url : param.Referer);
-            req.Referer = System.Uri.EscapeUriString(referer??"");
+            // A valid address keeps its existing %-escapes.
+            req.Referer = System.Uri.TryCreate(referer, UriKind.Absolute, out var refererUri) ? refererUri.AbsoluteUri : System.Uri.EscapeUriString(referer??"");
 
             if (!string.IsNullOrWhiteSpace(param.AcceptLanguage))
             {

@@ -71,10 +71,10 @@ namespace DalsaVel.CssSheet
 
 		static readonly Regex RegexLinkText1 = new Regex("(?<=charset=\")[^\"]+(?=\")|(?<=charset=')[^']+(?=')", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		/// <summary>
-		/// Unlike the meta pattern, this one does not stop at quotes, so a quoted value that failed
-		/// above can come back with its quote.
+		/// Unquoted value, as in charset=utf-8. Like the meta pattern, it stops at a quote, so an
+		/// empty quoted value gives no match.
 		/// </summary>
-		static readonly Regex RegexLinkText2 = new Regex(@"(?<=charset=)[^/> ]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		static readonly Regex RegexLinkText2 = new Regex(@"(?<=charset=)[^""'/> ]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		/// <summary>
 		/// 根据Link.Attributes.charset获取编码
 		/// </summary>

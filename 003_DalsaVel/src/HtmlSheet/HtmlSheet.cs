@@ -49,7 +49,7 @@ namespace DalsaVel.HtmlSheet
 			//到这里说明即没Bom头，也没有响应头和内容的Meta
 
 			//可能编码值不对，尝试猜测编码
-			if (response.RawBytes.Length == 0)
+			if (response.RawBytes == null || response.RawBytes.Length == 0)
 				return "utf-8";
 
 			//如果直接使用utf-8转换时，出现乱码，说明原来应该是gb2312的，反之则是utf-8
