@@ -114,7 +114,13 @@ namespace Tool.Tests
             Assert.Empty(da.GetListAndDelete());
 
             Assert.True(da.Add(new Res { SiteUrls = new List<string> { "http://127.0.0.1/" }, Dir = "site", IsSuccess = true, CreateDate = DateTime.Now }));
-            Assert.True(da.Add(new Res { SiteUrls = new List<string> { "http://127.0.0.1:81/" }, Reason = "404" }));
+            var failed = new Res { SiteUrls = new List<string> { "http://127.0.0.1:81/" }, Reason = "404" };
+            Assert.True(da.Add(failed));
+
+            // A write the store refuses (the record's id is taken) is false, and its error is logged.
+            Logger.Exceptions.Clear();
+            Assert.False(da.Add(failed));
+            Assert.Single(Logger.Exceptions.OfType<LiteException>());
 
             var list = da.GetListAndDelete();
             Assert.Equal(2, list.Count);

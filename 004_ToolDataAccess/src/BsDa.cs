@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using LiteDB;
+using Tool.Common;
 using Tool.Models;
 
 namespace Tool.DataAccess
@@ -47,12 +48,12 @@ namespace Tool.DataAccess
                     var collection = db.GetCollection<T>();
                     try
                     {
-                        // Any exception from the action is swallowed, so callers get no sign that
-                        // a write failed.
+                        // Any exception from the action is written to the log and goes no further.
                         action.Invoke(collection);
                     }
-                    catch (Exception )
+                    catch (Exception ex)
                     {
+                        Logger.Log(ex.Message, ex);
                         return;
                     }
                 }
@@ -60,8 +61,8 @@ namespace Tool.DataAccess
         }
 
         /// <summary>
-        /// On an exception this returns default: false for bool, 0 for int, null for lists and
-        /// records.
+        /// On an exception this logs it and returns default: false for bool, 0 for int, null for
+        /// lists and records.
         /// </summary>
         public TReturn Db<TReturn>(Func<ILiteCollection<T>, TReturn> func)
         {
@@ -75,8 +76,9 @@ namespace Tool.DataAccess
                         var m = func.Invoke(collection);
                         return m;
                     }
-                    catch (Exception )
+                    catch (Exception ex)
                     {
+                        Logger.Log(ex.Message, ex);
                         return default;
                     }
                 }
