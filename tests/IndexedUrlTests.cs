@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using Tool.Common;
 using Tool.Handler;
 using Tool.MainForm;
+using Tool.Models;
 using Xunit;
 
 namespace Tool.Tests
@@ -34,8 +35,8 @@ namespace Tool.Tests
             var listener = new HttpListener();
             listener.Prefixes.Add(server);
             listener.Start();
-            // 两个结果页：第 1 页 a、b，第 2 页 c；结果链接经 link?url= 跳转到网站的页面
-            var pages = new[] { new[] { "a.html", "b.html" }, new[] { "c.html" } };
+            // 三个结果页：第 1 页 a、b，第 2 页 c，第 3 页 d；结果链接经 link?url= 跳转到网站的页面
+            var pages = new[] { new[] { "a.html", "b.html" }, new[] { "c.html" }, new[] { "d.html" } };
             var searches = new List<string>();
             new Thread(() =>
             {
@@ -66,6 +67,7 @@ namespace Tool.Tests
             }) { IsBackground = true }.Start();
 
             var d5 = E.D5;
+            var a19 = AppGlobals.A19;
             var temp = SharedState.TempSaveDir;
             var field = typeof(ApiEndpoints).GetField("LazyBase", BindingFlags.Static | BindingFlags.NonPublic);
             var lazy = field.GetValue(null);
@@ -98,6 +100,22 @@ namespace Tool.Tests
                     Assert.Equal(new[] { "a.html", "b.html", "c.html" }.Select(p => server + "site/" + p), File.ReadAllLines(file));
                     // 有结果的页面缓存在 Cache/Qi_域名/页号.html
                     Assert.True(File.Exists(E.D5 + "Cache/Qi_127.0.0.1/1.html") && File.Exists(E.D5 + "Cache/Qi_127.0.0.1/2.html"));
+
+                    // 再查 3 页（已授权才加载第 2 页以后的页），第 1 页不在缓存：第 2 页取缓存，
+                    // 第 3 页按它自己的地址加载，而不是第 2 页的地址
+                    File.Delete(E.D5 + "Cache/Qi_127.0.0.1/1.html");
+                    AppGlobals.A19 = true;
+                    bqi.tbxPi.Text = "3";
+                    bqi.tbnSearch.PerformClick();
+                    sw.Restart();
+                    while (!bqi.tbnSearch.Enabled && sw.Elapsed < TimeSpan.FromSeconds(60))
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+
+                    Assert.Contains("d.html", File.ReadAllText(E.D5 + "Cache/Qi_127.0.0.1/3.html"));
+                    Assert.Equal(new[] { "a.html", "b.html", "c.html", "d.html" }.Select(p => server + "site/" + p), File.ReadAllLines(file));
                 }
             }
             finally
@@ -106,6 +124,7 @@ namespace Tool.Tests
                 field.SetValue(null, lazy);
                 SetConfigValue("ServerUrl", old == "" ? null : old);
                 E.D5 = d5;
+                AppGlobals.A19 = a19;
                 SharedState.TempSaveDir = temp;
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Tool.Common;
+using Tool.DataAccess;
 using Tool.Handler;
 using Tool.MainForm;
 using Tool.Models;
@@ -543,6 +544,34 @@ namespace Tool.Tests
             {
                 Assert.Contains("/a.html", r.Requests);
                 Assert.Contains("/sub/b.html", r.Requests);
+            }
+        }
+
+        /// <summary>
+        /// Queuing the files of a run for download (PageFileSync), addresses compared ignoring case
+        /// as by default: a file row without an address does not stop the other files from being
+        /// queued.
+        /// </summary>
+        [Fact]
+        public void FileWithoutAnAddressDoesNotStopTheQueue()
+        {
+            var mode = E.CurrentMode;
+            E.CurrentMode = CrawlMode.A;
+            SharedState.TempSaveDir = "Cache/sync";
+            try
+            {
+                new DtDa().InsertBulk(new List<ResourceRecord>
+                {
+                    new ResourceRecord { FileCustomType = 2 },
+                    new ResourceRecord { FileCustomType = 2, ObjectUrl = _base + "doc.pdf" }
+                });
+                PageFileSync.Synchronize(new DownloadPlan(), m => { });
+
+                Assert.Contains(new DuDa().GetList<DownloadFile>(), p => p.ObjectUrl == _base + "doc.pdf");
+            }
+            finally
+            {
+                E.CurrentMode = mode;
             }
         }
 

@@ -106,7 +106,7 @@ namespace Tool.Handler
             var temp = Da.GetList<ResourceRecord>();
             // Start URLs already stored as records are removed, comparing case-insensitively. A
             // restart therefore does not insert them a second time.
-            temps = temps.Except(temp, p => p.ToLower(), p => p.ObjectUrl.ToLower()).ToList();
+            temps = temps.Except(temp, p => p.ToLower(), p => p.ObjectUrl?.ToLower()).ToList();
             var ms = new List<ResourceRecord>();
             temps.ForEach(u =>
             {
@@ -177,12 +177,19 @@ namespace Tool.Handler
             }
             else
             {
-                // Dls is already in memory, so only the new start records are added. This Add
-                // throws on a key that is already present; the start URLs were checked against
-                // stored records in RunCrawl before reaching here.
+                // Dls is already in memory, so only the new start records are added, under the
+                // same lower-cased, normalized key as above. This Add throws on a key that is
+                // already present; the start URLs were checked against stored records in RunCrawl
+                // before reaching here.
                 foreach (ResourceRecord m in ms)
                 {
-                    dym.Dls.Add(m.ObjectUrl, m);
+                    string url = m.ObjectUrl.ToLowerUrl();
+                    if (UrlCodec.IsNormalizing)
+                    {
+                        url = UrlCodec.Normalize(url);
+                    }
+
+                    dym.Dls.Add(url, m);
                 }
             }
 

@@ -301,7 +301,7 @@ namespace Tool.Handler
 
 		private static string LoadPageEncoding(string url, Action<ReportMessage> report, int i, out int n)
 		{
-			n = 0;
+			n = i;
 			string str = string.Concat(AppSettings.SaveRoot, AppContext.TempSaveDir, ClearMessages.Te);
 			if (File.Exists(str))
 			{
@@ -346,6 +346,7 @@ namespace Tool.Handler
 			}
 			str.CreateDirByFilePath();
 			File.WriteAllText(str, responseEncodingThenGuess, Encoding.UTF8);
+			n = i;
 			return responseEncodingThenGuess;
 		}
 	}

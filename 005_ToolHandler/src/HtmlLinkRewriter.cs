@@ -580,30 +580,32 @@ namespace Tool.Handler
             {
                 try
                 {
-                    List<PictureElement> sameItems = pictureUrlSrcsetModel.Where(p => ProgressMessenger.IsEqual(p.HtmlAttribute.Value, itemHtmlAttribute)).ToList();
+                    List<PictureElement> sameItems = pictureUrlSrcsetModel.Where(p => string.Equals(p.HtmlAttribute.Value, itemHtmlAttribute, StringComparison.Ordinal)).ToList();
                     string newPictureUrlHrefDescription = itemHtmlAttribute;
-                    // Hrefs are de-duplicated case-insensitively, so repeated candidates are
-                    // replaced only once per value. For example, "a.jpg 1x, b.jpg 2x" has a.jpg
-                    // and b.jpg replaced in turn.
+                    // Hrefs are de-duplicated by their exact text, so repeated candidates are
+                    // replaced only once per value, and hrefs that differ only in case are each
+                    // replaced. For example, "a.jpg 1x, b.jpg 2x" has a.jpg and b.jpg replaced in
+                    // turn.
                     sameItems
-                        .ToDist((p, q) => string.Equals(p.PictureHref, q.PictureHref, StringComparison.OrdinalIgnoreCase))
+                        .ToDist((p, q) => string.Equals(p.PictureHref, q.PictureHref, StringComparison.Ordinal))
                         .ToList()
                         .ForEach(p =>
                         {
                             string itemPictureUrl = p.PictureUrl;
+                            // Only a whole candidate matches: the href starts the value or follows
+                            // a comma, and ends at a space, a comma or the end, so an href that is
+                            // a substring of another candidate leaves that candidate alone.
+                            var candidate = new System.Text.RegularExpressions.Regex(@"(?<=(^|,)\s*)" + System.Text.RegularExpressions.Regex.Escape(p.PictureHref) + @"(?=[\s,]|$)");
 
                             //优先使用已保存的文件
                             if (dict.A11ObjectUrl.TryGetValue(itemPictureUrl, out PictureRecord mco) && mco?.FilePath != null && mco.FileName != null)
                             {
                                 string replaceNewPictureHref = ProgressMessenger.Trp(obj.FilePath + obj.FileName, mco.FilePath + mco.FileName);
-                                // string.Replace is ordinal here, so an href that is a substring
-                                // of another candidate in the same value could also change that
-                                // candidate.
-                                newPictureUrlHrefDescription = newPictureUrlHrefDescription.Replace(p.PictureHref, replaceNewPictureHref);
+                                newPictureUrlHrefDescription = candidate.Replace(newPictureUrlHrefDescription, m => replaceNewPictureHref);
                             }
                             else if (UrlResolver.E(itemPictureUrl, out string mNewMyFileUrl2))
                             {
-                                newPictureUrlHrefDescription = newPictureUrlHrefDescription.Replace(p.PictureHref, mNewMyFileUrl2);
+                                newPictureUrlHrefDescription = candidate.Replace(newPictureUrlHrefDescription, m => mNewMyFileUrl2);
                             }
 
                         });

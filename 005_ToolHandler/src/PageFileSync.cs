@@ -84,9 +84,9 @@ namespace Tool.Handler
                 var urldb = DaUrl.GetList<DownloadFile>();
                 // Entries whose URL is already in the download table are dropped, so running again
                 // does not queue duplicates. The match ignores case only when ScFile is set to
-                // Compare.Sc.
+                // Compare.Sc; a null URL is compared as null, as in the case-sensitive match.
                 var result = (Scof.ScFile == Compare.Sc ?
-                    files.Except(urldb, p => p.ObjectUrl.ToLower(), p => p.ObjectUrl.ToLower()) :
+                    files.Except(urldb, p => p.ObjectUrl?.ToLower(), p => p.ObjectUrl?.ToLower()) :
                     files.Except(urldb, p => p.ObjectUrl, p => p.ObjectUrl)).ToList();
 
                 DaUrl.InsertBulk(result);

@@ -74,10 +74,13 @@ namespace Tool.Handler
                 var pv = pn;
                 pn++;
                 var f = $"{Path}{pn}.html";
-                // A cached page is skipped without reloading; u stays as it was, so the next
-                // uncached page rebuilds its address below.
+                // A cached page is skipped without reloading; u is cleared, so the next uncached
+                // page rebuilds its address below instead of reusing the skipped page's link.
                 if (File.Exists(f))
+                {
+                    u = string.Empty;
                     continue;
+                }
 
                 if (u.IsWhiteSpace())
                 {

@@ -230,8 +230,9 @@ namespace Tool.Handler
         }
 
         /// <summary>
-        /// Copies a downloaded temp file to its export path. A missing source, a missing name or
-        /// any exception leaves the item uncopied without reporting it.
+        /// Copies a downloaded temp file to its export path. A missing source or a missing name
+        /// leaves the item uncopied without reporting it; an exception leaves it uncopied and is
+        /// logged.
         /// </summary>
         private static void CopyFile<T>(T obj) where T : IDownloadable
         {
@@ -268,8 +269,9 @@ namespace Tool.Handler
                 System.IO.File.Copy(formPath, toPath + obj.FileName, true);
             }
 #pragma warning restore CS8604 // 引用类型参数可能为 null。
-            }catch(Exception)
+            }catch(Exception ex)
             {
+                Logger.Log("复制文件失败: " + obj.ObjectUrl + "\r\n" + ex.Message);
             }
         }
 
@@ -367,8 +369,9 @@ namespace Tool.Handler
                 if (TryWrite(toPath + obj.FileName, str)) return;
                 Thread.Sleep(200);
                 TryWrite(toPath + obj.FileName, str);
-            }catch(Exception)
+            }catch(Exception ex)
             {
+                Logger.Log("处理脚本失败: " + obj.ObjectUrl + "\r\n" + ex.Message);
             }
         }
     }

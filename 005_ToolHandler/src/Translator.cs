@@ -119,13 +119,14 @@ namespace Tool.Handler
                     else
                     {
                         if (null != act)
-                            act(string.Format("{0}(失败)/{1}", n++, mxts.Count));
+                            act(string.Format("{0}(失败)/{1}", n - 1, mxts.Count));
                         tes.Add(item);
                     }
                     // 1.3 等待翻译
                     Thread.Sleep(Ms);
                 }
                 // 2.2 翻译异常队列
+                n = 1;
                 foreach (Tx item in tes)
                 {
                     if (null != act)

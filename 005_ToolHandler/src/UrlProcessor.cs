@@ -222,7 +222,7 @@ namespace Tool.Handler
 				List<ResourceRecord> records = new TableDataAccess().GetList<ResourceRecord>();
 				// Links already stored as resources are skipped, ignoring case, so a page is not
 				// fetched twice.
-				List<string> newUrls = urls2.Except(records, (string p) => p.ToLower(), (ResourceRecord p) => p.ObjectUrl.ToLower()).ToList<string>();
+				List<string> newUrls = urls2.Except(records, (string p) => p.ToLower(), (ResourceRecord p) => p.ObjectUrl?.ToLower()).ToList<string>();
 				int limit = ReadyGateSecondary.ValueOrRandom(GlobalFlags.ItemOption);
 				// The item limit counts records already stored. For example, limit 500 with 480
 				// records allows 20 new links; a zero or negative remainder makes Take return
