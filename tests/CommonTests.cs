@@ -355,6 +355,46 @@ namespace Tool.Tests
         }
 
         [Fact]
+        public void DomainLinesAreMatchedAsPlainText()
+        {
+            var m = new SiteSettings { P2 = "*.example.net\r\ncdn.example.org" };
+
+            Licensed(() => DomainFilter.BuildFilters(m, new List<string>()));
+            Assert.Equal("<img src=\"/x.png\">", DomainFilter.StripDomains("<img src=\"//cdn.example.org/x.png\">"));
+
+            DomainFilter.BuildFilters(m, new List<string>());
+        }
+
+        [Fact]
+        public void ProtectedBlockInsideAnotherIsRestoredWhole()
+        {
+            var regs = new List<System.Text.RegularExpressions.Regex> { RegexLibrary.FirstRegex, RegexLibrary.SecondRegex };
+
+            Assert.Equal("<p>abcKdef</p><!-- <script>x()</script> -->",
+                TextSegmentTransformer.InsertKeyEvery("<p>abcdef</p><!-- <script>x()</script> -->", regs, "K", 1));
+        }
+
+        [Fact]
+        public void EverySpanOfTheSameTextIsReplaced()
+        {
+            var html = "<p>Hello</p><p> Hello</p>";
+
+            var texts = TextProcessor.Tokenize(ref html, out var map);
+            texts.ForEach(t => t.TranText = "Hi");
+            TextProcessor.RestorePlaceholders(ref html, texts, map, t => "<span>" + t.TranText + "</span>");
+
+            Assert.Equal("<p>Hi</p><p>Hi</p>", html);
+        }
+
+        [Fact]
+        public void ScansAndRandomPicksEndOnTrailingOrRepeatedText()
+        {
+            Assert.Equal(new[] { "3" }, ValueExtractor.ExtractValues("name=a;age=3;age", "age", new ExtractOptions()));
+            Assert.Equal("a\r\nX", WebResourceHelper.ReplaceLineAt("a\r\nb\r", 3, "X"));
+            Assert.Equal(new[] { "a" }, TextHelper.PickRandom(new List<string> { "a", "a", "a" }, 2));
+        }
+
+        [Fact]
         public void KeyIsSpreadEvenlyAndNeverMoreThanAsked()
         {
             var texts = new List<string> { new string('a', 50), new string('b', 50) };

@@ -130,10 +130,12 @@ namespace Tool.Common
                 .Select(p =>
                 {
                     var tuple = p.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (tuple.Length == 0) return null;
                     var space = sra.F3 ? " " + StringResources.DecodedText002 : "";
                     var color = tuple[tuple.Length > 1 ? 1 : 0];
                     return string.Format(StringResources.DecodedText003, tuple[0],space, color);
                 })
+                .Where(p => !ReferenceEquals(p, null))
                 .ToList();
             if (words.Count == 0 || sra.F2 <= 0)
             {
@@ -306,6 +308,7 @@ namespace Tool.Common
             }
             catch (Exception)
             {
+                Reset();
                 Logger.Log(StringResources.DecodedText001);
             }
         }

@@ -41,9 +41,8 @@ namespace Tool.Common
             }
             var lte = wl.Distinct(ComparerConstants.IgnoreCaseComparer).ToList();
             if (lte.Count == 0) return;
-            // Only dots are escaped. Any other regex character in user text stays active in the
-            // pattern.
-            var five = lte.Where(p => !p.IsWhiteSpace()).Select(p => p.Replace(".", @"\.")).ToList(); if (five.Count == 0) return;
+            // Each domain is matched as plain text: every regex character in it is escaped.
+            var five = lte.Where(p => !p.IsWhiteSpace()).Select(p => Regex.Escape(p)).ToList(); if (five.Count == 0) return;
             var six = new List<Regex>();
             foreach (var six1 in five)
             {

@@ -830,12 +830,13 @@ namespace Tool.Common
         {
             ps = 0;
 
-            bool success = true;
+            bool success = false;
             for (int j = i + r.Keys.Length; j < r.Chars.Length; j++)
             {
                 if (r.Rc.Contains(r.Chars[j]))
                 {
                     ps = j + 1;
+                    success = true;
                     break;
                 }
 

@@ -402,9 +402,11 @@ namespace Tool.Common
             try
             {
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                byte[] retVal = md5.ComputeHash(file);
-                file.Close();
+                byte[] retVal;
+                using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    retVal = md5.ComputeHash(file);
+                }
                 StringBuilder sb = new StringBuilder();
                 foreach (byte bye in retVal)
                 {

@@ -80,8 +80,9 @@ namespace Tool.Common
             // When the list is not larger than n, the same list instance is returned unsampled.
             if (lis.Count <= n) return lis;
             var hs = new HashSet<string>();
-            // Loops until n distinct values are drawn; if the list holds fewer than n distinct
-            // strings it never ends.
+            // Loops until n distinct values are drawn, or all of them when the list holds fewer
+            // than n distinct strings.
+            n = Math.Min(n, lis.Distinct().Count());
             do
             {
                 var t = lis.GetRandomRecord();

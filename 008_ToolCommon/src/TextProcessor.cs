@@ -112,7 +112,7 @@ namespace Tool.Common
                 }
             }
 
-            return texts.ToDist((p, q) => p.OriginalText.IsEquals(q.OriginalText)).ToList();
+            return texts.ToDist((p, q) => p.RepText.IsEquals(q.RepText)).ToList();
         }
         #endregion
 

@@ -107,6 +107,9 @@ namespace Tool.Common
             }
             s = sb.ToString();
 
+            // Reverse order, as in TransformTextSegments: an outer match is expanded before the
+            // key inside it.
+            kvs.Reverse();
             foreach (var kv in kvs)
             {
                 s = s.Replace(kv.Key, kv.Value);

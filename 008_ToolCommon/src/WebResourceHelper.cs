@@ -132,7 +132,7 @@ namespace Tool.Common
                 string x = n;
                 // fdx is never reset between names, so successive names continue the count, e.g.
                 // "a1", "a2" rather than restarting at 1.
-                while (ps.Contains(p + x + ext))
+                while (ps.Contains((p + x + ext).ToLower()))
                 {
                     x = n + fdx;
                     fdx++;
@@ -150,7 +150,7 @@ namespace Tool.Common
                     }
                 }
 
-                ps.Add(p + x + ext);
+                ps.Add((p + x + ext).ToLower());
                 result.Add(x);
             }
 
@@ -401,7 +401,7 @@ namespace Tool.Common
             {
                 if (j + 1 <= text.Length)
                 {
-                    if (text[j] == '\r' && text[j + 1] == '\n')
+                    if (text[j] == '\r' && j + 1 < text.Length && text[j + 1] == '\n')
                     {
                         end = j;
                         break;
@@ -540,6 +540,7 @@ namespace Tool.Common
                 var bitmap = new Bitmap(p);
                 int width = bitmap.Width;
                 int height = bitmap.Height;
+                bitmap.Dispose();
                 if (width < minWidth)
                     return false;
                 if (width > maxWidth)
