@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -72,6 +73,35 @@ namespace Tool.Tests
                 Assert.Contains(string.Format(ReportTexts.Kc, 1, site.Base + "get?id=7", "get.pdf", "15 B"), report);
                 Assert.Contains(ReportTexts.Yd, report);
                 Assert.Contains(string.Format(ReportTexts.Bb, site.Base + "files/missing.zip"), report);
+            }
+        }
+
+        [Fact]
+        public void CookieButtonTakesTheFirstNonBlankAddress()
+        {
+            using (var site = Site())
+            using (var form = new DwrUi.Forms.BaseForm())
+            using (var timer = new Timer { Interval = 50 })
+            {
+                var panel = JobSite.Next(form, new UrlImportPanel(), site.Base + "files/a.txt");
+                var box = JobSite.Find<Control>(panel, "tbUrl").Controls.OfType<RichTextBox>().Single();
+                // The cookie window the button opens: note its address, then close it.
+                var seen = new List<string>();
+                timer.Tick += (s, e) =>
+                {
+                    var cbs = Application.OpenForms.OfType<Cbs>().FirstOrDefault();
+                    if (cbs == null) return;
+                    seen.Add(cbs.Controls.OfType<Control>().SelectMany(p => p.Controls.OfType<TextBox>()).First().Text);
+                    cbs.Close();
+                };
+                timer.Start();
+                // An empty address box, then one whose first line is blank.
+                foreach (var text in new[] { "", "\n" + site.Base + "files/a.txt" })
+                {
+                    box.Text = text;
+                    JobSite.Find<Button>(panel, "btnCu").PerformClick();
+                }
+                Assert.Equal(new[] { "", site.Base + "files/a.txt" }, seen);
             }
         }
 

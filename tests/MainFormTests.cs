@@ -85,6 +85,29 @@ namespace Tool.Tests
         }
 
         [Fact]
+        public void TrayExitDuringAJobAsksOnceAndCloses()
+        {
+            // 任务运行时从通知栏菜单退出：回答弹出的确认框，第一次“确定”，之后“取消”
+            var prompts = 0;
+            using (var f = new Mfm())
+            using (var timer = new Timer { Interval = 50 })
+            {
+                f.Show();
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(p => p.Modal && p != f);
+                    if (box != null) box.DialogResult = ++prompts == 1 ? DialogResult.OK : DialogResult.Cancel;
+                };
+                timer.Start();
+                var exit = (ToolStripMenuItem)typeof(Mfm).GetField("rmExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                Sta.R(() => exit.PerformClick(), DownloadMode.BatchPageDownload);
+                // 只问一次，窗口关闭
+                Assert.Equal(1, prompts);
+                Assert.True(f.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void EveryModeMenuOpensItsPanel()
         {
             using (var f = new Mfm())

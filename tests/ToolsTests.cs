@@ -93,6 +93,22 @@ namespace Tool.Tests
         }
 
         [Fact]
+        public void RuleRowIsDeletedWhenNoRowIsSelected()
+        {
+            using (var gul = new Gul())
+            {
+                var grx = gul.Grx;
+                foreach (var code in new[] { "(a)", "(b)" }) Gue.AddRow(grx, new Gvm { Guid = Guid.NewGuid(), Type = Gvt.Match, Code = code });
+                // 没有选中的行时点第一行的“删除”
+                grx.dgvData.ClearSelection();
+                typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grx.dgvData, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(grx.dgvData.Columns[Nz.Pt].Index, 0) });
+                Assert.Equal("(b)", grx.tbxRegex.Text);
+                Assert.Equal(1, grx.dgvData.Rows.Count);
+            }
+        }
+
+        [Fact]
         public void IntegrityOfAServedFileMatchesItsHash()
         {
             var data = Encoding.UTF8.GetBytes("console.log('integrity');\n");
@@ -136,6 +152,14 @@ namespace Tool.Tests
 
                     page.tbxB4.Text = "302";
                     Assert.Null(Save(stg));
+
+                    // 设置文件写不进去时（被独占打开）：不重新载入，页面仍是输入的值，本次运行的配置不变
+                    using (new FileStream(db, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    {
+                        page.tbxB4.Text = "301";
+                        Assert.Null(Save(stg));
+                        Assert.Equal("301", page.tbxB4.Text);
+                    }
                 }
 
                 // 保存后，本次运行的下一次下载读的就是它（Stg 把读回的配置交给 SharedState）

@@ -14,7 +14,8 @@ namespace Tool.MainForm
 		/// </summary>
 		public NoFocusButton() : base()
 		{
-
+			// CanFocus below only hides the base property; this is what keeps focus away.
+			SetStyle(ControlStyles.Selectable, false);
 		}
 
 		/// <summary>

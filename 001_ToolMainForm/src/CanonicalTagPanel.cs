@@ -191,11 +191,12 @@ namespace Tool.MainForm
             };
             // The enhanced option is shown only when all six combos hold 0; any other mix shows
             // the default option. Selecting a button can raise CheckedChanged, which applies that
-            // button's preset to the combos.
+            // button's preset to the combos, so the stored values are applied again afterwards.
             if (dl.All(p => p))
                 self.rbn2.Select();
             else 
                 self.rbn1.Select();
+            ApplyValues(self, m.A9, m.A14, m.A15, m.A16, m.A17, m.A18);
         };
         public Func<IUserControl, SiteSettings, ConfigResult> SetValue { get; set; } = (t, m) =>
         {
@@ -504,7 +505,7 @@ namespace Tool.MainForm
             var self = (KeywordLinkPanel)t;
             // Splits on CR and LF, drops empty lines, trims and removes repeats. Lines "a", "b",
             // "a" become the list a, b.
-            var keyList = self.lrtKey.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).Distinct().ToList();
+            var keyList = self.lrtKey.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).Where(p => p.Length > 0).Distinct().ToList();
             var link = self.tbxLink.Text.Trim();
             // Keywords and link are required only when the feature is on. When it is off, whatever
             // was typed is still saved.

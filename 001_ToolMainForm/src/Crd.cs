@@ -154,8 +154,10 @@ namespace Tool.MainForm
         }
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Re-enabled and success shown even when some folders failed or nothing was selected.
+            // Re-enabled and success shown even when some folders failed or nothing was selected;
+            // an exception in the worker shows the failure message instead.
             BtnClear.Enabled = true;
+            if (e.Error != null) { Oet.Message(this, Ro.Tq, 1500); return; }
             Oet.Success(this, Wa.Te, 800);
         }
 

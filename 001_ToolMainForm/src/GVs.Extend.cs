@@ -88,8 +88,8 @@ internal class Gue
 
         foreach (DataGridViewRow row in self.dgvData.Rows)
         {
-            // Assumes selected is non-null.
-            if (((Gvm)row.Tag).Guid == selected.Guid)
+            // selected is null when no row was selected; then no row is marked here.
+            if (((Gvm)row.Tag).Guid == selected?.Guid)
             {
                 row.Selected = true;
                 break;

@@ -36,8 +36,8 @@ namespace Tool.MainForm
             lock (Obj)
             {
                 if (!IsAdd) return;
-                // Unhooks MouseUp while Add hooked MouseDown; Dispose still releases the hook.
-                Events.MouseUp -= OnMouseDown;
+                // Unhooks the MouseDown handler that Add hooked; Dispose releases the hook.
+                Events.MouseDown -= OnMouseDown;
                 Events.Dispose();
                 IsAdd = false;
             }

@@ -20,6 +20,9 @@ namespace Tool.MainForm
         private static readonly string Path = $"{E.D6}{Sn.Dr}{Ja.To}";
 
         private static readonly string Key = Ja.Ru;
+
+        /// <summary> The tray exit has already asked, so FormClosing does not ask again </summary>
+        private bool exitConfirmed;
         #endregion
 
         #region 窗体
@@ -168,10 +171,10 @@ namespace Tool.MainForm
 
             #region 通知栏菜单
             // When no download is running, closing proceeds without a prompt. Otherwise the user
-            // must confirm, and Cancel keeps the window open.
+            // must confirm (unless the tray exit already did), and Cancel keeps the window open.
             this.FormClosing += (s, e) =>
             {
-                if (!Sta.IsRn)
+                if (!Sta.IsRn || this.exitConfirmed)
                 {
                     return;
                 }
@@ -202,6 +205,7 @@ namespace Tool.MainForm
                 var r = MessageBox.Show(Ro.Vy, Ro.Cn, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (r == DialogResult.OK)
                 {
+                    this.exitConfirmed = true;
                     this.Close();
                     this.Dispose(true);
                 }

@@ -273,7 +273,8 @@ namespace Tool.MainForm
                 Sv(ucm);
                 return;
             }
-            ((BsDa<Ssm>)Da).Upone(upm);
+            // A failed write is reported and leaves the controls as they are, so nothing reloads.
+            if (!((BsDa<Ssm>)Da).Upone(upm)) { Oet.Message<Stg>(this, Tg.Sf, 2500); return; }
             Oet.Success<Stg>(this, Wa.Tx, 500);
             // The stored settings are read back and pushed into the controls and Ind.C, so the UI
             // reflects exactly what was persisted.

@@ -296,9 +296,9 @@ namespace Tool.MainForm
             {
                 m.BtnCu.Click += (a, b) =>
                 {
-                    // First() throws when a multiline box has no lines. Unlike the domain
-                    // fallback, blank lines are not skipped here.
-                    var url = m.Urls.Multiline ? m.Urls.Lines.First() : m.Urls.Text.Trim();
+                    // Like the domain fallback, the first non-blank line; when a multiline box has
+                    // none, url is null and the cookie form opens with an empty address.
+                    var url = m.Urls.Multiline ? m.Urls.Lines.FirstOrDefault(p => !p.IsWhiteSpace()) : m.Urls.Text.Trim();
                     var form = new Cbs(url, (cookie, ua) =>
                     {
                         if (m.Simulation != null) m.Simulation.Text = Wa.Ao;
@@ -495,7 +495,8 @@ namespace Tool.MainForm
             }
             if (m.Domain != null)
             {
-                ds.Domain = string.IsNullOrWhiteSpace(m.Domain.Text)
+                // With no address to take it from, a blank domain stays blank.
+                ds.Domain = string.IsNullOrWhiteSpace(m.Domain.Text) && ds.Url.Count > 0
                     ? WebResourceHelper.GetDomainName(ds.Url.First())
                     : m.Domain.Text.Trim();
             }

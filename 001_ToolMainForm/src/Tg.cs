@@ -1,7 +1,7 @@
 namespace Tool.MainForm
 {
     /// <summary>
-    /// 打开文本文件对话框和恢复默认设置的文字。
+    /// 打开文本文件对话框、恢复默认设置和保存失败的文字。
     /// </summary>
     internal static class Tg
     {
@@ -9,5 +9,6 @@ namespace Tool.MainForm
         // OpenFileDialog.Filter
         internal const string Xn = "文本文件(*.txt)|*.txt";
         internal const string Jc = "已恢复默认设置";
+        internal const string Sf = "保存失败，请检查设置文件能否写入";
     }
 }

@@ -142,6 +142,8 @@ namespace Tool.MainForm
             };
             bgw.RunWorkerCompleted += (object a, RunWorkerCompletedEventArgs b) =>
             {
+                // An exception in the search is shown in place of the progress line.
+                if (b.Error != null) m.TbxMsg.Text = b.Error.Message;
                 m.BtnSearch.Enabled = true;
                 m.BtnSearch.Text = Nz.Kt;
             };
