@@ -20,8 +20,8 @@ namespace Tool.MainForm
             try
             {
                 // Rv holds the running task type so IsRn can report that work is in progress. It
-                // is reset to 0 whether the action finishes or throws, and exceptions go on to
-                // the caller. The field is a single static value, so overlapping runs overwrite
+                // is reset to 0 whether the action finishes or throws, and exceptions are
+                // swallowed. The field is a single static value, so overlapping runs overwrite
                 // each other.
                 Rv = (int)t;
                 action.Invoke();
@@ -30,7 +30,6 @@ namespace Tool.MainForm
             catch (System.Exception)
             {
                 Rv = 0;
-                throw;
             }
         }
 
@@ -45,7 +44,6 @@ namespace Tool.MainForm
             catch (System.Exception)
             {
                 Rv = 0;
-                throw;
             }
         }
     }
