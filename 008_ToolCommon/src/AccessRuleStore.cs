@@ -44,7 +44,7 @@ namespace Tool.Common
         internal static Alm CurrentQuaternary => QuaternaryRule;
         internal static Alm CurrentQuinary => QuinaryRule;
 
-        // 005/006 的名称：Tol.Si 设置；Ga 超链接、Gb 脚本、Gc 样式、Gd 图片、Ge 文件
+        // 另名：Si 设置；Ga 超链接、Gb 脚本、Gc 样式、Gd 图片、Ge 文件
         internal static void Si(ScanModel m) => ApplySettings(m);
         internal static Alm Ga => PrimaryRule;
         internal static Alm Gb => SecondaryRule;

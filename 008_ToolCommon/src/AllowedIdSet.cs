@@ -15,7 +15,7 @@ namespace Tool.Common
             return Codes.Contains(code);
         }
 
-        // 005 的名称（StatusChecker）：IsSuccessStatus = IsAllowed；Si 在每次下载开始时重建错误码
+        // 另名：IsSuccessStatus = IsAllowed；Si 在每次下载开始时重建错误码
         // （4xx、5xx，加上设置“状态代码”页中另外的错误码 B4）。
         internal static bool IsSuccessStatus(int code) => IsAllowed(code);
 

@@ -59,7 +59,7 @@ namespace Tool.Common
             Rules = configs;
         }
 
-        /// <summary>005 的名称：Ct.A / Ct.Rp（匹配替换）</summary>
+        /// <summary>另名：A / Rp（匹配替换）</summary>
         internal static void A(ScanModel sra) => LoadRules(sra);
 
         internal static string Rp(string s) => ReplaceInHtml(s);
@@ -90,7 +90,7 @@ namespace Tool.Common
     {
         static Rli Settings { get; set; }
 
-        /// <summary>005 的名称：Lc.Ini / Lc.Rp（添加外链）</summary>
+        /// <summary>另名：Ini / Rp（添加外链）</summary>
         internal static void Ini(ScanModel sra) => Initialize(sra);
 
         internal static string Rp(string s) => ReplaceWithRandomLines(s);
@@ -173,7 +173,7 @@ namespace Tool.Common
     {
         static Rrm Settings { get; set; }
 
-        /// <summary>005 的名称：Qik.A / Qik.Ar（随机替换）</summary>
+        /// <summary>另名：A / Ar（随机替换）</summary>
         internal static void A(ScanModel md) => Load(md);
 
         internal static string Ar(string s) => ApplyReplacements(s);
@@ -267,7 +267,7 @@ namespace Tool.Common
     {
         static List<Regex> Patterns { get; set; }
 
-        /// <summary>005 的名称：Dr.Ini / Dr.Dc（删除代码：正则）</summary>
+        /// <summary>另名：Ini / Dc（删除代码：正则）</summary>
         internal static void Ini(ScanModel r) => Initialize(r);
 
         internal static string Dc(string s) => RemoveMatches(s);
@@ -367,7 +367,7 @@ namespace Tool.Common
 
         internal static string DecryptDes(string text, string sKey) => Decrypt(text, sKey);
 
-        /// <summary>005 的名称（EncryptionHelper.Md5）：第二个参数不用。</summary>
+        /// <summary>第二个参数不用。</summary>
         internal static string Md5(string str, object encoding) => Md5Encrypt(str);
 
         internal static string Decrypt(string text, string sKey)
@@ -490,7 +490,7 @@ namespace Tool.Common
     {
         internal static ScanModel Config { get; set; } = new ScanModel();
 
-        /// <summary>Other name of Config (Ind.C).</summary>
+        /// <summary>Other name of Config.</summary>
         internal static ScanModel C { get => Config; set => Config = value; }
 
         internal static List<KeyValue> KeyValuePairs
@@ -538,7 +538,7 @@ namespace Tool.Common
 
         internal static HashSet<string> HostSet = new HashSet<string>(ComparerConstants.IgnoreCaseComparer);
 
-        // 005 的名称（AppContext）：IndentConfig = Config，Hs = HostSet
+        // 另名：IndentConfig = Config，Hs = HostSet
         internal static ScanModel IndentConfig { get => Config; set => Config = value; }
 
         internal static HashSet<string> Hs { get => HostSet; set => HostSet = value; }
@@ -571,7 +571,7 @@ namespace Tool.Common
 
     internal class UrlExtractor
     {
-        // 005 的名称（Cus.Gn）
+        // 另名：Gn
         internal static bool Gn(string l, out string u) => TryExtractUrl(l, out u);
 
         internal static bool TryExtractUrl(string l, out string u)
@@ -645,7 +645,7 @@ namespace Tool.Common
     {
         private static readonly Regex CleanRegex = new Regex(StringResources.DecodedText007, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        // 005 的名称（Dms）：Gdn = GetDomainDirName，Gsd = GetUniqueSaveDir，Gtd = GetTaskDirName
+        // 另名：Gdn = GetDomainDirName，Gsd = GetUniqueSaveDir，Gtd = GetTaskDirName
         internal static string Gdn(string domain) => GetDomainDirName(domain);
 
         internal static string Gsd(string dir) => GetUniqueSaveDir(dir);
@@ -999,7 +999,7 @@ namespace Tool.Common
             return File.Exists(a);
         }
 
-        // 005 的名称：FileCheck.Fe / FileCheck.Rsc
+        // 另名：Fe / Rsc
         internal static bool Fe(this string a) => a.FileExists();
 
         internal static string Rsc(this string name) => name.ToExcludeInvalidCharacters();

@@ -11,7 +11,7 @@ namespace Tool.Common
         private static string Text5 { get; set; }
         private static string Text6 { get; set; }
 
-        /// <summary>Other name of Initialize (005 calls it Cfp.X; 文件路径).</summary>
+        /// <summary>Other name of Initialize (文件路径).</summary>
         internal static void X(ScanModel m) => Initialize(m);
 
         /// <summary>

@@ -32,10 +32,10 @@ namespace Tool.Common
 
         internal static readonly IEqualityComparer<string> IgnoreCaseComparer = StringComparer.OrdinalIgnoreCase;
 
-        /// <summary>001/006 称 Co.Sc，005 称 Compare.Sc</summary>
+        /// <summary>Other name of IgnoreCaseComparer.</summary>
         internal static IEqualityComparer<string> Sc => IgnoreCaseComparer;
 
-        /// <summary>001/006 称 Co.Sic，005 称 Compare.Sic</summary>
+        /// <summary>Other name of IgnoreCaseSingleLineOptions.</summary>
         internal static RegexOptions Sic => IgnoreCaseSingleLineOptions;
     }
 

@@ -68,7 +68,7 @@ namespace Tool.Common
 
         internal static bool HasFilters => R != null && R.Count > 0;
 
-        // 005 的名称：ContentTransformer.A / B / D（移除域名）
+        // 另名：A / B / D（移除域名）
         internal static void A(ScanModel md, List<string> us) => BuildFilters(md, us);
         internal static string B(string s) => StripDomains(s);
         internal static bool D => HasFilters;

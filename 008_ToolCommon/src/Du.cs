@@ -5,9 +5,9 @@ namespace Tool.Common
     /// </summary>
     internal static class Du
     {
-        // 接在 Wa.Bx 之后
+        // 接在 FormTexts.CacheFolder 之后
         internal const string Fu = "/Res.db";
-        // 配置库，相对 E.D5
+        // 配置库，相对 AppSettings.DataFolder
         internal const string Tp = "Setting/Setting.db";
         internal static readonly string[] Ar = { @">\s+<", @"<!--(?!\[if).*?-->", @"\s{2,}" };
         internal static readonly string[] In = { "><", "", " " };

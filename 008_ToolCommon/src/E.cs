@@ -6,7 +6,7 @@ using Tool.Models;
 namespace Tool.Common
 {
     /// <summary>
-    /// 程序的数据目录和本次抓取用到的设置（005 称 AppSettings）。
+    /// 程序的数据目录和本次抓取用到的设置。
     /// </summary>
     internal static class E
     {
@@ -16,7 +16,7 @@ namespace Tool.Common
         internal static string D5 { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
 
         /// <summary>
-        /// 与 D5 相同，但不以分隔符结尾。
+        /// 与 DataFolder 相同，但不以分隔符结尾。
         /// </summary>
         internal static string D6 => D5.TrimEnd('\\', '/');
 
@@ -65,10 +65,10 @@ namespace Tool.Common
         /// </summary>
         internal static List<D4> C1 { get; set; } = new List<D4>();
 
-        #region 005（AppSettings）：SettingsApplier 由 CrawlConfig 设置
+        #region SettingsApplier 按 CrawlConfig 设置的值
 
         /// <summary>
-        /// 临时目录和数据库所在的根，与 D5 相同
+        /// 临时目录和数据库所在的根，与 DataFolder 相同
         /// </summary>
         internal static string SaveRoot { get => D5; set => D5 = value; }
 
@@ -183,7 +183,7 @@ namespace Tool.Common
         internal static int G10 { get; set; }
 
         /// <summary>
-        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 CmsGateway.Img 读取的 AppGlobals.Widths、Heights、Offsets
+        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 WebResourceHelper.Img 读取的 AppGlobals.Widths、Heights、Offsets
         /// </summary>
         internal static int[] G14 { get => AppGlobals.Widths; set => AppGlobals.Widths = value; }
 
@@ -212,7 +212,7 @@ namespace Tool.Common
         internal static bool IsStopped { get; set; }
 
         /// <summary>
-        /// 主窗体（CancelState.E1）设置的停止标志，与 IsStopped 相同
+        /// 主窗体设置的停止标志，与 IsStopped 相同
         /// </summary>
         internal static bool E1 { get => IsStopped; set => IsStopped = value; }
 

@@ -1,7 +1,7 @@
 namespace Tool.Common
 {
     /// <summary>
-    /// 默认扩展名和生成文件名的提示（Ck 转发其中的 Nq、Uy）。
+    /// 默认扩展名和生成文件名的提示（LinkSearchExtensions 转发其中的 ScriptExtension、StyleExtension）。
     /// </summary>
     internal static class ExtensionDefaults
     {

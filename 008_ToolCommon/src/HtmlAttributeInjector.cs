@@ -9,7 +9,7 @@ namespace Tool.Common
     {
         private static List<KeyValue> Attributes { get; set; }
 
-        /// <summary>005 的名称：Iaa.A / Iaa.B（标签添加属性：图片）</summary>
+        /// <summary>另名：A / B（标签添加属性：图片）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
         internal static void B(ref HtmlDocument doc) => AddAttributesToNodes(ref doc);

@@ -20,7 +20,7 @@ namespace Tool.Common
         private static int CountMode { get; set; }
         private static List<Regex> Regs { get; set; }
 
-        /// <summary>005 的名称：Rit.A / Rit.B（随机插入）</summary>
+        /// <summary>另名：A / B（随机插入）</summary>
         internal static void A(ScanModel m) => Load(m);
 
         internal static string B(string s) => Apply(s);

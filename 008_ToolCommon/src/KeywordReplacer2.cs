@@ -15,7 +15,7 @@ namespace Tool.Common
 
         static List<Regex> Regs { get; set; }
 
-        /// <summary>005 的名称：Kal.A / Kal.B（关键词加链接）</summary>
+        /// <summary>另名：A / B（关键词加链接）</summary>
         internal static void A(ScanModel m) => Load(m);
 
         internal static string B(string s) => ReplaceKeywords(s);
@@ -105,14 +105,14 @@ namespace Tool.Common
 
         internal static ResourceOptions OutputOptions { get; set; }
 
-        /// <summary>005 的名称：ParserSettings.Int / C / G</summary>
+        /// <summary>另名：Int / C / G</summary>
         internal static void Int(ScanModel m) => Initialize(m);
 
         internal static ResourceOptions C => ResourceFlags;
 
         internal static NodeSettings G => Settings;
 
-        /// <summary>006 称 Ndf.B（网页中 style 的资源开关）</summary>
+        /// <summary>网页中 style 的资源开关</summary>
         internal static ResourceOptions B => ResourceFlags;
 
         #endregion

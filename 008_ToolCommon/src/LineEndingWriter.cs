@@ -18,7 +18,7 @@ namespace Tool.Common
 
         static bool Enabled { get; set; }
 
-        /// <summary>005 的名称：FileUtil.A / B1 / B2（修改文件）</summary>
+        /// <summary>另名：A / B1 / B2（修改文件）</summary>
         internal static void A(ScanModel m) => Load(m);
 
         internal static string B1(string s) => AppendNewline(s);
@@ -87,7 +87,7 @@ namespace Tool.Common
 
         static ReplacementRules Rules { get; set; }
 
-        /// <summary>005 的名称：Prd.A / Prd.B（查找插入）</summary>
+        /// <summary>另名：A / B（查找插入）</summary>
         internal static void A(ScanModel md) => LoadRules(md);
 
         internal static string B(string s) => ProtectText(s);
@@ -220,7 +220,7 @@ namespace Tool.Common
 
         static ClassRules Rules { get; set; }
 
-        /// <summary>005 的名称：Taa.A / Taa.B（标签添加属性：随机 id/class）</summary>
+        /// <summary>另名：A / B（标签添加属性：随机 id/class）</summary>
         internal static void A(ScanModel m) => Load(m);
 
         internal static void B(ref HtmlDocument doc) => ApplyRandomClasses(ref doc);

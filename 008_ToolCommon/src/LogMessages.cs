@@ -1,7 +1,7 @@
 namespace Tool.Common
 {
     /// <summary>
-    /// 授权校验未通过和下载出错时写入日志的文字（SettingGroupE 是它的另一个名字）。
+    /// 授权校验未通过和下载出错时写入日志的文字。
     /// </summary>
     internal static class LogMessages
     {

@@ -12,7 +12,7 @@ namespace Tool.Common
         private static string Keywords { get; set; }
         private static string Description { get; set; }
 
-        /// <summary>005 的名称：Tkd.A / Tkd.B（替换TKD）</summary>
+        /// <summary>另名：A / B（替换TKD）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
         internal static string B(string s) => ApplyMetaTags(s);

@@ -58,11 +58,11 @@ namespace Tool.Common
         internal const string Sv = "正在加载...";
         internal const string Zy = "多个用 | 分隔";
         internal const string Zt = "试用版限制：";
-        // 输入页保存的文字，接在 E.D6 + Sn.Dr 之后
+        // 输入页保存的文字，接在 AppSettings.DataFolderTrimmed + PathNames.SettingFolder 之后
         internal const string Ow = "Input/";
         internal const string Io = ".txt";
         internal const string Uk = ".txt";
-        // 以下四项相对 E.D5，由 Clean.ClearConfig 删除
+        // 以下四项相对 AppSettings.DataFolder，由 Clean.ClearConfig 删除
         internal const string Bm = "Setting/Setting.db";
         internal const string Na = "Setting/Tsl.db";
         internal const string Yz = "Setting/Setting.ini";
@@ -71,7 +71,7 @@ namespace Tool.Common
         internal const string Gz = "正在查找文件...";
         internal const string Mr = "共找到 {0} 个文件";
         internal const string Rt = "正在搜索 {0}/{1}：{2}";
-        // 链接搜索结果目录，接在 E.D5 之后
+        // 链接搜索结果目录，接在 AppSettings.DataFolder 之后
         internal const string Js = "Website/";
         internal const string Fr = "{0}/{1}.txt";
         internal const string Xv = "共找到 {0} 个链接，已保存到：{1}";
@@ -81,7 +81,7 @@ namespace Tool.Common
         internal const string Gn = "请至少选择一种文件类型";
         internal const string Vb = "文件夹不存在";
         internal const string Zr = "请输入要搜索的关键词";
-        // 以下各项只由 ResourceNames.LabelOne…LabelNineteen 转发，而这些标签没有调用者，取值无从推出，留空
+        // 以下各项只由 ResourceNames.LabelOne…LabelNineteen 转发，这些标签没有调用者；取值为空
         internal const string Ud = "";
         internal const string Nk = "";
         internal const string Pd = "";

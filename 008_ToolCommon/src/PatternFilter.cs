@@ -8,7 +8,7 @@ namespace Tool.Common
         private static bool Enabled { get; set; }
         private static Regex Reg { get; set; }
 
-        /// <summary>005 的名称：Dce.A / Dce.B（删除代码）</summary>
+        /// <summary>另名：A / B（删除代码）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
         internal static string B(string s) => RemovePattern(s);

@@ -78,7 +78,7 @@ namespace Tool.Common
         internal static bool IsActive => Active;
         internal static bool IsSecondary => Secondary;
 
-        // 005 的名称：UrlCodec.A / IsNormalizing / Normalize / Canonicalize（archive配置）
+        // 另名：A / IsNormalizing / Normalize / Canonicalize（archive配置）
         internal static void A(ScanModel md) => Configure(md);
         internal static bool IsNormalizing => Active;
         internal static string Normalize(string u) => RemoveThirdPattern(u);

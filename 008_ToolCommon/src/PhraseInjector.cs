@@ -17,7 +17,7 @@ namespace Tool.Common
         private static int InsertCount { get; set; }
         private static List<Regex> Regs { get; set; }
 
-        /// <summary>005 的名称：Rpa.A / Rpa.B</summary>
+        /// <summary>另名：A / B</summary>
         internal static void A(ScanModel m) => Load(m);
 
         internal static string B(string s) => InjectPhrase(s);

@@ -52,10 +52,10 @@ namespace Tool.Common
             return null;
         }
 
-        /// <summary>Other name of GetProxyForType (002 calls it ProxyProvider.Gwp).</summary>
+        /// <summary>Other name of GetProxyForType.</summary>
         internal static IWebProxy Gwp(Fte type) => GetProxyForType(type);
 
-        /// <summary>Other name of Initialize (005 calls it Prx.Ini).</summary>
+        /// <summary>Other name of Initialize.</summary>
         internal static void Ini(ScanModel r) => Initialize(r);
     }
 }

@@ -10,7 +10,7 @@ namespace Tool.Common
         internal const string Ar = "批量整站下载时最多处理前 2 个网站";
         // 接在临时目录之后
         internal const string Df = "Du.db";
-        // 注册码库，相对 E.D5
+        // 注册码库，相对 AppSettings.DataFolder
         internal const string Fx = "Setting/KaMi.db";
         // 按类型查询时的字段名
         internal const string Ne = "TypeEnum";

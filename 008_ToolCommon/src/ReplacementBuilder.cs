@@ -11,7 +11,7 @@ namespace Tool.Common
 
         static List<KeyValue> Replacements { get; set; }
 
-        /// <summary>005 的名称：Ice.A / Ice.B（插入自定义代码）</summary>
+        /// <summary>另名：A / B（插入自定义代码）</summary>
         internal static void A(ScanModel m) => BuildReplacements(m);
 
         internal static string B(string s) => ApplyReplacements(s);
@@ -93,7 +93,7 @@ namespace Tool.Common
 
         static string Prefix { get; set; }
 
-        /// <summary>005 的名称：Ink.A / Ink.B（插入代码：canonical 链接）</summary>
+        /// <summary>另名：A / B（插入代码：canonical 链接）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
         internal static string B(string html, string path) => RewriteHtml(html, path);
@@ -154,7 +154,7 @@ namespace Tool.Common
 
         static int FontMode { get; set; }
 
-        // 005 的名称：UrlResolver.A–G（失效链接：网页、样式、脚本、图片、其它、字体）
+        // 另名：A–G（失效链接：网页、样式、脚本、图片、其它、字体）
         internal static void A(ScanModel m) => LoadSettings(m);
         internal static bool B(ref string nu, ref bool dt) => TryGetRoot(out nu, out dt);
         internal static bool C(string url, out string nu) => TryGetCssUrl(url, out nu);

@@ -25,7 +25,7 @@ namespace Tool.Common
     {
         private static ExportOptions Options { get; set; }
 
-        /// <summary>005 的名称：GraphBuilder.A / GraphBuilder.B（生成文件）</summary>
+        /// <summary>另名：A / B（生成文件）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
         internal static void B(List<D6> list, Action<ProgressInfo> report) => SaveExports(list, report);

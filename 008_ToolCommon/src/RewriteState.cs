@@ -23,7 +23,7 @@ namespace Tool.Common
             }
         }
 
-        /// <summary>005 的名称：ExportSettings.A / ExportSettings.G（断点续下）</summary>
+        /// <summary>另名：A / G（断点续下）</summary>
         internal static void A(ScanModel a) => Load(a);
 
         internal static bool G => IsActive;
@@ -474,7 +474,7 @@ namespace Tool.Common
 
         #region 初始化
 
-        /// <summary>005 的名称：Diy.A / Diy.B / Diy.C（删除代码：标记的链接和脚本）</summary>
+        /// <summary>另名：A / B / C（删除代码：标记的链接和脚本）</summary>
         internal static void A(ScanModel a) => Load(a);
 
         internal static bool B(HtmlAttribute item) => MaskAttribute(item);
@@ -574,7 +574,7 @@ namespace Tool.Common
 
         static readonly Regex Reg = new Regex(TextDictionary.ConstantText85, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
-        /// <summary>005 的名称：Csh.A</summary>
+        /// <summary>另名：A</summary>
         internal static string A(string s) => StripMatches(s);
 
         #endregion
@@ -635,7 +635,7 @@ namespace Tool.Common
 
         static readonly Regex RegCs = new Regex(StringResources.DecodedText112, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        /// <summary>005 的名称：Dslc.A</summary>
+        /// <summary>另名：A</summary>
         internal static string A(string s, NodeSettings nf) => StripAssets(s, nf);
 
         #endregion

@@ -15,11 +15,11 @@ namespace Tool.Common
         internal const string Nf = "设置";
         internal const string Tj = "网站";
         internal const string Tq = "清理失败，请关闭正在使用这些文件的程序后重试";
-        // 相对 E.D5
+        // 相对 AppSettings.DataFolder
         internal const string Ui = "Logs/ErrorUrls.txt";
         internal const string Fv = "部分网址格式不正确，已写入文本文件";
         internal const string Fl = "错误网址文件写入失败";
-        // 翻译记录库，相对 E.D5
+        // 翻译记录库，相对 AppSettings.DataFolder
         internal const string Td = "Setting/Tsl.db";
     }
 }

@@ -22,10 +22,10 @@ namespace Tool.Common
 
         public bool A6 { get; set; }
 
-        /// <summary>006 称 IsPi：图片（与背景图片同一开关 A1）</summary>
+        /// <summary>图片（与背景图片同一开关 A1）</summary>
         public bool IsPi => A1;
 
-        /// <summary>006 称 IsDf：任一资源开关打开时才分析网页</summary>
+        /// <summary>任一资源开关打开时才分析网页</summary>
         public bool IsDf => A1 || A2 || A3 || A4 || A5 || A6;
     }
 

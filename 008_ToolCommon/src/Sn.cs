@@ -5,7 +5,7 @@ namespace Tool.Common
     /// </summary>
     internal static class Sn
     {
-        // 接在 E.D6 之后
+        // 接在 AppSettings.DataFolderTrimmed 之后
         internal const string Dr = "/Setting/";
         // 接在临时目录之后
         internal const string Rm = "/Dm.db";

@@ -298,7 +298,7 @@ namespace Tool.Common
             });
         }
 
-        /// <summary>Other name of ReportProgress (002 calls it HttpHelper.Dpm).</summary>
+        /// <summary>Other name of ReportProgress.</summary>
         internal static void Dpm(Action<ProgressInfo> report, int pi) => report.ReportProgress(pi);
 
         internal static void Dpm(Action<ProgressInfo> report, int pi, string url) => report.ReportProgress(pi, url);
@@ -599,7 +599,7 @@ namespace Tool.Common
 
         internal static bool IsContains(this string src, string val) => src.IsContain(val);
 
-        // 005 的另名（ProgressMessenger）：Trp = GetRelativePath，ToLowerUrl = ToLowerIfNeeded，
+        // 另名：Trp = GetRelativePath，ToLowerUrl = ToLowerIfNeeded，
         // ToUri2 = ToUri，Tes = TrimEndSlashExt，Spn = SetPathAndName，Gp = GetDotPadding。
         internal static string Trp(this string staticFile, string relativePath) => staticFile.GetRelativePath(relativePath);
 
@@ -627,16 +627,16 @@ namespace Tool.Common
 
         internal static string ToMd5(this string s) => Encryption.Md5Encrypt(s);
 
-        /// <summary>001/005/006 称 ToMd：小写十六进制 MD5</summary>
+        /// <summary>小写十六进制 MD5</summary>
         internal static string ToMd(this string s) => s.ToMd5();
 
-        /// <summary>006 称 Obe.Tru：按网页（或 base）地址解析链接，去掉 # 之后的部分</summary>
+        /// <summary>按网页（或 base）地址解析链接，去掉 # 之后的部分</summary>
         internal static string Tru(this Uri u, string value) => u.ToAbsoluteUrl(value);
 
-        /// <summary>006 称 Obe.Es：还原文字中转义的地址（http:\/\/… → http://…）</summary>
+        /// <summary>还原文字中转义的地址（http:\/\/… → http://…）</summary>
         internal static string Es(this string s) => s.NormalizeUrl();
 
-        /// <summary>005/006 称 IsMl：空白或不处理的链接值</summary>
+        /// <summary>空白或不处理的链接值</summary>
         internal static bool IsMl(this string url) => url.IsSkippableUrl();
 
         /// <summary>001/005 称 Hm：功能是否开启，未授权时为 false</summary>
@@ -1399,7 +1399,7 @@ namespace Tool.Common
 
         internal static List<KeyValuePair<string, string>> B => HeaderList;
 
-        /// <summary>005 的名称：Rhs.A（请求报文）</summary>
+        /// <summary>另名：A（请求报文）</summary>
         internal static void A(ScanModel m) => LoadHeaders(m);
     }
 }

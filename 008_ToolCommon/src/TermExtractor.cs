@@ -8,7 +8,7 @@ namespace Tool.Common
 {
     internal class TermExtractor
     {
-        /// <summary>001/006 称 Hlh.A</summary>
+        /// <summary>另名：A</summary>
         internal static List<string> A(string text, Alm model, Ele element) => ExtractTerms(text, model, element);
 
         private static readonly List<char[]> TerminatorChars = new List<char[]> { MessageTextCache.MessageText08.ToCharArray(), MessageTextCache.MessageText07.ToCharArray(), MessageTextCache.MessageText06.ToCharArray() };

@@ -23,7 +23,7 @@ namespace Tool.Common
 
         private static readonly Regex RegDspRn = new Regex(StringResources.DecodedText013, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        // 005 的名称：Tm.Kd / Ts / Dl / Rb（翻译）
+        // 另名：Kd / Ts / Dl / Rb（翻译）
         internal static List<AttributeEntry> Kd(string s) => ExtractFormatAttributes(s);
         internal static List<TextNode> Ts(ref string html, out List<TagPlaceholder> map) => Tokenize(ref html, out map);
         internal static List<TextNode> Dl(List<TextNode> rs) => FilterAndDistinct(rs);

@@ -7,7 +7,7 @@ namespace Tool.Common
     {
         internal static void Initialize(ScanModel r) => BandwidthThrottle.Configure(ComputeLimit(r));
 
-        /// <summary>Other name of Initialize (005 calls it Rq.Ini).</summary>
+        /// <summary>Other name of Initialize.</summary>
         internal static void Ini(ScanModel r) => Initialize(r);
 
         /// <summary>

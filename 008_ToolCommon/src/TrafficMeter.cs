@@ -17,7 +17,7 @@ namespace Tool.Common
             }
         }
 
-        /// <summary>Other name of AddBytes (002 calls it ProgressTracker.A from each download's progress).</summary>
+        /// <summary>Other name of AddBytes (called from each download's progress).</summary>
         internal static void A(long s, long t) => AddBytes(s, t);
         /// <summary>
         /// Returns and resets the bytes counted since the last call, in kilobytes rounded up to one

@@ -6,7 +6,7 @@ namespace Tool.Common
     internal static class Tw
     {
         internal const string Eq = "本软件受版权保护，未经授权不得用于商业用途";
-        // {0} 为 E.D5；记录上次打开的设置页
+        // {0} 为 AppSettings.DataFolder；记录上次打开的设置页
         internal const string Fg = "{0}Setting/Setting.ini";
         // 上次设置页令牌的密钥
         internal const string Na = "StgLastPage";

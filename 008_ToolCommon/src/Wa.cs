@@ -13,7 +13,7 @@ namespace Tool.Common
         internal const string Ev = "网站";
         internal const string Ak = "全部清理完成";
         internal const string Te = "清理完成";
-        // 以下三项为 E.D5 下的目录
+        // 以下三项为 AppSettings.DataFolder 下的目录
         internal const string Bx = "Cache";
         internal const string Jj = "Setting";
         internal const string Uw = "Website";

@@ -19,7 +19,7 @@ namespace Tool.Common
 {
     internal class WebResourceHelper
     {
-        #region 005 的名称（CmsGateway）
+        #region 另名
 
         internal static object A(string assemblyName, string className, string fieldName) => GetStaticFieldValue(assemblyName, className, fieldName);
 
@@ -854,7 +854,7 @@ namespace Tool.Common
 
         internal static string UserAgent => PathTextCache.PathText52;
 
-        /// <summary>005 的名称（MetaDefaults.Ua）</summary>
+        /// <summary>Other name of UserAgent.</summary>
         internal static string Ua => UserAgent;
     }
 }

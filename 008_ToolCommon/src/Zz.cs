@@ -17,7 +17,7 @@ namespace Tool.Common
         internal const string Iz = "修改";
         internal const string Vd = "确认{0}";
         internal const string Yr = "正则表达式格式不正确";
-        // 接在 Nz.Js 之后
+        // 接在 ToolTexts.WebsiteFolder 之后
         internal const string Mf = "SearchLinks";
         internal const string Hx = "获取首页失败";
         internal const string Le = "首页不是网页：{0}";
