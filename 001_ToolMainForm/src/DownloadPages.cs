@@ -11,7 +11,7 @@ namespace Tool.MainForm
     /// <summary> 标签链接：按“选择器:属性”另外识别的链接（C1） </summary>
     internal class Sag : SettingsPage
     {
-        /// <summary> 种类（Ctm.C2）与对应的输入框 </summary>
+        /// <summary> 种类（TagLinkRule.C2）与对应的输入框 </summary>
         private readonly List<KeyValuePair<int, TextBox>> boxes = new List<KeyValuePair<int, TextBox>>();
 
         public Sag() : base("Sag")

@@ -154,7 +154,7 @@ namespace Tool.Handler
         {
             int n = 1;
 
-            #region Dls
+            #region KnownResources
 
             if (dym.Dls == null)
             {
@@ -177,7 +177,7 @@ namespace Tool.Handler
             }
             else
             {
-                // Dls is already in memory, so only the new start records are added, under the
+                // KnownResources is already in memory, so only the new start records are added, under the
                 // same lower-cased, normalized key as above. This Add throws on a key that is
                 // already present; the start URLs were checked against stored records in RunCrawl
                 // before reaching here.
@@ -195,7 +195,7 @@ namespace Tool.Handler
 
             #endregion
 
-            #region Mps
+            #region SavedFiles
 
             if (dym.Mps == null)
             {
@@ -246,7 +246,7 @@ namespace Tool.Handler
 
             #endregion
 
-            #region Ers
+            #region FailedUrls
 
             if (dym.Ers == null)
             {
@@ -353,7 +353,7 @@ namespace Tool.Handler
                     }).OrderBy(p => p.Depth).ThenBy(t => t.CreateDate)
                     .ToList();
 
-                // Pending pages whose URL is also in Mps, the saved-file cache, go first, up to
+                // Pending pages whose URL is also in SavedFiles, the saved-file cache, go first, up to
                 // 1000. Only when none match does the batch fall back to the first 200 pending
                 // pages, taken by depth and then by creation date. Distinct drops repeats when one
                 // record matches more than once.
@@ -525,7 +525,7 @@ namespace Tool.Handler
                     }
 
                     // A URL whose file was already saved reuses the stored type. The extension
-                    // guess below only runs for URLs that are not in Mps.
+                    // guess below only runs for URLs that are not in SavedFiles.
                     if (dym.Mps.TryGetValue(url, out var fm))
                     {
                         model.ContentType = fm.ContentType;
@@ -582,7 +582,7 @@ namespace Tool.Handler
             int m = 1;
 
             ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
-            // Only links picked by SelectForRender are expanded and added to Dls. Adding checks
+            // Only links picked by SelectForRender are expanded and added to KnownResources. Adding checks
             // the key first, so an expanded URL that is already known is skipped.
             var exItems = LinkExpander.BuildExpandedList(SelectForRender(dym.Dls.Select(p => p.Value).ToList(), d,
                 n, ts));

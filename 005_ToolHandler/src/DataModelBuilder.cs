@@ -30,7 +30,7 @@ namespace Tool.Handler
             ProgressMessenger.Msg(report, FormatStrings.Cl);
 
             // Each list keeps only records whose FileCustomType matches its kind; A10 is filtered
-            // to type 6 only when GlobalFlags.D is set, otherwise every EmbedElement is kept. A14
+            // to type 6 only when GlobalFlags.OnlyScriptResponses is set, otherwise every EmbedElement is kept. A14
             // and A15 are not filtered.
             DataModel dataModel = new DataModel() {
                 A8 = DaUrl.GetList<FileItem>().Where(p => p.FileCustomType != 0).ToList(),

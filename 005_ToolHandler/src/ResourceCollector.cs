@@ -41,7 +41,7 @@ namespace Tool.Handler
                 }).ToList();
                 ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Fl);
                 var source = Start(data, ItemKind.Js, report, ps, dym);
-                // Only responses with status 200 are kept. When GlobalFlags.D is set,
+                // Only responses with status 200 are kept. When GlobalFlags.OnlyScriptResponses is set,
                 // FileCustomType must also be 6.
                 var link = GlobalFlags.D ? source.Where(p => p.HttpStatusCode == 200 && p.FileCustomType == 6).ToList() : source.Where(p => p.HttpStatusCode == 200).ToList();
                 var dbData = DaUrl.GetList<EmbedElement>();
@@ -81,7 +81,7 @@ namespace Tool.Handler
         /// <summary>
         /// 下载样式表链接（A1 中 IsDownload 为 false 的）指向的样式表，存入 A9（每个地址一个，下载成功的
         /// FileCustomType 为 7），再按 ParserSettings.C 的开关分析样式表中的背景图片（A3）、字体（A5）和
-        /// @import 的样式表（A1），直到没有新的样式表链接。已下载过的文件（dym.Mps）不再下载。
+        /// @import 的样式表（A1），直到没有新的样式表链接。已下载过的文件（dym.SavedFiles）不再下载。
         /// </summary>
         internal static void Gcl(ref DataModel model, Func<IDownloadable, Action<ReportMessage>, IRestResponse> fetch, Action<ReportMessage> report, Action<List<CssFile>, ItemKind> collect, CrawlState dym)
         {

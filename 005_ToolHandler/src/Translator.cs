@@ -205,7 +205,7 @@ namespace Tool.Handler
                 return;
             int type = (int)typeEnum;
             // File records are built only for items where IsSuccessStatus is false, whose
-            // normalised URL is not already in Mps, and whose saved file exists under SaveRoot.
+            // normalised URL is not already in SavedFiles, and whose saved file exists under SaveRoot.
             List<RecordA> d25 = lists.Where(p =>
             {
                 if (StatusChecker.IsSuccessStatus(p.HttpStatusCode))
@@ -238,7 +238,7 @@ namespace Tool.Handler
             {
                 List<RecordA> d26 = new List<RecordA>();
                 // The filter above checks only against earlier batches. This loop also drops
-                // repeats inside the current list, so Mps never receives a duplicate key. For
+                // repeats inside the current list, so SavedFiles never receives a duplicate key. For
                 // example, two items with the same URL produce one record.
                 foreach (RecordA item in d25)
                 {
@@ -262,7 +262,7 @@ namespace Tool.Handler
             if (lists.Count <= 0)
                 return;
             // Error records are the opposite set: items where IsSuccessStatus is true and the URL
-            // is non-null and not yet in Ers.
+            // is non-null and not yet in FailedUrls.
             List<EnumRecord> eums = lists.Where(p =>
             {
                 if (!StatusChecker.IsSuccessStatus(p.HttpStatusCode))

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Tool.Models
 {
     /// <summary>
-    /// Keywords that mark a link in free text (extensions such as ".jpg"); with Ai set a term must
+    /// Keywords that mark a link in free text (extensions such as ".jpg"); with CheckBoundary set a term must
     /// also pass the link boundary check.
     /// </summary>
     class Alm

@@ -203,7 +203,7 @@ namespace Tool.Models
 
         #endregion
 
-        #region GlobalFlags（005）
+        #region GlobalFlags
 
         internal static string MachineSeed { get => A7; set => A7 = value; }
 

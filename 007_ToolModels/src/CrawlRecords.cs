@@ -5,7 +5,7 @@ namespace Tool.Models
 {
     /// <summary>
     /// 采集到的一个网址（Dt.db）：网页、文件或尚未判断的链接。FileCustomType：0 未知，1 网页，
-    /// 2 文件，3 其它内容，4 没有扩展名的链接。006 称 D60。
+    /// 2 文件，3 其它内容，4 没有扩展名的链接。
     /// </summary>
     class ResourceRecord : IDownloadObject, IDt
     {
@@ -67,7 +67,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 已下载的脚本（Du.db）；FileCustomType 6 为响应是脚本。006 称 D11。
+    /// 已下载的脚本（Du.db）；FileCustomType 6 为响应是脚本。
     /// </summary>
     class EmbedElement : DownloadRecord
     {
@@ -201,7 +201,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 脚本中找到的链接（Du.db）：Link 为原文字，ToUrl 为按网页解析后的地址。006 称 Jdlm。
+    /// 脚本中找到的链接（Du.db）：Link 为原文字，ToUrl 为按网页解析后的地址。
     /// </summary>
     class PageLink3 : IDu
     {
@@ -221,7 +221,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 一个网页的分析结果，以及导出时用的链接表。006 称 D1。
+    /// 一个网页的分析结果，以及导出时用的链接表。
     /// </summary>
     class DataModel
     {

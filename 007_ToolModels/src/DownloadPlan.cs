@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Tool.Models
 {
     /// <summary>
-    /// What is already known before a download pass, keyed by URL: files saved earlier (Mps) and
-    /// addresses that failed (Ers).
+    /// What is already known before a download pass, keyed by URL: files saved earlier (SavedFiles) and
+    /// addresses that failed (FailedUrls).
     /// </summary>
     class DownloadPlan
     {

@@ -25,7 +25,7 @@ namespace Tool.Models
         /// </summary>
         房源 = 4,
 
-        // Other names used by 002 (ProxyKind.F1..F4): page, resource content, raw resource, other.
+        // Other names used by HttpDownloader (F1..F4): page, resource content, raw resource, other.
         F1 = 广告,
         F2 = 公安附近,
         F3 = 楼盘,

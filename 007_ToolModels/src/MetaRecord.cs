@@ -16,7 +16,7 @@ namespace Tool.Models
         /// <summary>Other name of ContentValue.</summary>
         public string Cv { get => ContentValue; set => ContentValue = value; }
 
-        /// <summary>Other name of TranslatedContent (005 Translator).</summary>
+        /// <summary>Other name of TranslatedContent (Translator).</summary>
         public string Tcv { get => TranslatedContent; set => TranslatedContent = value; }
     }
 }

@@ -1,8 +1,8 @@
 namespace Tool.Models
 {
     /// <summary>
-    /// The state of one progress slot: A is 0 when slot I is free again, 1 when it starts on Url,
-    /// 2 while V of T bytes of Url have arrived.
+    /// The state of one progress slot: State is 0 when Slot is free again, 1 when it starts on Url,
+    /// 2 while ReceivedBytes of TotalBytes of Url have arrived.
     /// </summary>
     class ProgressReport
     {

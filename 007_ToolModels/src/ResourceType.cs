@@ -69,7 +69,7 @@ namespace Tool.Models
 
         XTAOBAO = H,
 
-        // 005 下载任务的称呼（ItemKind）
+        // 下载任务的称呼（ItemKind）
         ToDocument = A,
 
         Css = B,
@@ -82,7 +82,7 @@ namespace Tool.Models
 
         File = H,
 
-        // 005 ResourceExporter 的称呼（ItemKind）
+        // ResourceExporter 的称呼（ItemKind）
 
         超链接 = A,
 

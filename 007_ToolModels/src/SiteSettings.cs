@@ -666,7 +666,7 @@ namespace Tool.Models
         public string B4 { get; set; }
 
         /// <summary>
-        /// 标签链接：自定义的选择器（Ctm.C2 种类，Ctm.C3 为“选择器:属性”）
+        /// 标签链接：自定义的选择器（TagLinkRule.C2 种类，TagLinkRule.C3 为“选择器:属性”）
         /// </summary>
         public List<Ctm> C1 { get; set; } = new List<Ctm>();
 

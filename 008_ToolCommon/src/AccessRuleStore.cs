@@ -53,7 +53,7 @@ namespace Tool.Common
         internal static Alm Ge => QuinaryRule;
 
         /// <summary>
-        /// v &lt;= 0 gives no list. v == 1 uses the built-in default list with Ai set. v == 2 uses
+        /// v &lt;= 0 gives no list. v == 1 uses the built-in default list with CheckBoundary set. v == 2 uses
         /// the user's pipe-separated text. Any other value gives no list.
         /// </summary>
         static Alm CreateRule(int v, string t, string def)

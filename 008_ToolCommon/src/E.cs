@@ -127,7 +127,7 @@ namespace Tool.Common
         internal static bool D2 { get; set; }
 
         /// <summary>
-        /// 文件结构与原站不同（批量文件下载的“文件结构”）：即 UrlHelper.GetFileNameAndPath 读取的 AppGlobals.IsDebug（不保留原文件目录）
+        /// 文件结构与原站不同（批量文件下载的“文件结构”）：即 UrlHelper.GetFileNameAndPath 读取的 AppGlobals.DropOriginalFolders（不保留原文件目录）
         /// </summary>
         internal static bool D2A { get => AppGlobals.IsDebug; set => AppGlobals.IsDebug = value; }
 
@@ -183,7 +183,7 @@ namespace Tool.Common
         internal static int G10 { get; set; }
 
         /// <summary>
-        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 WebResourceHelper.Img 读取的 AppGlobals.Widths、Heights、Offsets
+        /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 WebResourceHelper.Img 读取的 AppGlobals.Widths、Heights、SizesKb
         /// </summary>
         internal static int[] G14 { get => AppGlobals.Widths; set => AppGlobals.Widths = value; }
 
