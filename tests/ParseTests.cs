@@ -15,7 +15,7 @@ namespace Tool.Tests
 {
     /// <summary>
     /// 006_ToolParse: the links, scripts, styles and images found in a page, as 005 asks for them
-    /// (HyperLinkParser = Fph, PageParser = Phr, ResourceParser = Fjs). Links are resolved against
+    /// (HyperLinkParser, PageParser, ResourceParser). Links are resolved against
     /// the page address, or against the base tag when the page has one.
     /// </summary>
     public class ParseTests : IDisposable

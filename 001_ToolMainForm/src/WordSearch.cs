@@ -65,7 +65,7 @@ namespace Tool.MainForm
                     var urls2 = Hlh.A(txt, arg2, default(Ele));
 
                     if (urls2 == null || urls2.Count == 0) continue;
-                    // Drops links already collected, using Co.Sc, so each file adds only new ones.
+                    // Drops links already collected, using ComparerConstants.Sc, so each file adds only new ones.
                     var arg3 = urls2.Except(urls, Co.Sc).ToList();
 
                     if ((arg3.Count == 0)) continue;

@@ -142,7 +142,7 @@ namespace Tool.Handler
         }
 
         /// <summary>
-        /// 分析一个样式表（Chd.Gu）。
+        /// 分析一个样式表（CssLinkParser.CollectLinks）。
         /// </summary>
         internal static void Gu(StyleSheetContext param, ref DataModel model, ResourceOptions pm)
         {

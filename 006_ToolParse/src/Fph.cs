@@ -164,7 +164,7 @@ namespace Tool.Parse
         {
 
             // Each matched node contributes at most one value: the first attribute whose name
-            // equals the selector's attribute under Obe.IsEqual.
+            // equals the selector's attribute under StringExtensions2.IsEqual.
             IEnumerable<HtmlNode>? nodes = param.Doc.QuerySelectorAll(querySelector.Selector);
 
 
@@ -321,7 +321,7 @@ namespace Tool.Parse
                 if (atr is not null)
                 {
                     string? val = atr.Value;
-                    // Values rejected by Obe.IsMl and inline base64 images are never resolved, so
+                    // Values rejected by StringExtensions2.IsMl and inline base64 images are never resolved, so
                     // they produce no entry.
                     if (!Obe.IsMl(val))
                     {
@@ -411,7 +411,7 @@ namespace Tool.Parse
 
         /// <summary>
         /// Returns the raw text of style elements and of style attributes, each de-duplicated under
-        /// Co.Sc. Both are also parsed as one stylesheet and handed to Chd.Gu.
+        /// ComparerConstants.Sc. Both are also parsed as one stylesheet and handed to CssLinkParser.CollectLinks.
         /// </summary>
         internal static List<string> GetCssDocUrl(D3 param, ref D1 dataModel, Cdp pm)
         {
@@ -429,7 +429,7 @@ namespace Tool.Parse
             // Style attributes hold bare declarations, not rules, so they are wrapped in one rule
             // under a class selector so the parser accepts them. For example, "color:red" and
             // "background:url(a.png)" become ".X{color:red;background:url(a.png)}", where X stands
-            // for Cx.Sb.
+            // for ParseConstants.InlineStyleClass.
             string sels = $".{Cx.Sb}{{" + string.Join(";", icsss) + "}";
             List<string> ss = new List<string>();
             ss.AddRange(csss);
@@ -546,9 +546,9 @@ namespace Tool.Parse
         }
 
         /// <summary>
-        /// A link is marked IsPreFile when the value of its Cx.En attribute is listed in E.G7.
+        /// A link is marked IsPreFile when the value of its ParseConstants.RelAttribute attribute is listed in E.G7.
         /// Attribute names are compared exactly here, unlike in the selector-driven methods, which
-        /// use Obe.IsEqual.
+        /// use StringExtensions2.IsEqual.
         /// </summary>
         internal static void GetLinkUrl(D3 param, ref D1 dataModel)
         {
@@ -638,7 +638,7 @@ namespace Tool.Parse
         }
 
         /// <summary>
-        /// Only the Go.Wh attribute of nodes matching Cx.Md is read. No filters apply.
+        /// Only the Go.Wh attribute of nodes matching ParseConstants.EmbedSrcSelector is read. No filters apply.
         /// </summary>
         internal static void GetFlashUrl(D3 param, ref D1 dataModel)
         {

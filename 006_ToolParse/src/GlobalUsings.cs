@@ -15,7 +15,6 @@ global using D1 = Tool.Models.DataModel;
 global using D11 = Tool.Models.EmbedElement;
 global using D60 = Tool.Models.ResourceRecord;
 global using Jdlm = Tool.Models.PageLink3;
-// 005_ToolHandler 对 006 中类型的称呼
 global using HtmlParseContext = Tool.Models.D3;
 global using SelectorRule = Tool.Models.D4;
 global using StyleSheetContext = Tool.Models.D5;

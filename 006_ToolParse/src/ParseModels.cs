@@ -5,7 +5,7 @@ using HtmlAgilityPack;
 namespace Tool.Models
 {
     /// <summary>
-    /// 解析一个网页时的公共参数（005 称 HtmlParseContext）。相对地址按 BaseUrl（base 标签）解析，
+    /// 解析一个网页时的公共参数。相对地址按 BaseUrl（base 标签）解析，
     /// 没有 base 标签时按 ResUri。
     /// </summary>
     class D3
@@ -36,7 +36,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 选择器和要读取的属性，如 img[src] 和 src（005 称 SelectorRule）。
+    /// 选择器和要读取的属性，如 img[src] 和 src。
     /// </summary>
     class D4
     {
@@ -52,7 +52,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 解析一个样式表时的公共参数（005 称 StyleSheetContext）。相对地址按 Uri 解析。
+    /// 解析一个样式表时的公共参数。相对地址按 Uri 解析。
     /// </summary>
     class D5
     {
@@ -69,7 +69,7 @@ namespace Tool.Models
     }
 
     /// <summary>
-    /// 脚本中找到的链接，按类型分开（005 称 ParseBuckets）。
+    /// 脚本中找到的链接，按类型分开。
     /// </summary>
     class Jds
     {

@@ -13,7 +13,7 @@ namespace Tool.Parse
         {
 
             var result = new D1();
-            // Every early return yields an empty D1, never null.
+            // Every early return yields an empty DataModel, never null.
             if(!Ndf.G.IsDf)
             {
                 return result;
