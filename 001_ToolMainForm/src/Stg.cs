@@ -274,9 +274,9 @@ namespace Tool.MainForm
                 return;
             }
             // A failed write is reported and leaves the controls as they are, so nothing reloads.
-            if (!((BsDa<Ssm>)Da).Upone(upm)) { Oet.Message<Stg>(this, Tg.Sf, 2500); return; }
+            if (!Da.Upone(upm)) { Oet.Message<Stg>(this, Tg.Sf, 2500); return; }
             Oet.Success<Stg>(this, Wa.Tx, 500);
-            // The stored settings are read back and pushed into the controls and Ind.C, so the UI
+            // The stored settings are read back and pushed into the controls and SharedState.C, so the UI
             // reflects exactly what was persisted.
             this.Reload(false);
         }
@@ -311,7 +311,7 @@ namespace Tool.MainForm
             // A settings object is built from the default source and written over the stored one.
             // The controls reload only when the write reports success.
             var dfsm = new Ssm(Gv.A19);
-            if (((BsDa<Ssm>)Da).Upone(dfsm))
+            if (Da.Upone(dfsm))
             {
                 Oet.Success<Stg>(this, Tg.Jc, 500);
                 this.Reload(false);
@@ -327,7 +327,7 @@ namespace Tool.MainForm
             {
                 ucc.InitData(ucc, ssm, first);
             }
-            // Ind.C is replaced with the freshly loaded settings, so other parts of the program
+            // SharedState.C is replaced with the freshly loaded settings, so other parts of the program
             // see the saved values.
             Ind.C = ssm;
         }

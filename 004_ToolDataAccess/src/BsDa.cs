@@ -73,8 +73,7 @@ namespace Tool.DataAccess
                     var collection = db.GetCollection<T>();
                     try
                     {
-                        var m = func.Invoke(collection);
-                        return m;
+                        return func.Invoke(collection);
                     }
                     catch (Exception ex)
                     {

@@ -64,15 +64,13 @@ namespace Tool.DataAccess
             if (lists == null || lists.Count == 0) return;
             lock (Obj)
             {
-                var data = new DmDa<T>();
-                data.Add(lists);
+                new DmDa<T>().Add(lists);
             }
         }
 
         internal List<T> GetList<T>() where T : IDm, new()
         {
-            var data = new DmDa<T>();
-            return data.GetList() ?? new List<T>();
+            return new DmDa<T>().GetList() ?? new List<T>();
         }
 
         /// <summary>
@@ -99,8 +97,7 @@ namespace Tool.DataAccess
 
         internal List<D33> GetListByTypeEnum(Tem typeEnum)
         {
-            var data = new DmDa<D33>();
-            var list = data.GetListByTypeEnum(typeEnum);
+            var list = new DmDa<D33>().GetListByTypeEnum(typeEnum);
             // Newest first by CreateDate; a failed read gives an empty list.
             return list == null ? new List<D33>() : list.OrderByDescending(p => p.CreateDate).ToList();
         }

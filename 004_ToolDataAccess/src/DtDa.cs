@@ -37,8 +37,7 @@ namespace Tool.DataAccess
         /// <param name="model"></param>
         internal void Insert<T>(T model) where T : IDt, new()
         {
-            var data = new DtDa<T>();
-            data.Add(model);
+            new DtDa<T>().Add(model);
         }
 
         /// <summary>
@@ -52,8 +51,7 @@ namespace Tool.DataAccess
             // updates skip this lock.
             lock (Obj)
             {
-                var data = new DtDa<T>();
-                data.Add(lists);
+                new DtDa<T>().Add(lists);
             }
         }
 
@@ -65,14 +63,12 @@ namespace Tool.DataAccess
         {
             // Empty or null lists return early, before the store is built.
             if (lists == null || lists.Count == 0) return;
-            var data = new DtDa<T>();
-            data.Update(lists);
+            new DtDa<T>().Update(lists);
         }
 
         internal List<T> GetList<T>() where T : IDt, new()
         {
-            var row = new DtDa<T>();
-            return row.GetList();
+            return new DtDa<T>().GetList();
         }
     }
 }

@@ -33,8 +33,7 @@ namespace Tool.DataAccess
         /// </summary>
         internal void Trancate<T>() where T : IDu, new()
         {
-            var data = new DuDa<T>();
-            data.Trancate();
+            new DuDa<T>().Trancate();
         }
 
         /// <summary>
@@ -43,8 +42,7 @@ namespace Tool.DataAccess
         internal void Upserts<T>(List<T> lists) where T : IDu, new()
         {
             if (lists == null || lists.Count == 0) return;
-            var data = new DuDa<T>();
-            data.Upsert(lists);
+            new DuDa<T>().Upsert(lists);
         }
 
         /// <summary>
@@ -58,8 +56,7 @@ namespace Tool.DataAccess
             // lock.
             lock (Obj)
             {
-                var data = new DuDa<T>();
-                data.Add(lists);
+                new DuDa<T>().Add(lists);
             }
         }
 
@@ -69,14 +66,12 @@ namespace Tool.DataAccess
         /// <param name="lists"></param>
         internal void Updates<T>(List<T> lists) where T : IDu, new()
         {
-            var data = new DuDa<T>();
-            data.Update(lists);
+            new DuDa<T>().Update(lists);
         }
 
         internal List<T> GetList<T>() where T : IDu, new()
         {
-            var row = new DuDa<T>();
-            return row.GetList();
+            return new DuDa<T>().GetList();
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Tool.Handler
                         // Prefers the newest "next page" link saved by an earlier run for this
                         // page number; without one, it falls back to an offset address, e.g. size
                         // 50 and page 3 gives pn=100.
-                        var tp = (DaPage as BsDa<PageLink2>).GetList().Where(p => p.A == pn).OrderByDescending(p => p._id).FirstOrDefault();
+                        var tp = DaPage.GetList().Where(p => p.A == pn).OrderByDescending(p => p._id).FirstOrDefault();
                         if (tp != null)
                         {
                             u = tp.B;
@@ -117,8 +117,7 @@ namespace Tool.Handler
                 // Fills li with the result links of this page and returns page-number-to-link
                 // pairs used to find the next page.
                 var x = CmsGateway.Rpg(d3, ref li, pn, p => Msg(p));
-                var ms = (Da as BsDa<UrlRecord>);
-                ms.Add(li.Select(p => new UrlRecord { C = pn, A = p }).ToList());
+                Da.Add(li.Select(p => new UrlRecord { C = pn, A = p }).ToList());
                 var n = string.Empty;
                 // Only the link for exactly pn + 1 counts; no such link ends paging after this
                 // page.
@@ -127,7 +126,7 @@ namespace Tool.Handler
                 {
                     n = new Uri(ApiEndpoints.Base).ToAbsoluteUrl(
                         q);
-                    (DaPage as BsDa<PageLink2>).Add(new PageLink2 { A = pn + 1, B = n });
+                    DaPage.Add(new PageLink2 { A = pn + 1, B = n });
                 }
                 // Pages that yielded no links are not cached, so a later run fetches them again.
                 if (li.Count > 0)
@@ -141,7 +140,7 @@ namespace Tool.Handler
 
             // Records with an empty B are still unresolved, including ones left from earlier runs,
             // so a rerun retries them.
-            var bs = (Da as BsDa<UrlRecord>).GetList().Where(p => p.B.IsWhiteSpace()).OrderBy(p => p.C).ToList();
+            var bs = Da.GetList().Where(p => p.B.IsWhiteSpace()).OrderBy(p => p.C).ToList();
             if (bs.Count > 0)
             {
                 for (var i = 0; i < bs.Count; i++)
@@ -162,7 +161,7 @@ namespace Tool.Handler
                     {
                         po.B = HttpUtility.UrlDecode(do2);
                         Msg($"第{po.C}页：解析地址{i + 1}/{bs.Count}\r\n{po.A}\r\n\r\n指向地址：{po.B}");
-                        (Da as BsDa<UrlRecord>).Update(po);
+                        Da.Update(po);
                     }
                 }
             }
@@ -170,7 +169,7 @@ namespace Tool.Handler
 
             // Records for pages beyond the current limit, kept from earlier runs, are left out of
             // the totals.
-            var ls = (Da as BsDa<UrlRecord>).GetList().Where(p => p.C <= Options.B).OrderBy(p => p.C).ToList();
+            var ls = Da.GetList().Where(p => p.C <= Options.B).OrderBy(p => p.C).ToList();
             if (s)
             {
                 if (ls.Count > 0)
