@@ -24,11 +24,6 @@ namespace Tool.Service
         }
 
         /// <summary>
-        /// Other name of Translate (005 calls it ConversionService.G).
-        /// </summary>
-        internal bool G(string text, out string msg, out string result, TranslateRequest v) => Translate(text, out msg, out result, v);
-
-        /// <summary>
         /// 只获取一次
         /// </summary>
         private static bool? Checked { get; set; }
@@ -158,7 +153,7 @@ namespace Tool.Service
 
         private static bool Fail(string reason, out string msg, Exception ex = null)
         {
-            // Every failure is logged with TranslateApi.Xe before the reason and returns false, so
+            // Every failure is logged with TranslateApi.FailurePrefix before the reason and returns false, so
             // callers can return Fail(...) directly.
             msg = TranslateApi.Xe + reason;
             Logger.Log(msg, ex);

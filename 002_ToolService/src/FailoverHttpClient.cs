@@ -20,7 +20,7 @@ namespace Tool.Service
             Urls = urls;
         }
 
-        // Other names used by 005 (ApiClient): Paa = PostForContent, Ga = PostForBytes.
+        // Other names used by the licence request: Paa = PostForContent, Ga = PostForBytes.
         internal string Paa<T>(T model) where T : class => PostForContent(model);
 
         internal byte[] Ga<T>(T model) where T : class => PostForBytes(model);

@@ -1,11 +1,8 @@
-// 002_ToolService 中的类型另名：指向项目中已有的完整类型。
+// 类型另名：指向项目中已有的完整类型。
 global using HttpService = Tool.Service.HttpDownloader;
 global using ApiClient = Tool.Service.FailoverHttpClient;
 global using ConversionService = Tool.Service.CachedTranslator;
-global using HttpHelper = Tool.Common.StringExtensions2;
-global using ProgressTracker = Tool.Common.TrafficMeter;
 global using ProxyPool = Tool.Common.IdSlotAllocator;
-global using ProxyProvider = Tool.Common.ProxyConfigurator;
 global using ProxyKind = Tool.Models.Fte;
 global using GlobalSettings = Tool.Models.AppGlobals;
 global using IDownloadItem = Tool.Models.IDownloadObject;

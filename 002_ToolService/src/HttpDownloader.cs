@@ -15,7 +15,7 @@ namespace Tool.Service
     /// <summary>
     /// Static fetch helpers. Each fetch retries once through recursion as times goes from 0 to 1.
     /// npi carries the progress slot into the retry, and -1 means a new one is taken from
-    /// ProxyPool.
+    /// IdSlotAllocator.
     /// </summary>
     internal class HttpDownloader
     {
@@ -40,11 +40,11 @@ namespace Tool.Service
         {
             // A retry passes its slot back in, so its progress lands on the same entry.
             var pi = npi > -1 ? npi : ProxyPool.Get();
-            HttpHelper.Dpm(report, pi, url);
+            report.ReportProgress(pi, url);
 
-            // Content is decoded with Encodings.Xy. Progress goes both to the report callback and
-            // to ProgressTracker.
-            var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Xy, Progress = (v, t) => { HttpHelper.Dpm(report, pi, url, v, t); ProgressTracker.A(v, t); } };
+            // Content is decoded with Encodings.Utf8. Progress goes both to the report callback and
+            // to TrafficMeter.
+            var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Xy, Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); } };
             if (AppConfig.G10 > 0)
             {
                 // G10 is multiplied by 10000 here, so G10 = 3 gives 30000.
@@ -54,7 +54,7 @@ namespace Tool.Service
 
             var httpRequest = new HttpRequest(param);
             var response = httpRequest.GetHttpRequest(url);
-            HttpHelper.Dpm(report, pi);
+            report.ReportProgress(pi);
             // Only a timeout leads to the retry, and HTTP error statuses are returned as they are.
             // Exceptions from the request are not caught in this overload.
             if (!IsTimedOut(response))
@@ -84,30 +84,18 @@ namespace Tool.Service
             return FetchPageCore(url, 0, url, report, -1);
         }
 
-        // Other names used by 005 (HttpService): FetchResponse = FetchPage, Grc = FetchModelContent,
-        // Grs = FetchModelContent with retry state (stylesheets), Grf = FetchModelRaw (other files).
-        internal static IRestResponse FetchResponse(string url, string ua, string cookie, Action<ProgressInfo> report, int times = 0, int npi = -1) => FetchPage(url, ua, cookie, report, times, npi);
-
-        internal static IRestResponse FetchResponse(string url, Action<ProgressInfo> report) => FetchPage(url, report);
-
-        internal static IRestResponse Grc<T>(T model, Action<ProgressInfo> report) where T : IDownloadItem => FetchModelContent(model, report);
-
-        internal static IRestResponse Grs<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem => FetchModelContent(model, times, report, npi);
-
-        internal static IRestResponse Grf<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem => FetchModelRaw(model, times, report, npi);
-
         /// <summary>
         /// Returns NotFound for a non-http URL or any exception, and GatewayTimeout after two
         /// timeouts.
         /// </summary>
         private static IRestResponse FetchPageCore(string url, int times, string referer, Action<ProgressInfo> report, int npi)
         {
-            if (!HttpHelper.IsHttpUrl(url))
+            if (!url.IsHttpUrl())
             {
                 return NotFound;
             }
             var pi = npi > -1 ? npi : ProxyPool.Get();
-            HttpHelper.Dpm(report, pi, url);
+            report.ReportProgress(pi, url);
 
             // Referer falls back to the URL itself. The public overload passes url as its own
             // referer.
@@ -116,7 +104,7 @@ namespace Tool.Service
                 UserAgent = AppState.RequestModel.UserAgent,
                 Referer = referer ?? url,
                 Accept = HeaderDefaults.Th,
-                Progress = (v, t) => { HttpHelper.Dpm(report, pi, url, v, t); ProgressTracker.A(v, t); }
+                Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); }
             };
             if (AppConfig.G10 > 0)
             {
@@ -129,7 +117,7 @@ namespace Tool.Service
             try
             {
                 var response = httpRequest.GetHttpRequest(url);
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 if (response.ResponseUri != null)
                 {
                     var httpStatusCode = (int)response.StatusCode;
@@ -185,19 +173,18 @@ namespace Tool.Service
                     return response;
                 }
 
-                // The retry passes -1, so the second attempt draws a new slot from ProxyPool.
+                // The retry passes -1, so the second attempt draws a new slot from IdSlotAllocator.
                 if (times < 1)
                 {
                     return FetchPageCore(url, times + 1, param.Referer, report, -1);
                 }
                 Logger.Log(LogSettings.Nt + "2: " + url);
                 // This new response marks two timeouts and carries no content or bytes.
-                var t1 = new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
-                return t1;
+                return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
             catch (Exception)
             {
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 return NotFound;
             }
         }
@@ -213,17 +200,17 @@ namespace Tool.Service
         /// </summary>
         private static IRestResponse FetchModelContent<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem
         {
-            if (!HttpHelper.IsHttpUrl(model.ObjectUrl))
+            if (!model.ObjectUrl.IsHttpUrl())
             {
                 return NotFound;
             }
             var pi = npi > -1 ? npi : ProxyPool.Get();
-            HttpHelper.Dpm(report, pi, model.ObjectUrl);
+            report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
             {
                 UserAgent = AppState.RequestModel.UserAgent,
-                Progress = (v, t) => { HttpHelper.Dpm(report, pi, model.ObjectUrl, v, t); ProgressTracker.A(v, t); }
+                Progress = (v, t) => { report.ReportProgress(pi, model.ObjectUrl, v, t); TrafficMeter.AddBytes(v, t); }
             };
             if (!model.PageUrl.IsWhiteSpace())
             {
@@ -239,7 +226,7 @@ namespace Tool.Service
             try
             {
                 var response = httpRequest.GetHttpRequest(model.ObjectUrl);
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 model.HttpStatusCode = (int)response.StatusCode;
                 model.ContentType = response.ContentType?.ToLower();
 
@@ -274,30 +261,29 @@ namespace Tool.Service
                     return FetchModelContent(model, times + 1, report, pi);
                 }
                 Logger.Log(LogSettings.Nt + "4: " + model.ObjectUrl);
-                var t1 = new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
-                return t1;
+                return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
             catch (Exception)
             {
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 return NotFound;
             }
         }
 
         internal static IRestResponse FetchModelRaw<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem
         {
-            if (!HttpHelper.IsHttpUrl(model.ObjectUrl))
+            if (!model.ObjectUrl.IsHttpUrl())
             {
                 return NotFound;
             }
             var pi = npi > -1 ? npi : ProxyPool.Get();
-            HttpHelper.Dpm(report, pi, model.ObjectUrl);
+            report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
             {
                 UserAgent = AppState.RequestModel.UserAgent,
                 Accept = "*/*",
-                Progress = (v, t) => { HttpHelper.Dpm(report, pi, model.ObjectUrl, v, t); ProgressTracker.A(v, t); },
+                Progress = (v, t) => { report.ReportProgress(pi, model.ObjectUrl, v, t); TrafficMeter.AddBytes(v, t); },
             };
             if (!model.PageUrl.IsWhiteSpace())
             {
@@ -313,7 +299,7 @@ namespace Tool.Service
             try
             {
                 var response = httpRequest.GetHttpRequest(model.ObjectUrl);
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 if (!IsTimedOut(response))
                 {
                     //js
@@ -340,12 +326,11 @@ namespace Tool.Service
                     return FetchModelRaw(model, times + 1, report, pi);
                 }
                 Logger.Log(LogSettings.Nt + "2: " + model.ObjectUrl);
-                var t1 = new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
-                return t1;
+                return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
             catch (Exception)
             {
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 return NotFound;
             }
         }
@@ -356,17 +341,17 @@ namespace Tool.Service
         /// </summary>
         internal static IRestResponse FetchModelOrFail<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem
         {
-            if (!HttpHelper.IsHttpUrl(model.ObjectUrl))
+            if (!model.ObjectUrl.IsHttpUrl())
             {
                 return NotFound;
             }
             var pi = npi > -1 ? npi : ProxyPool.Get();
-            HttpHelper.Dpm(report, pi, model.ObjectUrl);
+            report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
             {
                 UserAgent = AppState.RequestModel.UserAgent,
-                Progress = (v, t) => { HttpHelper.Dpm(report, pi, model.ObjectUrl, v, t); ProgressTracker.A(v, t); },
+                Progress = (v, t) => { report.ReportProgress(pi, model.ObjectUrl, v, t); TrafficMeter.AddBytes(v, t); },
             };
             if (!model.PageUrl.IsWhiteSpace())
             {
@@ -382,7 +367,7 @@ namespace Tool.Service
             try
             {
                 var response = httpRequest.GetHttpRequest(model.ObjectUrl);
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 if (response.IsSuccessful && response.StatusCode == HttpStatusCode.OK)
                 {
                     AddTraffic(response);
@@ -395,12 +380,11 @@ namespace Tool.Service
                 Logger.Log(LogSettings.Nt + "3: " + model.ObjectUrl);
                 // After two failures the result is GatewayTimeout with null RawBytes, whatever
                 // status the server sent.
-                var t1 = new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout, RawBytes = null };
-                return t1;
+                return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout, RawBytes = null };
             }
             catch (Exception)
             {
-                HttpHelper.Dpm(report, pi);
+                report.ReportProgress(pi);
                 return NotFound;
             }
         }
@@ -427,7 +411,7 @@ namespace Tool.Service
         private static void ApplyProxy(HttpParam param, ProxyKind type)
         {
             // When no proxy is returned for this kind, WebProxy keeps its existing value.
-            var p = ProxyProvider.Gwp(type);
+            var p = ProxyConfigurator.GetProxyForType(type);
             if (p != null)
             {
                 param.WebProxy = p;
@@ -436,7 +420,7 @@ namespace Tool.Service
 
         /// <summary>
         /// URLs are tried in order, and the result is true as soon as one answers 200 through the
-        /// proxy with content containing TranslateApi.Dv. A blank host or an empty list gives
+        /// proxy with content containing TranslateApi.ProxyTestMarker. A blank host or an empty list gives
         /// false.
         /// </summary>
         internal static bool TestProxy(List<string> urls, string host, int port, string userName, string password)
@@ -445,9 +429,9 @@ namespace Tool.Service
             {
                 return false;
             }
-            // A host that is not an http URL is prefixed with UrlDefaults.Yk before the proxy
+            // A host that is not an http URL is prefixed with UrlDefaults.HttpScheme before the proxy
             // address is built.
-            if (!HttpHelper.IsHttpUrl(host))
+            if (!host.IsHttpUrl())
             {
                 host = UrlDefaults.Yk + host;
             }

@@ -675,7 +675,7 @@ namespace Tool.Handler
                 }
             }
 
-            var response = HttpService.FetchResponse(item.ObjectUrl, report);
+            var response = HttpService.FetchPage(item.ObjectUrl, report);
             if (!StatusChecker.IsSuccessStatus((int)response.StatusCode))
             {
                 var type = response.GetFileType();

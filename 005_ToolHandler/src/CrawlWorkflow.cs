@@ -322,7 +322,7 @@ namespace Tool.Handler
 			}
 			else
 			{
-				Task<IRestResponse> task = Task.Run<IRestResponse>(() => HttpService.FetchResponse(url, AppSettings.C3, AppSettings.B2, report, 0, -1));
+				Task<IRestResponse> task = Task.Run<IRestResponse>(() => HttpService.FetchPage(url, AppSettings.C3, AppSettings.B2, report, 0, -1));
 				task.TaskStatus<IRestResponse>(1000, () => {
 					Action<ReportMessage> action = report;
 					int num = i;

@@ -127,8 +127,8 @@ namespace Tool.Handler
                   // Stylesheets and binary files use different HTTP calls. The other arguments are
                   // the same for both.
                   return  typeEnum == ItemKind.Css
-                        ? HttpService.Grs(item, 0, rp, -1)
-                        : HttpService.Grf(item, 0, rp, -1);
+                        ? HttpService.FetchModelContent(item, rp)
+                        : HttpService.FetchModelRaw(item, 0, rp, -1);
                 };
 
             // Up to ps downloads run in parallel. Results are collected in groups of 50 through

@@ -193,7 +193,7 @@ namespace Tool.Handler
             var scriptGuid = scriptdb.Select(p => p.LinkUrlGuid).ToList();
             var model = new DataModel
             { A1 = linkdb, A9 = scriptdb };
-            ResourceCollector.Gcl(ref model, HttpService.Grc<IDownloadable>, report, (items, type) =>
+            ResourceCollector.Gcl(ref model, HttpService.FetchModelContent<IDownloadable>, report, (items, type) =>
             {
                 RecordCollector.CollectRecords(items, dym, report, type);
             }, dym);

@@ -105,7 +105,7 @@ namespace Tool.Handler
                         act(string.Format("{0}/{1}", n++, mxts.Count));
                     string tx, temp;
                     // 1.1 执行翻译
-                    bool b = Biz.G(item.DealText, out temp, out tx, val);
+                    bool b = Biz.Translate(item.DealText, out temp, out tx, val);
                     // 1.2 翻译是否成功
                     if (b)
                     {
@@ -133,7 +133,7 @@ namespace Tool.Handler
                         act(string.Format("{0}{1}/{2}", RunMessages.Ti, n++, tes.Count));
                     string tx, temp;
                     // 2.3 执行翻译
-                    bool b = Biz.G(item.DealText, out temp, out tx, val);
+                    bool b = Biz.Translate(item.DealText, out temp, out tx, val);
                     if (b)
                     {
                         item.TranText = HttpUtility.HtmlEncode(tx);

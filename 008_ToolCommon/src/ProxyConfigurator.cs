@@ -52,9 +52,6 @@ namespace Tool.Common
             return null;
         }
 
-        /// <summary>Other name of GetProxyForType.</summary>
-        internal static IWebProxy Gwp(Fte type) => GetProxyForType(type);
-
         /// <summary>Other name of Initialize.</summary>
         internal static void Ini(ScanModel r) => Initialize(r);
     }

@@ -298,13 +298,6 @@ namespace Tool.Common
             });
         }
 
-        /// <summary>Other name of ReportProgress.</summary>
-        internal static void Dpm(Action<ProgressInfo> report, int pi) => report.ReportProgress(pi);
-
-        internal static void Dpm(Action<ProgressInfo> report, int pi, string url) => report.ReportProgress(pi, url);
-
-        internal static void Dpm(Action<ProgressInfo> report, int pi, string url, long v, long total) => report.ReportProgress(pi, url, v, total);
-
         internal static void Msg(this Action<D35> report, D35 m)
         {
             report?.Invoke(m);

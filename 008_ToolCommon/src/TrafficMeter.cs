@@ -17,8 +17,6 @@ namespace Tool.Common
             }
         }
 
-        /// <summary>Other name of AddBytes (called from each download's progress).</summary>
-        internal static void A(long s, long t) => AddBytes(s, t);
         /// <summary>
         /// Returns and resets the bytes counted since the last call, in kilobytes rounded up to one
         /// decimal. Example: 1500 bytes give 1.5.
