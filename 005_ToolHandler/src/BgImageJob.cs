@@ -17,7 +17,7 @@ namespace Tool.Handler
         {
             ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Rx);
 
-            // Removes duplicate background URLs, comparing them according to Scof.ScBgImg. A null
+            // Removes duplicate background URLs, comparing them according to UrlComparers.ScBgImg. A null
             // URL is keyed as an empty string. Each unique URL gets a new Guid.
             var alist = DaUrl.GetList<BackgroundImage>()
                 .ToDict(p => p.BgImgUrl ?? "", p => p, true, Scof.ScBgImg).Select(p => new BackgroundImageItem

@@ -831,7 +831,7 @@ namespace Tool.Handler
         private static ResourceRecord AddUrl(string url, int depth)
         {
             // Assigned start URLs begin as type 4 with no extension. All other modes begin as type
-            // 1 with the Uk extension. Each record is inserted at once, so it is stored even if
+            // 1 with the .html extension. Each record is inserted at once, so it is stored even if
             // the crawl stops early.
             switch (AppSettings.CurrentMode)
             {

@@ -133,7 +133,7 @@ namespace Tool.Handler
             ResourceExporter.File(dataModel, report);
 
             // The page archive from export is passed on in turn to conversion, then minify, then
-            // GraphBuilder.
+            // ReportExporter.
             var arc = ResourceExporter.Page(dataModel, report);
             HtmlConversionService.ConvertFiles(arc, report);
             HtmlMinifyService.ProcessFiles(arc, report);

@@ -18,8 +18,8 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 排除文件（ExtensionFilter）：A 读入扩展名（SiteSettings.J2，以 | 分隔），
-    /// BuildExpandedList 去掉扩展名在其中的网址，其余按原顺序返回。
+    /// 排除文件（ExtensionFilter）：LoadExtensions 读入扩展名（SiteSettings.J2，以 | 分隔），
+    /// RemoveExcluded 去掉扩展名在其中的网址，其余按原顺序返回。
     /// </summary>
     internal static class LinkExpander
     {
@@ -33,7 +33,7 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 干扰字符（NoiseInjector）：A 由设置（V1-V9）生成，B 在网页文字中插入。未授权时不处理。
+    /// 干扰字符（NoiseInjector）：Configure 由设置（V1-V9）生成，Apply 在网页文字中插入。未授权时不处理。
     /// </summary>
     internal static class Dvn
     {

@@ -17,7 +17,7 @@ namespace Tool.Handler
         {
             ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ed);
 
-            // Removes duplicate Flash URLs, comparing them according to Scof.ScFlash. A null URL
+            // Removes duplicate Flash URLs, comparing them according to UrlComparers.ScFlash. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
             var alist = DaUrl.GetList<FlashElement>()
                 .ToDict(p => p.FlashUrl ?? "", p => p, true, Scof.ScFlash).Select(p => new FlashRecord

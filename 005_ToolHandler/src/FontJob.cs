@@ -17,7 +17,7 @@ namespace Tool.Handler
         {
             ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Yh);
 
-            // Removes duplicate font URLs, comparing them according to Scof.ScFont. A null URL
+            // Removes duplicate font URLs, comparing them according to UrlComparers.ScFont. A null URL
             // becomes an empty key. A null value gives a null PageUrl.
             var alist = DaUrl.GetList<FontElement>()
                 .ToDict(p => p.FontUrl ?? "", p => p, true, Scof.ScFont).Select(p => new FontRecord

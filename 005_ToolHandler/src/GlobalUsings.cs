@@ -1,4 +1,4 @@
-// 005_ToolHandler 中的类型另名：指向项目中已有的完整类型（h005a / h005b 共用，只做小的插入）。
+// 005_ToolHandler 中的类型另名：指向项目中已有的完整类型。
 global using TaskExt = DwrUtility.TaskExt;
 global using GlobalFlags = Tool.Models.AppGlobals;
 global using ProgressMessenger = Tool.Common.StringExtensions2;
@@ -17,7 +17,6 @@ global using FileReader = Tool.Common.TextFileReader;
 global using FileCheck = Tool.Common.StringExtensions;
 global using Gs = Tool.Common.TextEntrySource;
 global using MetaDefaults = Tool.Common.ClientSettings;
-// JWT 的序列化与 Base64Url 编码适配器（JWT 9 自带）
 global using It = JWT.Serializers.JsonNetSerializer;
 global using C1 = JWT.JwtBase64UrlEncoder;
 global using Ca = JWT.Serializers.JsonNetSerializer;
@@ -27,7 +26,7 @@ global using Base64UrlEncoderAdapter = JWT.JwtBase64UrlEncoder;
 // 001 调用的 005 类的另名
 global using CrawlWorker = Tool.Handler.UrlProcessor;
 global using JobPreparer = Tool.Handler.SettingsApplier;
-// 下载流程的各个步骤（CrawlWorkflow.RunCrawl 配置，HtmlLinkRewriter 等调用）：即 008 的处理类（h005b）
+// 下载流程的各个步骤（CrawlWorkflow.RunCrawl 配置，HtmlLinkRewriter 等调用）：即 008 的处理类
 global using ExportSettings = Tool.Common.RewriteState;
 global using Rhs = Tool.Common.RequestHeaders;
 global using UrlCodec = Tool.Common.PatternStripper;
@@ -59,7 +58,7 @@ global using Dslc = Tool.Common.AssetStripper;
 global using Csh = Tool.Common.TextStripper;
 global using ReplacementPair = Tool.Common.UrlMapEntry;
 global using ReplacementRule = Tool.Models.TextPair;
-// 翻译（h005b）
+// 其它类型的另名
 global using Tm = Tool.Common.TextProcessor;
 global using Tx = Tool.Models.TextSegment;
 global using Tl = Tool.Models.TagEntry;

@@ -21,8 +21,8 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 一批下载结果要写入的数据：A 新网址、B 更新的网址、C 网页与链接（Dt.db），D 已保存的临时文件、
-    /// E 出错的网址（Dm.db）。
+    /// 一批下载结果要写入的数据：NewUrls 新网址、UpdatedUrls 更新的网址、PageLinks 网页与链接（Dt.db），TempFiles 已保存的临时文件、
+    /// Errors 出错的网址（Dm.db）。
     /// </summary>
     internal class ResultBundle
     {
@@ -38,7 +38,7 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// ScrapeRunner 的两种步骤：Pte 用于整站图片下载，Oth 用于其它模式（返回脚本中找到的网页链接）。
+    /// ScrapeRunner 的两种步骤：PictureStep 用于整站图片下载，OtherStep 用于其它模式（返回脚本中找到的网页链接）。
     /// </summary>
     internal class RunStepHandlers
     {
@@ -72,7 +72,7 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 导出搜索引擎收录网址的参数：A 域名，B 结果页数。
+    /// 导出搜索引擎收录网址的参数：Domain 域名，PageCount 结果页数。
     /// </summary>
     internal class SearchOptions
     {

@@ -63,8 +63,8 @@ namespace Tool.Handler
             //替换页面链接
             ReplacePageUrlModel(dict, obj, ref doc, html, mum, ref ml);
 
-            // This is set only when Diy.B flagged a link or script attribute, and it is what makes
-            // Diy.C run on the final text.
+            // This is set only when MarkerMasker.B flagged a link or script attribute, and it is what makes
+            // MarkerMasker.C run on the final text.
             bool doHtmlAgilityPacksave = false;
 
             //替换链接外链
@@ -131,7 +131,7 @@ namespace Tool.Handler
 
             result = replaceBiz.GetResult();
 
-            // Diy.C runs only when at least one link or script attribute was flagged by Diy.B
+            // MarkerMasker.C runs only when at least one link or script attribute was flagged by MarkerMasker.B
             // during the DOM pass.
             if (doHtmlAgilityPacksave)
             {
@@ -153,8 +153,8 @@ namespace Tool.Handler
             }
             result = Kal.B(result);
 
-            // Tkd applies only to the So file at the site root; Rpa applies to every file whose
-            // name is not So. A So file below the root therefore gets neither step.
+            // MetaTagInjector applies only to the IndexFileName file at the site root; PhraseInjector applies to every file whose
+            // name is not IndexFileName. An IndexFileName file below the root therefore gets neither step.
             if (obj.FilePath == "/" && ProgressMessenger.IsEqual(obj.FileName, AppConstants.So))
             {
                 result = Tkd.B(result);
@@ -166,7 +166,7 @@ namespace Tool.Handler
 
             result = Rit.B(result);
             result = Ice.B(result);
-            // Ink receives the page's own site path, for example "/docs/" + "a.html" gives
+            // ScriptInjector receives the page's own site path, for example "/docs/" + "a.html" gives
             // "/docs/a.html".
             result = Ink.B(result, obj.FilePath + obj.FileName);
 
@@ -254,7 +254,7 @@ namespace Tool.Handler
                     try
                     {
                         string pageHyperLinkToUrl = item.PageHyperLinkToUrl;
-                        // The lookup key is normalized only when UrlCodec normalization is on, so
+                        // The lookup key is normalized only when PatternStripper normalization is on, so
                         // it matches the form used for the keys in A8ObjectUrl.
                         if (UrlCodec.IsNormalizing)
                         {

@@ -187,7 +187,7 @@ namespace Tool.Handler
             ProgressMessenger.Msg(report, ClearMessages.Hf + "..");
             var scriptdb = DaUrl.GetList<CssFile>();
             ProgressMessenger.Msg(report, ClearMessages.Hf + "....");
-            // The GUIDs are taken before Gcl changes the model. Afterwards only entries whose GUID
+            // The GUIDs are taken before DownloadStyleSheets changes the model. Afterwards only entries whose GUID
             // was not present before are inserted.
             var linkGuid = linkdb.Select(p => p.LinkGuid).ToList();
             var scriptGuid = scriptdb.Select(p => p.LinkUrlGuid).ToList();
@@ -198,7 +198,7 @@ namespace Tool.Handler
                 RecordCollector.CollectRecords(items, dym, report, type);
             }, dym);
             // Only links that started as not downloaded are written back, which keeps any change
-            // Gcl made to their download state.
+            // DownloadStyleSheets made to their download state.
             DaUrl.Updates(linkdb1);
             var data1 = model.A1.Except(linkGuid, p => p.LinkGuid, p => p).ToList();
             DaUrl.InsertBulk(data1);

@@ -44,7 +44,7 @@ namespace Tool.Handler
         /// </summary>
         internal PageSearcher(SearchOptions pm, Action<ExecuteResult> rp)
         {
-            // Cache folder is per site (Options.A), so results for different sites never share
+            // Cache folder is per site (Options.Domain), so results for different sites never share
             // page files.
             AppContext.TempSaveDir = $"Cache/Qi_{pm.A}";
             Path = AppSettings.SaveRoot + AppContext.TempSaveDir + "/";

@@ -18,7 +18,7 @@ namespace Tool.Handler
         {
             ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Pa);
 
-            // Removes duplicate picture URLs, comparing them according to Scof.ScPic. A null URL
+            // Removes duplicate picture URLs, comparing them according to UrlComparers.ScPic. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
             var a = DaUrl.GetList<PictureElement>()
                 .ToDict(p => p.PictureUrl ?? "", p => p, true, Scof.ScPic).Select(p => new PictureRecord

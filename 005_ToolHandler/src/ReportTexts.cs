@@ -29,7 +29,7 @@ namespace Tool.Handler
         internal const string Em = "正在写入第 {0}/{1} 个文件（{2}-{3}）";
         internal const string Gf = "写入失败 ";
         internal const string Da = "正在压缩网页 {0}-{1}/{2} {3}{4}{5}";
-        // 页面参数缓存目录，接在 Labels.Dr 之后
+        // 页面参数缓存目录，接在 Labels.SettingDir 之后
         internal const string Os = "Page/";
     }
 }

@@ -29,7 +29,7 @@ namespace Tool.Handler
                     break;
                 }
 
-                // Duplicate script URLs collapse to one entry, and the Scof.ScJs setting decides
+                // Duplicate script URLs collapse to one entry, and the UrlComparers.ScJs setting decides
                 // whether that comparison ignores case. Each remaining URL gets a fresh
                 // ScriptUrlGuid.
                 var data = items.ToDict(p => p.ScriptUrl ?? "", p => p, true, Scof.ScJs).Select(p => new EmbedElement

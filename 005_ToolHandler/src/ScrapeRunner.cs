@@ -49,8 +49,8 @@ namespace Tool.Handler
         }
 
         /// <summary>
-        /// Modes E and F do nothing, including the progress report. Mode D runs Pte and never
-        /// returns links; every other mode runs Oth.
+        /// Modes E and F do nothing, including the progress report. Mode D runs PictureStep and never
+        /// returns links; every other mode runs OtherStep.
         /// </summary>
         private static List<PageLink3> RunSteps(RunStepHandlers handlers, Action<ReportMessage> report)
         {

@@ -89,7 +89,7 @@ namespace Tool.Handler
             }
         }
         /// <summary>
-        /// Only N1 and N2 are reset to the defaults of a new ConversionSettings; other fields are
+        /// Only N1 and N2 are reset to the defaults of a new SiteSettings; other fields are
         /// kept, and nothing is created if no record exists.
         /// </summary>
         internal static void ResetSettings()

@@ -389,7 +389,7 @@ namespace Tool.Handler
         internal static extern int ReleaseDC(IntPtr hWnd, IntPtr hDc);
 
         /// <summary>
-        /// lParam is passed by reference, so the native side reads and writes the caller's Pft
+        /// lParam is passed by reference, so the native side reads and writes the caller's ParagraphFormat
         /// structure directly.
         /// </summary>
         [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
