@@ -18,7 +18,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 输入注册码（issue 16）：授权服务器（测试在 127.0.0.1 上开的 HttpListener）不认可注册码时，
+    /// 输入注册码：授权服务器（测试在 127.0.0.1 上开的 HttpListener）不认可注册码时，
     /// 窗口显示注册失败，本机仍未授权。
     /// </summary>
     public class AccountJobTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 提取文件链接、提取文件 JSON 字段值（issue 13）：在测试写到临时目录的文件上运行。
+    /// 提取文件链接、提取文件 JSON 字段值：在测试写到临时目录的文件上运行。
     /// </summary>
     public class ExtractTests : IDisposable
     {

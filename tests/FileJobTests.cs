@@ -12,7 +12,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 批量文件下载 (issue 11): UrlImportPanel → DownloadPanel → DownloadReportWriter, on a local
+    /// 批量文件下载: UrlImportPanel → DownloadPanel → DownloadReportWriter, on a local
     /// listener serving two files and one missing address.
     /// </summary>
     public class FileJobTests

@@ -279,7 +279,7 @@ namespace Tool.Tests
     }
 
     /// <summary>
-    /// 整站图片下载 (issue 9): SiteImageDownloadForm → SiteImageDownloader → UrlResourceExporter.
+    /// 整站图片下载: SiteImageDownloadForm → SiteImageDownloader → UrlResourceExporter.
     /// </summary>
     public class ImageJobTests
     {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 导出百度收录网址（issue 12）：Bqi 查询 site:域名 的结果页（由测试在 127.0.0.1 上回答），
+    /// 导出百度收录网址：IndexedUrlExportPanel 查询 site:域名 的结果页（由测试在 127.0.0.1 上回答），
     /// 把结果链接解析成网站的真实地址并导出。
     /// </summary>
     public class IndexedUrlTests

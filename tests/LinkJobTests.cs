@@ -11,7 +11,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 生成整站网址 and 检查网站死链接 (issue 10), each run from its first step on a local site
+    /// 生成整站网址 and 检查网站死链接, each run from its first step on a local site
     /// whose home page links to a page that is missing.
     /// </summary>
     public class LinkJobTests

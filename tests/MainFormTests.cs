@@ -13,7 +13,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 主窗体（issue 6）：按程序启动时的方式创建主窗体，切换下载模式，第二个主窗体恢复该模式；
+    /// 主窗体：按程序启动时的方式创建主窗体，切换下载模式，第二个主窗体恢复该模式；
     /// 任务运行时不能切换；每个模式菜单打开它的页面。
     /// </summary>
     public class MainFormTests : IDisposable

@@ -18,7 +18,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 整站下载 (issue 7), 批量网页下载 and 批量整站下载 (issue 8) against a small site served by an
+    /// 整站下载, 批量网页下载 and 批量整站下载 against a small site served by an
     /// HttpListener on 127.0.0.1, on an unlicensed install in its trial (A19 false, trial end A17
     /// tomorrow). The job tests go through the main window's pages as the program joins them (first
     /// step → second step → its start button); the rule tests run the pipeline as those pages run it

@@ -12,7 +12,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 清理缓存（issue 15）：Crd 只删除勾选的文件夹。
+    /// 清理缓存：ClearCacheForm 只删除勾选的文件夹。
     /// </summary>
     public class SettingsJobTests
     {

@@ -17,8 +17,8 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 工具（issue 14）：下载链接生成器、生成资源验证代码；配置选项保存后下载读到（issue 15）；
-    /// 软件升级的检查（issue 16）。HTTP 由测试在 127.0.0.1 上开的 HttpListener 回答。
+    /// 工具：下载链接生成器、生成资源验证代码；配置选项保存后下载读到；
+    /// 软件升级的检查。HTTP 由测试在 127.0.0.1 上开的 HttpListener 回答。
     /// </summary>
     public class ToolsTests
     {

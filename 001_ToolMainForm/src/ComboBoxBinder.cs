@@ -7,7 +7,7 @@ using Tool.Common;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// 下拉框的选项（Cbe 是它的另一个名字）。绑定的选项以 Key 为值（SelectedValue：枚举的为整数，
+    /// 下拉框的选项。绑定的选项以 Key 为值（SelectedValue：枚举的为整数，
     /// 其余为整数的文字）、以 Value 为显示文字；其余是文字选项。
     /// </summary>
     internal static class ComboBoxBinder

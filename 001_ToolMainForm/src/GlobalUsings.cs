@@ -1,4 +1,4 @@
-// 001_ToolMainForm 中的类型另名：指向项目中已有的完整类型（h001a / h001b 共用，只做小的插入）。
+// 001_ToolMainForm 中的类型另名：指向项目中已有的完整类型。
 global using Dte = Tool.Models.DownloadMode;
 global using Deh = Tool.Models.AppGlobals;
 global using Mf = Tool.MainForm.MenuRegistry;
@@ -19,7 +19,6 @@ global using Sts = Tool.MainForm.CrawlSettingsPanel;
 global using Sig = Tool.MainForm.SiteImageDownloadForm;
 global using Sul = Tool.MainForm.UrlEntryPanel;
 global using Fbh = Tool.MainForm.UrlImportPanel;
-// 配置选项（Stg）的设置页与其数据（h001b）
 global using IUc = Tool.MainForm.IUserControl;
 global using Ssm = Tool.Models.SiteSettings;
 global using Rcm = Tool.MainForm.ConfigResult;
@@ -33,7 +32,6 @@ global using Dcs = Tool.MainForm.ResumeOptionsPanel;
 global using Lcx = Tool.Models.IndexPageMode;
 global using FlagValues = Tool.MainForm.Cbx;
 global using Thr = Tool.Common.JwtTokenHelper;
-// 正则/链接生成器（h001b）
 global using Cnv = Tool.Models.ContentItem;
 global using Lrt = DwrUi.Controls.LineTextBox;
 global using LineTextBox = DwrUi.Controls.LineTextBox;

@@ -45,7 +45,7 @@ namespace Tool.MainForm
         public Label StatusLabel { get; set; }
         public DownloadMode Descriptor { get; set; }
 
-        // Btn.SetBtnInputModel 读取的名称
+        // ControlBinder.SetBtnInputModel 读取的名称
         public UserControl Uc => this.Panel;
         public TextBoxBase Tbx => this.InputBox;
         public Label Lbl => this.StatusLabel;

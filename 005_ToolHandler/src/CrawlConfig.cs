@@ -4,7 +4,7 @@ using Tool.Models;
 namespace Tool.Handler
 {
     /// <summary>
-    /// 一次下载任务的参数（主窗体的另名：Cfm、CrawlRequest）。由 CrawlWorkflow.GetSetting 生成，
+    /// 一次下载任务的参数（主窗体的另名：CrawlRequest）。由 CrawlWorkflow.GetSetting 生成，
     /// SettingsApplier.ApplySettings 把它写入 AppSettings。
     /// </summary>
     internal class CrawlConfig
@@ -195,7 +195,7 @@ namespace Tool.Handler
     }
 
     /// <summary>
-    /// 下载页面上填写的值（主窗体的另名：Pv），由 GetSetting 转成 CrawlConfig。
+    /// 下载页面上填写的值，由 GetSetting 转成 CrawlConfig。
     /// </summary>
     internal class CrawlOptions
     {
