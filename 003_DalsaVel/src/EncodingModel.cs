@@ -96,7 +96,7 @@ namespace DalsaVel
                 if (IsSpeedLimit)
                 {
                    //当前这次下载可发送字节个数 / 每次可发送字节个数  Sleep毫秒
-                    System.Threading.Thread.Sleep(Convert.ToInt32(realLength / Bytes));
+                    System.Threading.Thread.Sleep(realLength / Bytes);
                 }
             }
          

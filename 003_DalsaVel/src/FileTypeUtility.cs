@@ -21,8 +21,7 @@ namespace DalsaVel
 
             try
             {
-                var url = Path.GetExtension(uri.LocalPath);
-                return url;
+                return Path.GetExtension(uri.LocalPath);
             }
             catch (Exception)
             {
@@ -44,8 +43,7 @@ namespace DalsaVel
 
             try
             {
-                var url = Path.GetExtension(path);
-                return url;
+                return Path.GetExtension(path);
             }
             catch (Exception)
             {
@@ -113,10 +111,10 @@ namespace DalsaVel
             // final URL.
             if (response.ResponseUri != null)
             {
-                var fileName = GetExtensionName(response.ResponseUri);
-                if (!string.IsNullOrWhiteSpace(fileName))
+                var extension = GetExtensionName(response.ResponseUri);
+                if (!string.IsNullOrWhiteSpace(extension))
                 {
-                    return fileName;
+                    return extension;
                 }
             }
 
@@ -165,10 +163,10 @@ namespace DalsaVel
                         if (!string.IsNullOrWhiteSpace(filename))
                         {
                           
-                            var fileType = GetExtensionName( filename.Trim(new char[] { ' ','\'','"'}) );
-                            if (!string.IsNullOrWhiteSpace(fileType))
+                            var extension = GetExtensionName( filename.Trim(new char[] { ' ','\'','"'}) );
+                            if (!string.IsNullOrWhiteSpace(extension))
                             {
-                                s = fileType;
+                                s = extension;
                                 return true;
                             }
                         }

@@ -434,10 +434,9 @@ namespace DalsaVel
             var  data = new List<char>();
       
          
-                string v = str;
                 // A character outside the basic plane is two chars; they are encoded together.
                 var high = "";
-                foreach (var c in v)
+                foreach (var c in str)
                 {
                     if (char.IsHighSurrogate(c))
                     {
@@ -510,9 +509,7 @@ namespace DalsaVel
             {
                 try
                 {
-                    var key = item.Key;
-                    var value = item.Value;
-                    cookieContainer.Add(new System.Net.Cookie(key, value, "/", domain));
+                    cookieContainer.Add(new System.Net.Cookie(item.Key, item.Value, "/", domain));
 
                 }
                 catch (Exception)

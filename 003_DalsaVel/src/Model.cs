@@ -9,18 +9,7 @@ namespace DalsaVel
 		Icon = 5,
 		Font = 6,
 		Json = 7,
-		Other = 100,
-
-		// Other names the callers use for the same types: a page, a stylesheet, a script, a
-		// picture, a font, an icon and a JSON file.
-		Text = Html,
-		Txt = Html,
-		Png = Css,
-		Gif = Js,
-		Binary = Image,
-		Jpeg = Font,
-		Ico = Icon,
-		Bmp = Json
+		Other = 100
 	}
 
     /// <summary>

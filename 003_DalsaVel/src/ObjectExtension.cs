@@ -92,7 +92,7 @@ namespace DalsaVel
         }
 
         /// <summary>
-        /// The two-argument form the 005 callers use: duplicate keys keep the first value.
+        /// The two-argument form: duplicate keys keep the first value.
         /// </summary>
         internal static Dictionary<TKey, TValue> ToDict<T, TKey, TValue>(this IEnumerable<T> list, Func<T, TKey> key, Func<T, TValue> value)
         {

@@ -680,7 +680,7 @@ namespace Tool.Handler
             {
                 var type = response.GetFileType();
 
-                if (type == FileTypeEnum.Text)
+                if (type == FileTypeEnum.Html)
                 {
                     item.ContentType = AppConstants.HtmlContentType;
                     item.FileCustomType = 1;
@@ -688,7 +688,7 @@ namespace Tool.Handler
 
                     GetPageHyperLink(ref item, response.Content);
                 }
-                else if (type == FileTypeEnum.Binary)
+                else if (type == FileTypeEnum.Image)
                 {
                     item.ContentType = ExtensionTypes.DocumentContentType;
                     item.FileCustomType = 2;

@@ -230,26 +230,26 @@ namespace Tool.Common
                 var tp = result.GetFileType();
                 switch (tp)
                 {
-                    case FileTypeEnum.Txt:
+                    case FileTypeEnum.Html:
                         item.FileExtensionName = EncodedStrings.UkText;
                         item.FileCustomType = 1;
                         break;
-                    case FileTypeEnum.Bmp:
+                    case FileTypeEnum.Json:
                     case FileTypeEnum.Image:
                         item.FileCustomType = 2;
                         break;
-                    case FileTypeEnum.Gif:
+                    case FileTypeEnum.Js:
                         item.FileExtensionName = UxValues.NoticeQuery;
                         item.FileCustomType = 6;
                         break;
-                    case FileTypeEnum.Png:
+                    case FileTypeEnum.Css:
                         item.FileExtensionName = UxValues.UtilityKey;
                         item.FileCustomType = 7;
                         break;
-                    case FileTypeEnum.Jpeg:
+                    case FileTypeEnum.Font:
                         item.FileCustomType = 8;
                         break;
-                    case FileTypeEnum.Ico:
+                    case FileTypeEnum.Icon:
                         item.FileExtensionName = TextDictionary.ConstantText79;
                         item.FileCustomType = 9;
                         break;
