@@ -3,7 +3,6 @@ global using ProgressDetail = Tool.Models.ProgressReport;
 global using ProgressInfo = Tool.Models.ResponseMessage;
 global using ReportMessage = Tool.Models.ResponseMessage;
 global using ProgressMessage = Tool.Models.ResponseMessage;
-global using SettingGroupE = Tool.Common.LogMessages;
 // The maker's helper libraries (stubs/) are in scope in every file, as the files that call
 // FileHelper or the DwrUtility extensions without importing them expect.
 global using DwrUtility;

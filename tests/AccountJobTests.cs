@@ -66,7 +66,7 @@ namespace Tool.Tests
             var lazy = typeof(ApiEndpoints).GetField("LazyBase", BindingFlags.NonPublic | BindingFlags.Static);
             var old = lazy.GetValue(null);
             lazy.SetValue(null, new Lazy<string>(() => url));
-            var licence = new[] { E.D5 + FileNames.A1(), E.D5 + FileNames.A2() };
+            var licence = new[] { AppSettings.DataFolder + FileNames.A1(), AppSettings.DataFolder + FileNames.A2() };
             try
             {
                 Assert.False(AppGlobals.A19);
@@ -94,7 +94,7 @@ namespace Tool.Tests
                     var sent = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)JObject.Parse(single.Value)["S"])));
                     Assert.Equal(FilePaths.Dei, (string)sent["A"]);
                     Assert.Equal(code, (string)sent["B"]);
-                    Assert.Equal(E.E2, (string)sent["C"]);
+                    Assert.Equal(AppSettings.E2, (string)sent["C"]);
                 }
                 Assert.False(AppGlobals.A19);
                 Assert.All(licence, f => Assert.False(File.Exists(f)));

@@ -283,11 +283,11 @@ namespace Tool.Tests
             var html = "<title>apple</title><p>apple pie</p><script>apple()</script>";
             var m = new SiteSettings { R7 = true, R8 = "apple\r\n", R9 = "http://127.0.0.1/fruit" };
 
-            Licensed(() => KeywordReplacer2.Load(m));
-            Assert.Equal("<title>apple</title><p><a href=\"http://127.0.0.1/fruit\">apple</a> pie</p><script>apple()</script>", KeywordReplacer2.ReplaceKeywords(html));
+            Licensed(() => KeywordLinker.Load(m));
+            Assert.Equal("<title>apple</title><p><a href=\"http://127.0.0.1/fruit\">apple</a> pie</p><script>apple()</script>", KeywordLinker.ReplaceKeywords(html));
 
-            KeywordReplacer2.Load(m);
-            Assert.Equal(html, KeywordReplacer2.ReplaceKeywords(html));
+            KeywordLinker.Load(m);
+            Assert.Equal(html, KeywordLinker.ReplaceKeywords(html));
         }
 
         [Fact]

@@ -24,16 +24,16 @@ namespace Tool.Tests
 
         public DataAccessTests()
         {
-            _d5 = E.D5;
+            _d5 = AppSettings.DataFolder;
             _temp = SharedState.TempSaveDir;
             _root = Path.Combine(Path.GetTempPath(), "da_" + Guid.NewGuid().ToString("N"));
-            E.D5 = _root + Path.DirectorySeparatorChar;
+            AppSettings.DataFolder = _root + Path.DirectorySeparatorChar;
             SharedState.TempSaveDir = "Cache/test";
         }
 
         public void Dispose()
         {
-            E.D5 = _d5;
+            AppSettings.DataFolder = _d5;
             SharedState.TempSaveDir = _temp;
             try
             {

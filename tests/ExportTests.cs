@@ -34,7 +34,7 @@ namespace Tool.Tests
 
         public ExportTests()
         {
-            _d5 = E.D5;
+            _d5 = AppSettings.DataFolder;
             _baseFolder = AppGlobals.BaseFolder;
             _rootPath = AppGlobals.RootPath;
             _saveDir = SharedState.SaveDir;
@@ -44,8 +44,8 @@ namespace Tool.Tests
 
             _root = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_root);
-            E.D5 = _root + Path.DirectorySeparatorChar;
-            AppGlobals.BaseFolder = E.D5;
+            AppSettings.DataFolder = _root + Path.DirectorySeparatorChar;
+            AppGlobals.BaseFolder = AppSettings.DataFolder;
             AppGlobals.RootPath = Path.Combine(_root, "out");
             SharedState.SaveDir = "site";
             SharedState.TempSaveDir = "task";
@@ -65,7 +65,7 @@ namespace Tool.Tests
 
         public void Dispose()
         {
-            E.D5 = _d5;
+            AppSettings.DataFolder = _d5;
             AppGlobals.BaseFolder = _baseFolder;
             AppGlobals.RootPath = _rootPath;
             SharedState.SaveDir = _saveDir;

@@ -17,18 +17,18 @@ namespace Tool.Tests
     /// </summary>
     public class ExtractTests : IDisposable
     {
-        private readonly string d5 = E.D5;
+        private readonly string d5 = AppSettings.DataFolder;
         private readonly string dir = Path.Combine(Path.GetTempPath(), "ExtractTests_" + Guid.NewGuid().ToString("N"));
 
         public ExtractTests()
         {
             Directory.CreateDirectory(Path.Combine(dir, "files", "sub"));
-            E.D5 = Path.Combine(dir, "data") + Path.DirectorySeparatorChar;
+            AppSettings.DataFolder = Path.Combine(dir, "data") + Path.DirectorySeparatorChar;
         }
 
         public void Dispose()
         {
-            E.D5 = d5;
+            AppSettings.DataFolder = d5;
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
 
@@ -69,10 +69,10 @@ namespace Tool.Tests
                 }
 
                 // css、js 与无扩展名的文件（.txt 不在其中）都读了
-                Assert.Contains(string.Format(Nz.Mr, 3), messages);
+                Assert.Contains(string.Format(ToolTexts.FilesFoundText, 3), messages);
                 // 取词（Hlh.A）要授权：未授权时不收集链接，结果目录里没有编号文件
-                var result = E.D5 + Nz.Js + Zz.Mf;
-                Assert.Equal(string.Format(Nz.Xv, 0, result), m.TbxMsg.Text);
+                var result = AppSettings.DataFolder + ToolTexts.WebsiteFolder + MiscTexts.SearchLinksFolder;
+                Assert.Equal(string.Format(ToolTexts.LinksFoundText, 0, result), m.TbxMsg.Text);
                 Assert.Empty(Directory.GetFiles(result));
             }
 
@@ -94,9 +94,9 @@ namespace Tool.Tests
 
             var result = Jve.Extract(new Jve.Jvp { Dir = files, Fields = new List<string> { "url" }, Sub = true }, messages.Add);
 
-            Assert.Equal(E.D5 + Nz.Js + "JsonValues", result);
+            Assert.Equal(AppSettings.DataFolder + ToolTexts.WebsiteFolder + "JsonValues", result);
             Assert.Equal(new[] { "http://127.0.0.1/a.pdf", "http://127.0.0.1/b.pdf", "http://127.0.0.1/m", "http://127.0.0.1/c.zip" },
-                File.ReadAllLines(string.Format(Nz.Fr, result, 1)));
+                File.ReadAllLines(string.Format(ToolTexts.ResultFileFormat, result, 1)));
             Assert.Equal(string.Format("共 3 个 JSON 文件，提取到 4 个值，已保存到：{0}", result), messages.Last());
         }
     }

@@ -57,7 +57,7 @@ namespace Tool.Tests
 
                 // The run's one result, read back (and removed) from the results store: a success,
                 // whose save folder the panel names.
-                var parts = RuValues.WidthPercent.Split('|');
+                var parts = DownloadTexts.DoneAndLocationTexts.Split('|');
                 Assert.Equal(parts[0] + Environment.NewLine + parts[1] + FilePaths.GetSaveDirPath(), msg);
                 Assert.Empty(new Tool.DataAccess.ResDa<Tool.Models.Res>().GetListAndDelete());
 

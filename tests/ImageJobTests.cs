@@ -76,7 +76,7 @@ namespace Tool.Tests
 
         internal JobSite()
         {
-            _d5 = E.D5;
+            _d5 = AppSettings.DataFolder;
             _baseFolder = AppGlobals.BaseFolder;
             _rootPath = AppGlobals.RootPath;
             _a17 = AppGlobals.A17;
@@ -94,7 +94,7 @@ namespace Tool.Tests
             _context = SynchronizationContext.Current;
 
             Root = Path.Combine(Path.GetTempPath(), "job_" + Guid.NewGuid().ToString("N"));
-            E.D5 = Data;
+            AppSettings.DataFolder = Data;
             // Each run's log on its own, for the trial cuts it records.
             try
             {
@@ -103,13 +103,13 @@ namespace Tool.Tests
             catch (Exception)
             {
             }
-            AppGlobals.BaseFolder = E.D5;
+            AppGlobals.BaseFolder = AppSettings.DataFolder;
             AppGlobals.A19 = false;
             // Online (the offline state cuts the start addresses and the export short).
             AppGlobals.A15 = false;
             AppGlobals.A17 = DateTime.Now.AddDays(1);
             SharedState.Config = new SiteSettings();
-            E.IsStopped = false;
+            AppSettings.IsStopped = false;
             // The panels' background workers report back to the window's thread, as in the program.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 
@@ -134,7 +134,7 @@ namespace Tool.Tests
             catch (Exception)
             {
             }
-            E.D5 = _d5;
+            AppSettings.DataFolder = _d5;
             AppGlobals.BaseFolder = _baseFolder;
             AppGlobals.RootPath = _rootPath;
             AppGlobals.A17 = _a17;
@@ -149,7 +149,7 @@ namespace Tool.Tests
             AppGlobals.Heights = _heights;
             AppGlobals.Offsets = _offsets;
             AppGlobals.IsDebug = _isDebug;
-            E.IsStopped = false;
+            AppSettings.IsStopped = false;
             SynchronizationContext.SetSynchronizationContext(_context);
             try
             {
@@ -314,14 +314,14 @@ namespace Tool.Tests
                     Assert.IsType<SiteImageDownloader>(panel);
                     // The trial locks the filters at their widest range.
                     Assert.True(JobSite.Find<TextBox>(panel, "tbxWt").ReadOnly);
-                    Assert.Equal(Wa.Aw, JobSite.Find<TextBox>(panel, "tbxWt").Text);
+                    Assert.Equal(FormTexts.Aw, JobSite.Find<TextBox>(panel, "tbxWt").Text);
                     msg = site.Run(panel, dir);
                 }
 
                 Assert.StartsWith(ButtonTexts.Wp.Split('|')[0], msg);
                 var saved = JobSite.Files(dir);
                 var requests = site.Requests.ToList();
-                var logs = Directory.Exists(E.D5 + "Logs") ? string.Join("\n", Directory.GetFiles(E.D5 + "Logs").Select(File.ReadAllText)) : "";
+                var logs = Directory.Exists(AppSettings.DataFolder + "Logs") ? string.Join("\n", Directory.GetFiles(AppSettings.DataFolder + "Logs").Select(File.ReadAllText)) : "";
                 var skipped = logs.Contains(Tw.Jf.Substring(0, Tw.Jf.IndexOf('{')));
 
                 // An unlicensed install does not analyse a page's resources, so the pictures shown

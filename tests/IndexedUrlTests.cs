@@ -66,7 +66,7 @@ namespace Tool.Tests
                 }
             }) { IsBackground = true }.Start();
 
-            var d5 = E.D5;
+            var d5 = AppSettings.DataFolder;
             var a19 = AppGlobals.A19;
             var temp = SharedState.TempSaveDir;
             var field = typeof(ApiEndpoints).GetField("LazyBase", BindingFlags.Static | BindingFlags.NonPublic);
@@ -77,7 +77,7 @@ namespace Tool.Tests
             SetConfigValue("ServerUrl", server);
             field.SetValue(null, new Lazy<string>(() => server));
             var dir = Path.Combine(Path.GetTempPath(), "IndexedUrlTests_" + Guid.NewGuid().ToString("N"));
-            E.D5 = dir + Path.DirectorySeparatorChar;
+            AppSettings.DataFolder = dir + Path.DirectorySeparatorChar;
             try
             {
                 using (var f = new Form())
@@ -88,7 +88,7 @@ namespace Tool.Tests
                     bqi.txtDomain.Text = "127.0.0.1";
                     bqi.tbxPi.Text = "2";
                     bqi.tbnSearch.PerformClick();
-                    var file = E.D5 + "Website/收录_127.0.0.1.txt";
+                    var file = AppSettings.DataFolder + "Website/收录_127.0.0.1.txt";
                     var sw = Stopwatch.StartNew();
                     while ((!bqi.tbnSearch.Enabled || !File.Exists(file)) && sw.Elapsed < TimeSpan.FromSeconds(60))
                     {
@@ -99,11 +99,11 @@ namespace Tool.Tests
                     Assert.Equal(new[] { "site:127.0.0.1", "site:127.0.0.1" }, searches);
                     Assert.Equal(new[] { "a.html", "b.html", "c.html" }.Select(p => server + "site/" + p), File.ReadAllLines(file));
                     // 有结果的页面缓存在 Cache/Qi_域名/页号.html
-                    Assert.True(File.Exists(E.D5 + "Cache/Qi_127.0.0.1/1.html") && File.Exists(E.D5 + "Cache/Qi_127.0.0.1/2.html"));
+                    Assert.True(File.Exists(AppSettings.DataFolder + "Cache/Qi_127.0.0.1/1.html") && File.Exists(AppSettings.DataFolder + "Cache/Qi_127.0.0.1/2.html"));
 
                     // 再查 3 页（已授权才加载第 2 页以后的页），第 1 页不在缓存：第 2 页取缓存，
                     // 第 3 页按它自己的地址加载，而不是第 2 页的地址
-                    File.Delete(E.D5 + "Cache/Qi_127.0.0.1/1.html");
+                    File.Delete(AppSettings.DataFolder + "Cache/Qi_127.0.0.1/1.html");
                     AppGlobals.A19 = true;
                     bqi.tbxPi.Text = "3";
                     bqi.tbnSearch.PerformClick();
@@ -114,7 +114,7 @@ namespace Tool.Tests
                         Thread.Sleep(10);
                     }
 
-                    Assert.Contains("d.html", File.ReadAllText(E.D5 + "Cache/Qi_127.0.0.1/3.html"));
+                    Assert.Contains("d.html", File.ReadAllText(AppSettings.DataFolder + "Cache/Qi_127.0.0.1/3.html"));
                     Assert.Equal(new[] { "a.html", "b.html", "c.html", "d.html" }.Select(p => server + "site/" + p), File.ReadAllLines(file));
                 }
             }
@@ -123,7 +123,7 @@ namespace Tool.Tests
                 listener.Close();
                 field.SetValue(null, lazy);
                 SetConfigValue("ServerUrl", old == "" ? null : old);
-                E.D5 = d5;
+                AppSettings.DataFolder = d5;
                 AppGlobals.A19 = a19;
                 SharedState.TempSaveDir = temp;
                 try { Directory.Delete(dir, true); } catch (IOException) { }

@@ -26,7 +26,7 @@ namespace Tool.Tests
 
         private static bool Skipped()
         {
-            var logs = Directory.Exists(E.D5 + "Logs") ? string.Join("\n", Directory.GetFiles(E.D5 + "Logs").Select(File.ReadAllText)) : "";
+            var logs = Directory.Exists(AppSettings.DataFolder + "Logs") ? string.Join("\n", Directory.GetFiles(AppSettings.DataFolder + "Logs").Select(File.ReadAllText)) : "";
             return logs.Contains(Tw.Jf.Substring(0, Tw.Jf.IndexOf('{')));
         }
 

@@ -22,7 +22,7 @@ namespace Tool.Tests
         private static readonly string Dir = Path.Combine(Path.GetTempPath(), "MainFormTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         // 启动（Program.Start 与它在后台开始的任务）和主窗体改动的全局状态：测试前记下，测试后放回
-        private static readonly Type[] Globals = { typeof(AppGlobals), typeof(E), typeof(SharedState), typeof(IdSlotAllocator), typeof(Rct), typeof(ClientSettings) };
+        private static readonly Type[] Globals = { typeof(AppGlobals), typeof(AppSettings), typeof(SharedState), typeof(IdSlotAllocator), typeof(Rct), typeof(ClientSettings) };
         private readonly List<KeyValuePair<FieldInfo, object>> _saved;
 
         public MainFormTests()
@@ -31,7 +31,7 @@ namespace Tool.Tests
                 .Where(f => !f.IsLiteral && !f.IsInitOnly)
                 .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
             Directory.CreateDirectory(Dir);
-            E.D5 = Dir;
+            AppSettings.DataFolder = Dir;
             AppGlobals.BaseFolder = Dir;
         }
 

@@ -42,26 +42,26 @@ namespace Tool.Tests
 <embed src=""movie.swf"">
 </body></html>";
 
-        private readonly List<D4> b3 = E.B3, b4 = E.B4, b5 = E.B5, c1 = E.C1;
-        private readonly List<string> g4 = E.G4, hosts = SharedState.Hosts;
-        private readonly HashSet<string> g7 = E.G7;
+        private readonly List<D4> b3 = AppSettings.LinkSelectors, b4 = AppSettings.ImageSelectors, b5 = AppSettings.SrcsetSelectors, c1 = AppSettings.ScriptSelectors;
+        private readonly List<string> g4 = AppSettings.UnparsedPrefixes, hosts = SharedState.Hosts;
+        private readonly HashSet<string> g7 = AppSettings.PreloadRels;
 
         public ParseTests()
         {
             Reset();
-            E.B3 = new List<D4> { new D4("a[href]", "href"), new D4("iframe[src]", "src") };
-            E.B4 = new List<D4> { new D4("img[src]", "src") };
-            E.B5 = new List<D4> { new D4("img[srcset]", "srcset") };
-            E.C1 = new List<D4> { new D4("script[src]", "src") };
-            E.G4 = new List<string> { "javascript:", "mailto:", "#" };
-            E.G7 = new HashSet<string> { "preload" };
+            AppSettings.LinkSelectors = new List<D4> { new D4("a[href]", "href"), new D4("iframe[src]", "src") };
+            AppSettings.ImageSelectors = new List<D4> { new D4("img[src]", "src") };
+            AppSettings.SrcsetSelectors = new List<D4> { new D4("img[srcset]", "srcset") };
+            AppSettings.ScriptSelectors = new List<D4> { new D4("script[src]", "src") };
+            AppSettings.UnparsedPrefixes = new List<string> { "javascript:", "mailto:", "#" };
+            AppSettings.PreloadRels = new HashSet<string> { "preload" };
             SharedState.Hosts = new List<string> { "127.0.0.1" };
         }
 
         public void Dispose()
         {
             Reset();
-            E.B3 = b3; E.B4 = b4; E.B5 = b5; E.C1 = c1; E.G4 = g4; E.G7 = g7;
+            AppSettings.LinkSelectors = b3; AppSettings.ImageSelectors = b4; AppSettings.SrcsetSelectors = b5; AppSettings.ScriptSelectors = c1; AppSettings.UnparsedPrefixes = g4; AppSettings.PreloadRels = g7;
             SharedState.Hosts = hosts;
         }
 
@@ -118,8 +118,8 @@ namespace Tool.Tests
         public void ExclusionAndInclusionWordsFilterHyperlinks()
         {
             Licensed();
-            E.E5 = new List<string> { "NEXT" };
-            E.A2 = new List<string> { "/a/" };
+            AppSettings.ExcludeWords = new List<string> { "NEXT" };
+            AppSettings.A2 = new List<string> { "/a/" };
             try
             {
                 var links = Fph.GetHyperLinkUrl(false, Context(), true, true, false);
@@ -128,8 +128,8 @@ namespace Tool.Tests
             }
             finally
             {
-                E.E5 = new List<string>();
-                E.A2 = new List<string>();
+                AppSettings.ExcludeWords = new List<string>();
+                AppSettings.A2 = new List<string>();
             }
         }
 
@@ -204,7 +204,7 @@ namespace Tool.Tests
             Assert.Equal(new[] { "s-1.jpg", "s-2.jpg" }, model.A4.Where(p => p.PicutureType == 2).Select(p => p.PictureHref).ToArray());
 
             // Pictures whose address holds an excluded word are dropped.
-            E.A3 = new List<string> { "LOGO" };
+            AppSettings.ImageExcludeWords = new List<string> { "LOGO" };
             try
             {
                 model = new DataModel();
@@ -213,7 +213,7 @@ namespace Tool.Tests
             }
             finally
             {
-                E.A3 = new List<string>();
+                AppSettings.ImageExcludeWords = new List<string>();
             }
         }
 

@@ -52,7 +52,7 @@ namespace Tool.Tests
 
         public PipelineTests()
         {
-            _d5 = E.D5;
+            _d5 = AppSettings.DataFolder;
             _baseFolder = AppGlobals.BaseFolder;
             _rootPath = AppGlobals.RootPath;
             _a17 = AppGlobals.A17;
@@ -68,13 +68,13 @@ namespace Tool.Tests
             _root = Path.Combine(Path.GetTempPath(), "pl_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_root);
             // The program's data folder (temp files and LiteDB stores) and the save folder.
-            E.D5 = Path.Combine(_root, "data") + Path.DirectorySeparatorChar;
-            AppGlobals.BaseFolder = E.D5;
+            AppSettings.DataFolder = Path.Combine(_root, "data") + Path.DirectorySeparatorChar;
+            AppGlobals.BaseFolder = AppSettings.DataFolder;
             AppGlobals.A19 = false;
             // A new install is in its trial period: the trial ends after the run.
             AppGlobals.A17 = DateTime.Now.AddDays(1);
             SharedState.Config = new SiteSettings();
-            E.IsStopped = false;
+            AppSettings.IsStopped = false;
             // The start-up tasks the first steps wait for are done.
             AppGlobals.A12 = new Task[0];
 
@@ -96,7 +96,7 @@ namespace Tool.Tests
             catch (Exception)
             {
             }
-            E.D5 = _d5;
+            AppSettings.DataFolder = _d5;
             AppGlobals.BaseFolder = _baseFolder;
             AppGlobals.RootPath = _rootPath;
             AppGlobals.A17 = _a17;
@@ -107,7 +107,7 @@ namespace Tool.Tests
             AppGlobals.A13 = _a13;
             AppGlobals.A14 = _a14;
             AppGlobals.A12 = _a12;
-            E.IsStopped = false;
+            AppSettings.IsStopped = false;
             SynchronizationContext.SetSynchronizationContext(_context);
             try
             {
@@ -207,12 +207,12 @@ namespace Tool.Tests
         private RunResult Run(CrawlOptions options)
         {
             var run = Guid.NewGuid().ToString("N").Substring(0, 8);
-            E.D5 = Path.Combine(_root, "data_" + run) + Path.DirectorySeparatorChar;
-            AppGlobals.BaseFolder = E.D5;
+            AppSettings.DataFolder = Path.Combine(_root, "data_" + run) + Path.DirectorySeparatorChar;
+            AppGlobals.BaseFolder = AppSettings.DataFolder;
             options.DirPath = Path.Combine(_root, "site_" + run);
             if (string.IsNullOrWhiteSpace(options.Encoding))
             {
-                options.Encoding = Go.Xy;
+                options.Encoding = HtmlNames.DefaultEncoding;
             }
             lock (_requests)
             {
@@ -233,7 +233,7 @@ namespace Tool.Tests
         /// </summary>
         private RunResult Result()
         {
-            var logs = Directory.Exists(E.D5 + "Logs") ? string.Join("\n", Directory.GetFiles(E.D5 + "Logs").Select(p => System.IO.File.ReadAllText(p))) : "";
+            var logs = Directory.Exists(AppSettings.DataFolder + "Logs") ? string.Join("\n", Directory.GetFiles(AppSettings.DataFolder + "Logs").Select(p => System.IO.File.ReadAllText(p))) : "";
             lock (_requests)
             {
                 return new RunResult
@@ -447,7 +447,7 @@ namespace Tool.Tests
         public void BatchSiteDownloadRunsEachSite()
         {
             SmallSite();
-            E.IsStopped = true;
+            AppSettings.IsStopped = true;
             Sbt sbt = null;
             var msg = RunPages(() => sbt = new Sbt(), () => sbt.tbUrls.rtb.Text = _base + "\n" + _base + "c.html", Path.Combine(_root, "save"));
             var r = Result();
@@ -463,7 +463,7 @@ namespace Tool.Tests
             var report = System.IO.File.ReadAllText(PathHelper.FullPath, Encoding.UTF8);
             Assert.Contains("href=\"" + _base + "\"", report);
             Assert.Contains("href=\"" + _base + "c.html\"", report);
-            Assert.Equal(RuValues.WidthPercent.Split('|')[0] + Environment.NewLine + RuValues.WidthPercent.Split('|')[1] + PathHelper.BasePath, msg);
+            Assert.Equal(DownloadTexts.DoneAndLocationTexts.Split('|')[0] + Environment.NewLine + DownloadTexts.DoneAndLocationTexts.Split('|')[1] + PathHelper.BasePath, msg);
         }
 
         [Fact]
@@ -539,7 +539,7 @@ namespace Tool.Tests
 
             // Only a licensed install keeps the include list (SettingsApplier); in the trial every
             // link of the site is followed.
-            Assert.Empty(E.A2);
+            Assert.Empty(AppSettings.A2);
             if (!r.Skipped)
             {
                 Assert.Contains("/a.html", r.Requests);
@@ -555,8 +555,8 @@ namespace Tool.Tests
         [Fact]
         public void FileWithoutAnAddressDoesNotStopTheQueue()
         {
-            var mode = E.CurrentMode;
-            E.CurrentMode = CrawlMode.A;
+            var mode = AppSettings.CurrentMode;
+            AppSettings.CurrentMode = CrawlMode.A;
             SharedState.TempSaveDir = "Cache/sync";
             try
             {
@@ -571,7 +571,7 @@ namespace Tool.Tests
             }
             finally
             {
-                E.CurrentMode = mode;
+                AppSettings.CurrentMode = mode;
             }
         }
 

@@ -19,15 +19,15 @@ namespace Tool.Tests
         [Fact]
         public void CleanDeletesTheTickedFoldersAndLeavesTheRest()
         {
-            var d5 = E.D5;
-            E.D5 = Path.Combine(Path.GetTempPath(), "SettingsJobTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            var d5 = AppSettings.DataFolder;
+            AppSettings.DataFolder = Path.Combine(Path.GetTempPath(), "SettingsJobTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             try
             {
                 var files = new[] { "Logs/1.log", "Cache/a/1.txt", "Cache/b/2.txt", "Setting/Setting.db", "Website/site_a/index.html", "Website/site_b/index.html", "Other/keep.txt" };
                 foreach (var f in files)
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(E.D5 + f));
-                    File.WriteAllText(E.D5 + f, f);
+                    Directory.CreateDirectory(Path.GetDirectoryName(AppSettings.DataFolder + f));
+                    File.WriteAllText(AppSettings.DataFolder + f, f);
                 }
 
                 using (var crd = new Crd())
@@ -48,19 +48,19 @@ namespace Tool.Tests
                         Thread.Sleep(20);
                     }
                     Assert.True(btn.Enabled);
-                    Assert.Equal(Wa.Ak, crd.Controls.Find("lbMsg", true).Single().Text);
+                    Assert.Equal(FormTexts.AllCleanedText, crd.Controls.Find("lbMsg", true).Single().Text);
                 }
 
-                Assert.False(Directory.Exists(E.D5 + "Cache"));
-                Assert.False(Directory.Exists(E.D5 + "Website"));
-                Assert.True(File.Exists(E.D5 + "Logs/1.log"));
-                Assert.True(File.Exists(E.D5 + "Setting/Setting.db"));
-                Assert.True(File.Exists(E.D5 + "Other/keep.txt"));
+                Assert.False(Directory.Exists(AppSettings.DataFolder + "Cache"));
+                Assert.False(Directory.Exists(AppSettings.DataFolder + "Website"));
+                Assert.True(File.Exists(AppSettings.DataFolder + "Logs/1.log"));
+                Assert.True(File.Exists(AppSettings.DataFolder + "Setting/Setting.db"));
+                Assert.True(File.Exists(AppSettings.DataFolder + "Other/keep.txt"));
             }
             finally
             {
-                Directory.Delete(E.D5, true);
-                E.D5 = d5;
+                Directory.Delete(AppSettings.DataFolder, true);
+                AppSettings.DataFolder = d5;
             }
         }
 

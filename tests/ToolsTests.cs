@@ -73,7 +73,7 @@ namespace Tool.Tests
                 Assert.Equal(2, grx.Gvms.Count);
                 Assert.Equal("([0-9]{1,1})((?:a|b))", grx.tbxRegex.Text);
                 // 每行的“编辑”“删除”链接有文字（Mono 不把列的 UseColumnTextForLinkValue 带给新行）
-                Assert.All(grx.dgvData.Rows.Cast<System.Windows.Forms.DataGridViewRow>(), r => Assert.Equal(new object[] { "编辑", "删除" }, new[] { r.Cells[Nz.Ct].FormattedValue, r.Cells[Nz.Pt].FormattedValue }));
+                Assert.All(grx.dgvData.Rows.Cast<System.Windows.Forms.DataGridViewRow>(), r => Assert.Equal(new object[] { "编辑", "删除" }, new[] { r.Cells[ToolTexts.EditColumnName].FormattedValue, r.Cells[ToolTexts.DeleteColumnName].FormattedValue }));
 
                 gul.tbxUrl.Text = "http://127.0.0.1/p(*)_(*).html";
                 var list = Gul.Generate(gul.tbxUrl.Text, Gue.GetList(grx), out var msg);
@@ -102,7 +102,7 @@ namespace Tool.Tests
                 // 没有选中的行时点第一行的“删除”
                 grx.dgvData.ClearSelection();
                 typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(grx.dgvData, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(grx.dgvData.Columns[Nz.Pt].Index, 0) });
+                    .Invoke(grx.dgvData, new object[] { new System.Windows.Forms.DataGridViewCellEventArgs(grx.dgvData.Columns[ToolTexts.DeleteColumnName].Index, 0) });
                 Assert.Equal("(b)", grx.tbxRegex.Text);
                 Assert.Equal(1, grx.dgvData.Rows.Count);
             }
@@ -134,7 +134,7 @@ namespace Tool.Tests
         public void SettingSavedThroughItsPageIsWhatTheDownloadReads()
         {
             // Stg 的数据层在第一次用到 Stg 时定下文件（E.D5 + Du.Tp），所以不改 E.D5：先留下原来的设置文件，最后放回
-            var db = E.D5 + Du.Tp;
+            var db = AppSettings.DataFolder + DbFilesAndMinifyRules.SettingDbFile;
             var saved = File.Exists(db) ? File.ReadAllBytes(db) : null;
             var config = SharedState.IndentConfig;
             try

@@ -127,7 +127,7 @@ namespace Tool.MainForm
             }
             else
             {
-                CancelState.E1 = true;
+                AppSettings.E1 = true;
                 btnDl.Enabled = false;
             }
         }
@@ -152,7 +152,7 @@ namespace Tool.MainForm
                         Logger.Log(LogMessages.Wb, ex);
                         DaRes.Add(new Res { SiteUrls = urls, Dir = null, IsSuccess = false, Reason = AppLinks.Bd, CreateDate = DateTime.Now });
                     }
-                    if (CancelState.E1) break;
+                    if (AppSettings.E1) break;
                 }
                 CrawlWorker.Pl(arg);
             }, e, Dt);

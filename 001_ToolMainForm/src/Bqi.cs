@@ -94,7 +94,7 @@ namespace Tool.MainForm
         {
             var urls = Last?.Message?.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(p => p.IsHttpUrl()).ToList();
             if (urls == null || urls.Count == 0) return;
-            var file = $"{E.D5}Website/收录_{domain}.txt".CreateDirByFilePath();
+            var file = $"{AppSettings.DataFolder}Website/收录_{domain}.txt".CreateDirByFilePath();
             File.WriteAllText(file, string.Join(Environment.NewLine, urls), Encoding.UTF8);
             txtMsg.Text = Last.Title + Environment.NewLine + "已导出到：" + file + Environment.NewLine + Environment.NewLine + Last.Message;
             ProcessLauncher.Ps(file);

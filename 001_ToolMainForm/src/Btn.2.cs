@@ -30,7 +30,7 @@ namespace Tool.MainForm
             // The button stays disabled until the background check finishes and picks its final
             // role.
             model.Btn.Enabled = false;
-            model.Btn.Text = Nz.Sv;
+            model.Btn.Text = ToolTexts.LoadingText;
 
             BackgroundWorker bgw = new BackgroundWorker();
             bgw.WorkerReportsProgress = true;
@@ -127,7 +127,7 @@ namespace Tool.MainForm
             m.Btn.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             m.Btn.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             m.Btn.TextImageRelation = TextImageRelation.TextBeforeImage;
-            m.Btn.Text = Wa.Wl;
+            m.Btn.Text = FormTexts.NextStepText;
             m.Btn.Enabled = true;
             // Like the Enter handler, this adds to the handlers already attached; repeated set-up
             // multiplies Next calls.
@@ -163,13 +163,13 @@ namespace Tool.MainForm
             var url = m.Tbx.Text.Trim();
             if (string.IsNullOrWhiteSpace(url))
             {
-                Oet.Message(m.Uc.ParentForm, Wa.Qv, 1500);
+                Oet.Message(m.Uc.ParentForm, FormTexts.EnterUrlPrompt, 1500);
                 m.Tbx.Focus();
                 return false;
             }
             if (!Obe.IsHttpUrl(url))
             {
-                Oet.Message(m.Uc.ParentForm, Wa.Mh, 1500);
+                Oet.Message(m.Uc.ParentForm, FormTexts.UrlSchemeMessage, 1500);
                 m.Tbx.Focus();
                 return false;
             }
@@ -192,7 +192,7 @@ namespace Tool.MainForm
             }
             catch (Exception)
             {
-                Oet.Message(m.Uc.ParentForm, Wa.Tu, 1500);
+                Oet.Message(m.Uc.ParentForm, FormTexts.BadUrlMessage, 1500);
                 m.Tbx.Focus();
                 return false;
             }
@@ -204,7 +204,7 @@ namespace Tool.MainForm
 
             if (string.IsNullOrWhiteSpace(m.Tbx.Text.Trim()))
             {
-                Oet.Message(m.Uc.ParentForm, Wa.Qv, 1500);
+                Oet.Message(m.Uc.ParentForm, FormTexts.EnterUrlPrompt, 1500);
                 m.Tbx.Focus();
                 return false;
             }
@@ -215,7 +215,7 @@ namespace Tool.MainForm
 
             if (wrongs.Count > 0)
             {
-                Oet.Message(m.Uc.ParentForm, Wa.Mh, 1500);
+                Oet.Message(m.Uc.ParentForm, FormTexts.UrlSchemeMessage, 1500);
                 // Offending lines go to a text file that is opened for the user rather than shown
                 // in a message.
                 WriteTxtCs(string.Join(Environment.NewLine, wrongs));
@@ -252,7 +252,7 @@ namespace Tool.MainForm
         private static void WriteTxtCs(string txt)
         {
 
-            var p = E.D5 + Ea.Ft + "/" + Srs.Nr + Nz.Uk;
+            var p = AppSettings.DataFolder + Ea.Ft + "/" + Srs.Nr + ToolTexts.LogFileExtension;
 
             p.CreateDirByFilePath();
             System.IO.File.WriteAllText(p, txt, System.Text.Encoding.UTF8);
@@ -285,7 +285,7 @@ namespace Tool.MainForm
         /// </summary>
         private static string GetTextWhenNextSaveTxt(WizardStep m)
         {
-            var p = E.D6 + Sn.Dr + Nz.Ow + m.Uc.Name.ToMd5() + Nz.Io;
+            var p = AppSettings.DataFolderTrimmed + PathNames.SettingFolder + ToolTexts.InputFolder + m.Uc.Name.ToMd5() + ToolTexts.InputFileExtension;
             p.CreateDirByFilePath();
             return p;
         }

@@ -26,7 +26,7 @@ namespace Tool.MainForm
 
             SetCbxVisible(tbx, lbl, cbx.SelectedValue.ToString().ToInt(),tip);
 
-            tbx.Tip( Nz.Vo);
+            tbx.Tip( ToolTexts.CustomValueTip);
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ internal class Ceu
         // The validation message is dropped here; an incomplete choice just clears the result box.
         var m = GetCharValue(self, out _, out var desc, out _);
         self.tbxCrRes.Text = m?.Code;
-        self.lblCharDesc.Text = Nz.Di + desc;
+        self.lblCharDesc.Text = ToolTexts.DescriptionLabel + desc;
     }
 
     /// <summary>
@@ -169,14 +169,14 @@ internal class Ceu
 
         if (searched == null)
         {
-            msg = Nz.Xy;
+            msg = ToolTexts.ChooseCharTypePrompt;
             desc = sim = null;
             return null;
         }
 
         msg = null;
-        desc = Nz.Tk + searched.Text;
-        sim = searched.Text.Replace(Nz.Nt, "");
+        desc = ToolTexts.MatchWord + searched.Text;
+        sim = searched.Text.Replace(ToolTexts.CharacterWord, "");
         return new Echar
         {
             Select = 1, Pn = new Pn1 { Name = searched.Name }, Code = searched.Code
@@ -199,7 +199,7 @@ internal class Ceu
         // pattern.
         if (searched.Count == 0 && string.IsNullOrEmpty(cs))
         {
-            msg = Nz.Bp;
+            msg = ToolTexts.ChooseCharsPrompt;
             desc = sim = null;
             return null;
         }
@@ -209,11 +209,11 @@ internal class Ceu
         if (!string.IsNullOrEmpty(cs))
         {
             // With no checked set the custom text stands alone, so no leading separator appears.
-            tempDesc = searched.Count == 0 ? cs : tempDesc + Nz.Fj + cs;
+            tempDesc = searched.Count == 0 ? cs : tempDesc + ToolTexts.ListSeparator + cs;
         }
 
-        desc = allow ? string.Format(Nz.Qd, tempDesc) : string.Format(Nz.Tr, tempDesc);
-        sim = allow ? string.Format(Nz.Sp, tempDesc) : tempDesc;
+        desc = allow ? string.Format(ToolTexts.ExceptCharsDescription, tempDesc) : string.Format(ToolTexts.AnyOfCharsDescription, tempDesc);
+        sim = allow ? string.Format(ToolTexts.ExceptCharsShort, tempDesc) : tempDesc;
 
         var tempCode = string.Join("", searched.Select(p => p.Code));
         if (!string.IsNullOrEmpty(cs))
@@ -225,7 +225,7 @@ internal class Ceu
         }
 
         // The flag picks which of two templates wraps the joined set codes.
-        tempCode = !allow ? string.Format(Nz.Vj, tempCode) : string.Format(Nz.Hj, tempCode);
+        tempCode = !allow ? string.Format(ToolTexts.CharClassCode, tempCode) : string.Format(ToolTexts.NegatedClassCode, tempCode);
 
         return new Echar
         {

@@ -16,12 +16,12 @@ namespace Tool.MainForm
 
             // Files deleted, each relative to E.D5.
             var arr = new[] { 
-                Nz.Bm, Nz.Na, Nz.Yz, Nz.Vv
+                ToolTexts.SettingDbFile, ToolTexts.TranslationDbFile, ToolTexts.SettingIniFile, ToolTexts.ModeFile
                 , Srs.Df
             };
 
             foreach (var item in arr)
-                ZalmenexUtility.FileHelper.DeleteFile(E.D5 +  item);
+                ZalmenexUtility.FileHelper.DeleteFile(AppSettings.DataFolder +  item);
         }
 
 

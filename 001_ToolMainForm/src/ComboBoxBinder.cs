@@ -100,7 +100,7 @@ namespace Tool.MainForm
         /// <summary>
         /// 批量下载的方式
         /// </summary>
-        internal static void SetBat(this ComboBox cbx) => Texts(cbx, ScriptNames.StartScript, ScriptNames.StopScript, ScriptNames.InstallScript);
+        internal static void SetBat(this ComboBox cbx) => Texts(cbx, BatchModeTexts.MergedDownload, BatchModeTexts.GroupByDomain, BatchModeTexts.OneByOne);
 
         /// <summary>
         /// 模拟的浏览器；最后一项是自定义（值为空），选中时由用户填写 UserAgent
@@ -111,7 +111,7 @@ namespace Tool.MainForm
             cbx.Items.Add(new Ci("Chrome", ClientSettings.UserAgent));
             cbx.Items.Add(new Ci("Firefox", "Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:121.0) Gecko/20100101 Firefox/121.0"));
             cbx.Items.Add(new Ci("手机", "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.0.0 Mobile Safari/537.36"));
-            cbx.Items.Add(new Ci(Wa.Ao, ""));
+            cbx.Items.Add(new Ci(FormTexts.CustomUserAgentItem, ""));
             cbx.SelectedIndex = 0;
             if (ua != null && ua.Text.IsWhiteSpace()) ua.Text = ((Ci)cbx.SelectedItem).RealValue;
         }

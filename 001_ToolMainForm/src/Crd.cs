@@ -12,7 +12,7 @@ namespace Tool.MainForm
 {
     internal partial class Crd : DwrUi.Forms.BaseForm
     {
-        private static readonly string Root = E.D5;
+        private static readonly string Root = AppSettings.DataFolder;
 
         public Crd()
         {
@@ -38,7 +38,7 @@ namespace Tool.MainForm
             var failArr = new List<string>();
             if (arg.Logs)
             {
-                backgroundWorker1.ReportProgress(5, Wa.Hk + Wa.Ir);
+                backgroundWorker1.ReportProgress(5, FormTexts.CleaningText + FormTexts.LogsWord);
                 var logsPath = Root + Ea.Ft;
                 if (Directory.Exists(logsPath))
                 {
@@ -47,16 +47,16 @@ namespace Tool.MainForm
                     // afterwards, so a partial delete counts as a failure.
                     if (Directory.Exists(logsPath))
                     {
-                        failArr.Add(Ro.Kx);
+                        failArr.Add(MainWindowTexts.LogsWord);
                     }
                 }
-                backgroundWorker1.ReportProgress(6, Wa.Ft + Wa.Ir);
+                backgroundWorker1.ReportProgress(6, FormTexts.CleanedText + FormTexts.LogsWord);
                 Thread.Sleep(100);
             }
             if (arg.Temp)
             {
-                backgroundWorker1.ReportProgress(10, Wa.Hk + Wa.Ax);
-                var tempPath = E.D5 + Wa.Bx;
+                backgroundWorker1.ReportProgress(10, FormTexts.CleaningText + FormTexts.CacheWord);
+                var tempPath = AppSettings.DataFolder + FormTexts.CacheFolder;
                 if (Directory.Exists(tempPath))
                 {
                     // Subfolders are deleted one by one so progress can show a count, e.g. "3/7";
@@ -70,7 +70,7 @@ namespace Tool.MainForm
                             DirectoryHelper.DeleteDirectory(a, true);
                             if (arr.Count > 1)
                             {
-                                backgroundWorker1.ReportProgress(15, string.Format("{0}{1} {2}/{3}", Wa.Ft, Wa.Ax, i++, arr.Count));
+                                backgroundWorker1.ReportProgress(15, string.Format("{0}{1} {2}/{3}", FormTexts.CleanedText, FormTexts.CacheWord, i++, arr.Count));
                             }
                         }
                     }
@@ -79,25 +79,25 @@ namespace Tool.MainForm
                     DirectoryHelper.DeleteDirectory(tempPath, true);
                     if (Directory.Exists(tempPath))
                     {
-                        failArr.Add(Ro.Np);
+                        failArr.Add(MainWindowTexts.CacheWord);
                     }
                 }
-                backgroundWorker1.ReportProgress(20, Wa.Ft + Wa.Ax);
+                backgroundWorker1.ReportProgress(20, FormTexts.CleanedText + FormTexts.CacheWord);
                 Thread.Sleep(100);
             }
             if (arg.Setting)
             {
-                backgroundWorker1.ReportProgress(50, Wa.Hk + Wa.Jm);
-                var settingPath = Root + Wa.Jj;
+                backgroundWorker1.ReportProgress(50, FormTexts.CleaningText + FormTexts.SettingsWord);
+                var settingPath = Root + FormTexts.SettingFolder;
                 if (Directory.Exists(settingPath))
                 {
                     DirectoryHelper.DeleteDirectory(settingPath, true);
                     if (Directory.Exists(settingPath))
                     {
-                        failArr.Add(Ro.Nf);
+                        failArr.Add(MainWindowTexts.SettingsWord);
                     }
                 }
-                backgroundWorker1.ReportProgress(60, Wa.Ft + Wa.Jm);
+                backgroundWorker1.ReportProgress(60, FormTexts.CleanedText + FormTexts.SettingsWord);
                 Thread.Sleep(100);
             }
             if (arg.Website)
@@ -105,8 +105,8 @@ namespace Tool.MainForm
                 // Percentages are not monotonic: this section reports 30–40 after settings
                 // reported 50–60; only the message text is shown, so order of numbers has no
                 // visible effect.
-                backgroundWorker1.ReportProgress(30, Wa.Hk + Wa.Ev);
-                var websitePath = E.D5 + Wa.Uw;
+                backgroundWorker1.ReportProgress(30, FormTexts.CleaningText + FormTexts.WebsitesWord);
+                var websitePath = AppSettings.DataFolder + FormTexts.WebsiteFolder;
                 if (Directory.Exists(websitePath))
                 {
                     var arr = Directory.GetDirectories(websitePath).ToList();
@@ -118,24 +118,24 @@ namespace Tool.MainForm
                             DirectoryHelper.DeleteDirectory(a, true);
                             if (arr.Count > 1)
                             {
-                                backgroundWorker1.ReportProgress(35, string.Format("{0}{1} {2}/{3}", Wa.Ft, Wa.Ev, i++, arr.Count));
+                                backgroundWorker1.ReportProgress(35, string.Format("{0}{1} {2}/{3}", FormTexts.CleanedText, FormTexts.WebsitesWord, i++, arr.Count));
                             }
                         }
                     }
                     DirectoryHelper.DeleteDirectory(websitePath, true);
                     if (Directory.Exists(websitePath))
                     {
-                        failArr.Add(Ro.Tj);
+                        failArr.Add(MainWindowTexts.WebsitesWord);
                     }
                 }
-                backgroundWorker1.ReportProgress(40, Wa.Ft + Wa.Ev);
+                backgroundWorker1.ReportProgress(40, FormTexts.CleanedText + FormTexts.WebsitesWord);
                 Thread.Sleep(100);
             }
             if (failArr.Count > 0)
             {
                 // Percentage 93 is the marker ProgressChanged looks for to pop up the failure
                 // list; changing it here or there alone silences the popup.
-                backgroundWorker1.ReportProgress(93, string.Join("、", failArr) + " " + Ro.Tq);
+                backgroundWorker1.ReportProgress(93, string.Join("、", failArr) + " " + MainWindowTexts.CleanFailedText);
                 // Waits 1500 ms, matching the popup duration, before handing the root folder on to
                 // CrdHadler.Ps.
                 Thread.Sleep(1500);
@@ -143,7 +143,7 @@ namespace Tool.MainForm
             }
             else
             {
-                backgroundWorker1.ReportProgress(90, Wa.Ak);
+                backgroundWorker1.ReportProgress(90, FormTexts.AllCleanedText);
             }
         }
         private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -157,8 +157,8 @@ namespace Tool.MainForm
             // Re-enabled and success shown even when some folders failed or nothing was selected;
             // an exception in the worker shows the failure message instead.
             BtnClear.Enabled = true;
-            if (e.Error != null) { Oet.Message(this, Ro.Tq, 1500); return; }
-            Oet.Success(this, Wa.Te, 800);
+            if (e.Error != null) { Oet.Message(this, MainWindowTexts.CleanFailedText, 1500); return; }
+            Oet.Success(this, FormTexts.CleanDoneText, 800);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

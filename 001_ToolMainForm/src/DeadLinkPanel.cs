@@ -211,7 +211,7 @@ namespace Tool.MainForm
             {
                 // Cancellation goes through a shared flag; disabling the button stops repeated
                 // requests.
-                CancelState.E1 = true;
+                AppSettings.E1 = true;
                 btnDl.Enabled = false;
             }
         }

@@ -145,7 +145,7 @@ namespace Tool.MainForm
             {
                 // Cancellation is signalled only through CancelState.E1; Bgw.CancelAsync is not
                 // used.
-                CancelState.E1 = true;
+                AppSettings.E1 = true;
                 btnDl.Enabled = false;
             }
 

@@ -54,7 +54,7 @@ namespace Tool.MainForm
             this.cbxPh = new CheckBox { Location = new Point(480, 84), AutoSize = true, Name = "cbxPh", Text = "按文件位置补全相对链接" };
             this.lblTip = new Label { Location = new Point(20, 84), Size = new Size(80, 22), Name = "lblTip", Text = "文件类型" };
             this.tbxWord = new TextBox { Location = new Point(110, 124), Size = new Size(640, 26), Name = "tbxWord" };
-            this.btnSearch = new Button { Location = new Point(770, 120), Size = new Size(120, 34), Name = "btnSearch", Text = Tool.Common.Nz.Kt };
+            this.btnSearch = new Button { Location = new Point(770, 120), Size = new Size(120, 34), Name = "btnSearch", Text = Tool.Common.ToolTexts.StartSearchText };
             this.tbxMsg = new TextBox { Location = new Point(20, 170), Size = new Size(956, 420), Name = "tbxMsg", Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false };
             this.groupBox1.Controls.Add(new Label { Location = new Point(20, 43), AutoSize = true, Text = "文件目录" });
             this.groupBox1.Controls.Add(new Label { Location = new Point(20, 127), AutoSize = true, Text = "关键词" });

@@ -21,7 +21,7 @@ namespace Tool.MainForm
     {
         internal static void A(UserControl self, Eum m)
         {
-            if (m.Dir != null && m.Dir.Text.IsWhiteSpace()) m.Dir.Text = E.D5 + Wa.Uw;
+            if (m.Dir != null && m.Dir.Text.IsWhiteSpace()) m.Dir.Text = AppSettings.DataFolder + FormTexts.WebsiteFolder;
             m.Msg?.SelectAllText();
             if (m.Btn != null)
             {

@@ -19,7 +19,7 @@ internal class Gue
             // Header clicks report row index -1 and are ignored.
             if (e.RowIndex >= 0)
             {
-                if (self.dgvData.Columns[e.ColumnIndex].Name == Nz.Ct)
+                if (self.dgvData.Columns[e.ColumnIndex].Name == ToolTexts.EditColumnName)
                 {
                     var gvm = (Gvm)self.dgvData.Rows[e.RowIndex].Tag;
                     Tep tep = new Tep
@@ -51,7 +51,7 @@ internal class Gue
                         }
                     }
                 }
-                else if (self.dgvData.Columns[e.ColumnIndex].Name == Nz.Pt)
+                else if (self.dgvData.Columns[e.ColumnIndex].Name == ToolTexts.DeleteColumnName)
                 {
                     // The current selection is captured before removal so BindData can restore it.
                     var selected = self.dgvData.Rows.Cast<DataGridViewRow>()
@@ -114,9 +114,9 @@ internal class Gue
             var firstM = list.FirstOrDefault();
             // Start padding is added unless the first row is a Start row whose Estr.Mc is true;
             // the same holds for the end.
-            if (firstM?.Type != Gvt.Start || firstM.Estr.Mc == false) sc = Nz.Jx;
+            if (firstM?.Type != Gvt.Start || firstM.Estr.Mc == false) sc = ToolTexts.StartAnchor;
             var lastM = list.LastOrDefault();
-            if (lastM?.Type != Gvt.End || lastM.Estr.Mc == false) ec = Nz.Bg;
+            if (lastM?.Type != Gvt.End || lastM.Estr.Mc == false) ec = ToolTexts.EndAnchor;
 
             // 1 pads the start, 2 the end, 3 both; any other value leaves the pattern unpadded.
             switch (self.cbxAlign.SelectedValue.ToString().ToInt())

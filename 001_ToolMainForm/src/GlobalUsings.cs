@@ -50,4 +50,4 @@ global using ToolDefinition = Tool.MainForm.ToolMenuEntry;
 global using CrawlRequest = Tool.Handler.CrawlConfig;
 global using Cfm = Tool.Handler.CrawlConfig;
 global using Pv = Tool.Handler.CrawlOptions;
-global using CancelState = Tool.Common.E;
+global using CancelState = Tool.Common.AppSettings;

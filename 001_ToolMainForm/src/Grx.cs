@@ -86,8 +86,8 @@ namespace Tool.MainForm
             dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colCode", HeaderText = "代码", Width = 200 });
             dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colChar", HeaderText = "说明", Width = 240 });
             dgvData.Columns.Add(new DataGridViewTextBoxColumn { Name = "colLong", HeaderText = "次数", Width = 110 });
-            var colEdit = new DataGridViewLinkColumn { Name = Nz.Ct, HeaderText = "", Width = 50 };
-            var colDel = new DataGridViewLinkColumn { Name = Nz.Pt, HeaderText = "", Width = 50 };
+            var colEdit = new DataGridViewLinkColumn { Name = ToolTexts.EditColumnName, HeaderText = "", Width = 50 };
+            var colDel = new DataGridViewLinkColumn { Name = ToolTexts.DeleteColumnName, HeaderText = "", Width = 50 };
             dgvData.Columns.Add(colEdit);
             dgvData.Columns.Add(colDel);
             // 列加入表格后再设文字（Mono 在此之前设 Text 会出错）

@@ -50,7 +50,7 @@ namespace Tool.MainForm
             var dir = tbxDir.Text.Trim();
             if (dir.IsWhiteSpace() || !Directory.Exists(dir))
             {
-                this.ParentForm.Message(Nz.Vb, 1000);
+                this.ParentForm.Message(ToolTexts.FolderMissingText, 1000);
                 tbxDir.Focus();
                 return;
             }
@@ -111,7 +111,7 @@ namespace Tool.MainForm
                 return null;
             }
 
-            var baseDir = E.D5 + Nz.Js + "JsonValues";
+            var baseDir = AppSettings.DataFolder + ToolTexts.WebsiteFolder + "JsonValues";
             var dir = baseDir;
             var n = 0;
             while (Directory.Exists(dir))
@@ -124,7 +124,7 @@ namespace Tool.MainForm
             values.ForBatch(20000, items =>
             {
                 j++;
-                File.WriteAllText(string.Format(Nz.Fr, dir, j), string.Join(Environment.NewLine, items), Encoding.UTF8);
+                File.WriteAllText(string.Format(ToolTexts.ResultFileFormat, dir, j), string.Join(Environment.NewLine, items), Encoding.UTF8);
             });
             msg($"共 {files.Count} 个 JSON 文件，提取到 {values.Count} 个值，已保存到：{dir}");
             return dir;

@@ -138,7 +138,7 @@ internal class Lue
     private static void SetCode(Rmrg self)
     {
         var m = GetLongValue(self, out _, out var desc, out _);
-        self.lblLongDesc.Text = Nz.Di + desc;
+        self.lblLongDesc.Text = ToolTexts.DescriptionLabel + desc;
         // An invalid count clears the result box rather than keeping the last valid code.
         if (m == null)
         {
@@ -160,23 +160,23 @@ internal class Lue
 
         if (self.rbnLong1.Checked)
         {
-            code = Nz.Ns;
-            descStr = Nz.Ba;
-            sim = Nz.Um;
+            code = ToolTexts.AnyCountCode;
+            descStr = ToolTexts.AnyCountDescription;
+            sim = ToolTexts.AnyCountShort;
             rd = 1;
         }
         else if (self.rbnLong2.Checked)
         {
-            code = Nz.So;
-            descStr = Nz.Xi;
-            sim = Nz.Qc;
+            code = ToolTexts.OneOrMoreCode;
+            descStr = ToolTexts.OneOrMoreDescription;
+            sim = ToolTexts.OneOrMoreShort;
             rd = 2;
         }
         else if (self.rbnLong3.Checked)
         {
-            code = Nz.Ro;
-            descStr = Nz.Gc;
-            sim = Nz.Cc;
+            code = ToolTexts.ZeroOrOneCode;
+            descStr = ToolTexts.ZeroOrOneDescription;
+            sim = ToolTexts.ZeroOrOneShort;
             rd = 3;
         }
         else if (self.rbnLong4.Checked)
@@ -186,7 +186,7 @@ internal class Lue
             if (tempStr.IsWhiteSpace())
             {
                 self.rbnLong4A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             // Negative or non-numeric counts are rejected; a count too large for int also fails
@@ -194,12 +194,12 @@ internal class Lue
             if (!int.TryParse(tempStr, out var val) || val < 0)
             {
                 self.rbnLong4A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             // For example 3 gives {3}; N holds 3 and M stays 0.
             code = "{" + val + "}";
-            descStr = string.Format(Nz.Vp, val);
+            descStr = string.Format(ToolTexts.ExactCountDescription, val);
             sim = string.Format("={0}", val);
             rd = 4;
             min = val;
@@ -210,18 +210,18 @@ internal class Lue
             if (tempStr.IsWhiteSpace())
             {
                 self.rbnLong5A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             if (!int.TryParse(tempStr, out var val) || val < 0)
             {
                 self.rbnLong5A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             // For example 2 gives {2,}; only the minimum is stored.
             code = "{" + val + ",}";
-            descStr = string.Format(Nz.Xd, val);
+            descStr = string.Format(ToolTexts.MinCountDescription, val);
             sim = string.Format("≥{0}", val);
             rd = 5;
             min = val;
@@ -232,13 +232,13 @@ internal class Lue
             if (temp1.IsWhiteSpace())
             {
                 self.rbnLong6A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             if (!int.TryParse(temp1, out var val1) || val1 < 0)
             {
                 self.rbnLong6A.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
 
@@ -246,13 +246,13 @@ internal class Lue
             if (temp2.IsWhiteSpace())
             {
                 self.rbnLong6B.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             if (!int.TryParse(temp2, out var val2) || val2 < 0)
             {
                 self.rbnLong6B.Focus();
-                msg = Nz.Kl;
+                msg = ToolTexts.NonNegativeIntegerPrompt;
                 return null;
             }
             // Equal bounds are allowed, so 2 and 2 is a valid range; a lower bound above the upper
@@ -260,12 +260,12 @@ internal class Lue
             if (val1 > val2)
             {
                 self.rbnLong6B.Focus();
-                msg = Nz.Rc;
+                msg = ToolTexts.MinAboveMaxMessage;
                 return null;
             }
-            code = string.Format(Nz.No, val1, val2);
-            descStr = string.Format(Nz.Wu, val1, val2);
-            sim = string.Format(Nz.Fk, val1, val2);
+            code = string.Format(ToolTexts.RangeCountCode, val1, val2);
+            descStr = string.Format(ToolTexts.RangeCountDescription, val1, val2);
+            sim = string.Format(ToolTexts.RangeCountShort, val1, val2);
             rd = 6;
             min = val1;
             max = val2;
@@ -273,15 +273,15 @@ internal class Lue
         else
         {
             // Reached only when no mode is checked.
-            msg = Nz.Rp;
+            msg = ToolTexts.ChooseCountPrompt;
             return null;
         }
         var less = self.cbxLongLess.Checked;
-        var descStr2 = less ? Nz.Dd : null;
+        var descStr2 = less ? ToolTexts.LazyDescription : null;
         // Less wraps whatever code the chosen mode produced, after validation.
-        var code2 = less ? string.Format(Nz.Xw, code) : code;
+        var code2 = less ? string.Format(ToolTexts.LazyCode, code) : code;
         desc = descStr + descStr2;
-        sim = sim + (less ? Nz.Np : "");
+        sim = sim + (less ? ToolTexts.LazyShort : "");
         return new Elong
         {
             Rd = rd, N = min, M = max, Less = less, Code = code2

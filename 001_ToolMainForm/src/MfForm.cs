@@ -4,7 +4,7 @@ using ZalmenexUtility;
 using ZalmenexUi.Forms;
 using Tool.Common;
 using Tool.Models;
-using Wa = Tool.Common.Wa;
+using Wa = Tool.Common.FormTexts;
 
 namespace Tool.MainForm
 {

@@ -17,7 +17,7 @@ namespace Tool.MainForm
     internal class Mfm : BaseForm
     {
         #region 属性
-        private static readonly string Path = $"{E.D6}{Sn.Dr}{Ja.To}";
+        private static readonly string Path = $"{AppSettings.DataFolderTrimmed}{PathNames.SettingFolder}{Ja.To}";
 
         private static readonly string Key = Ja.Ru;
 
@@ -66,7 +66,7 @@ namespace Tool.MainForm
             // removed from the panel mid-task.
             if (Sta.IsRn)
             {
-                Oet.Message(this, Ro.Vq);
+                Oet.Message(this, MainWindowTexts.SwitchWhileDownloadingText);
                 return;
             }
 
@@ -178,7 +178,7 @@ namespace Tool.MainForm
                 {
                     return;
                 }
-                var r = MessageBox.Show(Ro.Vy, Ro.Cn, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+                var r = MessageBox.Show(MainWindowTexts.ExitWhileDownloadingText, MainWindowTexts.ConfirmExitTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (r == DialogResult.Cancel)
                 {
                     e.Cancel = true;
@@ -202,7 +202,7 @@ namespace Tool.MainForm
                     this.Dispose(true);
                     return;
                 }
-                var r = MessageBox.Show(Ro.Vy, Ro.Cn, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+                var r = MessageBox.Show(MainWindowTexts.ExitWhileDownloadingText, MainWindowTexts.ConfirmExitTitle, MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                 if (r == DialogResult.OK)
                 {
                     this.exitConfirmed = true;
@@ -217,7 +217,7 @@ namespace Tool.MainForm
             {
                 this.ShowInTaskbar = false;
                 this.WindowState = FormWindowState.Minimized;
-                this.notifyIcon1.ShowBalloonTip(2000, Ro.Bj, Ro.Lz, ToolTipIcon.Info);
+                this.notifyIcon1.ShowBalloonTip(2000, MainWindowTexts.TipTitle, MainWindowTexts.MinimizedToTrayText, ToolTipIcon.Info);
                 Mts.NtfNone = (a,b,c) =>
                 {
                     this.notifyIcon1.ShowBalloonTip(a, b, c, ToolTipIcon.None);
@@ -226,7 +226,7 @@ namespace Tool.MainForm
             #endregion
 
             Oet.Bgw(this);
-            this.Sdir.Click += (s, e) => Cds.Ps(E.D6);
+            this.Sdir.Click += (s, e) => Cds.Ps(AppSettings.DataFolderTrimmed);
         }
 
         /// <summary>
@@ -266,8 +266,8 @@ namespace Tool.MainForm
 
         private void Tip()
         {
-            Oet.Tip(this.menuClean, Nz.Rx);
-            Oet.Tip(this.menuOpt, Nz.Cb);
+            Oet.Tip(this.menuClean, ToolTexts.CleanMenuTip);
+            Oet.Tip(this.menuOpt, ToolTexts.OptionsMenuTip);
         }
         #endregion
 

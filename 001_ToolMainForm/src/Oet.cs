@@ -28,9 +28,9 @@ namespace Tool.MainForm
         /// <returns></returns>
         internal static string Adesc(this string s, bool isConv, bool isMc)
         {
-            var str1 = isConv ? Zz.Lu + (s.Length > 1 ? Zz.Wd : "") : Zz.Mk;
-            var str2 = isMc ? Nz.Ym : "";
-            return string.Format(Zz.Xv, str1, s, str2);
+            var str1 = isConv ? MiscTexts.TextWord + (s.Length > 1 ? MiscTexts.WholeNote : "") : MiscTexts.RegexWord;
+            var str2 = isMc ? ToolTexts.CaseSensitiveNote : "";
+            return string.Format(MiscTexts.ItemDescriptionFormat, str1, s, str2);
         }
 
         /// <summary>
@@ -46,19 +46,19 @@ namespace Tool.MainForm
             // any type-specific formatting is applied.
             if (n > 1)
             {
-                s = string.Format(Zz.Cl, s);
+                s = string.Format(MiscTexts.NonCapturingGroupFormat, s);
             }
 
             switch (type)
             {
                 case Gvt.匹配: //文本或正则
-                    code = isMc ? string.Format(Zz.Kr, s) : s;
+                    code = isMc ? string.Format(MiscTexts.CaseSensitiveGroupFormat, s) : s;
                     break;
                 case Gvt.匹配2: //正则
                     code = s;
                     break;
                 case Gvt.全文:
-                    code = isMc ? string.Format(Zz.Wc, s) : s;
+                    code = isMc ? string.Format(MiscTexts.CaseSensitivePrefixFormat, s) : s;
                     break;
                 default:
                     code = null;
@@ -85,7 +85,7 @@ namespace Tool.MainForm
             }
             catch (Exception)
             {
-                msg = Zz.Yr;
+                msg = MiscTexts.BadRegexMessage;
                 return false;
             }
         }
@@ -101,8 +101,8 @@ namespace Tool.MainForm
         /// <param name="m"></param>
         internal static void SetTitle(this Forms.BaseForm self, Tmd m)
         {
-            string t = m.Md.Model == null ? Zz.Xj : Zz.Iz;
-            m.Btn.Text = string.Format(Zz.Vd, t);
+            string t = m.Md.Model == null ? MiscTexts.AddWord : MiscTexts.EditWord;
+            m.Btn.Text = string.Format(MiscTexts.ConfirmFormat, t);
             self.Text = t;
         }
 
@@ -118,7 +118,7 @@ namespace Tool.MainForm
         internal static string Cc(this string s)
         {
             if (s.Length <= 1) return "";
-            return Nz.Nc;
+            return ToolTexts.WholeNote;
         }
 
         #endregion
@@ -495,7 +495,7 @@ namespace Tool.MainForm
             var sys = Environment.SystemDirectory;
             if (sys.IsWhiteSpace()) return true;
 
-            var fp = string.Format(Srs.Qr, E.D5);
+            var fp = string.Format(Srs.Qr, AppSettings.DataFolder);
             // Compares only the first character of the system directory with the first character
             // of the chosen path, which is the drive letter. An empty path is handled by the early
             // return above it.
@@ -527,12 +527,12 @@ namespace Tool.MainForm
         /// <param name="self"></param>
         internal static void Csp(this UserControl self)
         {
-            var ph = E.D5;
+            var ph = AppSettings.DataFolder;
             if (ph.IsWhiteSpace()) return;
             var sys = Environment.SystemDirectory;
             if (sys.IsWhiteSpace()) return;
 
-            var fp = string.Format(Srs.Nq, E.D5);
+            var fp = string.Format(Srs.Nq, AppSettings.DataFolder);
             // Same drive-letter check as in Cfp, but against the stored path. This method only
             // warns and never blocks.
             if (sys.First().ToString().IsEqual(ph.Trim().First().ToString()))
@@ -677,7 +677,7 @@ namespace Tool.MainForm
             {
                 lrt.rtb.SelectAll();
             };
-            var mt = Nz.Ng;
+            var mt = ToolTexts.SelectAllTip;
             lrt.rtb.Tip(msg.IsWhiteSpace() ? mt : msg + Environment.NewLine + mt);
         }
 
@@ -698,7 +698,7 @@ namespace Tool.MainForm
             {
                 tbx.SelectAll();
             };
-            var mt = Nz.Ng;
+            var mt = ToolTexts.SelectAllTip;
             tbx.Tip(msg.IsWhiteSpace() ? mt : msg + Environment.NewLine + mt);
         }
 
@@ -778,8 +778,8 @@ namespace Tool.MainForm
         {
             var f = new BetterFolderBrowser
             {
-                Title = Wa.Yq,
-                RootFolder = txt.Text.IsWhiteSpace() ? E.D5 : txt.Text.Trim(),
+                Title = FormTexts.ChooseSaveFolderTitle,
+                RootFolder = txt.Text.IsWhiteSpace() ? AppSettings.DataFolder : txt.Text.Trim(),
                 Multiselect = false
             };
             if (f.ShowDialog() != DialogResult.OK) return;

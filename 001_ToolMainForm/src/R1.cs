@@ -9,7 +9,7 @@ namespace Tool.MainForm
     /// </summary>
     internal static class R1
     {
-        private static string Path(string key) => E.D5 + "Setting/Input/" + key.ToMd5() + ".json";
+        private static string Path(string key) => AppSettings.DataFolder + "Setting/Input/" + key.ToMd5() + ".json";
 
         /// <summary>
         /// 保存

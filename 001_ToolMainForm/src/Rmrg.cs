@@ -138,7 +138,7 @@ namespace Tool.MainForm
             tbxCrCs = Tbx(pn2, "tbxCrCs", 90, 33, 290);
             cbxCrBool = Cbx(pn2, "cbxCrBool", "除所选字符以外", 10, 66);
             tbxCrRes = Tbx(gbxChar, "tbxCrRes", 20, 156, 380, true);
-            lblCharDesc = Lbl(gbxChar, "lblCharDesc", Nz.Di, 20, 186, 380);
+            lblCharDesc = Lbl(gbxChar, "lblCharDesc", ToolTexts.DescriptionLabel, 20, 186, 380);
 
             rbnLong1 = Rbn(gbxLong, "rbnLong1", "任意次（*）", 20, 22);
             rbnLong2 = Rbn(gbxLong, "rbnLong2", "1 次或多次（+）", 150, 22);
@@ -153,7 +153,7 @@ namespace Tool.MainForm
             rbnLong6B = Tbx(gbxLong, "rbnLong6B", 210, 110, 60);
             cbxLongLess = Cbx(gbxLong, "cbxLongLess", "尽可能少地匹配（非贪婪）", 20, 142);
             tbxLgRes = Tbx(gbxLong, "tbxLgRes", 20, 170, 380, true);
-            lblLongDesc = Lbl(gbxLong, "lblLongDesc", Nz.Di, 20, 196, 380);
+            lblLongDesc = Lbl(gbxLong, "lblLongDesc", ToolTexts.DescriptionLabel, 20, 196, 380);
 
             btnSave = new Button { Name = "btnSave", Text = "-", Location = new Point(12, 510), Size = new Size(420, 30) };
 

@@ -4,11 +4,11 @@ using System.Windows.Forms;
 using System.Linq;
 using ZalmenexUtility;
 using Tool.Common;
-using Nz = Tool.Common.Nz;
+using Nz = Tool.Common.ToolTexts;
 using Tool.Models;
 using System.IO;
-using Wa = Tool.Common.Wa;
-using Sn = Tool.Common.Sn;
+using Wa = Tool.Common.FormTexts;
+using Sn = Tool.Common.PathNames;
 
 namespace Tool.MainForm
 {
@@ -79,17 +79,17 @@ namespace Tool.MainForm
         {
             // Start folder is E.D5 for empty text, web addresses and paths GetFullPath rejects;
             // otherwise the typed path.
-            var initialDirectory = tbx.Text.IsWhiteSpace() ? E.D5 : tbx.Text.Trim();
+            var initialDirectory = tbx.Text.IsWhiteSpace() ? AppSettings.DataFolder : tbx.Text.Trim();
             if (tbx.Text.IsWhiteSpace())
             {
-                initialDirectory = E.D5;
+                initialDirectory = AppSettings.DataFolder;
             }
             else
             {
                 var txt = tbx.Text.Trim();
                 if (Obe.IsHttpUrl(txt))
                 {
-                    initialDirectory = E.D5;
+                    initialDirectory = AppSettings.DataFolder;
                 }
                 else
                 {
@@ -99,7 +99,7 @@ namespace Tool.MainForm
                     }
                     catch (Exception)
                     {
-                        initialDirectory = E.D5;
+                        initialDirectory = AppSettings.DataFolder;
                     }
                 }
 
@@ -132,7 +132,7 @@ namespace Tool.MainForm
             using (OpenFileDialog ofd = new OpenFileDialog())
             {
                 ofd.Title = Tg.Nb;
-                ofd.InitialDirectory = E.D5;
+                ofd.InitialDirectory = AppSettings.DataFolder;
                 ofd.Filter = Tg.Xn;
                 ofd.FilterIndex = 1;
                 ofd.RestoreDirectory = true;
@@ -163,17 +163,17 @@ namespace Tool.MainForm
             if (errUrls.Count > 0)
             {
 
-                var of = E.D5 + Ro.Ui;
+                var of = AppSettings.DataFolder + MainWindowTexts.ErrorUrlsFile;
                 of.CreateDirByFilePath();
                 System.IO.File.WriteAllText(of, string.Join(Environment.NewLine, errUrls));
                 if (System.IO.File.Exists(of))
                 {
-                    Oet.Message(form, Ro.Fv, 2000);
+                    Oet.Message(form, MainWindowTexts.BadUrlsSavedText, 2000);
                     ShellTools.OpenUrl(of);
                 }
                 else
                 {
-                    Oet.Message(form, Ro.Fl, 2000);
+                    Oet.Message(form, MainWindowTexts.ErrorUrlsWriteFailedText, 2000);
                 }
 
             }

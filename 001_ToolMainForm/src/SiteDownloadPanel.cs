@@ -253,7 +253,7 @@ namespace Tool.MainForm
             else
             {
                 // The button stays disabled until RunWorkerCompleted re-enables it.
-                CancelState.E1 = true;
+                AppSettings.E1 = true;
                 btnDl.Enabled = false;
             }
         }

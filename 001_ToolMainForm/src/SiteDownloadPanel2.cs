@@ -251,7 +251,7 @@ namespace Tool.MainForm
 			else
 			{
 				// Disabled so cancel is requested only once.
-				CancelState.E1 = true;
+				AppSettings.E1 = true;
 				btnDl.Enabled = false;
 			}
 		}

@@ -236,7 +236,7 @@ namespace Tool.MainForm
             {
                 // Cancelling sets a shared flag rather than calling CancelAsync. The button is
                 // disabled so the request is made only once.
-                CancelState.E1 = true;
+                AppSettings.E1 = true;
                 this.btnDl.Enabled = false;
             }
         }

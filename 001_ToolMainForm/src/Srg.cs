@@ -80,7 +80,7 @@ namespace Tool.MainForm
 		{
 			var m = GetValue(self, out _);
 			self.tbxCode.Text = m?.Code ?? "";
-			self.lblDesc.Text = Nz.Yl + m?.CharDesc;
+			self.lblDesc.Text = ToolTexts.ExpressionDescriptionLabel + m?.CharDesc;
 		}
 
 		internal static void Save(Srg self)

@@ -102,7 +102,7 @@ namespace Tool.MainForm
             InitializeComponent();
             InitData();
             var secKey = Tw.Na;
-            var iniPath = string.Format(Tw.Fg, E.D5).CreateDirByFilePath();
+            var iniPath = string.Format(Tw.Fg, AppSettings.DataFolder).CreateDirByFilePath();
 
             tv.Nodes.AddRange(Ns);
             tv.NodeMouseClick += (sender, e) =>
@@ -275,7 +275,7 @@ namespace Tool.MainForm
             }
             // A failed write is reported and leaves the controls as they are, so nothing reloads.
             if (!Da.Upone(upm)) { Oet.Message<Stg>(this, Tg.Sf, 2500); return; }
-            Oet.Success<Stg>(this, Wa.Tx, 500);
+            Oet.Success<Stg>(this, FormTexts.SavedText, 500);
             // The stored settings are read back and pushed into the controls and SharedState.C, so the UI
             // reflects exactly what was persisted.
             this.Reload(false);

@@ -46,7 +46,7 @@ namespace Tool.MainForm
                 {
                     if (dte == Dte.BatchPageDownload)
                     {
-                        richTextBox.Tip(Nz.Zt + Qk.He);
+                        richTextBox.Tip(ToolTexts.Zt + Qk.He);
                     }
                     else if (dte == Dte.BatchFileDownload)
                     {
@@ -54,7 +54,7 @@ namespace Tool.MainForm
                     }
                     else if (dte == Dte.BatchSiteDownload)
                     {
-                        richTextBox.Tip(Nz.Zt + Qk.Ar);
+                        richTextBox.Tip(ToolTexts.Zt + Qk.Ar);
                     }
                 }
             }
@@ -105,7 +105,7 @@ namespace Tool.MainForm
             var ds = R1.A2<Pv>(Key(m.Urls, dte));
             if (m.Domain != null)
             {
-                m.Domain.Tip(Nz.Zy);
+                m.Domain.Tip(ToolTexts.PipeSeparatedTip);
                 if (ds != null) m.Domain.Text = ds.Domain;
 
                 if (m.Domain.Text.IsWhiteSpace())
@@ -118,12 +118,12 @@ namespace Tool.MainForm
             }
             if (m.Include != null)
             {
-                m.Include.Tip(Nz.Zy);
+                m.Include.Tip(ToolTexts.PipeSeparatedTip);
                 if (ds != null) m.Include.Text = ds.IncludeUrl;
             }
             if (m.ExpUrl != null)
             {
-                m.ExpUrl.Tip(Nz.Zy);
+                m.ExpUrl.Tip(ToolTexts.PipeSeparatedTip);
                 if (ds != null) m.ExpUrl.Text = ds.ExpUrl;
             }
             if (m.Depth != null)
@@ -281,13 +281,13 @@ namespace Tool.MainForm
             if (m.WidthFrom != null && ds != null) m.WidthFrom.Text = ds.WidthFrom.ToString();
             // A stored upper bound of zero or less is shown as the Wa.Aw text rather than as a
             // number. The same applies to height, and to size with Wa.Jc.
-            if (m.WidthTo != null && ds != null) m.WidthTo.Text = ds.WidthTo <= 0 ? Wa.Aw : ds.WidthTo.ToString();
+            if (m.WidthTo != null && ds != null) m.WidthTo.Text = ds.WidthTo <= 0 ? FormTexts.Aw : ds.WidthTo.ToString();
 
             if (m.HeightFrom != null && ds != null) m.HeightFrom.Text = ds.HeightFrom.ToString();
-            if (m.HeightTo != null && ds != null) m.HeightTo.Text = ds.HeightTo <= 0 ? Wa.Aw : ds.HeightTo.ToString();
+            if (m.HeightTo != null && ds != null) m.HeightTo.Text = ds.HeightTo <= 0 ? FormTexts.Aw : ds.HeightTo.ToString();
 
             if (m.SizeFrom != null && ds != null) m.SizeFrom.Text = ds.SizeFrom.ToString();
-            if (m.SizeTo != null && ds != null) m.SizeTo.Text = ds.SizeTo <= 0 ? Wa.Jc : ds.SizeTo.ToString();
+            if (m.SizeTo != null && ds != null) m.SizeTo.Text = ds.SizeTo <= 0 ? FormTexts.Jc : ds.SizeTo.ToString();
 
             if (m.Dbg != null && ds != null) m.Dbg.Checked = ds.Dbg;
 
@@ -301,7 +301,7 @@ namespace Tool.MainForm
                     var url = m.Urls.Multiline ? m.Urls.Lines.FirstOrDefault(p => !p.IsWhiteSpace()) : m.Urls.Text.Trim();
                     var form = new Cbs(url, (cookie, ua) =>
                     {
-                        if (m.Simulation != null) m.Simulation.Text = Wa.Ao;
+                        if (m.Simulation != null) m.Simulation.Text = FormTexts.CustomUserAgentItem;
                         if (m.Cookie != null) m.Cookie.Text = cookie;
                         if (m.UserAgent != null) m.UserAgent.Text = ua;
                     });
@@ -361,44 +361,44 @@ namespace Tool.MainForm
             {
                 if (m.WidthFrom != null)
                 {
-                    m.WidthFrom.Tip(Wa.Tg);
+                    m.WidthFrom.Tip(FormTexts.Tg);
                     m.WidthFrom.ReadOnly = true;
-                    m.WidthFrom.Text = Wa.Ql;
+                    m.WidthFrom.Text = FormTexts.Ql;
                 }
 
                 if (m.WidthTo != null)
                 {
-                    m.WidthTo.Tip(Wa.Tg);
+                    m.WidthTo.Tip(FormTexts.Tg);
                     m.WidthTo.ReadOnly = true;
-                    m.WidthTo.Text = Wa.Aw;
+                    m.WidthTo.Text = FormTexts.Aw;
                 }
 
                 if (m.HeightFrom != null)
                 {
-                    m.HeightFrom.Tip(Wa.Tg);
+                    m.HeightFrom.Tip(FormTexts.Tg);
                     m.HeightFrom.ReadOnly = true;
-                    m.HeightFrom.Text = Wa.Ql;
+                    m.HeightFrom.Text = FormTexts.Ql;
                 }
 
                 if (m.HeightTo != null)
                 {
-                    m.HeightTo.Tip(Wa.Tg);
+                    m.HeightTo.Tip(FormTexts.Tg);
                     m.HeightTo.ReadOnly = true;
-                    m.HeightTo.Text = Wa.Aw;
+                    m.HeightTo.Text = FormTexts.Aw;
                 }
 
                 if (m.SizeFrom != null)
                 {
-                    m.SizeFrom.Tip(Wa.Tg);
+                    m.SizeFrom.Tip(FormTexts.Tg);
                     m.SizeFrom.ReadOnly = true;
-                    m.SizeFrom.Text = Wa.Ql;
+                    m.SizeFrom.Text = FormTexts.Ql;
                 }
 
                 if (m.SizeTo != null)
                 {
-                    m.SizeTo.Tip(Wa.Tg);
+                    m.SizeTo.Tip(FormTexts.Tg);
                     m.SizeTo.ReadOnly = true;
-                    m.SizeTo.Text = Wa.Jc;
+                    m.SizeTo.Text = FormTexts.Jc;
                 }
             }
 
@@ -513,7 +513,7 @@ namespace Tool.MainForm
             if (m.Cookie != null) ds.Cookie = m.Cookie.Text.Trim();
             if (m.Simulation != null) ds.UserAgentSelected = m.Simulation.Text;
             if (m.UserAgent != null) ds.UserAgent = m.UserAgent.Text.Trim();
-            if (m.Encoding != null) ds.Encoding = string.IsNullOrWhiteSpace(m.Encoding.Text) ? Go.Xy : m.Encoding.Text.Trim();
+            if (m.Encoding != null) ds.Encoding = string.IsNullOrWhiteSpace(m.Encoding.Text) ? HtmlNames.DefaultEncoding : m.Encoding.Text.Trim();
             if (m.ToOutSite != null) ds.ToOutSite = m.ToOutSite.Checked;
             if (m.IsDownFile != null) ds.IsDf = m.IsDownFile.Checked;
             if (m.To != null) ds.To = m.To.Text.Trim().ToInt();
@@ -531,7 +531,7 @@ namespace Tool.MainForm
 
             if (m.Dbg != null) ds.Dbg = m.Dbg.Checked;
 
-            if (ds.Encoding.IsWhiteSpace()) ds.Encoding = Go.Xy;
+            if (ds.Encoding.IsWhiteSpace()) ds.Encoding = HtmlNames.DefaultEncoding;
 
             // The key is built from the control text rather than ds.Url, so URLs merged in from
             // the file are not part of it.

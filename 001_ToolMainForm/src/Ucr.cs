@@ -68,8 +68,8 @@ namespace Tool.MainForm
             var lnkHome = new LinkLabel { AutoSize = true, Location = new Point(70, 88), Text = Qk.Tn ?? "" };
             lnkHome.LinkClicked += (s, e) => { Cds.Ps(Qk.Tn.AsAgu()); };
             var lblDir = new Label { AutoSize = true, Location = new Point(20, 120), Text = "软件目录：" };
-            var lnkDir = new LinkLabel { AutoSize = true, Location = new Point(90, 120), Text = E.D6 ?? "" };
-            lnkDir.LinkClicked += (s, e) => { Cds.Ps(E.D6); };
+            var lnkDir = new LinkLabel { AutoSize = true, Location = new Point(90, 120), Text = AppSettings.DataFolderTrimmed ?? "" };
+            lnkDir.LinkClicked += (s, e) => { Cds.Ps(AppSettings.DataFolderTrimmed); };
             Controls.AddRange(new Control[] { lblTitle, lblCopy, lblHome, lnkHome, lblDir, lnkDir });
 
             AutoScaleMode = AutoScaleMode.None;

@@ -205,7 +205,7 @@ namespace Tool.MainForm
                 // back to D6 combined with the Uw folder name.
                 if (!m.A10.IsWhiteSpace() && System.IO.Directory.Exists(m.A10))
                     c.J.Text = m.A10;
-                else c.J.Text = Common.E.D6 + "\\" + Common.Wa.Uw;
+                else c.J.Text = Common.AppSettings.DataFolderTrimmed + "\\" + Common.FormTexts.WebsiteFolder;
             }
         }
     }

@@ -119,12 +119,12 @@ namespace Tool.MainForm
 			var eusd = GetValue(self, out string msg, out string desc);
 			if (eusd == null)
 			{
-				self.lblMs.Text = Nz.Yl;
+				self.lblMs.Text = ToolTexts.ExpressionDescriptionLabel;
 				self.tbxCode.Text = "";
 				return;
 			}
 
-			self.lblMs.Text = Nz.Yl + desc;
+			self.lblMs.Text = ToolTexts.ExpressionDescriptionLabel + desc;
 			self.tbxCode.Text = eusd.Code;
 		}
 
@@ -155,12 +155,12 @@ namespace Tool.MainForm
 
 			if (cnv == null)
 			{
-				msg = Nz.Vd;
+				msg = ToolTexts.ChooseCommonRegexPrompt;
 				return null;
 			}
 
 			//得到表达式
-			desc = Nz.Tk + cnv.Text;
+			desc = ToolTexts.MatchWord + cnv.Text;
 
 			//返回内置函数
 			var eusd = new Eusd

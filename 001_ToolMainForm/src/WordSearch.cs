@@ -7,10 +7,10 @@ using Tool.Handler;
 using ZalmenexUtility;
 using Tool.Common;
 using Tool.Models;
-using Nz = Tool.Common.Nz;
-using Ck = Tool.Common.Ck;
-using Wa = Tool.Common.Wa;
-using Zz = Tool.Common.Zz;
+using ToolTexts = Tool.Common.ToolTexts;
+using LinkSearchExtensions = Tool.Common.LinkSearchExtensions;
+using Wa = Tool.Common.FormTexts;
+using MiscTexts = Tool.Common.MiscTexts;
 using Ku = Tool.Models.EncodedStrings;
 
 namespace Tool.MainForm
@@ -26,7 +26,7 @@ namespace Tool.MainForm
         {
 
             m.BtnFolder.Click += (object a, EventArgs b) => Oet.SelectFolder(m.TbxDir);
-            m.TbxWord.Tip(Nz.Ho);
+            m.TbxWord.Tip(ToolTexts.KeywordsTip);
 
             var bgw = new BackgroundWorker();
             bgw.WorkerReportsProgress = true; //如果想实时在界面上显示执行结果，一定要记得把相应的属性设置为true
@@ -37,11 +37,11 @@ namespace Tool.MainForm
 
                 var arg = (Eup)b.Argument;
 
-                bgw.ReportProgress(80, Nz.Gz);
+                bgw.ReportProgress(80, ToolTexts.FindingFilesText);
                 // Keeps files whose lowercased extension is in Exts; an empty entry matches files
                 // with no extension. Join yields one match per equal entry in Exts.
                 var files = DirectoryHelper.GetFiles(arg.Dir).Join(arg.Exts, p => System.IO.Path.GetExtension(p)?.ToLower(), p => p, (p, q) => p).ToList();
-                bgw.ReportProgress(80, string.Format(Nz.Mr, files.Count));
+                bgw.ReportProgress(80, string.Format(ToolTexts.FilesFoundText, files.Count));
 
                 if (files.Count == 0)
                 {
@@ -55,7 +55,7 @@ namespace Tool.MainForm
                 for (int i = 0; i < files.Count; i++)
                 {
                     var item = files[i];
-                    bgw.ReportProgress(80, string.Format(Nz.Rt
+                    bgw.ReportProgress(80, string.Format(ToolTexts.SearchProgressText
                         , i + 1, files.Count
                         , item));
 
@@ -88,7 +88,7 @@ namespace Tool.MainForm
 
                 }
 
-                var baseDir = E.D5 + Nz.Js + Zz.Mf;
+                var baseDir = AppSettings.DataFolder + ToolTexts.WebsiteFolder + MiscTexts.SearchLinksFolder;
                 var dir = baseDir;
                 var i2 = 0;
                 // Never writes over an earlier result; base, base_1, base_2 and so on are tried
@@ -107,19 +107,19 @@ namespace Tool.MainForm
                 xtr.ForBatch(20000, items =>
                 {
                     j++;
-                    System.IO.File.WriteAllText(string.Format(Nz.Fr, dir, j), string.Join(Environment.NewLine, items));
+                    System.IO.File.WriteAllText(string.Format(ToolTexts.ResultFileFormat, dir, j), string.Join(Environment.NewLine, items));
                 });
 
             
  
 
                 bgw.ReportProgress(80
-                    , string.Format(Nz.Xv, 
+                    , string.Format(ToolTexts.LinksFoundText, 
                         xtr.Count, dir));
 
                 ShellTools.OpenUrl(dir);
 
-                var cxl = dir + Nz.Qw;
+                var cxl = dir + ToolTexts.FirstResultFile;
                 if (System.IO.File.Exists(cxl))
                 {
                     ShellTools.OpenUrl(cxl);
@@ -145,7 +145,7 @@ namespace Tool.MainForm
                 // An exception in the search is shown in place of the progress line.
                 if (b.Error != null) m.TbxMsg.Text = b.Error.Message;
                 m.BtnSearch.Enabled = true;
-                m.BtnSearch.Text = Nz.Kt;
+                m.BtnSearch.Text = ToolTexts.StartSearchText;
             };
 
             m.BtnSearch.Click += (object a, EventArgs b) =>
@@ -154,13 +154,13 @@ namespace Tool.MainForm
                 // At least one type must be ticked; the "no extension" box adds an empty
                 // extension.
                 if (m.CbxHtml.Checked) type.Add(Ku.UkText);
-                if (m.CbxJs.Checked) type.Add(Ck.Nq);
-                if (m.CbxCss.Checked) type.Add(Ck.Uy);
+                if (m.CbxJs.Checked) type.Add(LinkSearchExtensions.ScriptExtension);
+                if (m.CbxCss.Checked) type.Add(LinkSearchExtensions.StyleExtension);
                 if (m.CbxNo.Checked) type.Add("");
                 if (type.Count == 0)
                 {
 
-                    Oet.Message(self.ParentForm, Nz.Gn, 1000);
+                    Oet.Message(self.ParentForm, ToolTexts.ChooseFileTypePrompt, 1000);
                     return;
                 }
 
@@ -173,7 +173,7 @@ namespace Tool.MainForm
 
                 if (!System.IO.Directory.Exists(dir))
                 {
-                    Oet.Message(self.ParentForm, Nz.Vb, 1000);
+                    Oet.Message(self.ParentForm, ToolTexts.FolderMissingText, 1000);
                     m.TbxDir.Select();
                     return;
                 }
@@ -181,7 +181,7 @@ namespace Tool.MainForm
                 var words = m.TbxWord.Text.Trim();
                 if (words.IsWhiteSpace())
                 {
-                    Oet.Message(self.ParentForm, Nz.Zr, 1000);
+                    Oet.Message(self.ParentForm, ToolTexts.EnterKeywordPrompt, 1000);
                     m.TbxWord.Select();
                     return;
                 }
@@ -190,7 +190,7 @@ namespace Tool.MainForm
                 // Disabled while the search runs, so the worker, which cannot run twice at once,
                 // is never restarted mid-run.
                 m.BtnSearch.Enabled = false;
-                m.BtnSearch.Text = Nz.Ce;
+                m.BtnSearch.Text = ToolTexts.SearchingText;
             };
         }
 

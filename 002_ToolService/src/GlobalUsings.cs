@@ -7,4 +7,4 @@ global using ProxyKind = Tool.Models.Fte;
 global using GlobalSettings = Tool.Models.AppGlobals;
 global using IDownloadItem = Tool.Models.IDownloadObject;
 global using TranslateRequest = Tool.Models.LanguagePair;
-global using AppConfig = Tool.Common.E;
+global using AppConfig = Tool.Common.AppSettings;

@@ -45,10 +45,10 @@ namespace Tool.Service
             // Content is decoded with Encodings.Utf8. Progress goes both to the report callback and
             // to TrafficMeter.
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Xy, Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); } };
-            if (AppConfig.G10 > 0)
+            if (AppSettings.TimeoutSeconds > 0)
             {
                 // G10 is multiplied by 10000 here, so G10 = 3 gives 30000.
-                param.DownloadTimeout = AppConfig.G10 * 10000;
+                param.DownloadTimeout = AppSettings.TimeoutSeconds * 10000;
             }
             ApplyProxy(param, ProxyKind.F1);
 
@@ -106,9 +106,9 @@ namespace Tool.Service
                 Accept = HeaderDefaults.Th,
                 Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); }
             };
-            if (AppConfig.G10 > 0)
+            if (AppSettings.TimeoutSeconds > 0)
             {
-                param.DownloadTimeout = AppConfig.G10 * 1000;
+                param.DownloadTimeout = AppSettings.TimeoutSeconds * 1000;
             }
 
             ApplyProxy(param, ProxyKind.F1);
@@ -216,9 +216,9 @@ namespace Tool.Service
             {
                 param.Referer = model.PageUrl;
             }
-            if (AppConfig.G10 > 0)
+            if (AppSettings.TimeoutSeconds > 0)
             {
-                param.DownloadTimeout = AppConfig.G10 * 1000;
+                param.DownloadTimeout = AppSettings.TimeoutSeconds * 1000;
             }
             ApplyProxy(param, ProxyKind.F2);
 
@@ -289,9 +289,9 @@ namespace Tool.Service
             {
                 param.Referer = model.PageUrl;
             }
-            if (AppConfig.G10 > 0)
+            if (AppSettings.TimeoutSeconds > 0)
             {
-                param.DownloadTimeout = AppConfig.G10 * 1000;
+                param.DownloadTimeout = AppSettings.TimeoutSeconds * 1000;
             }
             ApplyProxy(param, ProxyKind.F3);
             var httpRequest = new HttpRequest(param);
@@ -357,9 +357,9 @@ namespace Tool.Service
             {
                 param.Referer = model.PageUrl;
             }
-            if (AppConfig.G10 > 0)
+            if (AppSettings.TimeoutSeconds > 0)
             {
-                param.DownloadTimeout = AppConfig.G10 * 2000;
+                param.DownloadTimeout = AppSettings.TimeoutSeconds * 2000;
             }
             ApplyProxy(param, ProxyKind.F4);
             var httpRequest = new HttpRequest(param);

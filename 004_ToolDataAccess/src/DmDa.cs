@@ -13,7 +13,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.SharedState.TempSaveDir + Common.Sn.Rm;
+        private static string DbName => Common.AppSettings.DataFolder + Common.SharedState.TempSaveDir + Common.PathNames.DmDbFile;
 
         /// <summary>
         /// 构造方法

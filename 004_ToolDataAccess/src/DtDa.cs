@@ -14,7 +14,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.SharedState.TempSaveDir + Common.Eb.Bg;
+        private static string DbName => Common.AppSettings.DataFolder + Common.SharedState.TempSaveDir + Common.Eb.Bg;
 
         /// <summary>
         /// 构造方法

@@ -15,7 +15,7 @@ namespace Tool.DataAccess
     internal class KaMiDa
     {
         // 数据库连接字符串
-        private static readonly string ConnString = $"{Common.E.D5}{Common.Qk.Fx}";
+        private static readonly string ConnString = $"{Common.AppSettings.DataFolder}{Common.Qk.Fx}";
 
         #region _conn
 

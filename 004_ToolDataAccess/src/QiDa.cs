@@ -8,7 +8,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// The file sits under the temp save folder with a fixed name.
         /// </summary>
-        internal static string DbName => Common.E.D5 + Common.SharedState.TempSaveDir + "/QiUrl.db";
+        internal static string DbName => Common.AppSettings.DataFolder + Common.SharedState.TempSaveDir + "/QiUrl.db";
 
         public QiDa() : base(DbName)
         {

@@ -11,7 +11,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.Wa.Bx + Common.Du.Fu;
+        private static string DbName => Common.AppSettings.DataFolder + Common.FormTexts.CacheFolder + Common.DbFilesAndMinifyRules.ResourceDbFile;
 
         /// <summary>
         /// 构造方法

@@ -10,7 +10,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.Du.Tp;
+        private static string DbName => Common.AppSettings.DataFolder + Common.DbFilesAndMinifyRules.SettingDbFile;
 
         /// <summary>
         /// 构造方法

@@ -12,7 +12,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 数据库文件名
         /// </summary>
-        private static string DbName => Common.E.D5 + Common.Ro.Td;
+        private static string DbName => Common.AppSettings.DataFolder + Common.MainWindowTexts.TranslationDbFile;
 
         /// <summary>
         /// 构造方法

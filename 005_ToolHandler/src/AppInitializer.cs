@@ -13,7 +13,7 @@ namespace Tool.Handler
         /// </summary>
         internal static void InitializeSettings()
         {
-            GlobalFlags.BaseDirectory = AppSettings.D6;
+            GlobalFlags.BaseDirectory = AppSettings.DataFolderTrimmed;
             GlobalFlags.SettingsFilePath = GlobalFlags.BaseDirectory + "/" + FileNames.A1();
             GlobalFlags.KeyFilePath = GlobalFlags.BaseDirectory + "/" + FileNames.A2();
             GlobalFlags.MachineSeed = FilePaths.Dei;

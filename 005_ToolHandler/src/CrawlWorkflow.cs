@@ -63,10 +63,10 @@ namespace Tool.Handler
 				return false;
 			}
 			CrawlWorkflow.ReportStep(report, num++);
-			string str1 = (ProgressMessenger.IsEqual(AppSettings.B1, Eb.Si) ? str : AppSettings.B1);
+			string str1 = (ProgressMessenger.IsEqual(AppSettings.PageEncoding, Eb.Si) ? str : AppSettings.PageEncoding);
 			AppContext.RequestModel = new RequestModel2()
 			{
-				FileEncoding = (ProgressMessenger.IsEqual(str1, Go.Xy) ? new UTF8Encoding(false) : Encoding.GetEncoding(str1)),
+				FileEncoding = (ProgressMessenger.IsEqual(str1, HtmlNames.DefaultEncoding) ? new UTF8Encoding(false) : Encoding.GetEncoding(str1)),
 				FileEncodingName = str1,
 				ByteEncodingString = str,
 				Cookies = AppSettings.B2,
@@ -74,8 +74,8 @@ namespace Tool.Handler
 			};
 			CrawlWorkflow.ReportStep(report, num++);
 			List<string> strs = new List<string>();
-			strs.AddRange(AppSettings.A5);
-			if (AppSettings.A5.Count == 0)
+			strs.AddRange(AppSettings.Domains);
+			if (AppSettings.Domains.Count == 0)
 			{
 				string ghs = (c.A13 ? CmsGateway.Ghs(url) : ProgressMessenger.ToUri(url).Host);
 				strs.Add(ghs);
@@ -97,7 +97,7 @@ namespace Tool.Handler
 			Diy.A(c);
 			Dvn.A(c);
 			ContentTransformer.A(c, urls);
-			Kal.A(c);
+			KeywordLinker.A(c);
 			Taa.A(c);
 			Iaa.A(c);
 			GraphBuilder.A(c);
@@ -318,7 +318,7 @@ namespace Tool.Handler
 			string responseEncodingThenGuess;
 			if (AppSettings.CurrentMode == CrawlMode.Ba)
 			{
-				responseEncodingThenGuess = Go.Xy;
+				responseEncodingThenGuess = HtmlNames.DefaultEncoding;
 			}
 			else
 			{
@@ -333,13 +333,13 @@ namespace Tool.Handler
 				if (result == null)
 				{
 					n = i;
-					Logger.Log(Zz.Hx, null);
+					Logger.Log(MiscTexts.HomePageFailedLog, null);
 					return null;
 				}
 				if (result.GetFileType() != FileTypeEnum.Html)
 				{
 					n = i;
-					Logger.Log(string.Format(Zz.Le, result.ErrorMessage ?? Zz.Lq), null);
+					Logger.Log(string.Format(MiscTexts.HomePageNotHtmlLog, result.ErrorMessage ?? MiscTexts.UnknownErrorText), null);
 					return null;
 				}
 				responseEncodingThenGuess = result.GetResponseEncodingThenGuess();

@@ -13,7 +13,7 @@ namespace Tool.Handler
         internal static string GetCachePath(string a)
         {
             var md5 = a.ToMd5();
-            var path = AppSettings.D6 + Labels.Dr + ReportTexts.Os + md5 + Labels.Oh;
+            var path = AppSettings.DataFolderTrimmed + Labels.Dr + ReportTexts.Os + md5 + Labels.Oh;
             path.CreateDirByFilePath();
             return path;
         }

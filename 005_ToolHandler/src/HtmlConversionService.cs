@@ -55,7 +55,7 @@ namespace Tool.Handler
 			{
 				return;
 			}
-			Tzh language = CmsGateway.Btz((Lge)c.H5);
+			LanguagePair language = CmsGateway.Btz((TranslationDirection)c.H5);
 			for (int i = 0; i < list.Count; i++)
 			{
 				FileItem d = list[i];

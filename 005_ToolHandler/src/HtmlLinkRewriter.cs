@@ -151,7 +151,7 @@ namespace Tool.Handler
             {
                 result = ContentTransformer.B(result);
             }
-            result = Kal.B(result);
+            result = KeywordLinker.B(result);
 
             // MetaTagInjector applies only to the IndexFileName file at the site root; PhraseInjector applies to every file whose
             // name is not IndexFileName. An IndexFileName file below the root therefore gets neither step.
@@ -187,7 +187,7 @@ namespace Tool.Handler
                 // This assumes every node returned by the selector has the attribute; nodes are
                 // removed only when both conditions hold.
                 var linkRel = link.Attributes[AppConstants.Qj].Value;
-                if (AppSettings.G7.Contains(linkRel) && GlobalFlags.IsTrial)
+                if (AppSettings.PreloadRels.Contains(linkRel) && GlobalFlags.IsTrial)
                 {
                     link.Remove();
                 }
@@ -272,7 +272,7 @@ namespace Tool.Handler
                         }
 
                         //站外网址
-                        if (AppSettings.A1 && ProgressMessenger.TryParseUri(obj.ObjectUrl.ToUri2(), item.PageHyperLink, out value2))
+                        if (AppSettings.DownloadExternalLinks && ProgressMessenger.TryParseUri(obj.ObjectUrl.ToUri2(), item.PageHyperLink, out value2))
                         {
                             item.HtmlAttribute.Value = ProgressMessenger.AddMap(Ff.A1() + $"('{value2}');", mum);
                             continue;
@@ -293,9 +293,9 @@ namespace Tool.Handler
                                 {
                                     foreach (HtmlAttribute c in cs)
                                     {
-                                        if (ProgressMessenger.IsEqual(c.Name, Zz.Oj) && ProgressMessenger.IsEqual(c.Value, Zz.Oo))
+                                        if (ProgressMessenger.IsEqual(c.Name, MiscTexts.Oj) && ProgressMessenger.IsEqual(c.Value, MiscTexts.Oo))
                                         {
-                                            c.Value = Zz.Dx;
+                                            c.Value = MiscTexts.Dx;
                                         }
                                     }
                                 }

@@ -32,12 +32,12 @@ namespace Tool.Handler
 			int bufferSize = 100;
 			List<ReplacementRule> rules = new List<ReplacementRule>();
 			// Du.Ar and Du.In are paired by index, so they must have the same length.
-			for (int i = 0; i < Du.Ar.Length; i++)
+			for (int i = 0; i < DbFilesAndMinifyRules.MinifyPatterns.Length; i++)
 			{
 				rules.Add(new ReplacementRule
 				{
-					A = Du.Ar[i],
-					B = Du.In[i]
+					A = DbFilesAndMinifyRules.MinifyPatterns[i],
+					B = DbFilesAndMinifyRules.MinifyReplacements[i]
 				});
 			}
 			files.ForBatch(bufferSize, delegate(List<FileItem> items, int start, int end)

@@ -11,42 +11,42 @@ namespace Tool.Handler
         /// </summary>
         internal static void SaveItemType1(FileItem item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F1, ItemKind.A);
+            ProgressMessenger.Spn(item, AppSettings.DefaultPageName, ItemKind.A);
         }
 
         internal static void SaveItemType2(CssFile item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F3, ItemKind.B);
+            ProgressMessenger.Spn(item, AppSettings.DefaultStyleName, ItemKind.B);
         }
 
         internal static void SaveItemType3(EmbedElement item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F2, ItemKind.Js);
+            ProgressMessenger.Spn(item, AppSettings.DefaultScriptName, ItemKind.Js);
         }
 
         internal static void SaveItemType4(PictureRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F4, ItemKind.D);
+            ProgressMessenger.Spn(item, AppSettings.DefaultImageName, ItemKind.D);
         }
 
         internal static void SaveItemType5(BackgroundImageItem item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F5, ItemKind.E);
+            ProgressMessenger.Spn(item, AppSettings.DefaultBackgroundImageName, ItemKind.E);
         }
 
         internal static void SaveItemType6(FontRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F6, ItemKind.F);
+            ProgressMessenger.Spn(item, AppSettings.DefaultFontName, ItemKind.F);
         }
 
         internal static void SaveItemType7(FlashRecord item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F7, ItemKind.G);
+            ProgressMessenger.Spn(item, AppSettings.DefaultFlashName, ItemKind.G);
         }
 
         internal static void SaveItemType8(DownloadFile item)
         {
-            ProgressMessenger.Spn(item, AppSettings.F8, ItemKind.H);
+            ProgressMessenger.Spn(item, AppSettings.DefaultFileName, ItemKind.H);
         }
     }
 }

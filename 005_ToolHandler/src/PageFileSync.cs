@@ -53,7 +53,7 @@ namespace Tool.Handler
                     HttpStatusCode = m.Value.HttpStatusCode,
                     FileCustomType = m.Value.FileCustomType,
                     ResUrl = m.Value.ResUrl,
-                    IsDown = System.IO.File.Exists($"{AppSettings.D6}{m.Value.TempFilePath}{m.Value.TempFileName}")
+                    IsDown = System.IO.File.Exists($"{AppSettings.DataFolderTrimmed}{m.Value.TempFilePath}{m.Value.TempFileName}")
                 })
                 .ToList();
 
@@ -264,7 +264,7 @@ namespace Tool.Handler
                 // and A12 only when G17 is set.
                 case CrawlMode.Qe:
 
-                    if (AppSettings.G17) {
+                    if (AppSettings.DownloadBackgroundImages) {
                         InsertNewLinks(model.A1);
                         InsertNewBgImages(model.A3);
                     }
@@ -283,7 +283,7 @@ namespace Tool.Handler
 
             if (AppSettings.CurrentMode == CrawlMode.Qe)
             {
-                if (AppSettings.G17) {
+                if (AppSettings.DownloadBackgroundImages) {
                     DaUrl.InsertBulk(model.A9);
                     DaUrl.InsertBulk(model.A12);
                 }

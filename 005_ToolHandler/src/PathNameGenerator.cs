@@ -23,7 +23,7 @@ namespace Tool.Handler
             {
                 GenerateFilePathName(report);
                 GeneratePicturePathName(report);
-                if (AppSettings.G17)
+                if (AppSettings.DownloadBackgroundImages)
                 {
                     GenerateBgImgPathName(report);
                 }
@@ -94,7 +94,7 @@ namespace Tool.Handler
                 p.FileExtensionName = q.FileExtensionName;
                 return p;
             }).ToList();
-            GeneratePathName(ref pages, ItemSaver.SaveItemType1, ItemKind.A, p => AppSettings.C5, report);
+            GeneratePathName(ref pages, ItemSaver.SaveItemType1, ItemKind.A, p => AppSettings.PageExtension, report);
             fileExtensionNames.Join(pages, p => p.ObjectUrl, p => p.ObjectUrl, (p, q) =>
             {
                 p.TempFilePath = q.TempFilePath;
@@ -145,7 +145,7 @@ namespace Tool.Handler
             }
 
             var styleLinks = loadedPages.Where(p => p.FileCustomType == 7).ToList();
-            GeneratePathName(ref styleLinks, ItemSaver.SaveItemType2, ItemKind.B, p => ExtensionDefaults.Uy, report);
+            GeneratePathName(ref styleLinks, ItemSaver.SaveItemType2, ItemKind.B, p => ExtensionDefaults.StyleExtension, report);
             ProgressMessenger.Msg(report, MessagePrefixes.Gf);
             DaUrl.Upserts(styleLinks);
         }
@@ -159,7 +159,7 @@ namespace Tool.Handler
                 return;
             }
 
-            GeneratePathName(ref scriptFiles, ItemSaver.SaveItemType3, ItemKind.C, p => ExtensionDefaults.Nq, report);
+            GeneratePathName(ref scriptFiles, ItemSaver.SaveItemType3, ItemKind.C, p => ExtensionDefaults.ScriptExtension, report);
             ProgressMessenger.Msg(report, MessagePrefixes.Wv);
             if (RunState.A3 == null)
             {
@@ -180,7 +180,7 @@ namespace Tool.Handler
             GeneratePathName(ref pictures, ItemSaver.SaveItemType4, ItemKind.D, p =>
             {
                 var ext = ProgressMessenger.GetUrlExtension(p.ObjectUrl);
-                return ProgressMessenger.IsPicture(ext) ? ext : ExtensionDefaults.Ey;
+                return ProgressMessenger.IsPicture(ext) ? ext : ExtensionDefaults.ImageExtension;
             }, report);
             if (AppSettings.CurrentMode == CrawlMode.D)
             {
@@ -203,7 +203,7 @@ namespace Tool.Handler
             GeneratePathName(ref bgImgs, ItemSaver.SaveItemType5, ItemKind.E, p =>
             {
                 var ext = ProgressMessenger.GetUrlExtension(p.ObjectUrl);
-                return ProgressMessenger.IsPicture(ext) ? ext : ExtensionDefaults.Ey;
+                return ProgressMessenger.IsPicture(ext) ? ext : ExtensionDefaults.ImageExtension;
             }, report);
             if (AppSettings.CurrentMode == CrawlMode.D)
             {
@@ -253,7 +253,7 @@ namespace Tool.Handler
             GeneratePathName(ref flashs, ItemSaver.SaveItemType7, ItemKind.G, p =>
             {
                 var extensionName = ProgressMessenger.GetUrlExtension(p.ObjectUrl);
-                return string.IsNullOrWhiteSpace(extensionName) ? ExtensionDefaults.Ce : extensionName;
+                return string.IsNullOrWhiteSpace(extensionName) ? ExtensionDefaults.FlashExtension : extensionName;
             }, report);
             ProgressMessenger.Msg(report, MessagePrefixes.Qj);
 
@@ -303,7 +303,7 @@ namespace Tool.Handler
                 var ext = ProgressMessenger.GetUrlExtension(item.ObjectUrl);
                 if (ext.IsWhiteSpace())
                 {
-                    ext = ExtensionDefaults.Ey;
+                    ext = ExtensionDefaults.ImageExtension;
                 }
 
                 item.FileName = item.Md5Value + ext;
@@ -341,7 +341,7 @@ namespace Tool.Handler
 
             urlsfilter.ForBatch(batchCount, (rs, start, end) =>
             {
-                ProgressMessenger.Msg(report, $"{MessagePrefixes.Ja}{typeEnumName}{ExtensionDefaults.Rd}: {start}-{end}/{total}");
+                ProgressMessenger.Msg(report, $"{MessagePrefixes.Ja}{typeEnumName}{ExtensionDefaults.FileNameWord}: {start}-{end}/{total}");
 
                 foreach (var item in rs)
                 {
@@ -388,7 +388,7 @@ namespace Tool.Handler
 
             urlsfilter.ForBatch(batchCount, (items, start, end) =>
             {
-                ProgressMessenger.Msg(report, $"{ExtensionDefaults.Qw}{typeEnumName}{ExtensionDefaults.Na}: {start}-{end}/{total}");
+                ProgressMessenger.Msg(report, $"{ExtensionDefaults.AddingText}{typeEnumName}{ExtensionDefaults.ExtensionWord}: {start}-{end}/{total}");
 
                 foreach (var item in items)
                 {

@@ -309,12 +309,12 @@ namespace Tool.Handler
         {
             return rows.Count == 0 ? null : ((AppSettings.CurrentMode != CrawlMode.A && AppSettings.CurrentMode != CrawlMode.C) ? null : (from p in rows where ProgressMessenger.IsDomainUrl(p.ToUrl) select p).ToList().Where(delegate (PageLink3 g)
             {
-                if (AppSettings.E5.Count == 0)
+                if (AppSettings.ExcludeWords.Count == 0)
                 {
                     return true;
                 }
 
-                if (AppSettings.E5.Exists(p => ProgressMessenger.IsContain(g.ToUrl, p)))
+                if (AppSettings.ExcludeWords.Exists(p => ProgressMessenger.IsContain(g.ToUrl, p)))
                 {
                     return false;
                 }

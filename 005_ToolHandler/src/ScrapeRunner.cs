@@ -26,7 +26,7 @@ namespace Tool.Handler
                 {
                     // In mode D, background images run only when G17 is set and run before
                     // pictures. Fonts and Flash are not run in this mode.
-                    if (AppSettings.G17)
+                    if (AppSettings.DownloadBackgroundImages)
                     {
                         BgImageJob.Run(report, ps, dym);
                     }

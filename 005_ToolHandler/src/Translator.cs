@@ -42,7 +42,7 @@ namespace Tool.Handler
         /// <summary>
         /// 翻译文件
         /// </summary>
-		internal bool TranslateText(string text, out string tran, Tzh val, Action<string> act = null)
+		internal bool TranslateText(string text, out string tran, LanguagePair val, Action<string> act = null)
         {
             // tran stays null only when there is no service. Past that point the method always
             // returns true, even when some or all texts fail to translate.

@@ -294,7 +294,7 @@ namespace Tool.Handler
 			}
 			string s = Serializer.D1<LogRecord>(record);
 			byte[] bt = CompressHelper.Compress(Encoding.UTF8.GetBytes(message));
-			ByteSendClient client = new ByteSendClient(ApiEndpoints.GetB3.Select((string p) => ProgressMessenger.Tes(p) + Zz.Zi).ToList<string>());
+			ByteSendClient client = new ByteSendClient(ApiEndpoints.GetB3.Select((string p) => ProgressMessenger.Tes(p) + MiscTexts.LogUploadPath).ToList<string>());
 			return client.SendBytesToFirstServer(bt, s);
 		}
 

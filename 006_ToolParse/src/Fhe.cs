@@ -53,7 +53,7 @@ namespace Tool.Parse
                 try
                 {
                     // Only an exactly named attribute counts. Matches without it add nothing.
-                    var att = HtmlAgilityPack.HtmlNode.CreateNode(mi).Attributes.FirstOrDefault(attr => attr.Name == Go.Wh);
+                    var att = HtmlAgilityPack.HtmlNode.CreateNode(mi).Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.SrcAttribute);
                     if (att is null)
                     {
                         continue;
@@ -75,7 +75,7 @@ namespace Tool.Parse
                 try
                 {
                     // Same rule as the script case, but for Go.Gp.
-                    var att = HtmlAgilityPack.HtmlNode.CreateNode(mi).Attributes.FirstOrDefault(attr => attr.Name == Go.Gp);
+                    var att = HtmlAgilityPack.HtmlNode.CreateNode(mi).Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.HrefAttribute);
                     if (att is null)
                     {
                         continue;

@@ -28,8 +28,8 @@ namespace Tool.Parse
                 return;
             }
 
-            HtmlNode? baseNode = param.Doc.QuerySelector(Go.Fv);
-            HtmlAttribute? atr = baseNode?.Attributes[Go.Gp];
+            HtmlNode? baseNode = param.Doc.QuerySelector(HtmlNames.BaseTag);
+            HtmlAttribute? atr = baseNode?.Attributes[HtmlNames.HrefAttribute];
             if (atr is null || DwrUtility.ObjectExt.IsWhiteSpace(atr.Value))
             {
                 return;
@@ -45,7 +45,7 @@ namespace Tool.Parse
         /// </summary>
         internal static void RemovePageBaseTag(ref HtmlDocument doc)
         {
-            HtmlNode? baseNode = doc.QuerySelector(Go.Fv);
+            HtmlNode? baseNode = doc.QuerySelector(HtmlNames.BaseTag);
             baseNode?.Remove();
         }
 
@@ -64,9 +64,9 @@ namespace Tool.Parse
             SetBaseHref(ref param);
             List<D7> haLists = new List<D7>();
 
-            if (E.B3 != null && E.B3.Count > 0)
+            if (AppSettings.LinkSelectors != null && AppSettings.LinkSelectors.Count > 0)
             {
-                foreach (D4 d4 in E.B3)
+                foreach (D4 d4 in AppSettings.LinkSelectors)
                 {
                     GetHyperLinkUrlDetail(isAllDomain, param, d4, ref haLists, useExclusion, userInclude, irha);
                     // The check runs once, after the first selector's links have been added. Those
@@ -175,7 +175,7 @@ namespace Tool.Parse
                 {
                     string? val = atr.Value;
                     // Values that start with any prefix in E.G4 are skipped before resolution.
-                    if (!E.G4.Exists(p => val.IsStartsWith(p)))
+                    if (!AppSettings.UnparsedPrefixes.Exists(p => val.IsStartsWith(p)))
                     {
                         // Only this exact selector string marks an iframe. Iframe links then skip
                         // the off-site domain filter in GetToUrl.
@@ -242,13 +242,13 @@ namespace Tool.Parse
             string url = toUrl;
             // Exclusion is tested before inclusion, so an address that matches both lists is
             // dropped. Empty lists never filter anything.
-            if (useExclusion && E.E5.Count > 0 && E.E5.Exists(p => Obe.IsContain(url, p)))
+            if (useExclusion && AppSettings.ExcludeWords.Count > 0 && AppSettings.ExcludeWords.Exists(p => Obe.IsContain(url, p)))
             {
                 return false;
             }
 
             // 判断是否只经过包含词汇
-            if (userInclude && E.A2.Count > 0 && !E.A2.Exists(p => Obe.IsContain(url, p)))
+            if (userInclude && AppSettings.A2.Count > 0 && !AppSettings.A2.Exists(p => Obe.IsContain(url, p)))
             {
                 return false;
             }
@@ -267,9 +267,9 @@ namespace Tool.Parse
         {
             SetBaseHref(ref param);
 
-            if (E.B4 != null && E.B4.Count > 0)
+            if (AppSettings.ImageSelectors != null && AppSettings.ImageSelectors.Count > 0)
             {
-                foreach (D4 d4 in E.B4)
+                foreach (D4 d4 in AppSettings.ImageSelectors)
                 {
                     GetPictureUrlDetail(param, d4, ref dataModel);
                 }
@@ -304,7 +304,7 @@ namespace Tool.Parse
                 if (!string.IsNullOrWhiteSpace(valurl))
                 {
                     // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                    if (E.A3.Count <= 0 || !E.A3.Exists(p => Obe.IsContain(valurl, p)))
+                    if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
                     {
                         dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = com, PictureUrl = valurl, HtmlAttribute = null, PicutureType = 3 });
                     }
@@ -334,7 +334,7 @@ namespace Tool.Parse
                             {
 
                                 // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                                if (E.A3.Count <= 0 || !E.A3.Exists(p => Obe.IsContain(valurl, p)))
+                                if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
                                 {
                                     dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = val, PictureUrl = valurl, HtmlAttribute = atr, PicutureType = 1 });
                                 }
@@ -349,9 +349,9 @@ namespace Tool.Parse
         {
             SetBaseHref(ref param);
 
-            if (E.B5 != null && E.B5.Count > 0)
+            if (AppSettings.SrcsetSelectors != null && AppSettings.SrcsetSelectors.Count > 0)
             {
-                foreach (D4 d4 in E.B5)
+                foreach (D4 d4 in AppSettings.SrcsetSelectors)
                 {
                     GetPictureUrlDetailSrcset(param, d4, ref dataModel);
                 }
@@ -393,7 +393,7 @@ namespace Tool.Parse
                                         if (!string.IsNullOrWhiteSpace(valurl))
                                         {
                                             // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                                            if (E.A3.Count <= 0 || !E.A3.Exists(p => Obe.IsContain(valurl, p)))
+                                            if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
                                             {
                                                 dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = valu, PictureUrl = valurl, HtmlAttribute = atr, PicutureType = 2 });
                                             }
@@ -437,7 +437,7 @@ namespace Tool.Parse
             // Pieces are joined with line breaks: a ";" between two rules makes the parser drop the
             // rule after it. When no style elements or attributes exist, only the empty wrapper
             // rule is parsed.
-            StyleSheet? ssc = Obe.AsStyleSheet(string.Join("\n", ss));
+            Stylesheet? ssc = Obe.AsStyleSheet(string.Join("\n", ss));
             Chd.Gu(new D5() { Doc = ssc, Guid = param.Guid, Url = param.Url, Uri = param.BaseUrl ?? param.ResUri }, ref dataModel, pm);
 
             return s;
@@ -451,9 +451,9 @@ namespace Tool.Parse
         internal static void GetScriptUrl(D3 param, ref D1 dataModel)
         {
             SetBaseHref(ref param);
-            if (E.C1 != null && E.C1.Count > 0)
+            if (AppSettings.ScriptSelectors != null && AppSettings.ScriptSelectors.Count > 0)
             {
-                foreach (D4 d4 in E.C1)
+                foreach (D4 d4 in AppSettings.ScriptSelectors)
                 {
                     GetScriptUrlDetail(param, d4, ref dataModel);
                 }
@@ -557,14 +557,14 @@ namespace Tool.Parse
             var nodes = param.Doc.QuerySelectorAll(Cx.Mv);
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == Go.Gp);
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.HrefAttribute);
                 if (atr is not null)
                 {
                     bool isPre = false;
                     HtmlAttribute? ppreatr = node.Attributes.FirstOrDefault(attr => attr.Name == Cx.En);
                     if (ppreatr is not null)
                     {
-                        if (E.G7.Contains(ppreatr.Value))
+                        if (AppSettings.PreloadRels.Contains(ppreatr.Value))
                         {
                             isPre = true;
                         }
@@ -648,7 +648,7 @@ namespace Tool.Parse
             var nodes = param.Doc.QuerySelectorAll(Cx.Md);
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == Go.Wh);
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.SrcAttribute);
                 if (atr is not null)
                 {
                     string? val = atr.Value;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using HtmlAgilityPack;
+using ExCSS;
 
 namespace Tool.Models
 {
@@ -56,7 +57,7 @@ namespace Tool.Models
     /// </summary>
     class D5
     {
-        public StyleSheet Doc { get; set; }
+        public Stylesheet Doc { get; set; }
 
         /// <summary>
         /// 样式表所在网页或样式表文件的 Guid

@@ -31,11 +31,11 @@ namespace Tool.Common
                 if (lt[IntValues.ValueTwo].B.Substring(IntValues.ValueSeven, IntValues.ValueEight) != lt[IntValues.ValueSeven].Id.ToString().Substring(IntValues.ValueSeven, IntValues.ValueEight)) return;
             }
             else return;
-            PrimaryRule = CreateRule(m.C2, m.C3, LazyStrings.Bv);
-            SecondaryRule = CreateRule(m.C4, m.C5, LazyStrings.Au);
-            TertiaryRule = CreateRule(m.C6, m.C7, LazyStrings.Gg);
-            QuaternaryRule = CreateRule(m.C8, m.C9, LazyStrings.Gh);
-            QuinaryRule = CreateRule(m.C10, m.C11, LazyStrings.Oo);
+            PrimaryRule = CreateRule(m.C2, m.C3, CrawlTexts.LinkKeywords);
+            SecondaryRule = CreateRule(m.C4, m.C5, CrawlTexts.ScriptKeywords);
+            TertiaryRule = CreateRule(m.C6, m.C7, CrawlTexts.StyleKeywords);
+            QuaternaryRule = CreateRule(m.C8, m.C9, CrawlTexts.ImageKeywords);
+            QuinaryRule = CreateRule(m.C10, m.C11, CrawlTexts.FileKeywords);
         }
 
         internal static Alm CurrentPrimary => PrimaryRule;

@@ -5,12 +5,12 @@ namespace Tool.Common
     /// </summary>
     internal static class ExtensionDefaults
     {
-        internal const string Nq = ".js";
-        internal const string Uy = ".css";
-        internal const string Ey = ".jpg";
-        internal const string Ce = ".swf";
-        internal const string Qw = "正在添加";
-        internal const string Na = "扩展名";
-        internal const string Rd = "文件名";
+        internal const string ScriptExtension = ".js";
+        internal const string StyleExtension = ".css";
+        internal const string ImageExtension = ".jpg";
+        internal const string FlashExtension = ".swf";
+        internal const string AddingText = "正在添加";
+        internal const string ExtensionWord = "扩展名";
+        internal const string FileNameWord = "文件名";
     }
 }

@@ -40,17 +40,17 @@ namespace Tool.Common
             Attributes = new List<KeyValue>();
             if (m.R11)
             {
-                Attributes.Add(new KeyValue(MessageTextCache.MessageText43, MessageTextCache.MessageText44));
+                Attributes.Add(new KeyValue(MarkupTexts.LoadingAttribute, MarkupTexts.LazyValue));
             }
 
             if (m.R12)
             {
-                Attributes.Add(new KeyValue(MessageTextCache.MessageText45, ""));
+                Attributes.Add(new KeyValue(MarkupTexts.AltAttribute, ""));
             }
 
             if (m.R13)
             {
-                Attributes.Add(new KeyValue(MessageTextCache.MessageText46, ""));
+                Attributes.Add(new KeyValue(MarkupTexts.TitleAttribute, ""));
             }
         }
         /// <summary>
@@ -64,7 +64,7 @@ namespace Tool.Common
                 return;
             }
 
-            var imgs = doc.QuerySelectorAll(MessageTextCache.MessageText47);
+            var imgs = doc.QuerySelectorAll(MarkupTexts.ImgTag);
 
             foreach (var kv in Attributes)
             {

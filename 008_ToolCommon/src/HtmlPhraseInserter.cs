@@ -63,7 +63,7 @@ namespace Tool.Common
                 return;
             }
 
-            if (!EnumHelper.GetValueDescriptionDict<Rnb>().ContainsKey(m.D23))
+            if (!EnumHelper.GetValueDescriptionDict<ItemCountOption>().ContainsKey(m.D23))
             {
                 return;
             }

@@ -24,7 +24,7 @@ namespace Tool.Common
             // Stays null when the file is missing, so the final line can supply an empty
             // dictionary instead.
             Dictionary<string, string> d = null;
-            string n = string.Format(MessageTextCache.MessageText37, rt);
+            string n = string.Format(MarkupTexts.WordListFileFormat, rt);
             if (File.Exists(n))
             {
                 d = File.ReadLines(n, Encoding.UTF8)

@@ -124,13 +124,13 @@ namespace Tool.Common
             //验证时间戳
             if (Tool.Models.AppGlobals.A15)
             {
-                Logger.Log(SettingGroupE.Pl, null);
+                Logger.Log(LogMessages.Pl, null);
                 return;
             }
 
             if (!Tool.Models.AppGlobals.A9.OrderBy(p => p.Id.ToSqlGuid()).ToList()[IntValues.ValueFive].Id.ToNewId().Timestamp.Ticks.ToString().IsContains(TextEntrySource.GetGs[IntValues.ValueFive]))
             {
-                Logger.Log(SettingGroupE.Ys, null);
+                Logger.Log(LogMessages.Ys, null);
                 return;
             }
 
@@ -140,7 +140,7 @@ namespace Tool.Common
                 B = l1.Select(p => new KeyValue
                 {
                     Key = p,
-                    Value = string.Format("{0}{1:N}{2}", StringTableOne.TextOne38, Guid.NewGuid(), StringTableOne.TextOne39)
+                    Value = string.Format("{0}{1:N}{2}", HtmlSnippets.MarkerStart, Guid.NewGuid(), HtmlSnippets.MarkerEnd)
                 }).ToList(),
                 C = l2,
                 D = md.D3
@@ -170,7 +170,7 @@ namespace Tool.Common
 
         #region 私有变量
 
-        static readonly Regex MarkerRegex = new Regex(StringTableOne.TextOne38 + StringTableOne.TextOne40 + StringTableOne.TextOne39, RegexOptions.Singleline);
+        static readonly Regex MarkerRegex = new Regex(HtmlSnippets.MarkerStart + HtmlSnippets.MarkerIdPattern + HtmlSnippets.MarkerEnd, RegexOptions.Singleline);
 
         #endregion
 

@@ -28,7 +28,7 @@ namespace Tool.Common
             if ((r.M2 ?? "").IsWhiteSpace()) return;
             // A host typed without a scheme gets a prefix so that it parses as a URI together with
             // the port.
-            if (!r.M2.IsHttpUrl()) r.M2 = StringTableThree.TextThree45 + r.M2;
+            if (!r.M2.IsHttpUrl()) r.M2 = UrlAndFolderNames.HttpPrefix + r.M2;
             var u = $"{r.M2}:{r.M3}".ToUri(); if (u == null) return;
             var p = new WebProxy(u);
             // Credentials are attached when either the user name or the password is filled in. A

@@ -28,7 +28,7 @@ namespace Tool.Common
         /// <summary>另名：A / B（生成文件）</summary>
         internal static void A(ScanModel m) => Configure(m);
 
-        internal static void B(List<D6> list, Action<ProgressInfo> report) => SaveExports(list, report);
+        internal static void B(List<FileItem> list, Action<ProgressInfo> report) => SaveExports(list, report);
 
         /// <summary>
         /// Options stays null, and SaveExports does nothing, unless reports or the index file are
@@ -63,7 +63,7 @@ namespace Tool.Common
                 Domain = m.S5,
             };
         }
-        internal static void SaveExports(List<D6> list, Action<ProgressInfo> report)
+        internal static void SaveExports(List<FileItem> list, Action<ProgressInfo> report)
         {
             if (Options == null)
             {
@@ -89,7 +89,7 @@ namespace Tool.Common
         /// split into batches of num, each written to a numbered file, with an index list linking
         /// those files.
         /// </summary>
-        private static void WriteFileLists(List<D6> rs, string dir, int num, string dm)
+        private static void WriteFileLists(List<FileItem> rs, string dir, int num, string dm)
         {
             if (rs.Count == 0)
             {
@@ -129,7 +129,7 @@ namespace Tool.Common
             string s = string.Format(PathTextCache.PathText04, dir);
             WriteIndexList(list, dt, s, dm);
         }
-        private static void WriteFileList(List<D6> list, string dt, string ph, string dm)
+        private static void WriteFileList(List<FileItem> list, string dt, string ph, string dm)
         {
             var sb = new StringBuilder();
             sb.AppendLine(PathTextCache.PathText07);

@@ -16,97 +16,97 @@ namespace Tool.Common
         /// </summary>
         internal static string LabelOne
         {
-            get { return Nz.Ud; }
+            get { return ToolTexts.Ud; }
         }
 
         internal static string LabelTwo
         {
-            get { return Nz.Nk; }
+            get { return ToolTexts.Nk; }
         }
 
         internal static string LabelThree
         {
-            get { return Nz.Pd; }
+            get { return ToolTexts.Pd; }
         }
 
         internal static string LabelFour
         {
-            get { return Nz.Tf; }
+            get { return ToolTexts.Tf; }
         }
 
         internal static string LabelFive
         {
-            get { return Nz.Sm; }
+            get { return ToolTexts.Sm; }
         }
 
         internal static string LabelSix
         {
-            get { return Nz.Gw; }
+            get { return ToolTexts.Gw; }
         }
 
         internal static string LabelSeven
         {
-            get { return Nz.Vw; }
+            get { return ToolTexts.Vw; }
         }
 
         internal static string LabelEight
         {
-            get { return Nz.Sk; }
+            get { return ToolTexts.Sk; }
         }
 
         internal static string LabelNine
         {
-            get { return Nz.Wf; }
+            get { return ToolTexts.Wf; }
         }
 
         internal static string LabelTen
         {
-            get { return Nz.Oh; }
+            get { return ToolTexts.Oh; }
         }
 
         internal static string LabelEleven
         {
-            get { return Nz.Wo; }
+            get { return ToolTexts.Wo; }
         }
 
         internal static string LabelTwelve
         {
-            get { return Nz.Zb; }
+            get { return ToolTexts.Zb; }
         }
 
         internal static string LabelThirteen
         {
-            get { return Nz.As; }
+            get { return ToolTexts.As; }
         }
 
         internal static string LabelFourteen
         {
-            get { return Nz.Ph; }
+            get { return ToolTexts.Ph; }
         }
 
         internal static string LabelFifteen
         {
-            get { return Nz.Ue; }
+            get { return ToolTexts.Ue; }
         }
 
         internal static string LabelSixteen
         {
-            get { return Nz.Le; }
+            get { return ToolTexts.Le; }
         }
 
         internal static string LabelSeventeen
         {
-            get { return Nz.Qx; }
+            get { return ToolTexts.Qx; }
         }
 
         internal static string LabelEighteen
         {
-            get { return Nz.Iw; }
+            get { return ToolTexts.Iw; }
         }
 
         internal static string LabelNineteen
         {
-            get { return Nz.Xc; }
+            get { return ToolTexts.Xc; }
         }
     }
 }

@@ -116,15 +116,15 @@ namespace Tool.Common
 
         #region 私有变量
 
-        static readonly Regex Reg = new Regex(StringTableOne.TextOne30, ComparerConstants.IgnoreCaseSingleLineOptions);
+        static readonly Regex Reg = new Regex(HtmlSnippets.RemovedTagsPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        static readonly Regex RegIns = new Regex(StringTableTwo.TextTwo09, ComparerConstants.IgnoreCaseSingleLineOptions);
+        static readonly Regex RegIns = new Regex(TagFragments.ProcessingInstructionPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        static readonly Regex RegMeta = new Regex(LazyStrings.Si, ComparerConstants.IgnoreCaseSingleLineOptions);
+        static readonly Regex RegMeta = new Regex(CrawlTexts.MetaTagPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        static readonly Regex RegDc = new Regex(LazyStrings.Wp, ComparerConstants.IgnoreCaseSingleLineOptions);
+        static readonly Regex RegDc = new Regex(CrawlTexts.ScriptTagPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        static readonly Regex RegDcd = new Regex(LazyStrings.Uc, ComparerConstants.IgnoreCaseSingleLineOptions);
+        static readonly Regex RegDcd = new Regex(CrawlTexts.LdJsonTypePattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
         #endregion
 
@@ -307,7 +307,7 @@ namespace Tool.Common
 
         internal static bool IsCommentTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo10))
+            if (js.IsContains(TagFragments.CommentStart))
             {
                 return true;
             }
@@ -321,7 +321,7 @@ namespace Tool.Common
 
         internal static bool IsNoscriptTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo11))
+            if (js.IsContains(TagFragments.NoscriptStart))
             {
                 return true;
             }
@@ -335,7 +335,7 @@ namespace Tool.Common
 
         internal static bool IsIframeTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo12))
+            if (js.IsContains(TagFragments.IframeStart))
             {
                 return true;
             }
@@ -349,7 +349,7 @@ namespace Tool.Common
 
         internal static bool IsObjectTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo13) || js.IsContains(StringTableTwo.TextTwo14))
+            if (js.IsContains(TagFragments.ObjectStart) || js.IsContains(TagFragments.ParamStart))
             {
                 return true;
             }
@@ -363,7 +363,7 @@ namespace Tool.Common
 
         internal static bool IsEmbedTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo15))
+            if (js.IsContains(TagFragments.EmbedStart))
             {
                 return true;
             }
@@ -377,7 +377,7 @@ namespace Tool.Common
 
         internal static bool IsAppletTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo16))
+            if (js.IsContains(TagFragments.AppletStart))
             {
                 return true;
             }
@@ -391,7 +391,7 @@ namespace Tool.Common
 
         internal static bool IsLinkTagKind(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo17) || js.IsContains(StringTableTwo.TextTwo18))
+            if (js.IsContains(TagFragments.LinkStart) || js.IsContains(TagFragments.StylesheetWord))
             {
                 return true;
             }
@@ -405,7 +405,7 @@ namespace Tool.Common
 
         internal static bool IsBaseTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo19))
+            if (js.IsContains(TagFragments.BaseStart))
             {
                 return true;
             }
@@ -419,7 +419,7 @@ namespace Tool.Common
 
         internal static bool IsCanvasTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo20))
+            if (js.IsContains(TagFragments.CanvasStart))
             {
                 return true;
             }
@@ -433,7 +433,7 @@ namespace Tool.Common
 
         internal static bool IsInstructionTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo21))
+            if (js.IsContains(TagFragments.ProcessingInstructionStart))
             {
                 return true;
             }
@@ -447,7 +447,7 @@ namespace Tool.Common
 
         internal static bool IsSvgTag(string js)
         {
-            if (js.IsContains(StringTableTwo.TextTwo22))
+            if (js.IsContains(TagFragments.SvgStart))
             {
                 return true;
             }

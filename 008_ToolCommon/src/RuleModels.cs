@@ -94,9 +94,9 @@ namespace Tool.Common
     /// <summary>
     /// 一批网址
     /// </summary>
-    internal class Bms
+    internal class UrlBatch
     {
-        public List<string> Bu { get; set; }
+        public List<string> Urls { get; set; }
     }
 
     /// <summary>

@@ -134,32 +134,32 @@ namespace Tool.Common
             // Holds the placeholder to original pairs created in this call. It stays empty when no
             // prefix matched, and then the final Aggregate changes nothing.
             List<UrlMapEntry> listMapData = new List<UrlMapEntry>();
-            if (s.IsStartsWith(LazyStrings.Vs))
+            if (s.IsStartsWith(CrawlTexts.EscapedSlashes))
             {
                 // The substring offsets are hard-coded lengths of the matched prefixes. Changing a
                 // prefix constant without its offset cuts the URL in the wrong place.
-                s = LazyStrings.Cg + s.Substring(4, s.Length - 4);
+                s = CrawlTexts.DoubleSlash + s.Substring(4, s.Length - 4);
             }
-            else if (s.IsStartsWith(LazyStrings.Ot))
+            else if (s.IsStartsWith(CrawlTexts.EscapedHttpPrefix))
             {
-                s = StringTableThree.TextThree45 + s.Substring(9, s.Length - 9);
+                s = UrlAndFolderNames.HttpPrefix + s.Substring(9, s.Length - 9);
             }
-            else if (s.IsStartsWith(LazyStrings.Bl))
+            else if (s.IsStartsWith(CrawlTexts.EscapedHttpsPrefix))
             {
-                s = StringTableThree.TextThree44 + s.Substring(10, s.Length - 10);
+                s = UrlAndFolderNames.HttpsPrefix + s.Substring(10, s.Length - 10);
             }
 
-            if (s.IsStartsWith(LazyStrings.Cg))
+            if (s.IsStartsWith(CrawlTexts.DoubleSlash))
             {
-                s = LazyStrings.Cg.AddMap(listMapData) + s.Substring(2, s.Length - 2);
+                s = CrawlTexts.DoubleSlash.AddMap(listMapData) + s.Substring(2, s.Length - 2);
             }
-            else if (s.IsStartsWith(StringTableThree.TextThree45))
+            else if (s.IsStartsWith(UrlAndFolderNames.HttpPrefix))
             {
-                s = StringTableThree.TextThree45.AddMap(listMapData) + s.Substring(7, s.Length - 7);
+                s = UrlAndFolderNames.HttpPrefix.AddMap(listMapData) + s.Substring(7, s.Length - 7);
             }
-            else if (s.IsStartsWith(StringTableThree.TextThree44))
+            else if (s.IsStartsWith(UrlAndFolderNames.HttpsPrefix))
             {
-                s = StringTableThree.TextThree44.AddMap(listMapData) + s.Substring(8, s.Length - 8);
+                s = UrlAndFolderNames.HttpsPrefix.AddMap(listMapData) + s.Substring(8, s.Length - 8);
             }
             // The order matters: escaped "\/" and double backslashes become single slashes before
             // "//" is collapsed. A single Replace pass turns "///" into "//", not "/".
@@ -298,7 +298,7 @@ namespace Tool.Common
             });
         }
 
-        internal static void Msg(this Action<D35> report, D35 m)
+        internal static void Msg(this Action<ExecuteResult> report, ExecuteResult m)
         {
             report?.Invoke(m);
         }
@@ -380,7 +380,7 @@ namespace Tool.Common
 
                 if (!IsVerified.Value)
                 {
-                    Logger.Log(SettingGroupE.Ne, null);
+                    Logger.Log(LogMessages.Ne, null);
                     return null;
                 }
             }
@@ -534,7 +534,7 @@ namespace Tool.Common
             {
                 return false;
             }
-            return url.IsStartsWith(StringTableThree.TextThree45) || url.IsStartsWith(StringTableThree.TextThree44);
+            return url.IsStartsWith(UrlAndFolderNames.HttpPrefix) || url.IsStartsWith(UrlAndFolderNames.HttpsPrefix);
         }
         internal static bool IsContain(this string src, string val)
         {
@@ -981,13 +981,13 @@ namespace Tool.Common
         /// Never returns null. Blank input or a parse failure gives an empty StyleSheet, so callers
         /// can walk its rules without a null check.
         /// </summary>
-        internal static StyleSheet AsStyleSheet(this string cssDocument)
+        internal static Stylesheet AsStyleSheet(this string cssDocument)
         {
             if (string.IsNullOrWhiteSpace(cssDocument))
             {
-                return new Parser().Parse("");
+                return new StylesheetParser().Parse("");
             }
-            var parser = new Parser();
+            var parser = new StylesheetParser();
             try
             {
                 var newstr = WebResourceHelper.StripCss(cssDocument);//处理新的css字符串
@@ -995,7 +995,7 @@ namespace Tool.Common
             }
             catch (Exception)
             {
-                return new Parser().Parse("");
+                return new StylesheetParser().Parse("");
             }
         }
         #endregion
@@ -1009,32 +1009,32 @@ namespace Tool.Common
             switch (typeEnum)
             {
                 case ResourceType.A:
-                    folderName += StringTableThree.TextThree09;
+                    folderName += UrlAndFolderNames.PageFolder;
                     break;
 
                 case ResourceType.B:
-                    folderName += StringTableThree.TextThree10;
+                    folderName += UrlAndFolderNames.StyleFolder;
                     break;
 
                 case ResourceType.C:
-                    folderName += StringTableThree.TextThree11;
+                    folderName += UrlAndFolderNames.ScriptFolder;
                     break;
 
                 case ResourceType.D:
-                    folderName += StringTableThree.TextThree12;
+                    folderName += UrlAndFolderNames.ImageFolder;
                     break;
                 case ResourceType.F:
-                    folderName += StringTableThree.TextThree13;
+                    folderName += UrlAndFolderNames.FontFolder;
                     break;
                 case ResourceType.G:
-                    folderName += StringTableThree.TextThree14;
+                    folderName += UrlAndFolderNames.FlashFolder;
                     break;
 
                 case ResourceType.H:
-                    folderName += StringTableThree.TextThree15;
+                    folderName += UrlAndFolderNames.FileFolder;
                     break;
                 case ResourceType.I:
-                    folderName += StringTableThree.TextThree16;
+                    folderName += UrlAndFolderNames.LinkFolder;
                     break;
             }
 

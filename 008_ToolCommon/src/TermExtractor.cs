@@ -11,7 +11,7 @@ namespace Tool.Common
         /// <summary>另名：A</summary>
         internal static List<string> A(string text, Alm model, Ele element) => ExtractTerms(text, model, element);
 
-        private static readonly List<char[]> TerminatorChars = new List<char[]> { MessageTextCache.MessageText08.ToCharArray(), MessageTextCache.MessageText07.ToCharArray(), MessageTextCache.MessageText06.ToCharArray() };
+        private static readonly List<char[]> TerminatorChars = new List<char[]> { MarkupTexts.QuotEntity.ToCharArray(), MarkupTexts.AmpEntity.ToCharArray(), MarkupTexts.AposEntity.ToCharArray() };
 
         private static HashSet<char> _boundaryChars { get; set; }
         private static HashSet<char> BoundaryChars
@@ -24,7 +24,7 @@ namespace Tool.Common
                 }
 
                 HashSet<char> cs = new HashSet<char>();
-                foreach (var c in LazyStrings.Gx.ToCharArray())
+                foreach (var c in CrawlTexts.WordBoundaryChars.ToCharArray())
                 {
                     cs.Add(c);
                 }

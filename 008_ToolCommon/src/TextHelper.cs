@@ -32,11 +32,11 @@ namespace Tool.Common
             return string.Join("", lis);
         }
 
-        private static readonly Regex RegCom = new Regex(StringTableOne.TextOne31, ComparerConstants.IgnoreCaseSingleLineOptions);
+        private static readonly Regex RegCom = new Regex(HtmlSnippets.CommentPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        private static readonly Regex RegComIf = new Regex(StringTableOne.TextOne32, ComparerConstants.IgnoreCaseSingleLineOptions);
+        private static readonly Regex RegComIf = new Regex(HtmlSnippets.ConditionalCommentPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        private static readonly Regex RegRn = new Regex(StringTableOne.TextOne33, ComparerConstants.IgnoreCaseSingleLineOptions);
+        private static readonly Regex RegRn = new Regex(HtmlSnippets.BlankLinesPattern, ComparerConstants.IgnoreCaseSingleLineOptions);
 
         internal static string RemoveMatches(string s) 
         {

@@ -31,7 +31,7 @@ namespace Tool.Common
 
         internal static List<T> Rn<T>(List<Dictionary<string, List<T>>> items, HashSet<string> ps, Action<ProgressInfo> report, string typeName) where T : class, IResource, new() => AssignUniqueFileNames(items, ps, report, typeName);
 
-        internal static Tzh Btz(Lge lg) => GetLanguagePair(lg);
+        internal static LanguagePair Btz(TranslationDirection lg) => GetLanguagePair(lg);
 
         internal static string Ghs(string u) => GetDomainName(u);
 
@@ -68,7 +68,7 @@ namespace Tool.Common
 
         private static readonly Regex RegCss = new Regex(TextResources.LazyText080, ComparerConstants.IgnoreCaseSingleLineOptions);
 
-        private static readonly List<string> TopLevelDomains = StringTableOne.TextOne29.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        private static readonly List<string> TopLevelDomains = HtmlSnippets.TopLevelDomains.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
         internal static List<T> AssignUniqueFileNames<T>(List<Dictionary<string, List<T>>> items, HashSet<string> ps, Action<ProgressInfo> report, string typeName)
             where T : class, IResource, new()
@@ -78,7 +78,7 @@ namespace Tool.Common
             foreach (var item in items)
             {
                 num++;
-                report.Msg($"{UxValues.BannerName}{typeName}{UxValues.DataSource}: {num}/{items.Count}");
+                report.Msg($"{FileNamingTexts.GeneratingText}{typeName}{FileNamingTexts.FileNameWord}: {num}/{items.Count}");
                 bool fg = false;
                 List<string> newNames = null;
                 int jNum = 0;
@@ -239,11 +239,11 @@ namespace Tool.Common
                         item.FileCustomType = 2;
                         break;
                     case FileTypeEnum.Js:
-                        item.FileExtensionName = UxValues.NoticeQuery;
+                        item.FileExtensionName = FileNamingTexts.ScriptExtension;
                         item.FileCustomType = 6;
                         break;
                     case FileTypeEnum.Css:
-                        item.FileExtensionName = UxValues.UtilityKey;
+                        item.FileExtensionName = FileNamingTexts.StyleExtension;
                         item.FileCustomType = 7;
                         break;
                     case FileTypeEnum.Font:
@@ -293,7 +293,7 @@ namespace Tool.Common
             // day 1 means zero whole days, so ts.Day - 1 is the day count, e.g. 26 hours gives Day
             // 2, shown as 1 day plus 02:00.
             var ts = new DateTime((long)((et - bt).TotalMilliseconds * 10000));
-            return ts.ToString(ts.Day > 1 ? string.Format(TextDictionary.ConstantText41, ts.Day - 1) : IcValues.UploadToken);
+            return ts.ToString(ts.Day > 1 ? string.Format(TextDictionary.ConstantText41, ts.Day - 1) : TimeFormats.UnderOneDayFormat);
         }
 
         internal static string StripCss(string s)
@@ -301,10 +301,10 @@ namespace Tool.Common
             return RegCss.Replace(s, "").Trim(' ', '\t', '\r', '\n');
         }
 
-        internal static Tzh GetLanguagePair(Lge lg)
+        internal static LanguagePair GetLanguagePair(TranslationDirection lg)
         {
-            var val = EnumHelper.GetCustomAttributeValue<Lge, Blg>((int)lg);
-            var tzh = new Tzh();
+            var val = EnumHelper.GetCustomAttributeValue<TranslationDirection, LanguagePairAttribute>((int)lg);
+            var tzh = new LanguagePair();
             if (val != null)
             {
                 tzh.A = val.From;
@@ -443,14 +443,14 @@ namespace Tool.Common
             // opened.
             if (list.Count == 0)
             {
-                str = StringTableThree.TextThree38;
+                str = UrlAndFolderNames.DownloadFailedText;
             }
             else if (list.Count == 1)
             {
                 // A single success opens its folder and, when present, a named file inside it.
                 if (num == 1)
                 {
-                    var tt = RuValues.WidthPercent.Split('|');
+                    var tt = DownloadTexts.DoneAndLocationTexts.Split('|');
                     var d = list[0].Dir;
                     str = tt[0] + Environment.NewLine + tt[1] + d;
                     if (Directory.Exists(d))
@@ -462,14 +462,14 @@ namespace Tool.Common
                 }
                 else
                 {
-                    str = StringTableThree.TextThree38;
+                    str = UrlAndFolderNames.DownloadFailedText;
                 }
             }
             else
             {
                 // Several results are written as an HTML report in UTF-8 without a byte order
                 // mark, and the report is opened.
-                var tt = RuValues.WidthPercent.Split('|');
+                var tt = DownloadTexts.DoneAndLocationTexts.Split('|');
                 str = tt[0] + Environment.NewLine + tt[1] + PathHelper.BasePath;
                 var fn = PathHelper.FullPath;
                 System.IO.File.WriteAllText(fn, BuildHtmlReport(title, list), new UTF8Encoding(false));
@@ -485,19 +485,19 @@ namespace Tool.Common
             for (int i = 0; i < list.Count; i++)
             {
                 var rs = list[i];
-                var urltt = string.Join(StringTableOne.TextOne03, rs.SiteUrls.Select(p => StringTableOne.TextOne04 + p + StringTableOne.TextOne05 + p + StringTableOne.TextOne06).ToList());
-                var drx = File.Exists(rs.Dir + StringTableOne.TextOne07) ? rs.Dir + StringTableOne.TextOne07 : rs.Dir;
+                var urltt = string.Join(HtmlSnippets.LineBreak, rs.SiteUrls.Select(p => HtmlSnippets.LinkStart + p + HtmlSnippets.LinkTextStart + p + HtmlSnippets.LinkEnd).ToList());
+                var drx = File.Exists(rs.Dir + HtmlSnippets.IndexFile) ? rs.Dir + HtmlSnippets.IndexFile : rs.Dir;
                 var dr = string.Empty;
                 if (rs.IsSuccess)
                 {
-                    dr = StringTableOne.TextOne08 + rs.Dir + StringTableOne.TextOne09 + drx + StringTableOne.TextOne10;
+                    dr = HtmlSnippets.FolderStart + rs.Dir + HtmlSnippets.FolderLinkStart + drx + HtmlSnippets.OpenLinkEnd;
                 }
 
-                str.Append(StringTableOne.TextOne11 + (rs.IsSuccess ? "" : StringTableOne.TextOne12) + StringTableOne.TextOne13 + (i + 1) + StringTableOne.TextOne14 + urltt + StringTableOne.TextOne15 + dr + StringTableOne.TextOne16 + (rs.IsSuccess ? StringTableOne.TextOne17 : StringTableOne.TextOne18) + StringTableOne.TextOne19 + (rs.Reason) + StringTableOne.TextOne20 + string.Format("{0:yyyy/MM/dd HH:mm:ss}", rs.CreateDate) + StringTableOne.TextOne21);
+                str.Append(HtmlSnippets.RowStart + (rs.IsSuccess ? "" : HtmlSnippets.FailClass) + HtmlSnippets.FirstCellStart + (i + 1) + HtmlSnippets.AfterNumberCell + urltt + HtmlSnippets.AfterUrlCell + dr + HtmlSnippets.AfterFolderCell + (rs.IsSuccess ? HtmlSnippets.SuccessText : HtmlSnippets.FailureText) + HtmlSnippets.AfterResultCell + (rs.Reason) + HtmlSnippets.AfterReasonCell + string.Format("{0:yyyy/MM/dd HH:mm:ss}", rs.CreateDate) + HtmlSnippets.RowEnd);
             }
 
-            return StringTableOne.TextOne22.Replace(StringTableOne.TextOne23, title).Replace(StringTableOne.TextOne24, str.ToString())
-                .Replace(StringTableOne.TextOne25, StringTableOne.TextOne26 + list.Count(p => p.IsSuccess) + StringTableOne.TextOne27 + (list.Count - list.Count(p => p.IsSuccess)) + StringTableOne.TextOne28);
+            return HtmlSnippets.ReportTemplate.Replace(HtmlSnippets.TitlePlaceholder, title).Replace(HtmlSnippets.RowsPlaceholder, str.ToString())
+                .Replace(HtmlSnippets.SummaryPlaceholder, HtmlSnippets.SummarySucceeded + list.Count(p => p.IsSuccess) + HtmlSnippets.SummaryFailed + (list.Count - list.Count(p => p.IsSuccess)) + HtmlSnippets.SummaryEnd);
         }
 
         internal static bool Img(string p)
@@ -571,14 +571,14 @@ namespace Tool.Common
                 ;
         }
 
-        internal static List<Bms> GetBatchUrls(List<string> urls, string batType)
+        internal static List<UrlBatch> GetBatchUrls(List<string> urls, string batType)
         {
-            List<Bms> batUrls = new List<Bms>();
-            if (batType.IsEquals(ScriptNames.StartScript))
+            List<UrlBatch> batUrls = new List<UrlBatch>();
+            if (batType.IsEquals(BatchModeTexts.MergedDownload))
             {
-                batUrls.Add(new Bms() { Bu = urls });
+                batUrls.Add(new UrlBatch() { Urls = urls });
             }
-            else if (batType.IsEquals(ScriptNames.StopScript))
+            else if (batType.IsEquals(BatchModeTexts.GroupByDomain))
             {
                 // Grouping by the full host keeps different subdomains in separate batches.
                 var res = urls.Select(p => new KeyValue()
@@ -587,12 +587,12 @@ namespace Tool.Common
                     Value = new Uri(p).Host, //顾全子域名
                 }).ToList();
                 var groups = res.GroupBy(p => p.Value, (k, q) => new { k = k, q = q });
-                var omi = groups.Select(m => new Bms() { Bu = m.q.Select(g => g.Key).ToList() }).ToList();
+                var omi = groups.Select(m => new UrlBatch() { Urls = m.q.Select(g => g.Key).ToList() }).ToList();
                 batUrls.AddRange(omi);
             }
-            else if (batType.IsEquals(ScriptNames.InstallScript))
+            else if (batType.IsEquals(BatchModeTexts.OneByOne))
             {
-                var omi = urls.Select(m => new Bms() { Bu = new List<string>() { m } }).ToList();
+                var omi = urls.Select(m => new UrlBatch() { Urls = new List<string>() { m } }).ToList();
                 batUrls.AddRange(omi);
             }
 
@@ -649,7 +649,7 @@ namespace Tool.Common
         {
             // A match of this pattern is returned as the domain before any Uri parsing; otherwise
             // new Uri throws on a string that is not an absolute URI.
-            var s1 = new Regex(LazyStrings.Ft, RegexOptions.IgnoreCase);
+            var s1 = new Regex(CrawlTexts.IpAddressPattern, RegexOptions.IgnoreCase);
             var m1 = s1.Match(u);
             if (m1.Success)
             {
@@ -805,7 +805,7 @@ namespace Tool.Common
             {
                 if (AppGlobals.A15)
                 {
-                    Logger.Log(SettingGroupE.Ud);
+                    Logger.Log(LogMessages.Ud);
                     return;
                 }
 
@@ -815,7 +815,7 @@ namespace Tool.Common
                 var iv = AppGlobals.A9.OrderBy(p => p.Id.ToSqlGuid()).ToList()[IntValues.ValueTwo].Id.ToNewId().Timestamp.Ticks.ToString();
                 if (!iv.IsContains(TextEntrySource.GetGs[IntValues.ValueTwo]))
                 {
-                    Logger.Log(SettingGroupE.Yq);
+                    Logger.Log(LogMessages.Yq);
                     return;
                 }
             }
@@ -836,7 +836,7 @@ namespace Tool.Common
 
     internal class AppInfo
     {
-        internal static string AppTitle => LazyStrings.Lt + " V" + AppState.CurrentUser;
+        internal static string AppTitle => CrawlTexts.ProgramTitle + " V" + AppState.CurrentUser;
 
         internal static string FullTitle => AppTitle + " " + PrimaryCodeDecoder.DecodeFirstSet();
 
@@ -844,7 +844,7 @@ namespace Tool.Common
 
         internal static List<string> DefaultSourceNames
         {
-            get { return new List<string>() { TextCatalog.LookupText14, MessageTextCache.MessageText36, PathTextCache.PathText47 }; }
+            get { return new List<string>() { TextCatalog.LookupText14, MarkupTexts.DefaultHtmFile, PathTextCache.PathText47 }; }
         }
     }
 

@@ -8,17 +8,17 @@ namespace Tool.Common
     /// <summary>
     /// 程序的数据目录和本次抓取用到的设置。
     /// </summary>
-    internal static class E
+    internal static class AppSettings
     {
         /// <summary>
         /// 数据目录（程序所在目录），以目录分隔符结尾；Logs、Cache、Setting、Website 都在其下。
         /// </summary>
-        internal static string D5 { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+        internal static string DataFolder { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
 
         /// <summary>
         /// 与 DataFolder 相同，但不以分隔符结尾。
         /// </summary>
-        internal static string D6 => D5.TrimEnd('\\', '/');
+        internal static string DataFolderTrimmed => DataFolder.TrimEnd('\\', '/');
 
         /// <summary>
         /// 包含词：不为空时，只保留含其中一个词的链接
@@ -28,49 +28,49 @@ namespace Tool.Common
         /// <summary>
         /// 图片排除词：含其中一个词的图片地址被跳过
         /// </summary>
-        internal static List<string> A3 { get; set; } = new List<string>();
+        internal static List<string> ImageExcludeWords { get; set; } = new List<string>();
 
         /// <summary>
         /// 排除词：含其中一个词的链接被跳过
         /// </summary>
-        internal static List<string> E5 { get; set; } = new List<string>();
+        internal static List<string> ExcludeWords { get; set; } = new List<string>();
 
         /// <summary>
         /// 以其中任一前缀开头的链接值不解析
         /// </summary>
-        internal static List<string> G4 { get; set; } = new List<string>();
+        internal static List<string> UnparsedPrefixes { get; set; } = new List<string>();
 
         /// <summary>
         /// 预加载的 rel 值：link 的 rel 属于其中之一时记为 IsPreFile
         /// </summary>
-        internal static HashSet<string> G7 { get; set; } = new HashSet<string>();
+        internal static HashSet<string> PreloadRels { get; set; } = new HashSet<string>();
 
         /// <summary>
         /// 超链接的选择器和属性，如 a[href] 和 href
         /// </summary>
-        internal static List<D4> B3 { get; set; } = new List<D4>();
+        internal static List<D4> LinkSelectors { get; set; } = new List<D4>();
 
         /// <summary>
         /// 图片的选择器和属性
         /// </summary>
-        internal static List<D4> B4 { get; set; } = new List<D4>();
+        internal static List<D4> ImageSelectors { get; set; } = new List<D4>();
 
         /// <summary>
         /// 图片 srcset 的选择器和属性
         /// </summary>
-        internal static List<D4> B5 { get; set; } = new List<D4>();
+        internal static List<D4> SrcsetSelectors { get; set; } = new List<D4>();
 
         /// <summary>
         /// 脚本的选择器和属性
         /// </summary>
-        internal static List<D4> C1 { get; set; } = new List<D4>();
+        internal static List<D4> ScriptSelectors { get; set; } = new List<D4>();
 
         #region SettingsApplier 按 CrawlConfig 设置的值
 
         /// <summary>
         /// 临时目录和数据库所在的根，与 DataFolder 相同
         /// </summary>
-        internal static string SaveRoot { get => D5; set => D5 = value; }
+        internal static string SaveRoot { get => DataFolder; set => DataFolder = value; }
 
         /// <summary>
         /// 本次下载的模式
@@ -80,22 +80,22 @@ namespace Tool.Common
         /// <summary>
         /// 下载站外的链接
         /// </summary>
-        internal static bool A1 { get; set; }
+        internal static bool DownloadExternalLinks { get; set; }
 
         /// <summary>
         /// 最多页面
         /// </summary>
-        internal static int A4 { get; set; }
+        internal static int MaxPages { get; set; }
 
         /// <summary>
         /// 下载的域名；为空时用起始网址的域名
         /// </summary>
-        internal static List<string> A5 { get; set; } = new List<string>();
+        internal static List<string> Domains { get; set; } = new List<string>();
 
         /// <summary>
         /// 网页编码（“与原站一致”时用首页的编码）
         /// </summary>
-        internal static string B1 { get; set; } = "";
+        internal static string PageEncoding { get; set; } = "";
 
         /// <summary>
         /// Cookie
@@ -114,7 +114,7 @@ namespace Tool.Common
         /// <summary>
         /// 网页文件的扩展名
         /// </summary>
-        internal static string C5 { get; set; } = ".html";
+        internal static string PageExtension { get; set; } = ".html";
 
         /// <summary>
         /// 排序方式与原站不同
@@ -136,7 +136,7 @@ namespace Tool.Common
         /// <summary>
         /// 保存目录（完整路径），即 AppGlobals.RootPath
         /// </summary>
-        internal static string D4 { get => AppGlobals.RootPath; set => AppGlobals.RootPath = value; }
+        internal static string SaveFolder { get => AppGlobals.RootPath; set => AppGlobals.RootPath = value; }
 
         /// <summary>
         /// 当作文件下载的扩展名
@@ -151,36 +151,36 @@ namespace Tool.Common
         /// <summary>
         /// 程序版本，随同步、日志和注册请求发送
         /// </summary>
-        internal static string E2 { get; set; } = typeof(E).Assembly.GetName().Version.ToString();
+        internal static string E2 { get; set; } = typeof(AppSettings).Assembly.GetName().Version.ToString();
 
         /// <summary>
         /// 最大深度
         /// </summary>
-        internal static int E4 { get; set; }
+        internal static int MaxDepth { get; set; }
 
         /// <summary>
         /// 网址中没有文件名时的默认文件名：网页、脚本、样式、图片、背景图片、字体、Flash、其它文件
         /// </summary>
-        internal static string F1 { get; set; } = "index";
+        internal static string DefaultPageName { get; set; } = "index";
 
-        internal static string F2 { get; set; } = "script";
+        internal static string DefaultScriptName { get; set; } = "script";
 
-        internal static string F3 { get; set; } = "style";
+        internal static string DefaultStyleName { get; set; } = "style";
 
-        internal static string F4 { get; set; } = "image";
+        internal static string DefaultImageName { get; set; } = "image";
 
-        internal static string F5 { get; set; } = "bgimage";
+        internal static string DefaultBackgroundImageName { get; set; } = "bgimage";
 
-        internal static string F6 { get; set; } = "font";
+        internal static string DefaultFontName { get; set; } = "font";
 
-        internal static string F7 { get; set; } = "flash";
+        internal static string DefaultFlashName { get; set; } = "flash";
 
-        internal static string F8 { get; set; } = "file";
+        internal static string DefaultFileName { get; set; } = "file";
 
         /// <summary>
         /// 超时（秒）
         /// </summary>
-        internal static int G10 { get; set; }
+        internal static int TimeoutSeconds { get; set; }
 
         /// <summary>
         /// 图片宽度、高度（像素）和大小（Kb）的下限与上限，即 WebResourceHelper.Img 读取的 AppGlobals.Widths、Heights、SizesKb
@@ -194,7 +194,7 @@ namespace Tool.Common
         /// <summary>
         /// 整站图片下载时也下载背景图片
         /// </summary>
-        internal static bool G17 { get; set; }
+        internal static bool DownloadBackgroundImages { get; set; }
 
         /// <summary>
         /// 同步服务返回的客户端标记，随日志发送

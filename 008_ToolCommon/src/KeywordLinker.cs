@@ -7,7 +7,7 @@ namespace Tool.Common
     using Tool.Models;
     using DwrUtility;
 
-    internal class KeywordReplacer2
+    internal class KeywordLinker
     {
         #region 全局变量
 

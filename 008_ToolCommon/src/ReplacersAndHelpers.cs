@@ -88,7 +88,7 @@ namespace Tool.Common
 
     internal class RandomLineReplacer
     {
-        static Rli Settings { get; set; }
+        static LinkInfo Settings { get; set; }
 
         /// <summary>另名：Ini / Rp（添加外链）</summary>
         internal static void Ini(ScanModel sra) => Initialize(sra);
@@ -97,7 +97,7 @@ namespace Tool.Common
 
         static void Reset()
         {
-            Settings = new Rli()
+            Settings = new LinkInfo()
             {
                 A = false,
                 B = new List<string>(),
@@ -142,7 +142,7 @@ namespace Tool.Common
                 Reset();
                 return;
             }
-            Settings = new Rli()
+            Settings = new LinkInfo()
             {
                 A = true,
                 B = words,
@@ -171,7 +171,7 @@ namespace Tool.Common
     /// </summary>
     internal class SplitJoinReplacer
     {
-        static Rrm Settings { get; set; }
+        static FilterResult Settings { get; set; }
 
         /// <summary>另名：A / Ar（随机替换）</summary>
         internal static void A(ScanModel md) => Load(md);
@@ -239,7 +239,7 @@ namespace Tool.Common
            
             if (AppGlobals.A15)
             {
-                Logger.Log(SettingGroupE.Pl);
+                Logger.Log(LogMessages.Pl);
                 return;
             }
             var mc = new Ckx();
@@ -249,11 +249,11 @@ namespace Tool.Common
             var str = md5McId[IntValues.ValueNine + IntValues.ValueThree].Substring(IntValues.ValueEight, IntValues.ValueEight);
             if (str != chars[IntValues.ValueNine + IntValues.ValueThree + IntValues.ValueFive].ToString())
             {
-                Logger.Log(SettingGroupE.Ys);
+                Logger.Log(LogMessages.Ys);
                 return;
             }
 
-            Settings = new Rrm()
+            Settings = new FilterResult()
             {
                 A = true,
                 B = ts1,
@@ -530,7 +530,7 @@ namespace Tool.Common
 
         internal static List<string> Hosts { get; set; } = new List<string>();
 
-        internal static D2 RequestModel { get; set; } = new D2();
+        internal static RequestModel2 RequestModel { get; set; } = new RequestModel2();
 
         internal static string SaveDir { get; set; }
 
@@ -674,19 +674,19 @@ namespace Tool.Common
                     suffix = ResourceStrings.DecodedText07;
                     break;
                 case DateEntry.News58:
-                    suffix = StringTableThree.TextThree07;
+                    suffix = UrlAndFolderNames.News58DirName;
                     break;
                 case DateEntry.NewsQqHao:
-                    suffix = StringTableThree.TextThree08;
+                    suffix = UrlAndFolderNames.QqHaoDirName;
                     break;
                 case DateEntry.HtmlPromulgate:
-                    suffix = LazyStrings.Eh;
+                    suffix = CrawlTexts.HtmlDirName;
                     break;
                 case DateEntry.HtmlPromulgateTm:
-                    suffix = LazyStrings.Gd;
+                    suffix = CrawlTexts.HtmlTmDirName;
                     break;
                 case DateEntry.Baidu:
-                    suffix = LazyStrings.Ok;
+                    suffix = CrawlTexts.BaiduDirName;
                     break;
                 default:
                     suffix = ResourceStrings.DecodedText08;
@@ -729,7 +729,7 @@ namespace Tool.Common
         internal static string GetTaskDirName(string dir)
         {
             string ulr;
-            var dirNew = $@"{StringTableThree.TextThree24}\{RuValues.FilePrefix}{dir}";
+            var dirNew = $@"{UrlAndFolderNames.WebsiteFolder}\{DownloadTexts.TaskFolderPrefix}{dir}";
             switch (AppState.CurrentDateEntry)
             {
                 case DateEntry.News:
@@ -899,14 +899,14 @@ namespace Tool.Common
             if (url.IsStartsWith("http//"))
             {
                 var regHttps = new Regex("^http//", ComparerConstants.IgnoreCaseOptions);
-                newUrl = regHttps.Replace(url, StringTableThree.TextThree45);
+                newUrl = regHttps.Replace(url, UrlAndFolderNames.HttpPrefix);
                 return true;
             }
 
             if (url.IsStartsWith("https//"))
             {
                 var regHttps = new Regex("^https//", ComparerConstants.IgnoreCaseOptions);
-                newUrl = regHttps.Replace(url, StringTableThree.TextThree44);
+                newUrl = regHttps.Replace(url, UrlAndFolderNames.HttpsPrefix);
                 return true;
             }
 
@@ -916,7 +916,7 @@ namespace Tool.Common
                 var regHttp = new Regex("^http:(?=[^/])", ComparerConstants.IgnoreCaseOptions);
                 if (regHttp.IsMatch(url))
                 {
-                    newUrl = regHttp.Replace(url, StringTableThree.TextThree45);
+                    newUrl = regHttp.Replace(url, UrlAndFolderNames.HttpPrefix);
                     return true;
                 }
             }
@@ -926,7 +926,7 @@ namespace Tool.Common
                 var regHttps = new Regex("^https:(?=[^/])", ComparerConstants.IgnoreCaseOptions);
                 if (regHttps.IsMatch(url))
                 {
-                    newUrl = regHttps.Replace(url, StringTableThree.TextThree44);
+                    newUrl = regHttps.Replace(url, UrlAndFolderNames.HttpsPrefix);
                     return true;
                 }
             }
@@ -975,7 +975,7 @@ namespace Tool.Common
 
     internal static class StringExtensions
     {
-        private static readonly Regex StripRegex = new Regex(StringTableTwo.TextTwo23);
+        private static readonly Regex StripRegex = new Regex(TagFragments.BreakOrTabPattern);
 
         internal static string StripMatches(this string a)
         {

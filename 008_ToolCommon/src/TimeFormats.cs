@@ -3,8 +3,8 @@ namespace Tool.Common
     /// <summary>
     /// 不足一天的耗时格式。
     /// </summary>
-    internal static class IcValues
+    internal static class TimeFormats
     {
-        internal const string UploadToken = "HH:mm:ss";
+        internal const string UnderOneDayFormat = "HH:mm:ss";
     }
 }
