@@ -219,12 +219,12 @@ namespace Tool.Tests
             var fresh = new FileItem { ObjectUrl = "http://127.0.0.1/new.png" };
             var plan = new DownloadPlan
             {
-                Ers = new Dictionary<string, DownloadError>
+                FailedUrls = new Dictionary<string, DownloadError>
                 {
                     { missing.ObjectUrl, new DownloadError { Url = missing.ObjectUrl, HttpStatusCode = 404 } },
                     { timedOut.ObjectUrl, new DownloadError { Url = timedOut.ObjectUrl, HttpStatusCode = 0 } },
                 },
-                Mps = new Dictionary<string, TempFileInfo>
+                SavedFiles = new Dictionary<string, TempFileInfo>
                 {
                     { saved.ObjectUrl, new TempFileInfo { Url = saved.ObjectUrl, TempPathName = "t/", TempFileName = "f", ContentType = "image/png", FileExtensionName = ".png", FileCustomType = 2 } },
                 },

@@ -29,7 +29,7 @@ namespace Tool.Tests
 
         private readonly string _root;
         private readonly string _d5, _baseFolder, _rootPath, _saveDir, _tempDir;
-        private readonly RequestModel2 _request;
+        private readonly RequestSettings _request;
         private readonly SiteSettings _config;
 
         public ExportTests()
@@ -49,7 +49,7 @@ namespace Tool.Tests
             AppGlobals.RootPath = Path.Combine(_root, "out");
             SharedState.SaveDir = "site";
             SharedState.TempSaveDir = "task";
-            SharedState.RequestModel = new RequestModel2 { FileEncoding = new UTF8Encoding(false), FileEncodingName = "utf-8" };
+            SharedState.RequestModel = new RequestSettings { FileEncoding = new UTF8Encoding(false), FileEncodingName = "utf-8" };
             SharedState.Config = new SiteSettings();
 
             // What CrawlWorkflow.RunCrawl sets up before the export: the default link selectors
@@ -168,7 +168,7 @@ namespace Tool.Tests
             var tc = Temp(cssText);
             var css = new CssFile { ObjectUrl = Site + "css/site.css?v=2", TempFilePath = tc.path, TempFileName = tc.name, FilePath = "/static/css/", FileName = "site.css", FileCustomType = 7 };
 
-            var dict = new Dict();
+            var dict = new SavedFileLookup();
             dict.A8ObjectUrl[Site + "about"] = "/about.html";
             dict.A8ObjectUrl[Site + "docs/list.php?page=2"] = "/docs/list-2.html";
             dict.A9ObjectUrl[css.ObjectUrl] = css;

@@ -80,7 +80,7 @@ namespace Tool.Tests
             var text = "<a href=\"http://127.0.0.1/f/a.zip\">A</a> and <a href='/docs/b.pdf'>B</a>\n"
                 + ".x { background: url(\"files/c.zip\"); } var u = \"http://127.0.0.1/d.rar\";\nnothing here";
             Assert.Equal(new[] { "http://127.0.0.1/f/a.zip", "/docs/b.pdf", "files/c.zip" },
-                TermExtractor.ExtractTermsFromLines(text, new Alm { Ai = false, List = "zip|pdf".Split('|').ToList() }, default(Ele)));
+                TermExtractor.ExtractTermsFromLines(text, new LinkTermRule { CheckBoundary = false, List = "zip|pdf".Split('|').ToList() }, default(ElementKind)));
         }
 
         [Fact]

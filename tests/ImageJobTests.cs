@@ -89,8 +89,8 @@ namespace Tool.Tests
             _saveDir = SharedState.SaveDir;
             _widths = AppGlobals.Widths;
             _heights = AppGlobals.Heights;
-            _offsets = AppGlobals.Offsets;
-            _isDebug = AppGlobals.IsDebug;
+            _offsets = AppGlobals.SizesKb;
+            _isDebug = AppGlobals.DropOriginalFolders;
             _context = SynchronizationContext.Current;
 
             Root = Path.Combine(Path.GetTempPath(), "job_" + Guid.NewGuid().ToString("N"));
@@ -147,8 +147,8 @@ namespace Tool.Tests
             SharedState.SaveDir = _saveDir;
             AppGlobals.Widths = _widths;
             AppGlobals.Heights = _heights;
-            AppGlobals.Offsets = _offsets;
-            AppGlobals.IsDebug = _isDebug;
+            AppGlobals.SizesKb = _offsets;
+            AppGlobals.DropOriginalFolders = _isDebug;
             AppSettings.IsStopped = false;
             SynchronizationContext.SetSynchronizationContext(_context);
             try
@@ -348,7 +348,7 @@ namespace Tool.Tests
                 }
                 Assert.Equal(new[] { 0, 99999 }, AppGlobals.Widths);
                 Assert.Equal(new[] { 0, 99999 }, AppGlobals.Heights);
-                Assert.Equal(new[] { 0, 99999999 }, AppGlobals.Offsets);
+                Assert.Equal(new[] { 0, 99999999 }, AppGlobals.SizesKb);
             }
         }
 

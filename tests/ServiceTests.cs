@@ -98,16 +98,16 @@ namespace Tool.Tests
             var messages = new List<ResponseMessage>();
             // As the progress window does: each message goes to the slot allocator, which frees
             // the slot when the fetch ends.
-            var res = HttpDownloader.FetchPage(_base + "gb.html", m => { messages.Add(m); IdSlotAllocator.SetVal(m.Dpm); });
+            var res = HttpDownloader.FetchPage(_base + "gb.html", m => { messages.Add(m); IdSlotAllocator.SetVal(m.Progress); });
             Assert.Equal(HttpStatusCode.OK, res.StatusCode);
             Assert.Contains("你好，世界", res.Content);
             Assert.Contains("<title>中文页面</title>", res.Content);
             // Content and RawBytes hold the same text afterwards, as UTF-8.
             Assert.Equal(res.Content, Encoding.UTF8.GetString(res.RawBytes));
             // The fetch took a progress slot and freed it at the end.
-            Assert.Equal(1, messages[0].Dpm.A);
-            Assert.Equal(0, messages[messages.Count - 1].Dpm.A);
-            Assert.DoesNotContain(messages[0].Dpm.I, IdSlotAllocator.UsedSlots);
+            Assert.Equal(1, messages[0].Progress.State);
+            Assert.Equal(0, messages[messages.Count - 1].Progress.State);
+            Assert.DoesNotContain(messages[0].Progress.Slot, IdSlotAllocator.UsedSlots);
 
             var meta = HttpDownloader.FetchPage(_base + "meta.html", null);
             Assert.Contains("简体中文", meta.Content);

@@ -164,7 +164,7 @@ namespace Tool.MainForm
             if (msg == null) return;
             if (msg.Type == ScriptRunnerType.AutoProcess)
             {
-                DisplayHelper.SetVal(msg.Dpm);
+                DisplayHelper.SetVal(msg.Progress);
                 return;
             }
             var step = e.ProgressPercentage;

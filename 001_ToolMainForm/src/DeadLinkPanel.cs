@@ -253,7 +253,7 @@ namespace Tool.MainForm
             // Type 1 messages only update the display and never move the progress bar.
             if (msg.Type == 1)
             {
-                DisplayHelper.SetVal(msg.Dpm);
+                DisplayHelper.SetVal(msg.Progress);
             }
             else
             {

@@ -28,12 +28,12 @@ namespace Tool.MainForm
             {
                 foreach (var kv in ((Sag)t).boxes)
                 {
-                    kv.Value.Text = string.Join(Environment.NewLine, (m.C1 ?? new List<Ctm>()).Where(p => p.C2 == kv.Key).Select(p => p.C3));
+                    kv.Value.Text = string.Join(Environment.NewLine, (m.C1 ?? new List<TagLinkRule>()).Where(p => p.C2 == kv.Key).Select(p => p.C3));
                 }
             };
             SetValue = (t, m) =>
             {
-                var list = new List<Ctm>();
+                var list = new List<TagLinkRule>();
                 foreach (var kv in ((Sag)t).boxes)
                 {
                     foreach (var line in kv.Value.Lines.Select(p => p.Trim()).Where(p => p.Length > 0).Distinct())
@@ -41,7 +41,7 @@ namespace Tool.MainForm
                         var ps = line.Split(':');
                         if (ps.Length != 2 || ps[0].Trim().Length == 0 || ps[1].Trim().Length == 0)
                             return Fail("格式应为“选择器:属性”：" + line, kv.Value);
-                        list.Add(new Ctm { C2 = kv.Key, C3 = ps[0].Trim() + ":" + ps[1].Trim() });
+                        list.Add(new TagLinkRule { C2 = kv.Key, C3 = ps[0].Trim() + ":" + ps[1].Trim() });
                     }
                 }
                 m.C1 = list;

@@ -217,7 +217,7 @@ namespace Tool.MainForm
             }
             if (msg.Type == 1)
             {
-                DisplayHelper.SetVal(msg.Dpm);
+                DisplayHelper.SetVal(msg.Progress);
                 return;
             }
             int progress = e.ProgressPercentage;

@@ -54,7 +54,7 @@ namespace Tool.MainForm
         public Echar Echar { get; set; }
 
         /// <summary> 次数（Rmrg） </summary>
-        public Elong Elong { get; set; }
+        public QuantifierSetting Elong { get; set; }
 
         /// <summary> 字符串或表达式（Srg） </summary>
         public Estr Estr { get; set; }

@@ -101,7 +101,7 @@ internal class Lue
     /// Expects a non-null model; Rd outside 1 to 6 leaves the mode unchanged but still restores
     /// Less and the code.
     /// </summary>
-    internal static void Edit(Rmrg self, Elong? m)
+    internal static void Edit(Rmrg self, QuantifierSetting? m)
     {
         switch (m.Rd)
         {
@@ -149,7 +149,7 @@ internal class Lue
         self.tbxLgRes.Text = m.Code;
     }
 
-    internal static Elong? GetLongValue(Rmrg self, out string? msg, out string? desc, out string? sim)
+    internal static QuantifierSetting? GetLongValue(Rmrg self, out string? msg, out string? desc, out string? sim)
     {
         msg = desc = null;
         sim = null;
@@ -282,7 +282,7 @@ internal class Lue
         var code2 = less ? string.Format(ToolTexts.LazyCode, code) : code;
         desc = descStr + descStr2;
         sim = sim + (less ? ToolTexts.LazyShort : "");
-        return new Elong
+        return new QuantifierSetting
         {
             Rd = rd, N = min, M = max, Less = less, Code = code2
         };

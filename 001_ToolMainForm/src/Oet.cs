@@ -771,7 +771,7 @@ namespace Tool.MainForm
         /// </summary>
         internal static string AsAgu(this string url)
         {
-            return url + (url.Contains("?") ? "&" : "?") + "v=" + AppGlobals.CurrentUser;
+            return url + (url.Contains("?") ? "&" : "?") + "v=" + AppGlobals.AppVersion;
         }
 
         internal static void SelectFolder(this TextBox txt)

@@ -40,7 +40,7 @@ namespace Tool.MainForm
             }
 
             var no = this.Tag?.ToString();
-            switch (pm.A)
+            switch (pm.State)
             {
                 case 0:
                     this.lblLink.Text = no;
@@ -54,8 +54,8 @@ namespace Tool.MainForm
                     break;
                 default:
                     this.lblLink.Text = no + "  " + pm.Url;
-                    this.lblSize.Text = pm.T > 0 ? $"{pm.V / 1024}K/{pm.T / 1024}K" : $"{pm.V / 1024}K";
-                    this.pgb.Value = pm.T > 0 ? (int)(System.Math.Min(pm.V, pm.T) * 100 / pm.T) : 0;
+                    this.lblSize.Text = pm.TotalBytes > 0 ? $"{pm.ReceivedBytes / 1024}K/{pm.TotalBytes / 1024}K" : $"{pm.ReceivedBytes / 1024}K";
+                    this.pgb.Value = pm.TotalBytes > 0 ? (int)(System.Math.Min(pm.ReceivedBytes, pm.TotalBytes) * 100 / pm.TotalBytes) : 0;
                     break;
             }
         }

@@ -36,8 +36,8 @@ namespace Tool.MainForm
             DisplayHelper.SetValue = pm =>
             {
                 // Messages whose index is at or past the row count are dropped.
-                if (pm.I >= pcss.Count) return;
-                pcss[pm.I].SetValue(pm);
+                if (pm.Slot >= pcss.Count) return;
+                pcss[pm.Slot].SetValue(pm);
             };
         }
         /// <summary>

@@ -289,7 +289,7 @@ namespace Tool.MainForm
             //自动化处理         
             if (cn.Type == ScriptRunnerType.AutoProcess)
             {
-                DisplayHelper.SetVal(cn.Dpm);
+                DisplayHelper.SetVal(cn.Progress);
                 return;
             }
             int pgb = e.ProgressPercentage;

@@ -288,7 +288,7 @@ namespace Tool.MainForm
 			}
 			if (message.Type == 1)
 			{
-				DisplayHelper.SetVal(message.Dpm);
+				DisplayHelper.SetVal(message.Progress);
 				return;
 			}
 			int progressPercentage = e.ProgressPercentage;

@@ -271,7 +271,7 @@ namespace Tool.MainForm
             // Type 1 messages only update the display and leave the bar unchanged.
             if (msg.Type == 1)
             {
-                DisplayHelper.SetVal(msg.Dpm);
+                DisplayHelper.SetVal(msg.Progress);
                 return;
             }
             var cent = e.ProgressPercentage;

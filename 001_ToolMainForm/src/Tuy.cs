@@ -11,13 +11,13 @@ namespace Tool.MainForm
     /// </summary>
     internal class Tuy
     {
-        internal static List<Arr> Ga()
+        internal static List<CodeEntry> Ga()
         {
             // One form instance is reused for every combination, so each step depends on the
             // control state left by the step before it.
             var f = F();
 
-            var list = new List<Arr>();
+            var list = new List<CodeEntry>();
 
             // The character mode is set before the length passes, so all six passes record
             // patterns for that mode.
@@ -40,7 +40,7 @@ namespace Tool.MainForm
             return list;
         }
 
-        static void Ga1(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga1(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             // Each length option is recorded twice, once with cbxLongLess cleared and once with it
             // set.
@@ -51,7 +51,7 @@ namespace Tool.MainForm
             action(f, list);
         }
 
-        static void Ga2(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga2(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             f.rbnLong2.Checked = true;
             f.cbxLongLess.Checked = false;
@@ -60,7 +60,7 @@ namespace Tool.MainForm
             action(f, list);
         }
 
-        static void Ga3(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga3(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             f.rbnLong3.Checked = true;
             f.cbxLongLess.Checked = false;
@@ -69,7 +69,7 @@ namespace Tool.MainForm
             action(f, list);
         }
 
-        static void Ga4(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga4(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             // Lengths 0 to 19 are written into the option's text box. This gives 20 × 2 = 40 calls
             // of the action.
@@ -85,7 +85,7 @@ namespace Tool.MainForm
             }
         }
 
-        static void Ga5(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga5(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             for (var i = 0; i < 20; i++)
             {
@@ -99,7 +99,7 @@ namespace Tool.MainForm
             }
         }
 
-        static void Ga6(Rmrg f, List<Arr> list, Action<Rmrg, List<Arr>> action)
+        static void Ga6(Rmrg f, List<CodeEntry> list, Action<Rmrg, List<CodeEntry>> action)
         {
             for (var i = 0; i < 20; i++)
             {
@@ -122,7 +122,7 @@ namespace Tool.MainForm
             }
         }
 
-        static void Gbs(Rmrg f, List<Arr> list)
+        static void Gbs(Rmrg f, List<CodeEntry> list)
         {
             // The custom character box is emptied so that only the four checkboxes shape the
             // pattern.
@@ -150,15 +150,15 @@ namespace Tool.MainForm
                 // Each checkbox gives two entries, with cbxCrBool off and then on.
                 f.cbxCrBool.Checked = false;
                 var a = Teu.GetValue(f);
-                list.Add(new Arr { Code = a.Code, Char = a.CharDesc, Long = a.LongDesc, Sim = a.SimDesc });
+                list.Add(new CodeEntry { Code = a.Code, Char = a.CharDesc, Long = a.LongDesc, Sim = a.SimDesc });
 
                 f.cbxCrBool.Checked = true;
                 var b2 = Teu.GetValue(f);
-                list.Add(new Arr { Code = b2.Code, Char = b2.CharDesc, Long = b2.LongDesc, Sim = b2.SimDesc });
+                list.Add(new CodeEntry { Code = b2.Code, Char = b2.CharDesc, Long = b2.LongDesc, Sim = b2.SimDesc });
             }
         }
 
-        static void Gas(Rmrg f, List<Arr> list)
+        static void Gas(Rmrg f, List<CodeEntry> list)
         {
             // Each radio button on pn1 is checked in turn and the current pattern is read.
             // Controls that are not radio buttons are skipped.
@@ -170,7 +170,7 @@ namespace Tool.MainForm
                     radio.Checked = true;
 
                     var a = Teu.GetValue(f);
-                    list.Add(new Arr { Code = a.Code, Char = a.CharDesc, Long = a.LongDesc, Sim = a.SimDesc });
+                    list.Add(new CodeEntry { Code = a.Code, Char = a.CharDesc, Long = a.LongDesc, Sim = a.SimDesc });
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace Tool.MainForm
                 {
                     Type = Gvt.Pri,
                     Echar = new Echar { Pn = new Pn1() },
-                    Elong = new Elong(),
+                    Elong = new QuantifierSetting(),
                 },
                 Type = Gvt.Pri,
                 Action = m => { },

@@ -27,7 +27,7 @@ namespace Tool.MainForm
             }
             Row("授权状态：" + state);
             if (!Gv.A19 && Gv.A17 > DateTime.MinValue) Row("试用到期：" + Gv.A17.ToString("yyyy-MM-dd"));
-            Row("软件版本：" + AppGlobals.CurrentUser);
+            Row("软件版本：" + AppGlobals.AppVersion);
             Row("机器码：");
             tbxId = new TextBox { ReadOnly = true, Location = new Point(80, y - 35), Size = new Size(250, 23), Text = Gv.A7 };
             var btnCopy = new Button { Text = "复制", Location = new Point(340, y - 36), Size = new Size(70, 25) };

@@ -30,7 +30,7 @@ namespace Tool.MainForm
         public Ugd(bool force)
         {
             lblTip = new Label { AutoSize = true, Location = new Point(20, 20), ForeColor = Color.FromArgb(245, 108, 108), Visible = force, Text = "当前版本需要升级到最新版本后才能继续使用。" };
-            lblCur = new Label { AutoSize = true, Location = new Point(20, 50), Text = "当前版本：" + AppGlobals.CurrentUser };
+            lblCur = new Label { AutoSize = true, Location = new Point(20, 50), Text = "当前版本：" + AppGlobals.AppVersion };
             lblNew = new Label { AutoSize = true, Location = new Point(20, 80), Text = "最新版本：" };
             lblMsg = new Label { AutoSize = false, Location = new Point(20, 110), Size = new Size(380, 40) };
             btnCheck = new Button { Text = "检查更新", Location = new Point(20, 160), Size = new Size(120, 30) };
@@ -58,7 +58,7 @@ namespace Tool.MainForm
             lblMsg.ForeColor = Color.Gray;
             lblMsg.Text = "正在检查...";
             string newest = null;
-            var r = await Task.Run(() => Check(Qk.Tn, AppGlobals.CurrentUser, out newest));
+            var r = await Task.Run(() => Check(Qk.Tn, AppGlobals.AppVersion, out newest));
             if (IsDisposed) return;
             btnCheck.Enabled = true;
             lblNew.Text = "最新版本：" + newest;

@@ -60,9 +60,9 @@ namespace Tool.MainForm
                         , item));
 
                     var txt = FileHelper.ReadText(item);
-                    var arg2 = new Alm() { Ai = false, List = ws };
+                    var arg2 = new LinkTermRule() { CheckBoundary = false, List = ws };
 
-                    var urls2 = Hlh.A(txt, arg2, default(Ele));
+                    var urls2 = Hlh.A(txt, arg2, default(ElementKind));
 
                     if (urls2 == null || urls2.Count == 0) continue;
                     // Drops links already collected, using ComparerConstants.Sc, so each file adds only new ones.

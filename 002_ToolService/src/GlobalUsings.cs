@@ -3,7 +3,6 @@ global using HttpService = Tool.Service.HttpDownloader;
 global using ApiClient = Tool.Service.FailoverHttpClient;
 global using ConversionService = Tool.Service.CachedTranslator;
 global using ProxyPool = Tool.Common.IdSlotAllocator;
-global using ProxyKind = Tool.Models.Fte;
 global using GlobalSettings = Tool.Models.AppGlobals;
 global using IDownloadItem = Tool.Models.IDownloadObject;
 global using TranslateRequest = Tool.Models.LanguagePair;

@@ -38,7 +38,7 @@ namespace Tool.DataAccess
                 // Keeps page-parsing fields out of storage; BsonMapper.Global is shared, so this
                 // affects every database in the process.
                 BsonMapper.Global
-                    .Entity<D7>()
+                    .Entity<PageLink>()
                     .Ignore(m => m.HtmlAttribute)
                     .Ignore(p => p.PageHyperLink);
             }

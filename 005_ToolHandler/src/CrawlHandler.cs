@@ -156,7 +156,7 @@ namespace Tool.Handler
 
             #region KnownResources
 
-            if (dym.Dls == null)
+            if (dym.KnownResources == null)
             {
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
@@ -164,7 +164,7 @@ namespace Tool.Handler
 
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
-                dym.Dls = lds.ToDict(p =>
+                dym.KnownResources = lds.ToDict(p =>
                 {
                     string url = p.ObjectUrl.ToLowerUrl();
                     if (UrlCodec.IsNormalizing)
@@ -189,7 +189,7 @@ namespace Tool.Handler
                         url = UrlCodec.Normalize(url);
                     }
 
-                    dym.Dls.Add(url, m);
+                    dym.KnownResources.Add(url, m);
                 }
             }
 
@@ -197,7 +197,7 @@ namespace Tool.Handler
 
             #region SavedFiles
 
-            if (dym.Mps == null)
+            if (dym.SavedFiles == null)
             {
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
@@ -232,7 +232,7 @@ namespace Tool.Handler
 
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
-                dym.Mps = ts.ToDict(p =>
+                dym.SavedFiles = ts.ToDict(p =>
                 {
                     string url = p.Url.ToLowerUrl();
                     if (UrlCodec.IsNormalizing)
@@ -248,7 +248,7 @@ namespace Tool.Handler
 
             #region FailedUrls
 
-            if (dym.Ers == null)
+            if (dym.FailedUrls == null)
             {
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
@@ -256,7 +256,7 @@ namespace Tool.Handler
 
                 ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
 
-                dym.Ers = eus.ToDict(p =>
+                dym.FailedUrls = eus.ToDict(p =>
                 {
                     string url = p.Url.ToLowerUrl();
                     if (UrlCodec.IsNormalizing)
@@ -287,7 +287,7 @@ namespace Tool.Handler
             if (AppSettings.CurrentMode == CrawlMode.Structure)
             {
                 // Structure mode fetches only pending pages (type 1 or 4) at depth 0 or 1.
-                lists = dym.Dls.Select(p => p.Value).Where(p =>
+                lists = dym.KnownResources.Select(p => p.Value).Where(p =>
                     {
                         if (p.IsDown)
                         {
@@ -315,7 +315,7 @@ namespace Tool.Handler
             else if (AppSettings.CurrentMode == CrawlMode.Assigned)
             {
                 // Assigned mode fetches every pending item at depth 0 or 1, whatever its type.
-                lists = dym.Dls.Select(p => p.Value).Where(p =>
+                lists = dym.KnownResources.Select(p => p.Value).Where(p =>
                     {
                         if (p.IsDown)
                         {
@@ -332,7 +332,7 @@ namespace Tool.Handler
             }
             else
             {
-                var list = dym.Dls.Select(p => p.Value).Where(p =>
+                var list = dym.KnownResources.Select(p => p.Value).Where(p =>
                     {
                         if (p.IsDown)
                         {
@@ -357,7 +357,7 @@ namespace Tool.Handler
                 // 1000. Only when none match does the batch fall back to the first 200 pending
                 // pages, taken by depth and then by creation date. Distinct drops repeats when one
                 // record matches more than once.
-                var joined = list.Join(dym.Mps, p =>
+                var joined = list.Join(dym.SavedFiles, p =>
                 {
                     string url = p.ObjectUrl;
                     if (UrlCodec.IsNormalizing)
@@ -382,7 +382,7 @@ namespace Tool.Handler
 
             // Items already downloaded are counted first, so the progress numbers continue from
             // the existing total.
-            total = dym.Dls.Count(p => p.Value.IsDown);
+            total = dym.KnownResources.Count(p => p.Value.IsDown);
 
             const ItemKind fe = ItemKind.ToDocument;
 
@@ -417,11 +417,11 @@ namespace Tool.Handler
                 CmsGateway.WriteDocument(item, filePath, FetchPage, report);
             }, new TaskExt.TaskMessage<ResourceRecord>
             {
-                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Go, renderTotal, dym.Dls.Count)); },
+                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Go, renderTotal, dym.KnownResources.Count)); },
                 Processed = (id, item, s, t) =>
                 {
                     ProgressMessenger.Msg(report,
-                        $"{Messages.DownloadPrefix}{renderTotal + s}~{renderTotal + t}/{dym.Dls.Count}：{item.ObjectUrl}");
+                        $"{Messages.DownloadPrefix}{renderTotal + s}~{renderTotal + t}/{dym.KnownResources.Count}：{item.ObjectUrl}");
                 }
             });
 
@@ -485,13 +485,13 @@ namespace Tool.Handler
                 }
 
                 // 是否已下载
-                if (dym.Dls.ContainsKey(url))
+                if (dym.KnownResources.ContainsKey(url))
                 {
                     return false;
                 }
 
                 // 存在排除
-                if (dym.Ers.ContainsKey(url))
+                if (dym.FailedUrls.ContainsKey(url))
                 {
                     return false;
                 }
@@ -526,7 +526,7 @@ namespace Tool.Handler
 
                     // A URL whose file was already saved reuses the stored type. The extension
                     // guess below only runs for URLs that are not in SavedFiles.
-                    if (dym.Mps.TryGetValue(url, out var fm))
+                    if (dym.SavedFiles.TryGetValue(url, out var fm))
                     {
                         model.ContentType = fm.ContentType;
                         model.FileCustomType = fm.FileCustomType;
@@ -581,19 +581,19 @@ namespace Tool.Handler
 
             int m = 1;
 
-            ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+            ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
             // Only links picked by SelectForRender are expanded and added to KnownResources. Adding checks
             // the key first, so an expanded URL that is already known is skipped.
-            var exItems = LinkExpander.BuildExpandedList(SelectForRender(dym.Dls.Select(p => p.Value).ToList(), d,
+            var exItems = LinkExpander.BuildExpandedList(SelectForRender(dym.KnownResources.Select(p => p.Value).ToList(), d,
                 n, ts));
 
             var task = new ResultBundle();
             if (exItems.Count > 0)
             {
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
                 task.A = exItems;
 
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
 
                 foreach (var item in exItems)
                 {
@@ -603,9 +603,9 @@ namespace Tool.Handler
                         url = UrlCodec.Normalize(url);
                     }
 
-                    if (!dym.Dls.ContainsKey(url))
+                    if (!dym.KnownResources.ContainsKey(url))
                     {
-                        dym.Dls.Add(url, item);
+                        dym.KnownResources.Add(url, item);
                     }
                 }
             }
@@ -613,7 +613,7 @@ namespace Tool.Handler
             // Only Update mode keeps the page-to-link pairs, so they can be stored with the pages.
             if (AppSettings.CurrentMode == CrawlMode.Update)
             {
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
 
                 var et = new List<PageLinkRecord>();
                 lists.ForEach(p =>
@@ -631,19 +631,19 @@ namespace Tool.Handler
                     }
                 });
 
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
 
                 task.C = et;
             }
 
             if (lists.Count > 0)
             {
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
                 // Link lists are cleared only after they have been used above, to release memory
                 // before the records are stored.
                 lists.ForEach(p => p.PageHyperLinks = null);
 
-                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.Dls.Count), m++);
+                ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
                 task.B = lists;
             }
 

@@ -64,7 +64,7 @@ namespace Tool.Handler
 			}
 			CrawlWorkflow.ReportStep(report, num++);
 			string str1 = (ProgressMessenger.IsEqual(AppSettings.PageEncoding, Eb.Si) ? str : AppSettings.PageEncoding);
-			AppContext.RequestModel = new RequestModel2()
+			AppContext.RequestModel = new RequestSettings()
 			{
 				FileEncoding = (ProgressMessenger.IsEqual(str1, HtmlNames.DefaultEncoding) ? new UTF8Encoding(false) : Encoding.GetEncoding(str1)),
 				FileEncodingName = str1,
@@ -205,25 +205,25 @@ namespace Tool.Handler
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Vu));
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Ja));
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Dt));
-						List<Ctm> c1 = AppContext.IndentConfig?.C1;
+						List<TagLinkRule> c1 = AppContext.IndentConfig?.C1;
 						if (c1 != null && c1.Count > 0)
 						{
-							List<Ctm> list1 = (
+							List<TagLinkRule> list1 = (
 								from p in c1
 								where p.C2 == Limits.LimitOne
-								select p).ToList<Ctm>();
-							List<Ctm> ctms = (
+								select p).ToList<TagLinkRule>();
+							List<TagLinkRule> ctms = (
 								from p in c1
 								where p.C2 == Limits.LimitTwo
-								select p).ToList<Ctm>();
-							List<Ctm> list2 = (
+								select p).ToList<TagLinkRule>();
+							List<TagLinkRule> list2 = (
 								from p in c1
 								where p.C2 == Limits.P
-								select p).ToList<Ctm>();
-							List<Ctm> ctms1 = (
+								select p).ToList<TagLinkRule>();
+							List<TagLinkRule> ctms1 = (
 								from p in c1
 								where p.C2 == Limits.E
-								select p).ToList<Ctm>();
+								select p).ToList<TagLinkRule>();
 							if (list1.Count > 0)
 							{
 								CrawlWorkflow.SetSelector(cfm.A12, (

@@ -35,7 +35,7 @@ namespace Tool.Handler
             DataModel dataModel = new DataModel() {
                 A8 = DaUrl.GetList<FileItem>().Where(p => p.FileCustomType != 0).ToList(),
                 A9 = DaUrl.GetList<CssFile>().Where(p => p.FileCustomType == 7).ToList(),
-                A10 = GlobalFlags.D ? DaUrl.GetList<EmbedElement>().Where(p => p.FileCustomType == 6).ToList() : DaUrl.GetList<EmbedElement>(),
+                A10 = GlobalFlags.OnlyScriptResponses ? DaUrl.GetList<EmbedElement>().Where(p => p.FileCustomType == 6).ToList() : DaUrl.GetList<EmbedElement>(),
                 A11 = DaUrl.GetList<PictureRecord>().Where(p => p.FileCustomType == 2).ToList(),
                 A12 = DaUrl.GetList<BackgroundImageItem>().Where(p => p.FileCustomType == 2).ToList(),
                 A13 = DaUrl.GetList<FontRecord>().Where(p => p.FileCustomType == 8).ToList(),
@@ -143,7 +143,7 @@ namespace Tool.Handler
         private static void BuildDict(DataModel dataModel, Action<ReportMessage> report)
         {
             ProgressMessenger.Msg(report, ClearMessages.Vk);
-            Dict dict = new Dict() {
+            SavedFileLookup dict = new SavedFileLookup() {
                 A8ObjectUrl = dataModel.A8.Where(p => p.FilePath != null && p.FileName != null).ToDict(p =>
                 {
                     var objectUrl = p.ObjectUrl;

@@ -71,7 +71,6 @@ global using ScriptLink = Tool.Models.D10;
 global using PictureElement = Tool.Models.D16;
 global using FlashElement = Tool.Models.D14;
 global using FileLink = Tool.Models.D20A;
-global using PageLink = Tool.Models.D7;
 global using IEntity = Tool.Models.IDu;
 global using ServerModel = Tool.Models.TimeSpanRecord;
 global using CmsGateway = Tool.Common.WebResourceHelper;

@@ -9,7 +9,7 @@ namespace Tool.Handler
     /// </summary>
     internal class LinkSet
     {
-        public List<D7> Page { get; set; } = new List<D7>();
+        public List<PageLink> Page { get; set; } = new List<PageLink>();
 
         public List<D8> Link { get; set; } = new List<D8>();
 

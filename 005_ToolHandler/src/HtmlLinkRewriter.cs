@@ -24,7 +24,7 @@ namespace Tool.Handler
         /// <param name="dict">this.Dict</param>
         /// <param name="obj">source obj</param>
         /// <param name="pm1">this.Pm1</param>
-        internal static void RewritePage(Dict dict, FileItem obj, LinkMatcher pm1)
+        internal static void RewritePage(SavedFileLookup dict, FileItem obj, LinkMatcher pm1)
         {
             //【1】初始化解析html
             string html = ProgressMessenger.ReadHtmlSheet(obj);
@@ -203,7 +203,7 @@ namespace Tool.Handler
         /// <summary>
         /// 替换页面链接
         /// </summary>
-        private static void ReplacePageUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
+        private static void ReplacePageUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
         {
             // Only the null state triggers the check. If GlobalFlags.A10 differs from
             // Limits.LimitOne, the value stays true.
@@ -316,7 +316,7 @@ namespace Tool.Handler
         /// <param name="doc"></param>
         /// <param name="html"></param>
         /// </summary>
-        private static bool ReplaceLinkUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
+        private static bool ReplaceLinkUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
         {
             //替换LinkUrl地址
             DataModel doubleExtractResultModel = new DataModel();
@@ -415,7 +415,7 @@ namespace Tool.Handler
         /// <param name="doc"></param>
         /// <param name="html"></param>
         /// </summary>
-        private static bool ReplaceScriptUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
+        private static bool ReplaceScriptUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
         {
             DataModel doubleExtractResultModel = new DataModel();
             HyperLinkParser.GetScriptUrl(new HtmlParseContext()
@@ -489,7 +489,7 @@ namespace Tool.Handler
         /// <param name="doc"></param>
         /// <param name="html"></param>
         /// </summary>
-        private static void ReplacePictureUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
+        private static void ReplacePictureUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, string html, List<ReplacementPair> mum, ref LinkSet ml)
         {
             DataModel doubleExtractResultModel = new DataModel();
             HyperLinkParser.GetPictureUrl(new HtmlParseContext()
@@ -534,7 +534,7 @@ namespace Tool.Handler
         /// 替换多图片外链
         /// <param name="doc"></param>
         /// </summary>
-        private static void ReplacePictureSrcsetUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, List<ReplacementPair> mum)
+        private static void ReplacePictureSrcsetUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, List<ReplacementPair> mum)
         {
             DataModel doubleExtractResultModel = new DataModel();
             HyperLinkParser.GetPictureUrlSrcset(new HtmlParseContext()
@@ -621,7 +621,7 @@ namespace Tool.Handler
         /// 替换视频外链
         /// <param name="doc"></param>
         /// </summary>
-        private static void ReplaceFlashUrlModel(Dict dict, FileItem obj, ref HtmlDocument doc, List<ReplacementPair> mum)
+        private static void ReplaceFlashUrlModel(SavedFileLookup dict, FileItem obj, ref HtmlDocument doc, List<ReplacementPair> mum)
         {
             DataModel doubleExtractResultModel = new DataModel();
             HyperLinkParser.GetFlashUrl(new HtmlParseContext()
@@ -683,7 +683,7 @@ namespace Tool.Handler
         /// 替换Css外链
         /// <param name="doc"></param>
         /// </summary>
-        private static List<KeyValue> ReplaceCssDocUrlModel(Dict dict, FileItem obj, HtmlDocument doc)
+        private static List<KeyValue> ReplaceCssDocUrlModel(SavedFileLookup dict, FileItem obj, HtmlDocument doc)
         {
             List<KeyValue> ds = new List<KeyValue>();
             DataModel doubleExtractResultModel = new DataModel();

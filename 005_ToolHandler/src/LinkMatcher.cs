@@ -20,7 +20,7 @@ namespace Tool.Handler
 
         private Dictionary<string, DownloadFile> A15ObjectUrl { get; } = new();
 
-        internal LinkMatcher(Dict dict)
+        internal LinkMatcher(SavedFileLookup dict)
         {
             A8ObjectUrl?.Clear();
             A10ObjectUrl?.Clear();

@@ -153,7 +153,7 @@ namespace Tool.Handler
         internal static void GenerateScriptPathName(Action<ReportMessage> report)
         {
             var scripts = DaUrl.GetList<EmbedElement>();
-            var scriptFiles = GlobalFlags.D ? scripts.Where(p => p.FileCustomType == 6).ToList() : scripts;
+            var scriptFiles = GlobalFlags.OnlyScriptResponses ? scripts.Where(p => p.FileCustomType == 6).ToList() : scripts;
             if (scriptFiles.Count == 0)
             {
                 return;

@@ -43,7 +43,7 @@ namespace Tool.Handler
                 var source = Start(data, ItemKind.Js, report, ps, dym);
                 // Only responses with status 200 are kept. When GlobalFlags.OnlyScriptResponses is set,
                 // FileCustomType must also be 6.
-                var link = GlobalFlags.D ? source.Where(p => p.HttpStatusCode == 200 && p.FileCustomType == 6).ToList() : source.Where(p => p.HttpStatusCode == 200).ToList();
+                var link = GlobalFlags.OnlyScriptResponses ? source.Where(p => p.HttpStatusCode == 200 && p.FileCustomType == 6).ToList() : source.Where(p => p.HttpStatusCode == 200).ToList();
                 var dbData = DaUrl.GetList<EmbedElement>();
                 // Stored elements are compared by ObjectUrl, ignoring case only when ScJs equals
                 // Compare.Sc, so a URL already saved is not inserted twice.

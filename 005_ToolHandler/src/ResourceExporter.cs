@@ -278,7 +278,7 @@ namespace Tool.Handler
         /// <summary>
         /// 拷贝js脚本文件，替换相对路径
         /// </summary>
-        private static void CopyScript<T>(T obj, DataModel dataModel, Dict dict) where T : IDownloadable
+        private static void CopyScript<T>(T obj, DataModel dataModel, SavedFileLookup dict) where T : IDownloadable
         {
             try
             {

@@ -18,7 +18,7 @@ namespace Tool.Handler
         /// <summary>
         /// 将外部样式表中的资源引用改写为本地路径并保存
         /// </summary>
-        internal static void Rewrite(Dict dict, CssFile css)
+        internal static void Rewrite(SavedFileLookup dict, CssFile css)
         {
             // If the sheet text is empty or whitespace, no parsing or rewriting happens, but the
             // text is still written out below.

@@ -213,7 +213,7 @@ namespace Tool.Handler
                 string url = p.ObjectUrl;
                 if (UrlCodec.IsNormalizing)
                     url = UrlCodec.Normalize(url);
-                if (dym.Mps.ContainsKey(url))
+                if (dym.SavedFiles.ContainsKey(url))
                     return false;
                 if (!System.IO.File.Exists(AppSettings.SaveRoot + p.TempFilePath + p.TempFileName))
                     return false;
@@ -245,9 +245,9 @@ namespace Tool.Handler
                     string url = item.Url;
                     if (UrlCodec.IsNormalizing)
                         url = UrlCodec.Normalize(url);
-                    if (!dym.Mps.ContainsKey(url))
+                    if (!dym.SavedFiles.ContainsKey(url))
                     {
-                        dym.Mps.Add(url, item);
+                        dym.SavedFiles.Add(url, item);
                         d26.Add(item);
                     }
                 }
@@ -272,7 +272,7 @@ namespace Tool.Handler
                     return false;
                 if (UrlCodec.IsNormalizing)
                     url = UrlCodec.Normalize(url);
-                if (dym.Ers.ContainsKey(url))
+                if (dym.FailedUrls.ContainsKey(url))
                     return false;
                 return true;
             }).Select(m =>
@@ -293,7 +293,7 @@ namespace Tool.Handler
                             url = UrlCodec.Normalize(url);
                         // TryAddDict rejects keys already present, so repeated URLs within the
                         // batch are recorded once.
-                        if (dym.Ers.TryAddDict(url, item))
+                        if (dym.FailedUrls.TryAddDict(url, item))
                             eds.Add(item);
                     }
                 }

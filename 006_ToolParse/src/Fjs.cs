@@ -34,7 +34,7 @@ namespace Tool.Parse
             // that list empty.
             if (Tol.Gd != null)
             {
-                var img_Datas = Hlh.A(content, Tol.Gd, Ele.Gi);
+                var img_Datas = Hlh.A(content, Tol.Gd, ElementKind.Gi);
                 if (img_Datas != null)
                 {
                     // Duplicates are removed before trimming, so two links that differ only by
@@ -47,7 +47,7 @@ namespace Tool.Parse
 
             if (Tol.Gb != null)
             {
-                var js_Datas = Hlh.A(content, Tol.Gb, Ele.Gj);
+                var js_Datas = Hlh.A(content, Tol.Gb, ElementKind.Gj);
                 if (js_Datas != null)
                 {
                     var links = js_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
@@ -57,7 +57,7 @@ namespace Tool.Parse
 
             if (Tol.Gc != null)
             {
-                var css_Datas = Hlh.A(content, Tol.Gc, Ele.Gk);
+                var css_Datas = Hlh.A(content, Tol.Gc, ElementKind.Gk);
                 if (css_Datas != null)
                 {
                     var links = css_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
@@ -68,7 +68,7 @@ namespace Tool.Parse
 
             if (Tol.Ga != null)
             {
-                var Page_Datas = Hlh.A(content, Tol.Ga, Ele.Gl);
+                var Page_Datas = Hlh.A(content, Tol.Ga, ElementKind.Gl);
                 if (Page_Datas != null)
                 {
                     var links = Page_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();

@@ -59,10 +59,10 @@ namespace Tool.Parse
         /// Selector-based links are added first, then regex-matched ones. When the cached check is
         /// false, the remaining selectors are skipped, but GetPageMatchLink still runs.
         /// </summary>
-        internal static List<D7> GetHyperLinkUrl(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, bool irha)
+        internal static List<PageLink> GetHyperLinkUrl(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, bool irha)
         {
             SetBaseHref(ref param);
-            List<D7> haLists = new List<D7>();
+            List<PageLink> haLists = new List<PageLink>();
 
             if (AppSettings.LinkSelectors != null && AppSettings.LinkSelectors.Count > 0)
             {
@@ -119,7 +119,7 @@ namespace Tool.Parse
         /// and word filters as attribute links, but never as iframes. They get PageType 2 and carry
         /// no attribute, so there is nothing to rewrite in place.
         /// </summary>
-        private static void GetPageMatchLink(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, ref List<D7> haLists)
+        private static void GetPageMatchLink(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, ref List<PageLink> haLists)
         {
             if (!Gv.A19)
             {
@@ -131,20 +131,20 @@ namespace Tool.Parse
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Ga, Ele.A);
+            var coms = Hlh.A(param.Html, Tol.Ga, ElementKind.A);
             if (coms is null || coms.Count == 0)
             {
                 return;
             }
             // Matches are gathered in a separate list and appended at once, after every selector
             // result.
-            List<D7> haLists2 = new List<D7>();
+            List<PageLink> haLists2 = new List<PageLink>();
             foreach (var com in coms)
             {
                 var str = Obe.Es(com);
                 if (GetToUrl(isAllDomain, param, useExclusion, userInclude, str, out string? tou, false))
                 {
-                    haLists2.Add(new D7()
+                    haLists2.Add(new PageLink()
                     {
                         PageHyperLinkGuid = Guid.NewGuid(),
                         PageGuid = param.Guid,
@@ -160,7 +160,7 @@ namespace Tool.Parse
             haLists.AddRange(haLists2);
         }
 
-        private static void GetHyperLinkUrlDetail(bool isAllDomain, D3 param, D4 querySelector, ref List<D7> haLists, bool useExclusion, bool userInclude, bool irha)
+        private static void GetHyperLinkUrlDetail(bool isAllDomain, D3 param, D4 querySelector, ref List<PageLink> haLists, bool useExclusion, bool userInclude, bool irha)
         {
 
             // Each matched node contributes at most one value: the first attribute whose name
@@ -193,7 +193,7 @@ namespace Tool.Parse
                                 return;
                             }
 
-                            D7 s = new D7()
+                            PageLink s = new PageLink()
                             {
                                 PageHyperLinkGuid = Guid.NewGuid(),
                                 PageGuid = param.Guid,
@@ -291,7 +291,7 @@ namespace Tool.Parse
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gd, Ele.B);
+            var coms = Hlh.A(param.Html, Tol.Gd, ElementKind.B);
             if (coms is null || coms.Count == 0)
             {
                 return;
@@ -481,7 +481,7 @@ namespace Tool.Parse
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gb, Ele.C);
+            var coms = Hlh.A(param.Html, Tol.Gb, ElementKind.C);
             if (coms is null || coms.Count == 0)
             {
                 return;
@@ -602,7 +602,7 @@ namespace Tool.Parse
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gc, Ele.D);
+            var coms = Hlh.A(param.Html, Tol.Gc, ElementKind.D);
             if (coms is null || coms.Count == 0)
             {
                 return;
@@ -686,7 +686,7 @@ namespace Tool.Parse
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Ge, Ele.E);
+            var coms = Hlh.A(param.Html, Tol.Ge, ElementKind.E);
             if (coms is null || coms.Count == 0)
             {
                 return;

@@ -115,7 +115,7 @@ namespace Tool.Models
         /// <summary>
         /// 用响应头给出的文件名作为保存路径
         /// </summary>
-        internal static bool C { get; set; }
+        internal static bool UseHeaderFileName { get; set; }
 
         /// <summary>
         /// TextStripper 开启
@@ -142,14 +142,14 @@ namespace Tool.Models
         /// <summary>
         /// 请求的编码、Cookie 和 UserAgent，与 SharedState.RequestModel 是同一个
         /// </summary>
-        internal static RequestModel2 RequestModel { get => SharedState.RequestModel; set => SharedState.RequestModel = value; }
+        internal static RequestSettings RequestModel { get => SharedState.RequestModel; set => SharedState.RequestModel = value; }
 
         internal static DateEntry CurrentDateEntry { get; set; }
 
         /// <summary>
         /// 图片大小（Kb）、宽度、高度的最小值和最大值，各两个值时才过滤
         /// </summary>
-        internal static int[] Offsets { get; set; } = new int[0];
+        internal static int[] SizesKb { get; set; } = new int[0];
 
         internal static int[] Widths { get; set; } = new int[0];
 
@@ -158,36 +158,36 @@ namespace Tool.Models
         /// <summary>
         /// 图片扩展名
         /// </summary>
-        internal static HashSet<string> UniqueTags { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        internal static HashSet<string> PictureExtensions { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// 文件扩展名
         /// </summary>
-        internal static HashSet<string> SkipNames { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        internal static HashSet<string> FileTypeExtensions { get; set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// 文件名中不能用的字符
         /// </summary>
-        internal static HashSet<char> Separators { get; set; } = new HashSet<char>(Path.GetInvalidFileNameChars());
+        internal static HashSet<char> InvalidFileNameChars { get; set; } = new HashSet<char>(Path.GetInvalidFileNameChars());
 
         /// <summary>
         /// 不保留原文件目录
         /// </summary>
-        internal static bool IsDebug { get; set; }
+        internal static bool DropOriginalFolders { get; set; }
 
         /// <summary>
         /// js 文件存放在根目录
         /// </summary>
-        internal static bool IsAuthenticated { get; set; }
+        internal static bool JsInRootFolder { get; set; }
 
-        internal static bool IsAuthenticatedCached { get; set; }
+        internal static bool BaiduFilesInRoot { get; set; }
 
         internal static bool IsActive { get; set; }
 
         /// <summary>
         /// 版本号
         /// </summary>
-        internal static string CurrentUser { get; set; } = typeof(AppGlobals).Assembly.GetName().Version.ToString();
+        internal static string AppVersion { get; set; } = typeof(AppGlobals).Assembly.GetName().Version.ToString();
 
         internal static string McId { get => A7; set => A7 = value; }
 
@@ -227,7 +227,7 @@ namespace Tool.Models
         /// <summary>
         /// 只保留响应为脚本（FileCustomType 6）的脚本文件
         /// </summary>
-        internal static bool D { get; set; }
+        internal static bool OnlyScriptResponses { get; set; }
 
         /// <summary>
         /// 网页分析的并发数加倍（10 → 20）

@@ -13,8 +13,8 @@ namespace Tool.Models
     /// <summary>
     /// A character that can be rewritten in place.
     /// </summary>
-    class Ccim
+    class MutableChar
     {
-        public char F { get; set; }
+        public char Value { get; set; }
     }
 }

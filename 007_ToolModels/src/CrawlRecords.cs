@@ -55,7 +55,7 @@ namespace Tool.Models
         /// <summary>
         /// 网页中找到的链接，保存前清空
         /// </summary>
-        public List<D7> PageHyperLinks { get; set; }
+        public List<PageLink> PageHyperLinks { get; set; }
     }
 
     /// <summary>
@@ -258,7 +258,7 @@ namespace Tool.Models
         /// <summary>
         /// 网页链接
         /// </summary>
-        public List<D7> A7 { get; set; } = new List<D7>();
+        public List<PageLink> A7 { get; set; } = new List<PageLink>();
 
         /// <summary>
         /// 网页和文件
@@ -308,7 +308,7 @@ namespace Tool.Models
         /// <summary>
         /// 按网址查找已保存文件的字典
         /// </summary>
-        public Dict Dict { get; set; }
+        public SavedFileLookup Dict { get; set; }
 
         /// <summary>
         /// 脚本中的样式表、脚本、图片、网页链接对应的保存路径
@@ -337,7 +337,7 @@ namespace Tool.Models
     /// <summary>
     /// 导出时按网址（或原链接）查找已保存文件的字典。
     /// </summary>
-    class Dict
+    class SavedFileLookup
     {
         /// <summary>
         /// 网页和文件：网址 → 保存路径

@@ -9,14 +9,14 @@ namespace Tool.Models
     /// </summary>
     class DownloadPlan
     {
-        public Dictionary<string, TempFileInfo> Mps { get; set; }
+        public Dictionary<string, TempFileInfo> SavedFiles { get; set; }
 
-        public Dictionary<string, DownloadError> Ers { get; set; }
+        public Dictionary<string, DownloadError> FailedUrls { get; set; }
 
         /// <summary>
         /// 已知的网址（Dt.db 的 ResourceRecord），按小写（或规范化）网址
         /// </summary>
-        public Dictionary<string, ResourceRecord> Dls { get; set; }
+        public Dictionary<string, ResourceRecord> KnownResources { get; set; }
     }
 
     /// <summary>

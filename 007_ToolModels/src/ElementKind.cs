@@ -4,7 +4,7 @@ namespace Tool.Models
     /// Where a resource was found and what kind it is. Js* members were found inside scripts, Page*
     /// members on pages, and 0 is unclassified.
     /// </summary>
-    internal enum Ele
+    internal enum ElementKind
     {
         /// <summary>
         /// 未归类资源

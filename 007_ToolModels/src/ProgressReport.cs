@@ -8,30 +8,30 @@ namespace Tool.Models
     {
         public ProgressReport(int i)
         {
-            I = i;
+            Slot = i;
         }
 
         public ProgressReport(int i, string url) : this(i)
         {
-            A = 1;
+            State = 1;
             Url = url;
         }
 
         public ProgressReport(int i, string url, long v, long t) : this(i, url)
         {
-            A = 2;
-            V = v;
-            T = t;
+            State = 2;
+            ReceivedBytes = v;
+            TotalBytes = t;
         }
 
-        public int A { get; }
+        public int State { get; }
 
-        public int I { get; }
+        public int Slot { get; }
 
         public string Url { get; }
 
-        public long V { get; }
+        public long ReceivedBytes { get; }
 
-        public long T { get; }
+        public long TotalBytes { get; }
     }
 }

@@ -11,6 +11,6 @@ namespace Tool.Models
 
         public string Message { get; set; }
 
-        public ProgressReport Dpm { get; set; }
+        public ProgressReport Progress { get; set; }
     }
 }

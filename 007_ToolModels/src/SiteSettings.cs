@@ -668,7 +668,7 @@ namespace Tool.Models
         /// <summary>
         /// 标签链接：自定义的选择器（TagLinkRule.C2 种类，TagLinkRule.C3 为“选择器:属性”）
         /// </summary>
-        public List<Ctm> C1 { get; set; } = new List<Ctm>();
+        public List<TagLinkRule> C1 { get; set; } = new List<TagLinkRule>();
 
         /// <summary>
         /// 英中翻译：H1 接口 appid，H2 密钥，H3 速度（1 慢 2 中 3 快），H4 启用，H5 方向（TranslationDirection）

@@ -8,11 +8,11 @@ namespace Tool.Common
 {
     internal class AccessRuleStore
     {
-        static Alm PrimaryRule { get; set; }
-        static Alm SecondaryRule { get; set; }
-        static Alm TertiaryRule { get; set; }
-        static Alm QuaternaryRule { get; set; }
-        static Alm QuinaryRule { get; set; }
+        static LinkTermRule PrimaryRule { get; set; }
+        static LinkTermRule SecondaryRule { get; set; }
+        static LinkTermRule TertiaryRule { get; set; }
+        static LinkTermRule QuaternaryRule { get; set; }
+        static LinkTermRule QuinaryRule { get; set; }
 
         /// <summary>
         /// Rebuilds all five rules on every call. Each is cleared first, so any early return leaves
@@ -38,34 +38,34 @@ namespace Tool.Common
             QuinaryRule = CreateRule(m.C10, m.C11, CrawlTexts.FileKeywords);
         }
 
-        internal static Alm CurrentPrimary => PrimaryRule;
-        internal static Alm CurrentSecondary => SecondaryRule;
-        internal static Alm CurrentTertiary => TertiaryRule;
-        internal static Alm CurrentQuaternary => QuaternaryRule;
-        internal static Alm CurrentQuinary => QuinaryRule;
+        internal static LinkTermRule CurrentPrimary => PrimaryRule;
+        internal static LinkTermRule CurrentSecondary => SecondaryRule;
+        internal static LinkTermRule CurrentTertiary => TertiaryRule;
+        internal static LinkTermRule CurrentQuaternary => QuaternaryRule;
+        internal static LinkTermRule CurrentQuinary => QuinaryRule;
 
         // 另名：Si 设置；Ga 超链接、Gb 脚本、Gc 样式、Gd 图片、Ge 文件
         internal static void Si(ScanModel m) => ApplySettings(m);
-        internal static Alm Ga => PrimaryRule;
-        internal static Alm Gb => SecondaryRule;
-        internal static Alm Gc => TertiaryRule;
-        internal static Alm Gd => QuaternaryRule;
-        internal static Alm Ge => QuinaryRule;
+        internal static LinkTermRule Ga => PrimaryRule;
+        internal static LinkTermRule Gb => SecondaryRule;
+        internal static LinkTermRule Gc => TertiaryRule;
+        internal static LinkTermRule Gd => QuaternaryRule;
+        internal static LinkTermRule Ge => QuinaryRule;
 
         /// <summary>
         /// v &lt;= 0 gives no list. v == 1 uses the built-in default list with CheckBoundary set. v == 2 uses
         /// the user's pipe-separated text. Any other value gives no list.
         /// </summary>
-        static Alm CreateRule(int v, string t, string def)
+        static LinkTermRule CreateRule(int v, string t, string def)
         {
             if (v <= 0)
-                return new Alm() { Ai = false, List = null };
+                return new LinkTermRule() { CheckBoundary = false, List = null };
             else if (v == 1)
-                return new Alm() { Ai = true, List = def.SplitNull('|') };
+                return new LinkTermRule() { CheckBoundary = true, List = def.SplitNull('|') };
             else if (v == 2)
-                return new Alm() { Ai = false, List = t.SplitNull('|') };
+                return new LinkTermRule() { CheckBoundary = false, List = t.SplitNull('|') };
             else
-                return new Alm() { Ai = false, List = null };
+                return new LinkTermRule() { CheckBoundary = false, List = null };
         }
     }
 }

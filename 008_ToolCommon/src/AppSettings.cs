@@ -129,7 +129,7 @@ namespace Tool.Common
         /// <summary>
         /// 文件结构与原站不同（批量文件下载的“文件结构”）：即 UrlHelper.GetFileNameAndPath 读取的 AppGlobals.DropOriginalFolders（不保留原文件目录）
         /// </summary>
-        internal static bool D2A { get => AppGlobals.IsDebug; set => AppGlobals.IsDebug = value; }
+        internal static bool D2A { get => AppGlobals.DropOriginalFolders; set => AppGlobals.DropOriginalFolders = value; }
 
         internal static bool D3 { get; set; }
 
@@ -189,7 +189,7 @@ namespace Tool.Common
 
         internal static int[] G15 { get => AppGlobals.Heights; set => AppGlobals.Heights = value; }
 
-        internal static int[] G16 { get => AppGlobals.Offsets; set => AppGlobals.Offsets = value; }
+        internal static int[] G16 { get => AppGlobals.SizesKb; set => AppGlobals.SizesKb = value; }
 
         /// <summary>
         /// 整站图片下载时也下载背景图片

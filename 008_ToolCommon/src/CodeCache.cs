@@ -6,7 +6,7 @@ namespace Tool.Common
 {
     internal abstract class CodeCache
     {
-        private static List<Arr> Entries { get; } = new List<Arr>();
+        private static List<CodeEntry> Entries { get; } = new List<CodeEntry>();
 
         private static bool IsLoaded { get; set; }
 
@@ -21,7 +21,7 @@ namespace Tool.Common
             lock (Entries) { return Entries.Where(p => p.Code.StartsWith(key)).Take(20).Select(p => k ? "(" + p.Code + ")" : p.Code).ToList(); }
         }
 
-        internal static Arr Get(string code)
+        internal static CodeEntry Get(string code)
         {
             lock (Entries)
             {
@@ -30,7 +30,7 @@ namespace Tool.Common
             }
         }
 
-        internal static void Add(Arr m)
+        internal static void Add(CodeEntry m)
         {
             lock (Entries)
             {
@@ -38,7 +38,7 @@ namespace Tool.Common
             }
         }
 
-        internal static void Create(System.Func<List<Arr>> func)
+        internal static void Create(System.Func<List<CodeEntry>> func)
         {
             // The flag is set before func runs, so a throwing func is never retried. The check is
             // not locked, so two racing callers can both load.

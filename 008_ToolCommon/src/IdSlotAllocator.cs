@@ -46,11 +46,11 @@ namespace Tool.Common
         }
         internal static void SetVal(ProgressDetail pm)
         {
-            if (pm.A == 0)
+            if (pm.State == 0)
             {
                 lock (Obj)
                 {
-                    UsedSlots.Remove(pm.I);
+                    UsedSlots.Remove(pm.Slot);
                 }
             }
 

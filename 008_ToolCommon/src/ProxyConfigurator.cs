@@ -41,14 +41,14 @@ namespace Tool.Common
         /// Returns null unless a proxy exists, a config is loaded and the flag for this fetch type
         /// is on. Unlisted types never use the proxy.
         /// </summary>
-        internal static IWebProxy GetProxyForType(Fte type)
+        internal static IWebProxy GetProxyForType(ProxyKind type)
         {
             if (Wpx == null) return null;
             if (SharedState.Config == null) return null;
-            if (type == Fte.广告) { if (!SharedState.Config.M6) return null; return Wpx; }
-            if (type == Fte.公安附近) { if (!SharedState.Config.M7) return null; return Wpx; }
-            if (type == Fte.楼盘) { if (!SharedState.Config.M8) return null; return Wpx; }
-            if (type == Fte.房源) { if (!SharedState.Config.M9) return null; return Wpx; }
+            if (type == ProxyKind.广告) { if (!SharedState.Config.M6) return null; return Wpx; }
+            if (type == ProxyKind.公安附近) { if (!SharedState.Config.M7) return null; return Wpx; }
+            if (type == ProxyKind.楼盘) { if (!SharedState.Config.M8) return null; return Wpx; }
+            if (type == ProxyKind.房源) { if (!SharedState.Config.M9) return null; return Wpx; }
             return null;
         }
 

@@ -530,7 +530,7 @@ namespace Tool.Common
 
         internal static List<string> Hosts { get; set; } = new List<string>();
 
-        internal static RequestModel2 RequestModel { get; set; } = new RequestModel2();
+        internal static RequestSettings RequestModel { get; set; } = new RequestSettings();
 
         internal static string SaveDir { get; set; }
 
@@ -791,7 +791,7 @@ namespace Tool.Common
                 return;
             }
 
-            var absolutePath = AppGlobals.C && !fileHeaderName.IsWhiteSpace()
+            var absolutePath = AppGlobals.UseHeaderFileName && !fileHeaderName.IsWhiteSpace()
                 ? fileHeaderName
                 : uri.AbsolutePath;
             //文件夹的目录
@@ -825,13 +825,13 @@ namespace Tool.Common
                 {
                     return;
                 }
-                if (AppState.IsAuthenticated)
+                if (AppState.JsInRootFolder)
                 {
                     filePath = "/";
                     return;
                 }
             }
-            else if (AppState.IsDebug) //不保留原文件目录
+            else if (AppState.DropOriginalFolders) //不保留原文件目录
             {
                 var dir = ConfigSnapshot.GetValueForType(typeEnum);
                 if (!dir.IsWhiteSpace())
@@ -851,7 +851,7 @@ namespace Tool.Common
             absolutePath = RegDir.Replace(absolutePath, "").Replace("//", "/");
             if(AppState.CurrentDateEntry == DateEntry.Baidu)
             {
-                if(AppState.IsAuthenticatedCached)
+                if(AppState.BaiduFilesInRoot)
                 {
                     return "/";
                 }

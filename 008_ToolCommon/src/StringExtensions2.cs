@@ -263,7 +263,7 @@ namespace Tool.Common
             report?.Invoke(new ProgressInfo()
             {
                 Type = 1,
-                Dpm = new ProgressDetail(pi)
+                Progress = new ProgressDetail(pi)
             });
         }
 
@@ -276,7 +276,7 @@ namespace Tool.Common
             report?.Invoke(new ProgressInfo()
             {
                 Type = 1,
-                Dpm = new ProgressDetail(pi, url)
+                Progress = new ProgressDetail(pi, url)
             });
         }
 
@@ -294,7 +294,7 @@ namespace Tool.Common
             report?.Invoke(new ProgressInfo()
             {
                 Type = 1,
-                Dpm = new ProgressDetail(pi, url, v, total)
+                Progress = new ProgressDetail(pi, url, v, total)
             });
         }
 
@@ -1058,7 +1058,7 @@ namespace Tool.Common
             renders = new List<T>();
             var newLIst = new List<T>();
             // When both maps are empty, every item is passed through unchanged.
-            if (dym.Mps.Count == 0 && dym.Ers.Count == 0)
+            if (dym.SavedFiles.Count == 0 && dym.FailedUrls.Count == 0)
             {
                 newLIst.AddRange(lists);
             }
@@ -1075,7 +1075,7 @@ namespace Tool.Common
                         url = PatternStripper.RemoveThirdPattern(url);
                     }
 
-                    if (dym.Ers.TryGetValue(url, out DownloadError f))
+                    if (dym.FailedUrls.TryGetValue(url, out DownloadError f))
                     {
                         if (f != null && AllowedIdSet.IsAllowed(f.HttpStatusCode))
                         {
@@ -1086,7 +1086,7 @@ namespace Tool.Common
                     }
                     // A temp-file entry marks the item as 200 OK and copies the saved file's
                     // details onto it, so the file is not fetched again.
-                    if (dym.Mps.TryGetValue(url, out TempFileInfo f2))
+                    if (dym.SavedFiles.TryGetValue(url, out TempFileInfo f2))
                     {
                         if (f2 != null)
                         {
@@ -1155,7 +1155,7 @@ namespace Tool.Common
             {
                 return false;
             }
-            return AppState.SkipNames.Contains(ext);
+            return AppState.FileTypeExtensions.Contains(ext);
         }
         internal static bool IsPicture(this string ext)
         {
@@ -1163,7 +1163,7 @@ namespace Tool.Common
             {
                 return false;
             }
-            return AppState.UniqueTags.Contains(ext);
+            return AppState.PictureExtensions.Contains(ext);
         }
         internal static string ToExcludeInvalidCharacters(this string name)
         {
@@ -1171,7 +1171,7 @@ namespace Tool.Common
             {
                 return "";
             }
-            var chars = name.ToCharArray().Where(c => !string.IsNullOrWhiteSpace(c.ToString()) && !AppState.Separators.Contains(c)).ToList();
+            var chars = name.ToCharArray().Where(c => !string.IsNullOrWhiteSpace(c.ToString()) && !AppState.InvalidFileNameChars.Contains(c)).ToList();
             return string.Join("", chars);
         }
 

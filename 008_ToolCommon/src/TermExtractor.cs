@@ -9,7 +9,7 @@ namespace Tool.Common
     internal class TermExtractor
     {
         /// <summary>另名：A</summary>
-        internal static List<string> A(string text, Alm model, Ele element) => ExtractTerms(text, model, element);
+        internal static List<string> A(string text, LinkTermRule model, ElementKind element) => ExtractTerms(text, model, element);
 
         private static readonly List<char[]> TerminatorChars = new List<char[]> { MarkupTexts.QuotEntity.ToCharArray(), MarkupTexts.AmpEntity.ToCharArray(), MarkupTexts.AposEntity.ToCharArray() };
 
@@ -38,7 +38,7 @@ namespace Tool.Common
         /// Returns null for null text, a model without a list, or when the licence state checks
         /// below do not pass; only then are terms extracted.
         /// </summary>
-        internal static List<string> ExtractTerms(string text, Alm model, Ele element)
+        internal static List<string> ExtractTerms(string text, LinkTermRule model, ElementKind element)
         {
             if (text == null)
             {
@@ -78,13 +78,13 @@ namespace Tool.Common
         /// Scans each non-empty line on its own, so a term never spans a line break. The result has
         /// no case-insensitive duplicates.
         /// </summary>
-        internal static List<string> ExtractTermsFromLines(string text, Alm model, Ele element)
+        internal static List<string> ExtractTermsFromLines(string text, LinkTermRule model, ElementKind element)
         {
             var lines = text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             var list = new List<string>();
             foreach (var line in lines)
             {
-                var words = FindTerms(line, model.List, model.Ai, element);
+                var words = FindTerms(line, model.List, model.CheckBoundary, element);
                 if (words == null || words.Count == 0)
                 {
                     continue;
@@ -100,7 +100,7 @@ namespace Tool.Common
         /// With ai set, a term is kept only if it passes the link boundary check; for X1, Hover and
         /// Color it is also dropped when a '(' follows it.
         /// </summary>
-        private static List<string> FindTerms(string line, List<string> keywords, bool ai, Ele e)
+        private static List<string> FindTerms(string line, List<string> keywords, bool ai, ElementKind e)
         {
             if (line.IsWhiteSpace())
             {
@@ -136,7 +136,7 @@ namespace Tool.Common
 
                     // A Color term enclosed in parentheses is skipped. index has already moved
                     // past the term, so the loop still advances.
-                    if (e == Models.Ele.Color)
+                    if (e == Models.ElementKind.Color)
                     {
                         if (lft == '(' && rit == ')')
                         {
@@ -150,9 +150,9 @@ namespace Tool.Common
                         {
                             switch (e)
                             {
-                                case Models.Ele.X1:
-                                case Models.Ele.Hover:
-                                case Models.Ele.Color:
+                                case Models.ElementKind.X1:
+                                case Models.ElementKind.Hover:
+                                case Models.ElementKind.Color:
                                     {
                                         if (rit != '(')
                                         {
@@ -181,7 +181,7 @@ namespace Tool.Common
         /// text between them. s is set to the position after the term for the next search. Returns
         /// null when either side runs to the edge of the line without a boundary.
         /// </summary>
-        private static string ReadTerm(char[] a, int b, out int s, out char lft, out char rit, Ele e)
+        private static string ReadTerm(char[] a, int b, out int s, out char lft, out char rit, ElementKind e)
         {
             char d = lft = rit = (char)0;
             char c = '\0';
@@ -203,7 +203,7 @@ namespace Tool.Common
                 }
 
                 // For Line, a ';' that ends one of the terminator sequences stops the left scan.
-                if (e == Ele.Line)
+                if (e == ElementKind.Line)
                 {
                     if (item == ';')
                     {
@@ -216,7 +216,7 @@ namespace Tool.Common
 
                 // For Weight, a space stops the scan, and so does a ',' with a '.' before it and
                 // before any boundary.
-                if (e == Ele.Weight)
+                if (e == ElementKind.Weight)
                 {
                     if (item == ' ')
                     {
@@ -274,7 +274,7 @@ namespace Tool.Common
                     break;
                 }
 
-                if (e == Ele.Line)
+                if (e == ElementKind.Line)
                 {
                     if (item == '&')
                     {
@@ -285,7 +285,7 @@ namespace Tool.Common
                     }
                 }
 
-                if (e == Ele.Weight)
+                if (e == ElementKind.Weight)
                 {
                     if (item == ' ')
                     {

@@ -61,18 +61,18 @@ namespace Tool.Common
         {
             // Characters are wrapped in mutable objects so the join below can rewrite them in
             // place.
-            var lis = s.ToCharArray().Select(t => new Tool.Models.Ccim() { F = t }).ToList();
+            var lis = s.ToCharArray().Select(t => new Tool.Models.MutableChar() { Value = t }).ToList();
             if (st)
-                lis.Join(ccp, p => p.F, p => p.A, (p, q) => {
-                    p.F = q.B;
+                lis.Join(ccp, p => p.Value, p => p.A, (p, q) => {
+                    p.Value = q.B;
                     return p;
                 }).ToList();
             else
-                lis.Join(ccp, p => p.F, p => p.B, (p, q) => {
-                    p.F = q.A;
+                lis.Join(ccp, p => p.Value, p => p.B, (p, q) => {
+                    p.Value = q.A;
                     return p;
                 }).ToList();
-            return string.Join("", lis.Select(p => p.F));
+            return string.Join("", lis.Select(p => p.Value));
         }
         
         internal static List<string> PickRandom(List<string> lis, int n)

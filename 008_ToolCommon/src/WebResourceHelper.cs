@@ -319,7 +319,7 @@ namespace Tool.Common
             return tzh;
         }
 
-        internal static bool IsLinkBoundaryValid(string s, string ext, Ele e)
+        internal static bool IsLinkBoundaryValid(string s, string ext, ElementKind e)
         {
             // The text must be longer than the extension, so a bare extension with nothing before
             // it is rejected.
@@ -329,14 +329,14 @@ namespace Tool.Common
             var hh = s.Substring(0, dx);
             var gg = s.Substring(dx + ext.Length, s.Length - dx - ext.Length);
             // For images, a trailing slash after the extension is accepted before any other check.
-            if (e == Ele.Img && gg.LastOrDefault() == '/') return true;
+            if (e == ElementKind.Img && gg.LastOrDefault() == '/') return true;
             if (hh == "") return false;
             var hs = hh.LastOrDefault();
             // A null character before the extension is treated as no name.
             if (hs == '\0') return false;
             // A slash just before the extension means an empty file name, such as "/.css".
             if (hs == '/' || hs == '\\') return false;
-            if (e == Ele.Img)
+            if (e == ElementKind.Img)
             {
                 // A comma in the last path segment before the extension suggests a list, such as a
                 // srcset, not a single file name.
@@ -345,7 +345,7 @@ namespace Tool.Common
                     return false;
                 }
             }
-            else if (e == Ele.StyleCss)
+            else if (e == ElementKind.StyleCss)
             {
                 if (hh.RightToLeftIndexOfChar(new[] { '/' }, out var css, true))
                 {
@@ -360,7 +360,7 @@ namespace Tool.Common
                 }
             }
 
-            if (e == Ele.A || e == Ele.Link)
+            if (e == ElementKind.A || e == ElementKind.Link)
             {
                 // For anchors and link tags, a query string before the extension is accepted, as
                 // the extension may be a parameter value.
@@ -505,9 +505,9 @@ namespace Tool.Common
             if (p.IsWhiteSpace() || !File.Exists(p)) return false;
             // Each filter applies only when its setting holds exactly a minimum and a maximum;
             // limits are inclusive.
-            if (AppState.Offsets.Length == 2)
+            if (AppState.SizesKb.Length == 2)
             {
-                if (!ImgSize(p, AppState.Offsets[0], AppState.Offsets[1])) return false;
+                if (!ImgSize(p, AppState.SizesKb[0], AppState.SizesKb[1])) return false;
             }
 
             if (AppState.Widths.Length == 2 && AppState.Heights.Length == 2)
@@ -836,7 +836,7 @@ namespace Tool.Common
 
     internal class AppInfo
     {
-        internal static string AppTitle => CrawlTexts.ProgramTitle + " V" + AppState.CurrentUser;
+        internal static string AppTitle => CrawlTexts.ProgramTitle + " V" + AppState.AppVersion;
 
         internal static string FullTitle => AppTitle + " " + PrimaryCodeDecoder.DecodeFirstSet();
 

@@ -3,7 +3,7 @@ namespace Tool.Models
     /// <summary>
     /// Kind of request, each with its own switch for using the proxy (SiteSettings M6-M9).
     /// </summary>
-    internal enum Fte
+    internal enum ProxyKind
     {
         /// <summary>
         /// 页面

@@ -4,7 +4,7 @@ namespace Tool.Models
     /// Plain settings holder for rounds, a count, a limit and a flag; nothing here ties Count or
     /// Rounds to Limit.
     /// </summary>
-    class Elong
+    class QuantifierSetting
     {
         public int Rounds { get; set; }
 

@@ -3,7 +3,7 @@ namespace Tool.Models
     /// <summary>
     /// A code with its character, long and simple descriptions, as cached by CodeCache.
     /// </summary>
-    class Arr
+    class CodeEntry
     {
         public string Code { get; set; }
 

@@ -5,7 +5,7 @@ namespace Tool.Models
     /// <summary>
     /// The request settings of the current job: page encoding, cookies and user agent.
     /// </summary>
-    class RequestModel2
+    class RequestSettings
     {
         public Encoding FileEncoding { get; set; }
 

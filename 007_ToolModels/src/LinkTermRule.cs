@@ -7,10 +7,10 @@ namespace Tool.Models
     /// Keywords that mark a link in free text (extensions such as ".jpg"); with CheckBoundary set a term must
     /// also pass the link boundary check.
     /// </summary>
-    class Alm
+    class LinkTermRule
     {
         public List<string> List { get; set; }
 
-        public Boolean Ai { get; set; }
+        public Boolean CheckBoundary { get; set; }
     }
 }

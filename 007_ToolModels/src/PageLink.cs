@@ -7,7 +7,7 @@ namespace Tool.Models
     /// A hyperlink found in a page. PageType 1 comes from a selector attribute, 2 from a regex
     /// match over the raw HTML.
     /// </summary>
-    class D7
+    class PageLink
     {
         public Guid PageHyperLinkGuid { get; set; }
 
