@@ -21,7 +21,7 @@ namespace DalsaVel
     /// <summary>
     /// 扩展MemoryStream类 方便查看下载进度
     /// </summary>
-    internal class MsStreamModel : System.IO.MemoryStream
+    internal class ProgressMemoryStream : System.IO.MemoryStream
     {
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace DalsaVel
                 else if (response.ContentType.IsContain("image/tiff")) { return ".tif"; }
                 else if (response.ContentType.IsContain("image/vnd.wap.wbmp")) { return ".wbmp"; }
                 // Not an image content type: the type came from the URL, so its extension is kept.
-                else if (GetContentType(response.ContentType) != FileTypeEnum.Image) { return GetExtensionName(response.ResponseUri); }
+                else if (GetFileTypeByContentType(response.ContentType) != FileTypeEnum.Image) { return GetExtensionName(response.ResponseUri); }
 
                 return ".jpg";
             }
@@ -187,7 +187,7 @@ namespace DalsaVel
         {
 
             //获取contentType
-            var fileType = GetContentType(response.ContentType);
+            var fileType = GetFileTypeByContentType(response.ContentType);
             if (fileType != FileTypeEnum.Other)
             {
                 return fileType;
@@ -201,7 +201,7 @@ namespace DalsaVel
             }
 
             //读取html内容中是否包含html标签
-            fileType = GetContentTypeByContent(response);
+            fileType = GetFileTypeByContent(response);
             if (fileType != FileTypeEnum.Other)
             {
                 return fileType;
@@ -218,7 +218,7 @@ namespace DalsaVel
         /// trimmed before matching. A page without a DOCTYPE is not detected.
         /// </summary>
         private static readonly Regex RegHtml = new Regex("^<!DOCTYPE[^>]*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        internal static FileTypeEnum GetContentTypeByContent(RestSharp.IRestResponse response)
+        internal static FileTypeEnum GetFileTypeByContent(RestSharp.IRestResponse response)
         {
 
 
@@ -242,7 +242,7 @@ namespace DalsaVel
         /// </summary>
         /// <param name="contentType"></param>
         /// <returns></returns>
-        internal static FileTypeEnum GetContentType(string contentType)
+        internal static FileTypeEnum GetFileTypeByContentType(string contentType)
         {
 
             if (string.IsNullOrWhiteSpace(contentType))

@@ -750,7 +750,7 @@ namespace DalsaVel
 
                 // For example, Speed 100 gives Bytes = 102, so each 16384-byte slice sleeps 16384
                 // / 102 = 160 ms, about 100KB/s.
-                using (var ms = new MsStreamModel() { Progress = param.Progress, ContentLength = res.ContentLength, Bytes = param.Speed * 1024 / 1000, IsSpeedLimit = param.Speed > 0 })
+                using (var ms = new ProgressMemoryStream() { Progress = param.Progress, ContentLength = res.ContentLength, Bytes = param.Speed * 1024 / 1000, IsSpeedLimit = param.Speed > 0 })
                 {
                     using (var rs = stream)
                     {
@@ -939,7 +939,7 @@ namespace DalsaVel
 
 
 
-                using (var ms = new MsStreamModel() { Progress = param.Progress, ContentLength = res.ContentLength, Bytes = param.Speed * 1024 / 1000, IsSpeedLimit = param.Speed > 0 })
+                using (var ms = new ProgressMemoryStream() { Progress = param.Progress, ContentLength = res.ContentLength, Bytes = param.Speed * 1024 / 1000, IsSpeedLimit = param.Speed > 0 })
                 {
                     using (var rs = stream)
                     {

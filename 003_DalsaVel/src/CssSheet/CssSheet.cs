@@ -69,12 +69,12 @@ namespace DalsaVel.CssSheet
 		static readonly Regex RegexLink = new Regex(@"<link[^>]+charset[^>]+>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		static readonly Regex RegexLinkEq = new Regex(@"[ ]*=[ ]*", RegexOptions.IgnoreCase | RegexOptions.Singleline); //去掉Meta内容中 连等号两侧的空格
 
-		static readonly Regex RegexLinkText1 = new Regex("(?<=charset=\")[^\"]+(?=\")|(?<=charset=')[^']+(?=')", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		static readonly Regex RegexLinkQuotedCharset = new Regex("(?<=charset=\")[^\"]+(?=\")|(?<=charset=')[^']+(?=')", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		/// <summary>
 		/// Unquoted value, as in charset=utf-8. Like the meta pattern, it stops at a quote, so an
 		/// empty quoted value gives no match.
 		/// </summary>
-		static readonly Regex RegexLinkText2 = new Regex(@"(?<=charset=)[^""'/> ]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		static readonly Regex RegexLinkUnquotedCharset = new Regex(@"(?<=charset=)[^""'/> ]+", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		/// <summary>
 		/// 根据Link.Attributes.charset获取编码
 		/// </summary>
@@ -87,13 +87,13 @@ namespace DalsaVel.CssSheet
 				return null;
 
 			var strLink = RegexLinkEq.Replace(matchLink.Value, "=");
-			var match1 = RegexLinkText1.Match(strLink);
+			var match1 = RegexLinkQuotedCharset.Match(strLink);
 			// A quoted value wins. If the quotes are empty, Value is "" and the unquoted pattern
 			// is tried next.
 			if (!string.IsNullOrWhiteSpace(match1.Value))
 				return match1.Value;
 
-			var match2 = RegexLinkText2.Match(strLink);
+			var match2 = RegexLinkUnquotedCharset.Match(strLink);
 			if (!string.IsNullOrWhiteSpace(match2.Value))
 				return match2.Value;
 

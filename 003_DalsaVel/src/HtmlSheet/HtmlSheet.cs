@@ -146,12 +146,12 @@ namespace DalsaVel.HtmlSheet
 		/// Normalizes "charset = x" to "charset=x" so the lookbehind patterns below can match.
 		/// </summary>
 		static readonly Regex RegMetaEq = new Regex(@"[ ]*=[ ]*", RegexOptions.Singleline | RegexOptions.IgnoreCase); //去掉Meta内容中 连等号两侧的空格
-		static readonly Regex RegMetaQu4 = new Regex("(?<=content=\")[^\"]+(?=\")|(?<=content=')[^']+(?=')", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-		static readonly Regex RegMetaQu5 = new Regex("(?<=charset=\")[^\"]+(?=\")|(?<=charset=')[^']+(?=')", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+		static readonly Regex RegMetaQuotedContent = new Regex("(?<=content=\")[^\"]+(?=\")|(?<=content=')[^']+(?=')", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+		static readonly Regex RegMetaQuotedCharset = new Regex("(?<=charset=\")[^\"]+(?=\")|(?<=charset=')[^']+(?=')", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 		/// <summary>
 		/// Unquoted value, as in charset=utf-8. It stops at a quote, space, '&gt;' or '/'.
 		/// </summary>
-		static readonly Regex RegMetaQuNot = new Regex(@"(?<=charset=)[^""' >/]+", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+		static readonly Regex RegMetaUnquotedCharset = new Regex(@"(?<=charset=)[^""' >/]+", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 
 		#region meta获取内容或charset
 		static readonly Regex RegMeta = new Regex(@"<meta[^>]+>", RegexOptions.Singleline | RegexOptions.IgnoreCase); //找到所有meta标签
@@ -268,7 +268,7 @@ namespace DalsaVel.HtmlSheet
 		internal static string GetMetaEncodingByHtml4(string meta)
 		{
 			meta = RegMetaEq.Replace(meta, "=");
-			var match = RegMetaQu4.Match(meta);
+			var match = RegMetaQuotedContent.Match(meta);
 			// The content value, such as "text/html; charset=gbk", has the same shape as a
 			// Content-Type header, so the header parser is reused.
 			return match.Success ? GetEncodingByResponseContentType(match.Value) : null;
@@ -276,14 +276,14 @@ namespace DalsaVel.HtmlSheet
 		internal static string GetMetaEncodingByHtml5(string meta)
 		{
 			meta = RegMetaEq.Replace(meta, "=");
-			var match = RegMetaQu5.Match(meta);
+			var match = RegMetaQuotedCharset.Match(meta);
 			if (match.Success)
 			{
 				var charset1 = match.Value.Trim();
 				return !IsEncoding(charset1) ? null : charset1.ToLower();
 			}
 
-			match = RegMetaQuNot.Match(meta);
+			match = RegMetaUnquotedCharset.Match(meta);
 			if (match.Success)
 			{
 				var charset = match.Value.Trim();
