@@ -48,7 +48,7 @@ namespace Tool.Tests
         public void LinksAreWrittenToTheUrlStoreAndReadBack()
         {
             // The page's attribute is kept in memory only: Scg tells LiteDB to leave it out.
-            Scg.A();
+            OneTimeSetup.Run();
             var doc = new HtmlDocument();
             doc.LoadHtml("<link rel=\"stylesheet\" href=\"a.css\">");
             var atr = doc.DocumentNode.SelectSingleNode("//link").Attributes["href"];
@@ -59,7 +59,7 @@ namespace Tool.Tests
                 new D8 { LinkGuid = Guid.NewGuid(), PageGuid = page, PageUrl = "http://127.0.0.1/", LinkHref = "b.css", LinkUrl = "http://127.0.0.1/b.css", LinkType = 3 },
             };
 
-            var da = new DuDa();
+            var da = new UrlDataAccess();
             da.InsertBulk(links);
 
             var stored = da.GetList<D8>().OrderBy(p => p.LinkHref).ToList();
@@ -110,7 +110,7 @@ namespace Tool.Tests
         [Fact]
         public void BatchResultsAreReadOnceAndTheFileIsDeleted()
         {
-            var da = new ResDa<Res>();
+            var da = new BatchResultStore<Res>();
             Assert.Empty(da.GetListAndDelete());
 
             Assert.True(da.Add(new Res { SiteUrls = new List<string> { "http://127.0.0.1/" }, Dir = "site", IsSuccess = true, CreateDate = DateTime.Now }));
@@ -132,7 +132,7 @@ namespace Tool.Tests
         [Fact]
         public void SavedFilesAreFoundByTypeAndFailedAddressesDeletedById()
         {
-            var da = new DmDa();
+            var da = new MainDataAccessor();
             da.InsertBulk(new List<TempFileInfo>
             {
                 new TempFileInfo { Url = "http://127.0.0.1/a.css", TempPathName = "/t/", TempFileName = "1", TypeEnum = (int)ResourceType.B, CreateDate = DateTime.Now.AddMinutes(-1) },
@@ -161,7 +161,7 @@ namespace Tool.Tests
         [Fact]
         public void SettingsAreKeptAsOneRecord()
         {
-            var da = new ScDa<SiteSettings>();
+            var da = new SettingsStore<SiteSettings>();
             Assert.Equal(500, da.Get().MaxFileCount);
 
             Assert.True(da.Upone(new SiteSettings { MaxDepthLevel = 7, E1 = "a|b" }));

@@ -107,8 +107,8 @@ namespace Tool.Tests
                 // Same path and name as the first, other content: one of them is renamed.
                 (Site + "b/../a/site.css?v=2", "body{color:blue}"),
             };
-            var da = new DuDa();
-            var temps = new DmDa();
+            var da = new UrlDataAccess();
+            var temps = new MainDataAccessor();
             var records = new List<TempFileInfo>();
             da.InsertBulk(pages.Select((p, i) => new FileItem { ObjectUrl = p.url, PageUrl = Site, Depth = i == 0 ? 1 : 2, FileCustomType = 1, FileExtensionName = ".html", HttpStatusCode = 200, IsDown = true }).ToList());
             foreach (var p in pages)
@@ -248,7 +248,7 @@ namespace Tool.Tests
                 Assert.True(translator.TranslateText(html, out var again, language));
                 Assert.Equal(result, again);
                 Assert.Equal(first, _calls);
-                Assert.Contains(new TslDa<TranslationRecord>().GetList(), p => p.A == "Hello world" && p.B == "[zh]Hello world");
+                Assert.Contains(new TranslationStore<TranslationRecord>().GetList(), p => p.A == "Hello world" && p.B == "[zh]Hello world");
             }
             finally
             {

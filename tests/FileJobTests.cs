@@ -59,7 +59,7 @@ namespace Tool.Tests
                 // whose save folder the panel names.
                 var parts = DownloadTexts.DoneAndLocationTexts.Split('|');
                 Assert.Equal(parts[0] + Environment.NewLine + parts[1] + FilePaths.GetSaveDirPath(), msg);
-                Assert.Empty(new Tool.DataAccess.ResDa<Tool.Models.Res>().GetListAndDelete());
+                Assert.Empty(new Tool.DataAccess.BatchResultStore<Tool.Models.Res>().GetListAndDelete());
 
                 // The file under its address's path and name, with the extension its
                 // Content-Disposition gives (the address has none); the report beside it.

@@ -560,14 +560,14 @@ namespace Tool.Tests
             SharedState.TempSaveDir = "Cache/sync";
             try
             {
-                new DtDa().InsertBulk(new List<ResourceRecord>
+                new TableDataAccess().InsertBulk(new List<ResourceRecord>
                 {
                     new ResourceRecord { FileCustomType = 2 },
                     new ResourceRecord { FileCustomType = 2, ObjectUrl = _base + "doc.pdf" }
                 });
                 PageFileSync.Synchronize(new DownloadPlan(), m => { });
 
-                Assert.Contains(new DuDa().GetList<DownloadFile>(), p => p.ObjectUrl == _base + "doc.pdf");
+                Assert.Contains(new UrlDataAccess().GetList<DownloadFile>(), p => p.ObjectUrl == _base + "doc.pdf");
             }
             finally
             {

@@ -20,7 +20,7 @@ namespace Tool.MainForm
     internal class BatchDownloadPanel : UserControl
     {
         // 每次用时按当前的数据目录（E.D5）打开结果库
-        private static ResDa<Res> DaRes => new ResDa<Res>();
+        private static BatchResultStore<Res> DaRes => new BatchResultStore<Res>();
         private static ElapsedTimer Tm { get; set; }
 
         private readonly DownloadMode Dt;

@@ -354,7 +354,7 @@ namespace Tool.MainForm
 
         private static ElapsedTimer Tm { get; set; }
         private LineTextBox tbUrl;
-        private static readonly ResDa<Res> DaRes = new ResDa<Res>();
+        private static readonly BatchResultStore<Res> DaRes = new BatchResultStore<Res>();
         private System.Windows.Forms.GroupBox groupBox3;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.ComboBox cbFt;

@@ -19,7 +19,7 @@ namespace Tool.MainForm
         #region "属性"
 
         /// <summary> 数据层 </summary>
-        private static readonly ScDa<Ssm> Da = new ScDa<Ssm>();
+        private static readonly SettingsStore<Ssm> Da = new SettingsStore<Ssm>();
 
         /// <summary> 选择的节点 </summary>
         private TreeNode Sn { get; set; }
@@ -329,7 +329,7 @@ namespace Tool.MainForm
             }
             // SharedState.C is replaced with the freshly loaded settings, so other parts of the program
             // see the saved values.
-            Ind.C = ssm;
+            SharedState.C = ssm;
         }
 
         #endregion

@@ -113,7 +113,7 @@ namespace Tool.MainForm
                     // With no saved domain, the first non-blank URL line gives one. For multiline
                     // input with only blank lines, url is null and the field stays empty.
                     var url = m.Urls.Multiline ? m.Urls.Lines.FirstOrDefault(p => !p.IsWhiteSpace()) : m.Urls.Text.Trim();
-                    if (url != null) m.Domain.Text = Ind.C.A13 ? WebResourceHelper.GetDomainName(url) : url.ToUri().Host;
+                    if (url != null) m.Domain.Text = SharedState.C.A13 ? WebResourceHelper.GetDomainName(url) : url.ToUri().Host;
                 }
             }
             if (m.Include != null)
@@ -169,7 +169,7 @@ namespace Tool.MainForm
                 if (ds != null) m.Cookie.Text = ds.Cookie;
                 else if (Gv.A19)
                 {
-                    var t = Ind.C?.A12;
+                    var t = SharedState.C?.A12;
                     if (!t.IsWhiteSpace() && t.TryParseHeaders(out var hds, out _))
                     {
                         // Find on a list of key/value pairs returns a default pair when no Cookie
@@ -228,7 +228,7 @@ namespace Tool.MainForm
                 if (ds != null) m.UserAgent.Text = ds.UserAgent;
                 else if (Gv.A19)
                 {
-                    var t = Ind.C?.A12;
+                    var t = SharedState.C?.A12;
                     if (!t.IsWhiteSpace() && t.TryParseHeaders(out var hds, out _))
                     {
                         var hds1 = hds.Find(p => p.Key.IsEqual("User-Agent"));

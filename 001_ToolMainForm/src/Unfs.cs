@@ -176,7 +176,7 @@ namespace Tool.MainForm
     {
         internal static void Def(Mod c)
         {
-            var m = Ind.C;
+            var m = SharedState.C;
             if (m == null) return;
 
             if (c.A != null) c.A.Text = m.A1.ToString();

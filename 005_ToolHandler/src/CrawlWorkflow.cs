@@ -39,7 +39,7 @@ namespace Tool.Handler
 		{
 			int num = 0;
 			CrawlWorkflow.ReportStep(report, num++);
-			Scg.A();
+			OneTimeSetup.Run();
 			ConversionSettings c = AppContext.IndentConfig;
 			ExportSettings.A(c);
 			Rhs.A(c);

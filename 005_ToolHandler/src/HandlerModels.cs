@@ -84,7 +84,7 @@ namespace Tool.Handler
     /// <summary>
     /// 搜索结果中的一条链接（QiUrl.db）：A 结果链接，B 它指向的地址（未解析时为空），C 所在页。
     /// </summary>
-    internal class UrlRecord : IDb
+    internal class UrlRecord : IRecord
     {
         public int _id { get; set; }
 
@@ -98,7 +98,7 @@ namespace Tool.Handler
     /// <summary>
     /// 搜索结果的下一页（QiUrl.db）：A 页号，B 地址。
     /// </summary>
-    internal class PageLink2 : IDb
+    internal class PageLink2 : IRecord
     {
         public int _id { get; set; }
 

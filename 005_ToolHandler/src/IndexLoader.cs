@@ -9,7 +9,7 @@ namespace Tool.Handler
     {
         internal static void LoadIndex()
         {
-            AppContext.IndentConfig = new ScDa<ConversionSettings>().Get();
+            AppContext.IndentConfig = new SettingsStore<ConversionSettings>().Get();
         }
     }
 }

@@ -21,8 +21,8 @@ namespace Tool.Handler
         private Action<ExecuteResult> Rp { get; }
         #endregion
         #region 数据对象
-        private QiDa<UrlRecord> Da { get; }
-        private QiDa<PageLink2> DaPage { get; }
+        private SearchResultStore<UrlRecord> Da { get; }
+        private SearchResultStore<PageLink2> DaPage { get; }
         private SearchOptions Options { get; }
         #endregion
         #region 请求参数
@@ -50,8 +50,8 @@ namespace Tool.Handler
             Path = AppSettings.SaveRoot + AppContext.TempSaveDir + "/";
             ObjectExt.CreateDir(Path);
 
-            Da = new QiDa<UrlRecord>();
-            DaPage = new QiDa<PageLink2>();
+            Da = new SearchResultStore<UrlRecord>();
+            DaPage = new SearchResultStore<PageLink2>();
             Rp = rp;
             Options = pm;
         }

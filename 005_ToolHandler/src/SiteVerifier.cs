@@ -94,7 +94,7 @@ namespace Tool.Handler
         /// </summary>
         internal static void ResetSettings()
         {
-            var a = new ScDa<ConversionSettings>();
+            var a = new SettingsStore<ConversionSettings>();
             var m = a.Get();
             if (m == null)
                 return;

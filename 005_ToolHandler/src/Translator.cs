@@ -58,7 +58,7 @@ namespace Tool.Handler
             List<Tl> tls;
             xts = Tm.Ts(ref text, out tls);
             // 2.3 获取数据库翻译替换
-            TslDa<Trs> sda = new TslDa<Trs>(); List<Trs> slist = sda.GetList();
+            TranslationStore<Trs> sda = new TranslationStore<Trs>(); List<Trs> slist = sda.GetList();
             // Join is lazy, and its result selector is what marks matched texts as translated.
             // ToList forces it to run. The joined list itself is discarded.
             if (slist.Count > 0)

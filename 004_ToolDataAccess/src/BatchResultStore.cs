@@ -5,8 +5,8 @@ using Tool.Models;
 
 namespace Tool.DataAccess
 {
-    internal class ResDa<T> : BsDa<T>
-        where T : IDb, new()
+    internal class BatchResultStore<T> : StoreBase<T>
+        where T : IRecord, new()
     {
         /// <summary>
         /// 数据库文件名
@@ -16,7 +16,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public ResDa() : base(DbName)
+        public BatchResultStore() : base(DbName)
         {
         }
 

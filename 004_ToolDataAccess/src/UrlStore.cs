@@ -9,7 +9,7 @@ namespace Tool.DataAccess
     /// <summary>
     /// Typed store for IDu records in the temp save folder.
     /// </summary>
-    internal class DuDa<T> : BsDa<T> where T : IDu, new()
+    internal class UrlStore<T> : StoreBase<T> where T : IDu, new()
     {
         /// <summary>
         /// 数据库文件名
@@ -19,12 +19,12 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public DuDa() : base(DbName)
+        public UrlStore() : base(DbName)
         {
         }
     }
 
-    internal class DuDa
+    internal class UrlDataAccess
     {
         private static readonly object Obj = new object();
 
@@ -33,7 +33,7 @@ namespace Tool.DataAccess
         /// </summary>
         internal void Trancate<T>() where T : IDu, new()
         {
-            new DuDa<T>().Trancate();
+            new UrlStore<T>().Trancate();
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Tool.DataAccess
         internal void Upserts<T>(List<T> lists) where T : IDu, new()
         {
             if (lists == null || lists.Count == 0) return;
-            new DuDa<T>().Upsert(lists);
+            new UrlStore<T>().Upsert(lists);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Tool.DataAccess
             // lock.
             lock (Obj)
             {
-                new DuDa<T>().Add(lists);
+                new UrlStore<T>().Add(lists);
             }
         }
 
@@ -66,12 +66,12 @@ namespace Tool.DataAccess
         /// <param name="lists"></param>
         internal void Updates<T>(List<T> lists) where T : IDu, new()
         {
-            new DuDa<T>().Update(lists);
+            new UrlStore<T>().Update(lists);
         }
 
         internal List<T> GetList<T>() where T : IDu, new()
         {
-            return new DuDa<T>().GetList();
+            return new UrlStore<T>().GetList();
         }
     }
 }

@@ -5,22 +5,22 @@ using Tool.Models;
 
 namespace Tool.DataAccess
 {
-    internal class Scg
+    internal class OneTimeSetup
     {
         /// <summary>
         /// Set before the work runs, so a second call never repeats it, even when the first one
         /// threw.
         /// </summary>
-        private static bool F { get; set; }
+        private static bool HasRun { get; set; }
 
-        internal static void A()
+        internal static void Run()
         {
-            if (F) return;
-            F = true;
+            if (HasRun) return;
+            HasRun = true;
             try
             {
                 // Errors are swallowed, and a throw from one call skips the ignore steps after it.
-                Cks.All();
+                KeyGenerator.All();
                 IgnoreD7();
                 IgnoreD8();
                 IgnoreD10();

@@ -6,8 +6,8 @@ namespace Tool.DataAccess
     /// <summary>
     /// Store that uses the shared base on its own file path.
     /// </summary>
-    internal class TslDa<T> : BsDa<T>
-        where T : IDb, new()
+    internal class TranslationStore<T> : StoreBase<T>
+        where T : IRecord, new()
     {
         /// <summary>
         /// 数据库文件名
@@ -17,7 +17,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public TslDa() : base(DbName)
+        public TranslationStore() : base(DbName)
         {
         }
     }

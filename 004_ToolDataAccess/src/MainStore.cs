@@ -7,7 +7,7 @@ using Tool.Models;
 
 namespace Tool.DataAccess
 {
-    internal class DmDa<T> : BsDa<T>
+    internal class MainStore<T> : StoreBase<T>
         where T : IDm, new()
     {
         /// <summary>
@@ -18,7 +18,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public DmDa() : base(DbName)
+        public MainStore() : base(DbName)
         {
         }
 
@@ -43,7 +43,7 @@ namespace Tool.DataAccess
         /// </summary>
         /// <param name="typeEnum"></param>
         /// <returns></returns>
-        internal List<T> GetListByTypeEnum(Tem typeEnum)
+        internal List<T> GetListByTypeEnum(ResourceType typeEnum)
         {
             var type = (int)typeEnum;
             // Matches the int value of the enum against the field named by Qk.Ne.
@@ -51,7 +51,7 @@ namespace Tool.DataAccess
         }
     }
 
-    internal class DmDa
+    internal class MainDataAccessor
     {
         private static readonly object Obj = new object();
 
@@ -64,13 +64,13 @@ namespace Tool.DataAccess
             if (lists == null || lists.Count == 0) return;
             lock (Obj)
             {
-                new DmDa<T>().Add(lists);
+                new MainStore<T>().Add(lists);
             }
         }
 
         internal List<T> GetList<T>() where T : IDm, new()
         {
-            return new DmDa<T>().GetList() ?? new List<T>();
+            return new MainStore<T>().GetList() ?? new List<T>();
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Tool.DataAccess
         internal bool Delete<T>(List<int> ids) where T : IDm, new()
         {
             if (ids == null || ids.Count == 0) return true;
-            var data = new DmDa<T>();
+            var data = new MainStore<T>();
             var list = data.GetList();
             // Keeps only distinct ids that are still stored, so the count check in Delete can
             // hold.
@@ -95,11 +95,11 @@ namespace Tool.DataAccess
             return temp.Count <= 0 || data.Delete(temp);
         }
 
-        internal List<D33> GetListByTypeEnum(Tem typeEnum)
+        internal List<TempFileInfo> GetListByTypeEnum(ResourceType typeEnum)
         {
-            var list = new DmDa<D33>().GetListByTypeEnum(typeEnum);
+            var list = new MainStore<TempFileInfo>().GetListByTypeEnum(typeEnum);
             // Newest first by CreateDate; a failed read gives an empty list.
-            return list == null ? new List<D33>() : list.OrderByDescending(p => p.CreateDate).ToList();
+            return list == null ? new List<TempFileInfo>() : list.OrderByDescending(p => p.CreateDate).ToList();
         }
     }
 }

@@ -12,8 +12,8 @@ namespace Tool.DataAccess
     /// Base for the typed stores: each subclass fixes one database file, and every call opens and
     /// disposes its own LiteDatabase on that file.
     /// </summary>
-    internal abstract class BsDa<T>
-        where T : IDb, new()
+    internal abstract class StoreBase<T>
+        where T : IRecord, new()
     {
         /// <summary>
         /// Static in a generic class, so there is one lock per closed type T, not one for all
@@ -25,7 +25,7 @@ namespace Tool.DataAccess
         /// 构造方法
         /// </summary>
         /// <param name="connectionString">表名，文件名</param>
-        protected BsDa(string connectionString)
+        protected StoreBase(string connectionString)
         {
             ConnectionString = connectionString;
             // Makes the folder for the file before any database is opened on it.

@@ -9,7 +9,7 @@ namespace Tool.DataAccess
     /// <summary>
     /// Typed store for IDt records in the temp save folder.
     /// </summary>
-    internal class DtDa<T> : BsDa<T> where T : IDt, new()
+    internal class TableStore<T> : StoreBase<T> where T : IDt, new()
     {
         /// <summary>
         /// 数据库文件名
@@ -19,7 +19,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public DtDa() : base(DbName)
+        public TableStore() : base(DbName)
         {
         }
     }
@@ -27,7 +27,7 @@ namespace Tool.DataAccess
     /// <summary>
     /// Front for DtDa&lt;T&gt;; each call builds a new store on the same file.
     /// </summary>
-    internal class DtDa
+    internal class TableDataAccess
     {
         private static readonly object Obj = new object();
 
@@ -37,7 +37,7 @@ namespace Tool.DataAccess
         /// <param name="model"></param>
         internal void Insert<T>(T model) where T : IDt, new()
         {
-            new DtDa<T>().Add(model);
+            new TableStore<T>().Add(model);
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Tool.DataAccess
             // updates skip this lock.
             lock (Obj)
             {
-                new DtDa<T>().Add(lists);
+                new TableStore<T>().Add(lists);
             }
         }
 
@@ -63,12 +63,12 @@ namespace Tool.DataAccess
         {
             // Empty or null lists return early, before the store is built.
             if (lists == null || lists.Count == 0) return;
-            new DtDa<T>().Update(lists);
+            new TableStore<T>().Update(lists);
         }
 
         internal List<T> GetList<T>() where T : IDt, new()
         {
-            return new DtDa<T>().GetList();
+            return new TableStore<T>().GetList();
         }
     }
 }

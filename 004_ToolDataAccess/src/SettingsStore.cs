@@ -4,8 +4,8 @@ using Tool.Models;
 
 namespace Tool.DataAccess
 {
-    internal class ScDa<T> : BsDa<T>
-        where T : IDb, new()
+    internal class SettingsStore<T> : StoreBase<T>
+        where T : IRecord, new()
     {
         /// <summary>
         /// 数据库文件名
@@ -15,7 +15,7 @@ namespace Tool.DataAccess
         /// <summary>
         /// 构造方法
         /// </summary>
-        public ScDa() : base(DbName)
+        public SettingsStore() : base(DbName)
         {
         }
 

@@ -2,15 +2,15 @@ using Tool.Models;
 
 namespace Tool.DataAccess
 {
-    internal class QiDa<T> : BsDa<T>
-        where T : IDb, new()
+    internal class SearchResultStore<T> : StoreBase<T>
+        where T : IRecord, new()
     {
         /// <summary>
         /// The file sits under the temp save folder with a fixed name.
         /// </summary>
         internal static string DbName => Common.AppSettings.DataFolder + Common.SharedState.TempSaveDir + "/QiUrl.db";
 
-        public QiDa() : base(DbName)
+        public SearchResultStore() : base(DbName)
         {
         }
     }
