@@ -42,17 +42,17 @@ namespace Tool.Tests
 <embed src=""movie.swf"">
 </body></html>";
 
-        private readonly List<D4> b3 = AppSettings.LinkSelectors, b4 = AppSettings.ImageSelectors, b5 = AppSettings.SrcsetSelectors, c1 = AppSettings.ScriptSelectors;
+        private readonly List<SelectorRule> b3 = AppSettings.LinkSelectors, b4 = AppSettings.ImageSelectors, b5 = AppSettings.SrcsetSelectors, c1 = AppSettings.ScriptSelectors;
         private readonly List<string> g4 = AppSettings.UnparsedPrefixes, hosts = SharedState.Hosts;
         private readonly HashSet<string> g7 = AppSettings.PreloadRels;
 
         public ParseTests()
         {
             Reset();
-            AppSettings.LinkSelectors = new List<D4> { new D4("a[href]", "href"), new D4("iframe[src]", "src") };
-            AppSettings.ImageSelectors = new List<D4> { new D4("img[src]", "src") };
-            AppSettings.SrcsetSelectors = new List<D4> { new D4("img[srcset]", "srcset") };
-            AppSettings.ScriptSelectors = new List<D4> { new D4("script[src]", "src") };
+            AppSettings.LinkSelectors = new List<SelectorRule> { new SelectorRule("a[href]", "href"), new SelectorRule("iframe[src]", "src") };
+            AppSettings.ImageSelectors = new List<SelectorRule> { new SelectorRule("img[src]", "src") };
+            AppSettings.SrcsetSelectors = new List<SelectorRule> { new SelectorRule("img[srcset]", "srcset") };
+            AppSettings.ScriptSelectors = new List<SelectorRule> { new SelectorRule("script[src]", "src") };
             AppSettings.UnparsedPrefixes = new List<string> { "javascript:", "mailto:", "#" };
             AppSettings.PreloadRels = new HashSet<string> { "preload" };
             SharedState.Hosts = new List<string> { "127.0.0.1" };
@@ -81,11 +81,11 @@ namespace Tool.Tests
             AppGlobals.A19 = true;
         }
 
-        private static D3 Context(string html = Html, string url = PageUrl)
+        private static HtmlParseContext Context(string html = Html, string url = PageUrl)
         {
             var doc = new HtmlDocument();
             doc.LoadHtml(html);
-            return new D3 { Doc = doc, Html = html, Guid = Guid.NewGuid(), Url = url, ResUri = new Uri(url) };
+            return new HtmlParseContext { Doc = doc, Html = html, Guid = Guid.NewGuid(), Url = url, ResUri = new Uri(url) };
         }
 
         #region 超链接
@@ -96,7 +96,7 @@ namespace Tool.Tests
             Licensed();
             var ctx = Context();
 
-            var links = Fph.GetHyperLinkUrl(false, ctx, false, false, true);
+            var links = HyperLinkParser.GetHyperLinkUrl(false, ctx, false, false, true);
 
             // Relative and root-relative links resolve against the page, the fragment is dropped,
             // javascript: is skipped and the other host is left out.
@@ -109,7 +109,7 @@ namespace Tool.Tests
             Assert.True(links.Single(p => p.PageHyperLink == "frame.html").IsIframe);
 
             // With every domain allowed the other host is kept.
-            var all = Fph.GetHyperLinkUrl(true, Context(), false, false, false);
+            var all = HyperLinkParser.GetHyperLinkUrl(true, Context(), false, false, false);
             Assert.Contains("http://other.host/e.html", all.Select(p => p.PageHyperLinkToUrl));
             Assert.All(all, p => Assert.Null(p.HtmlAttribute));
         }
@@ -122,7 +122,7 @@ namespace Tool.Tests
             AppSettings.A2 = new List<string> { "/a/" };
             try
             {
-                var links = Fph.GetHyperLinkUrl(false, Context(), true, true, false);
+                var links = HyperLinkParser.GetHyperLinkUrl(false, Context(), true, true, false);
 
                 Assert.Equal(new[] { "http://127.0.0.1/a/b/frame.html" }, links.Select(p => p.PageHyperLinkToUrl).ToArray());
             }
@@ -140,16 +140,16 @@ namespace Tool.Tests
             var html = Html.Replace("<title>t</title>", @"<title>t</title><base href=""/root/"">");
             var ctx = Context(html);
 
-            var links = Fph.GetHyperLinkUrl(false, ctx, false, false, false);
+            var links = HyperLinkParser.GetHyperLinkUrl(false, ctx, false, false, false);
             var model = new DataModel();
-            Fph.GetScriptUrl(ctx, ref model);
+            HyperLinkParser.GetScriptUrl(ctx, ref model);
 
             Assert.Equal("http://127.0.0.1/root/next.html", links[0].PageHyperLinkToUrl);
             Assert.Equal(new Uri("http://127.0.0.1/root/"), ctx.BaseUrl);
             Assert.Equal("http://127.0.0.1/root/js/app.js", model.A2[0].ScriptUrl);
 
             var doc = ctx.Doc;
-            Fph.RemovePageBaseTag(ref doc);
+            HyperLinkParser.RemovePageBaseTag(ref doc);
             Assert.Null(doc.DocumentNode.SelectSingleNode("//base"));
         }
 
@@ -161,7 +161,7 @@ namespace Tool.Tests
         public void ScriptsAreFoundInTagsAndInComments()
         {
             var model = new DataModel();
-            Fph.GetScriptUrl(Context(), ref model);
+            HyperLinkParser.GetScriptUrl(Context(), ref model);
 
             // Unlicensed: scripts inside comments are not read.
             Assert.Equal(new[] { "http://127.0.0.1/a/b/js/app.js" }, model.A2.Select(p => p.ScriptUrl).ToArray());
@@ -171,7 +171,7 @@ namespace Tool.Tests
 
             Licensed();
             model = new DataModel();
-            Fph.GetScriptUrl(Context(), ref model);
+            HyperLinkParser.GetScriptUrl(Context(), ref model);
 
             var comment = model.A2.Single(p => p.ScriptType == 2);
             Assert.Equal("http://127.0.0.1/a/b/ie.js", comment.ScriptUrl);
@@ -182,7 +182,7 @@ namespace Tool.Tests
         public void StylesheetsAreFoundAndPreloadsMarked()
         {
             var model = new DataModel();
-            Fph.GetLinkUrl(Context(), ref model);
+            HyperLinkParser.GetLinkUrl(Context(), ref model);
 
             Assert.Equal(new[] { "http://127.0.0.1/a/css/site.css", "http://127.0.0.1/a/b/font.woff2" }, model.A1.Select(p => p.LinkUrl).ToArray());
             Assert.Equal("../css/site.css", model.A1[0].LinkHref);
@@ -196,8 +196,8 @@ namespace Tool.Tests
         {
             var model = new DataModel();
             var ctx = Context();
-            Fph.GetPictureUrl(ctx, ref model);
-            Fph.GetPictureUrlSrcset(ctx, ref model);
+            HyperLinkParser.GetPictureUrl(ctx, ref model);
+            HyperLinkParser.GetPictureUrlSrcset(ctx, ref model);
 
             Assert.Equal(new[] { "http://127.0.0.1/a/img/logo.png" }, model.A4.Where(p => p.PicutureType == 1).Select(p => p.PictureUrl).ToArray());
             Assert.Equal(new[] { "http://127.0.0.1/a/b/s-1.jpg", "http://127.0.0.1/a/b/s-2.jpg" }, model.A4.Where(p => p.PicutureType == 2).Select(p => p.PictureUrl).ToArray());
@@ -208,7 +208,7 @@ namespace Tool.Tests
             try
             {
                 model = new DataModel();
-                Fph.GetPictureUrl(Context(), ref model);
+                HyperLinkParser.GetPictureUrl(Context(), ref model);
                 Assert.Empty(model.A4);
             }
             finally
@@ -221,7 +221,7 @@ namespace Tool.Tests
         public void FlashIsFoundInEmbedTags()
         {
             var model = new DataModel();
-            Fph.GetFlashUrl(Context(), ref model);
+            HyperLinkParser.GetFlashUrl(Context(), ref model);
 
             Assert.Equal("http://127.0.0.1/a/b/movie.swf", model.A6.Single().FlashUrl);
         }
@@ -230,7 +230,7 @@ namespace Tool.Tests
         public void StylesInThePageGiveBackgroundsFontsAndImports()
         {
             var model = new DataModel();
-            var texts = Fph.GetCssDocUrl(Context(), ref model, new ResourceOptions { BgImg = true, Font = true, Link = true });
+            var texts = HyperLinkParser.GetCssDocUrl(Context(), ref model, new ResourceOptions { BgImg = true, Font = true, Link = true });
 
             Assert.Equal(2, texts.Count);
             Assert.Equal(new[] { "http://127.0.0.1/a/b/img/bg.png", "http://127.0.0.1/img/div.png" }, model.A3.Select(p => p.BgImgUrl).OrderBy(p => p).ToArray());
@@ -240,7 +240,7 @@ namespace Tool.Tests
 
             // Each kind is collected only when its switch is on.
             model = new DataModel();
-            Fph.GetCssDocUrl(Context(), ref model, new ResourceOptions { Font = true });
+            HyperLinkParser.GetCssDocUrl(Context(), ref model, new ResourceOptions { Font = true });
             Assert.Empty(model.A3);
             Assert.Empty(model.A1);
             Assert.Single(model.A5);
@@ -250,10 +250,10 @@ namespace Tool.Tests
         public void LinksFoundInAScriptResolveAgainstItsPage()
         {
             var script = new EmbedElement { ObjectUrl = "http://127.0.0.1/js/app.js", PageUrl = PageUrl, PageGuid = Guid.NewGuid(), ScriptUrlGuid = Guid.NewGuid() };
-            var buckets = new Jds();
+            var buckets = new ParseBuckets();
 
-            Fjs.B(script, new List<string> { @"..\/img\/x.png", "" }, ref buckets);
-            Fjs.D(script, new List<string> { "http:\\/\\/127.0.0.1\\/p.html" }, ref buckets);
+            ResourceParser.AddPictureLinks(script, new List<string> { @"..\/img\/x.png", "" }, ref buckets);
+            ResourceParser.AddPageLinks(script, new List<string> { "http:\\/\\/127.0.0.1\\/p.html" }, ref buckets);
 
             var picture = buckets.Picture.Single();
             Assert.Equal("http://127.0.0.1/a/img/x.png", picture.ToUrl);
@@ -262,7 +262,7 @@ namespace Tool.Tests
             Assert.Equal("http://127.0.0.1/p.html", buckets.Page.Single().ToUrl);
 
             // Unlicensed, nothing is searched in script text.
-            var found = Fjs.Gu("var a = '/img/y.png';");
+            var found = ResourceParser.FindLinks("var a = '/img/y.png';");
             Assert.Empty(found.Picture);
             Assert.Empty(found.Page);
         }
@@ -272,7 +272,7 @@ namespace Tool.Tests
         {
             SettingsLoader.Initialize(new SiteSettings());
 
-            var result = Phr.GetPageUrl(new ResourceRecord { FileCustomType = 1, ObjectUrl = PageUrl, PageGuid = Guid.NewGuid() });
+            var result = PageParser.GetPageUrl(new ResourceRecord { FileCustomType = 1, ObjectUrl = PageUrl, PageGuid = Guid.NewGuid() });
 
             Assert.Empty(result.A1);
             Assert.Empty(result.A2);

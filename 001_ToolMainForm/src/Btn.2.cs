@@ -167,7 +167,7 @@ namespace Tool.MainForm
                 m.Tbx.Focus();
                 return false;
             }
-            if (!Obe.IsHttpUrl(url))
+            if (!StringExtensions2.IsHttpUrl(url))
             {
                 Oet.Message(m.Uc.ParentForm, FormTexts.UrlSchemeMessage, 1500);
                 m.Tbx.Focus();
@@ -211,7 +211,7 @@ namespace Tool.MainForm
 
             // Blank lines are dropped before checking, so they never count as wrong.
             var urls = m.Tbx.Lines.Where(p => !string.IsNullOrWhiteSpace(p)).ToList();
-            var wrongs = urls.Where(p => !Obe.IsHttpUrl(p)).ToList();
+            var wrongs = urls.Where(p => !StringExtensions2.IsHttpUrl(p)).ToList();
 
             if (wrongs.Count > 0)
             {

@@ -87,7 +87,7 @@ namespace Tool.MainForm
             else
             {
                 var txt = tbx.Text.Trim();
-                if (Obe.IsHttpUrl(txt))
+                if (StringExtensions2.IsHttpUrl(txt))
                 {
                     initialDirectory = AppSettings.DataFolder;
                 }

@@ -72,7 +72,7 @@ namespace Tool.MainForm
         {
             // Returns null when Obe.Hm(mem) is false. The child array can then hold nulls, and
             // Tnh.Generate has to skip them.
-            return Obe.Hm(mem) ? Ant<T>(text) : null;
+            return StringExtensions2.Hm(mem) ? Ant<T>(text) : null;
         }
 
         /// <summary> 添加常用子节点 </summary>

@@ -62,11 +62,11 @@ namespace Tool.MainForm
                     var txt = FileHelper.ReadText(item);
                     var arg2 = new LinkTermRule() { CheckBoundary = false, List = ws };
 
-                    var urls2 = Hlh.A(txt, arg2, default(ElementKind));
+                    var urls2 = TermExtractor.A(txt, arg2, default(ElementKind));
 
                     if (urls2 == null || urls2.Count == 0) continue;
                     // Drops links already collected, using ComparerConstants.Sc, so each file adds only new ones.
-                    var arg3 = urls2.Except(urls, Co.Sc).ToList();
+                    var arg3 = urls2.Except(urls, ComparerConstants.Sc).ToList();
 
                     if ((arg3.Count == 0)) continue;
 
@@ -99,7 +99,7 @@ namespace Tool.MainForm
                     dir = string.Format("{0}_{1}", baseDir, i2);
                 }
                 dir.CreateDir();
-                var xtr = urls.Distinct(Co.Sc).ToList();
+                var xtr = urls.Distinct(ComparerConstants.Sc).ToList();
 
                 var j = 0;
                 // Up to 20000 links per file: 45000 links give files 1, 2 and 3 with 20000, 20000

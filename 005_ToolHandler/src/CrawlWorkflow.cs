@@ -93,7 +93,7 @@ namespace Tool.Handler
 			CrawlWorkflow.ReportStep(report, num++);
 			Rq.Ini(c);
 			ParserSettings.Int(c);
-			Tol.Si(c);
+			AccessRuleStore.Si(c);
 			Diy.A(c);
 			Dvn.A(c);
 			ContentTransformer.A(c, urls);

@@ -146,7 +146,7 @@ namespace Tool.Handler
         /// </summary>
         internal static void Gu(StyleSheetContext param, ref DataModel model, ResourceOptions pm)
         {
-            Chd.Gu(param, ref model, pm);
+            CssLinkParser.CollectLinks(param, ref model, pm);
         }
 
         /// <summary>
@@ -189,17 +189,17 @@ namespace Tool.Handler
                     continue;
                 }
 
-                var parsed = ResourceParser.Gu(value);
+                var parsed = ResourceParser.FindLinks(value);
 
                 // All four parsers add to the same buckets, which are then handled once for the
                 // whole batch.
-                ResourceParser.A(item, parsed.Js, ref buckets);
+                ResourceParser.AddJsLinks(item, parsed.Js, ref buckets);
 
-                ResourceParser.B(item, parsed.Picture, ref buckets);
+                ResourceParser.AddPictureLinks(item, parsed.Picture, ref buckets);
 
-                ResourceParser.C(item, parsed.Css, ref buckets);
+                ResourceParser.AddCssLinks(item, parsed.Css, ref buckets);
 
-                ResourceParser.D(item, parsed.Page, ref buckets);
+                ResourceParser.AddPageLinks(item, parsed.Page, ref buckets);
             }
 
             JsHandler(buckets.Js, report);

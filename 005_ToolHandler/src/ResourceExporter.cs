@@ -300,7 +300,7 @@ namespace Tool.Handler
                 // Each link group is replaced in turn. Placeholders from AddMap are substituted
                 // first and resolved to paths at the end, so a replaced path cannot be matched
                 // again by a later link.
-                var lg = ResourceParser.Gu(str);
+                var lg = ResourceParser.FindLinks(str);
 
                 if (lg?.Js != null && lg.Js.Count > 0)
                 {

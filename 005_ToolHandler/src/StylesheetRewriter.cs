@@ -29,7 +29,7 @@ namespace Tool.Handler
                 var m1 = new DataModel();
                 // Fills m1 with the background, font and imported-sheet references found in this
                 // sheet, resolved against the sheet's own URL.
-                Chd.Gu(new StyleSheetContext()
+                CssLinkParser.CollectLinks(new StyleSheetContext()
                 {
                     Doc = sheet,
                     Guid = css.Guid,

@@ -1,22 +1,2 @@
 // 006_ToolParse 中的类型另名：指向项目中已有的完整类型。
-global using Obe = Tool.Common.StringExtensions2;
-global using Co = Tool.Common.ComparerConstants;
-global using Tol = Tool.Common.AccessRuleStore;
-global using Ndf = Tool.Common.SettingsLoader;
-global using Cdp = Tool.Common.ResourceOptions;
-global using Hlh = Tool.Common.TermExtractor;
-global using Loh = Tool.Common.Logger;
-global using Dej = Tool.Common.TokenDecoder;
-global using En = JWT.Serializers.JsonNetSerializer;
-global using C3 = JWT.JwtBase64UrlEncoder;
-global using F6 = JWT.JwtBase64UrlEncoder;
-global using Rif = Tool.Models.TimeSpanRecord;
-global using D1 = Tool.Models.DataModel;
-global using D11 = Tool.Models.EmbedElement;
-global using D60 = Tool.Models.ResourceRecord;
-global using Jdlm = Tool.Models.PageLink3;
-global using HtmlParseContext = Tool.Models.D3;
-global using SelectorRule = Tool.Models.D4;
-global using StyleSheetContext = Tool.Models.D5;
-global using ParseBuckets = Tool.Models.Jds;
 global using Gv = Tool.Models.AppGlobals;

@@ -9,7 +9,7 @@ namespace Tool.Models
     /// 解析一个网页时的公共参数。相对地址按 BaseUrl（base 标签）解析，
     /// 没有 base 标签时按 ResUri。
     /// </summary>
-    class D3
+    class HtmlParseContext
     {
         public HtmlDocument Doc { get; set; }
 
@@ -39,9 +39,9 @@ namespace Tool.Models
     /// <summary>
     /// 选择器和要读取的属性，如 img[src] 和 src。
     /// </summary>
-    class D4
+    class SelectorRule
     {
-        public D4(string selector, string attribute)
+        public SelectorRule(string selector, string attribute)
         {
             Selector = selector;
             Attribute = attribute;
@@ -55,7 +55,7 @@ namespace Tool.Models
     /// <summary>
     /// 解析一个样式表时的公共参数。相对地址按 Uri 解析。
     /// </summary>
-    class D5
+    class StyleSheetContext
     {
         public Stylesheet Doc { get; set; }
 
@@ -72,21 +72,21 @@ namespace Tool.Models
     /// <summary>
     /// 脚本中找到的链接，按类型分开。
     /// </summary>
-    class Jds
+    class ParseBuckets
     {
-        public List<Jdlm> Js { get; set; } = new List<Jdlm>();
+        public List<PageLink3> Js { get; set; } = new List<PageLink3>();
 
-        public List<Jdlm> Picture { get; set; } = new List<Jdlm>();
+        public List<PageLink3> Picture { get; set; } = new List<PageLink3>();
 
-        public List<Jdlm> Css { get; set; } = new List<Jdlm>();
+        public List<PageLink3> Css { get; set; } = new List<PageLink3>();
 
-        public List<Jdlm> Page { get; set; } = new List<Jdlm>();
+        public List<PageLink3> Page { get; set; } = new List<PageLink3>();
     }
 
     /// <summary>
     /// 从一个脚本的文字中找到的原链接，按类型分开。
     /// </summary>
-    class Jdl
+    class ScriptLinkTexts
     {
         public List<string> Js { get; set; } = new List<string>();
 

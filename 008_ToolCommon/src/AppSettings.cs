@@ -48,22 +48,22 @@ namespace Tool.Common
         /// <summary>
         /// 超链接的选择器和属性，如 a[href] 和 href
         /// </summary>
-        internal static List<D4> LinkSelectors { get; set; } = new List<D4>();
+        internal static List<SelectorRule> LinkSelectors { get; set; } = new List<SelectorRule>();
 
         /// <summary>
         /// 图片的选择器和属性
         /// </summary>
-        internal static List<D4> ImageSelectors { get; set; } = new List<D4>();
+        internal static List<SelectorRule> ImageSelectors { get; set; } = new List<SelectorRule>();
 
         /// <summary>
         /// 图片 srcset 的选择器和属性
         /// </summary>
-        internal static List<D4> SrcsetSelectors { get; set; } = new List<D4>();
+        internal static List<SelectorRule> SrcsetSelectors { get; set; } = new List<SelectorRule>();
 
         /// <summary>
         /// 脚本的选择器和属性
         /// </summary>
-        internal static List<D4> ScriptSelectors { get; set; } = new List<D4>();
+        internal static List<SelectorRule> ScriptSelectors { get; set; } = new List<SelectorRule>();
 
         #region SettingsApplier 按 CrawlConfig 设置的值
 

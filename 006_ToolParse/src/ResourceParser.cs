@@ -11,14 +11,14 @@ namespace Tool.Parse
     /// <summary>
     /// js解析
     /// </summary>
-    internal class Fjs
+    internal class ResourceParser
     {
         /// <summary>
         /// 解析js里包含的css、js、img、page连接
         /// </summary>
-        internal static Jdl Gu(string content)
+        internal static ScriptLinkTexts FindLinks(string content)
         {
-            Jdl result = new Jdl();
+            ScriptLinkTexts result = new ScriptLinkTexts();
             // With the feature switched off, an empty result is returned rather than null, so
             // callers can always read its lists.
             if (!Gv.A19)
@@ -32,9 +32,9 @@ namespace Tool.Parse
 
             // Each kind of link is only searched when its pattern exists; a missing pattern leaves
             // that list empty.
-            if (Tol.Gd != null)
+            if (AccessRuleStore.Gd != null)
             {
-                var img_Datas = Hlh.A(content, Tol.Gd, ElementKind.Gi);
+                var img_Datas = TermExtractor.A(content, AccessRuleStore.Gd, ElementKind.Gi);
                 if (img_Datas != null)
                 {
                     // Duplicates are removed before trimming, so two links that differ only by
@@ -45,9 +45,9 @@ namespace Tool.Parse
                 }
             }
 
-            if (Tol.Gb != null)
+            if (AccessRuleStore.Gb != null)
             {
-                var js_Datas = Hlh.A(content, Tol.Gb, ElementKind.Gj);
+                var js_Datas = TermExtractor.A(content, AccessRuleStore.Gb, ElementKind.Gj);
                 if (js_Datas != null)
                 {
                     var links = js_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
@@ -55,9 +55,9 @@ namespace Tool.Parse
                 }
             }
 
-            if (Tol.Gc != null)
+            if (AccessRuleStore.Gc != null)
             {
-                var css_Datas = Hlh.A(content, Tol.Gc, ElementKind.Gk);
+                var css_Datas = TermExtractor.A(content, AccessRuleStore.Gc, ElementKind.Gk);
                 if (css_Datas != null)
                 {
                     var links = css_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
@@ -66,9 +66,9 @@ namespace Tool.Parse
             }
 
 
-            if (Tol.Ga != null)
+            if (AccessRuleStore.Ga != null)
             {
-                var Page_Datas = Hlh.A(content, Tol.Ga, ElementKind.Gl);
+                var Page_Datas = TermExtractor.A(content, AccessRuleStore.Ga, ElementKind.Gl);
                 if (Page_Datas != null)
                 {
                     var links = Page_Datas.Distinct().Select(link => link.TrimEnd('\\').Trim()).OrderByDescending(p => p.Length).ToList();
@@ -79,7 +79,7 @@ namespace Tool.Parse
             return result;
         }
 
-        internal static void A(D11 param, List<string> links, ref Jds data)
+        internal static void AddJsLinks(EmbedElement param, List<string> links, ref ParseBuckets data)
         {
             // Empty or null input adds nothing and skips building the page Uri.
             if (links == null || links.Count == 0)
@@ -91,7 +91,7 @@ namespace Tool.Parse
         }
 
 
-        internal static void B(D11 param, List<string> links, ref Jds data)
+        internal static void AddPictureLinks(EmbedElement param, List<string> links, ref ParseBuckets data)
         {
             if (links == null || links.Count == 0)
             {
@@ -101,7 +101,7 @@ namespace Tool.Parse
             GetValue(param, data.Picture, links);
         }
 
-        internal static void C(D11 param, List<string> links, ref Jds data)
+        internal static void AddCssLinks(EmbedElement param, List<string> links, ref ParseBuckets data)
         {
             if (links == null || links.Count == 0)
             {
@@ -111,7 +111,7 @@ namespace Tool.Parse
             GetValue(param, data.Css, links);
         }
 
-        internal static void D(D11 param, List<string> links, ref Jds data)
+        internal static void AddPageLinks(EmbedElement param, List<string> links, ref ParseBuckets data)
         {
             if (links == null || links.Count == 0)
             {
@@ -122,7 +122,7 @@ namespace Tool.Parse
         }
 
 
-        private static void GetValue(D11 param, List<Jdlm> data, List<string> links)
+        private static void GetValue(EmbedElement param, List<PageLink3> data, List<string> links)
         {
             // A page address that cannot become a Uri drops the whole batch, since every link is
             // resolved against it.
@@ -134,18 +134,18 @@ namespace Tool.Parse
 
             // Results are collected apart and appended in one call, so the target list only grows
             // after every link has been tried.
-            List<Jdlm> temp = new List<Jdlm>();
+            List<PageLink3> temp = new List<PageLink3>();
             foreach (var link in links)
             {
-                string a = Obe.Es(link);
+                string a = StringExtensions2.Es(link);
                 // The unescaped link is resolved against the page, not the script, so relative
                 // paths in a script count from the page that loaded it.
-                string preUrl = Obe.Tru(pageUri, a);
+                string preUrl = StringExtensions2.Tru(pageUri, a);
                 // Links that resolve to nothing or to whitespace are dropped; the stored Link
                 // keeps the raw text, not the unescaped one.
                 if (!preUrl.IsWhiteSpace())
                 {
-                    temp.Add(new Jdlm()
+                    temp.Add(new PageLink3()
                     {
                         PageGuid = param.PageGuid,
                         PageUrl = param.PageUrl,

@@ -11,10 +11,10 @@ namespace Tool.Parse
     /// Finds script and link addresses written inside HTML comments, which the parser keeps as text
     /// and does not expose as elements.
     /// </summary>
-    internal class Fhe
+    internal class CommentLinkParser
     {
-        static readonly Regex RegexScript = new Regex(Cx.Ip, Co.Sic);
-        static readonly Regex RegexLink = new Regex(Cx.Bm, Co.Sic);
+        static readonly Regex RegexScript = new Regex(ParseConstants.ScriptTagPattern, ComparerConstants.Sic);
+        static readonly Regex RegexLink = new Regex(ParseConstants.LinkTagPattern, ComparerConstants.Sic);
 
         internal static List<HtmlAgilityPack.HtmlNode> GetComments(HtmlAgilityPack.HtmlDocument doc)
         {

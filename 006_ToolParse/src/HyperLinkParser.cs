@@ -6,7 +6,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Tool.Common;
 using Tool.Models;
-using Kls = Tool.Models.KeyRecord;
+using JWT.Serializers;
+using JWT;
 
 namespace Tool.Parse
 {
@@ -15,13 +16,13 @@ namespace Tool.Parse
     /// SetBaseHref first, so relative values resolve against the base tag when one is present and
     /// against ResUri otherwise.
     /// </summary>
-    abstract class Fph
+    abstract class HyperLinkParser
     {
         /// <summary>
         /// 如果有base元素则替换公共参数的BaseUrl
         /// </summary>
         /// <param name="param"></param>
-        internal static void SetBaseHref(ref D3 param)
+        internal static void SetBaseHref(ref HtmlParseContext param)
         {
             if (param.Doc is null || param.ResUri is null)
             {
@@ -34,7 +35,7 @@ namespace Tool.Parse
             {
                 return;
             }
-            if (Obe.TryParseUri(param.ResUri, atr.Value, out Uri? u))
+            if (StringExtensions2.TryParseUri(param.ResUri, atr.Value, out Uri? u))
             {
                 param.BaseUrl = u;
             }
@@ -59,14 +60,14 @@ namespace Tool.Parse
         /// Selector-based links are added first, then regex-matched ones. When the cached check is
         /// false, the remaining selectors are skipped, but GetPageMatchLink still runs.
         /// </summary>
-        internal static List<PageLink> GetHyperLinkUrl(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, bool irha)
+        internal static List<PageLink> GetHyperLinkUrl(bool isAllDomain, HtmlParseContext param, bool useExclusion, bool userInclude, bool irha)
         {
             SetBaseHref(ref param);
             List<PageLink> haLists = new List<PageLink>();
 
             if (AppSettings.LinkSelectors != null && AppSettings.LinkSelectors.Count > 0)
             {
-                foreach (D4 d4 in AppSettings.LinkSelectors)
+                foreach (SelectorRule d4 in AppSettings.LinkSelectors)
                 {
                     GetHyperLinkUrlDetail(isAllDomain, param, d4, ref haLists, useExclusion, userInclude, irha);
                     // The check runs once, after the first selector's links have been added. Those
@@ -86,10 +87,10 @@ namespace Tool.Parse
                                 string[] ll = Gv.A8;
                                 // The list is sorted by Id before indexing, so the entries picked
                                 // here do not depend on the stored order.
-                                List<Kls> ls = Gv.A9.OrderBy(p => Obe.ToSqlGui(p.Id)).ToList();
+                                List<KeyRecord> ls = Gv.A9.OrderBy(p => StringExtensions2.ToSqlGui(p.Id)).ToList();
                                 string l2 = ls[Ns.Q].A;
                                 string ll2 = ll[Ns.E + Ns.Q] + ls[Ns.I].B;
-                                Rif licence = new Dej(new En(), new C3()).GetModel<Rif>(l2, ll2);
+                                TimeSpanRecord licence = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<TimeSpanRecord>(l2, ll2);
                                 // Fails unless the decoded model names the same machine and its
                                 // end value is later than the current ticks.
                                 if (!(licence.McId == current.McId && licence.End > current.Ticks))
@@ -100,7 +101,7 @@ namespace Tool.Parse
                         }
                         if (IsR == false)
                         {
-                            Loh.Log(Sg.Em, null);
+                            Logger.Log(Sg.Em, null);
                             // Only the selector loop stops. The list built so far is still
                             // returned.
                             break;
@@ -119,19 +120,19 @@ namespace Tool.Parse
         /// and word filters as attribute links, but never as iframes. They get PageType 2 and carry
         /// no attribute, so there is nothing to rewrite in place.
         /// </summary>
-        private static void GetPageMatchLink(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, ref List<PageLink> haLists)
+        private static void GetPageMatchLink(bool isAllDomain, HtmlParseContext param, bool useExclusion, bool userInclude, ref List<PageLink> haLists)
         {
             if (!Gv.A19)
             {
                 return;
             }
 
-            if (Tol.Ga is null)
+            if (AccessRuleStore.Ga is null)
             {
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Ga, ElementKind.A);
+            var coms = TermExtractor.A(param.Html, AccessRuleStore.Ga, ElementKind.A);
             if (coms is null || coms.Count == 0)
             {
                 return;
@@ -141,7 +142,7 @@ namespace Tool.Parse
             List<PageLink> haLists2 = new List<PageLink>();
             foreach (var com in coms)
             {
-                var str = Obe.Es(com);
+                var str = StringExtensions2.Es(com);
                 if (GetToUrl(isAllDomain, param, useExclusion, userInclude, str, out string? tou, false))
                 {
                     haLists2.Add(new PageLink()
@@ -160,7 +161,7 @@ namespace Tool.Parse
             haLists.AddRange(haLists2);
         }
 
-        private static void GetHyperLinkUrlDetail(bool isAllDomain, D3 param, D4 querySelector, ref List<PageLink> haLists, bool useExclusion, bool userInclude, bool irha)
+        private static void GetHyperLinkUrlDetail(bool isAllDomain, HtmlParseContext param, SelectorRule querySelector, ref List<PageLink> haLists, bool useExclusion, bool userInclude, bool irha)
         {
 
             // Each matched node contributes at most one value: the first attribute whose name
@@ -170,7 +171,7 @@ namespace Tool.Parse
 
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => Obe.IsEqual(attr.Name, querySelector.Attribute));
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => StringExtensions2.IsEqual(attr.Name, querySelector.Attribute));
                 if (atr is not null)
                 {
                     string? val = atr.Value;
@@ -189,7 +190,7 @@ namespace Tool.Parse
                             {
 
                                 // 处罚需要付费
-                                Loh.Log(string.Format(Tw.Jf, $"{Ns.I}{Ns.O}"), null);
+                                Logger.Log(string.Format(Tw.Jf, $"{Ns.I}{Ns.O}"), null);
                                 return;
                             }
 
@@ -223,17 +224,17 @@ namespace Tool.Parse
         /// resolution or a filter rejects the value. Callers use toUrl only when the result is
         /// true.
         /// </summary>
-        private static bool GetToUrl(bool isAllDomain, D3 param, bool useExclusion, bool userInclude, string? val, out string? toUrl, bool isIframe)
+        private static bool GetToUrl(bool isAllDomain, HtmlParseContext param, bool useExclusion, bool userInclude, string? val, out string? toUrl, bool isIframe)
         {
 
-            toUrl = Obe.Tru((param.BaseUrl ?? param.ResUri), val);
+            toUrl = StringExtensions2.Tru((param.BaseUrl ?? param.ResUri), val);
             if (string.IsNullOrWhiteSpace(toUrl))
             {
                 return false;
             }
 
             // 忽略掉站外域名地址
-            if (!isAllDomain && !isIframe && !Obe.IsDomainUrl(toUrl) && !Obe.IsFileByUrl(toUrl))
+            if (!isAllDomain && !isIframe && !StringExtensions2.IsDomainUrl(toUrl) && !StringExtensions2.IsFileByUrl(toUrl))
             {
                 return false;
             }
@@ -242,19 +243,19 @@ namespace Tool.Parse
             string url = toUrl;
             // Exclusion is tested before inclusion, so an address that matches both lists is
             // dropped. Empty lists never filter anything.
-            if (useExclusion && AppSettings.ExcludeWords.Count > 0 && AppSettings.ExcludeWords.Exists(p => Obe.IsContain(url, p)))
+            if (useExclusion && AppSettings.ExcludeWords.Count > 0 && AppSettings.ExcludeWords.Exists(p => StringExtensions2.IsContain(url, p)))
             {
                 return false;
             }
 
             // 判断是否只经过包含词汇
-            if (userInclude && AppSettings.A2.Count > 0 && !AppSettings.A2.Exists(p => Obe.IsContain(url, p)))
+            if (userInclude && AppSettings.A2.Count > 0 && !AppSettings.A2.Exists(p => StringExtensions2.IsContain(url, p)))
             {
                 return false;
             }
 
             // 解析到html类型的网址
-            toUrl = Aog.B(toUrl);
+            toUrl = ArchiveUrl.ToPageUrl(toUrl);
 
             return true;
         }
@@ -263,13 +264,13 @@ namespace Tool.Parse
         /// Attribute matches are collected first, with PicutureType 1, then regex matches, with
         /// type 3. Images use only the E.A3 exclusion list. There is no domain or inclusion filter.
         /// </summary>
-        internal static void GetPictureUrl(D3 param, ref D1 dataModel)
+        internal static void GetPictureUrl(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
 
             if (AppSettings.ImageSelectors != null && AppSettings.ImageSelectors.Count > 0)
             {
-                foreach (D4 d4 in AppSettings.ImageSelectors)
+                foreach (SelectorRule d4 in AppSettings.ImageSelectors)
                 {
                     GetPictureUrlDetail(param, d4, ref dataModel);
                 }
@@ -279,32 +280,32 @@ namespace Tool.Parse
             GetPictureMatchLink(param, ref dataModel);
         }
 
-        private static void GetPictureMatchLink(D3 param, ref D1 dataModel)
+        private static void GetPictureMatchLink(HtmlParseContext param, ref DataModel dataModel)
         {
             if (!Gv.A19)
             {
                 return;
             }
 
-            if (Tol.Gd is null)
+            if (AccessRuleStore.Gd is null)
             {
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gd, ElementKind.B);
+            var coms = TermExtractor.A(param.Html, AccessRuleStore.Gd, ElementKind.B);
             if (coms is null || coms.Count == 0)
             {
                 return;
             }
             foreach (var com in coms)
             {
-                var str = Obe.Es(com);
+                var str = StringExtensions2.Es(com);
                 Uri v = param.BaseUrl ?? param.ResUri;
-                var valurl = Obe.Tru(v, str);
+                var valurl = StringExtensions2.Tru(v, str);
                 if (!string.IsNullOrWhiteSpace(valurl))
                 {
                     // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                    if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
+                    if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => StringExtensions2.IsContain(valurl, p)))
                     {
                         dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = com, PictureUrl = valurl, HtmlAttribute = null, PicutureType = 3 });
                     }
@@ -312,29 +313,29 @@ namespace Tool.Parse
             }
         }
 
-        private static void GetPictureUrlDetail(D3 param, D4 querySelector, ref D1 dataModel)
+        private static void GetPictureUrlDetail(HtmlParseContext param, SelectorRule querySelector, ref DataModel dataModel)
         {
             var nodes = param.Doc.QuerySelectorAll(querySelector.Selector);
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => Obe.IsEqual(attr.Name, querySelector.Attribute));
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => StringExtensions2.IsEqual(attr.Name, querySelector.Attribute));
                 if (atr is not null)
                 {
                     string? val = atr.Value;
                     // Values rejected by StringExtensions2.IsMl and inline base64 images are never resolved, so
                     // they produce no entry.
-                    if (!Obe.IsMl(val))
+                    if (!StringExtensions2.IsMl(val))
                     {
-                        if (!Obe.IsBase64Img(val))
+                        if (!StringExtensions2.IsBase64Img(val))
                         {
                             Uri v = param.BaseUrl ?? param.ResUri;
-                            string? valurl = Obe.Tru(v, val);
+                            string? valurl = StringExtensions2.Tru(v, val);
 
                             if (!string.IsNullOrWhiteSpace(valurl))
                             {
 
                                 // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                                if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
+                                if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => StringExtensions2.IsContain(valurl, p)))
                                 {
                                     dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = val, PictureUrl = valurl, HtmlAttribute = atr, PicutureType = 1 });
                                 }
@@ -345,13 +346,13 @@ namespace Tool.Parse
             }
         }
 
-        internal static void GetPictureUrlSrcset(D3 param, ref D1 dataModel)
+        internal static void GetPictureUrlSrcset(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
 
             if (AppSettings.SrcsetSelectors != null && AppSettings.SrcsetSelectors.Count > 0)
             {
-                foreach (D4 d4 in AppSettings.SrcsetSelectors)
+                foreach (SelectorRule d4 in AppSettings.SrcsetSelectors)
                 {
                     GetPictureUrlDetailSrcset(param, d4, ref dataModel);
                 }
@@ -363,16 +364,16 @@ namespace Tool.Parse
         /// by a descriptor. For example, "a.jpg 1x, b.jpg 2x" yields "a.jpg" and "b.jpg", each
         /// recorded with PicutureType 2 and the same attribute.
         /// </summary>
-        private static void GetPictureUrlDetailSrcset(D3 param, D4 querySelector, ref D1 dataModel)
+        private static void GetPictureUrlDetailSrcset(HtmlParseContext param, SelectorRule querySelector, ref DataModel dataModel)
         {
             var nodes = param.Doc.QuerySelectorAll(querySelector.Selector);
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => Obe.IsEqual(attr.Name, querySelector.Attribute));
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => StringExtensions2.IsEqual(attr.Name, querySelector.Attribute));
                 if (atr is not null)
                 {
                     string? val = atr.Value;
-                    if (!Obe.IsMl(val))
+                    if (!StringExtensions2.IsMl(val))
                     {
                         List<string>? vals = val.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                         if (vals.Count > 0)
@@ -388,12 +389,12 @@ namespace Tool.Parse
                                     string valu = valsItem[0];
                                     if (!string.IsNullOrWhiteSpace(valu))
                                     {
-                                        string? valurl = Obe.Tru(v, valu);
+                                        string? valurl = StringExtensions2.Tru(v, valu);
 
                                         if (!string.IsNullOrWhiteSpace(valurl))
                                         {
                                             // 判断有无排除关键词，如果匹配到关键词则跳过改链接
-                                            if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => Obe.IsContain(valurl, p)))
+                                            if (AppSettings.ImageExcludeWords.Count <= 0 || !AppSettings.ImageExcludeWords.Exists(p => StringExtensions2.IsContain(valurl, p)))
                                             {
                                                 dataModel.A4.Add(new D16() { PictureGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, PictureHref = valu, PictureUrl = valurl, HtmlAttribute = atr, PicutureType = 2 });
                                             }
@@ -413,32 +414,32 @@ namespace Tool.Parse
         /// Returns the raw text of style elements and of style attributes, each de-duplicated under
         /// ComparerConstants.Sc. Both are also parsed as one stylesheet and handed to CssLinkParser.CollectLinks.
         /// </summary>
-        internal static List<string> GetCssDocUrl(D3 param, ref D1 dataModel, Cdp pm)
+        internal static List<string> GetCssDocUrl(HtmlParseContext param, ref DataModel dataModel, ResourceOptions pm)
         {
             List<string> s = new List<string>();
 
             SetBaseHref(ref param);
-            var cs = param.Doc.QuerySelectorAll(Cx.Ey).Select(p => p.InnerText).Where(p => !p.IsWhiteSpace());
-            List<string> csss = cs.Distinct(Co.Sc).ToList();
+            var cs = param.Doc.QuerySelectorAll(ParseConstants.Style).Select(p => p.InnerText).Where(p => !p.IsWhiteSpace());
+            List<string> csss = cs.Distinct(ComparerConstants.Sc).ToList();
             s.AddRange(csss);
 
-            var ics = param.Doc.QuerySelectorAll($"[{Cx.Ey}]").Select(p => p.Attributes.FirstOrDefault(g => g.Name == Cx.Ey)?.Value).Where(p => !p.IsWhiteSpace());
-            List<string> icsss = ics.Distinct(Co.Sc).ToList();
+            var ics = param.Doc.QuerySelectorAll($"[{ParseConstants.Style}]").Select(p => p.Attributes.FirstOrDefault(g => g.Name == ParseConstants.Style)?.Value).Where(p => !p.IsWhiteSpace());
+            List<string> icsss = ics.Distinct(ComparerConstants.Sc).ToList();
             s.AddRange(icsss);
 
             // Style attributes hold bare declarations, not rules, so they are wrapped in one rule
             // under a class selector so the parser accepts them. For example, "color:red" and
             // "background:url(a.png)" become ".X{color:red;background:url(a.png)}", where X stands
             // for ParseConstants.InlineStyleClass.
-            string sels = $".{Cx.Sb}{{" + string.Join(";", icsss) + "}";
+            string sels = $".{ParseConstants.InlineStyleClass}{{" + string.Join(";", icsss) + "}";
             List<string> ss = new List<string>();
             ss.AddRange(csss);
             ss.Add(sels);
             // Pieces are joined with line breaks: a ";" between two rules makes the parser drop the
             // rule after it. When no style elements or attributes exist, only the empty wrapper
             // rule is parsed.
-            Stylesheet? ssc = Obe.AsStyleSheet(string.Join("\n", ss));
-            Chd.Gu(new D5() { Doc = ssc, Guid = param.Guid, Url = param.Url, Uri = param.BaseUrl ?? param.ResUri }, ref dataModel, pm);
+            Stylesheet? ssc = StringExtensions2.AsStyleSheet(string.Join("\n", ss));
+            CssLinkParser.CollectLinks(new StyleSheetContext() { Doc = ssc, Guid = param.Guid, Url = param.Url, Uri = param.BaseUrl ?? param.ResUri }, ref dataModel, pm);
 
             return s;
         }
@@ -448,12 +449,12 @@ namespace Tool.Parse
         /// scripts inside HTML comments give 2 (only when Gv.A19 is set), and regex matches give 3.
         /// No word filters apply to scripts.
         /// </summary>
-        internal static void GetScriptUrl(D3 param, ref D1 dataModel)
+        internal static void GetScriptUrl(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
             if (AppSettings.ScriptSelectors != null && AppSettings.ScriptSelectors.Count > 0)
             {
-                foreach (D4 d4 in AppSettings.ScriptSelectors)
+                foreach (SelectorRule d4 in AppSettings.ScriptSelectors)
                 {
                     GetScriptUrlDetail(param, d4, ref dataModel);
                 }
@@ -469,28 +470,28 @@ namespace Tool.Parse
             GetJsMatchLink(param, ref dataModel);
         }
 
-        private static void GetJsMatchLink(D3 param, ref D1 dataModel)
+        private static void GetJsMatchLink(HtmlParseContext param, ref DataModel dataModel)
         {
             if (!Gv.A19)
             {
                 return;
             }
 
-            if (Tol.Gb is null)
+            if (AccessRuleStore.Gb is null)
             {
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gb, ElementKind.C);
+            var coms = TermExtractor.A(param.Html, AccessRuleStore.Gb, ElementKind.C);
             if (coms is null || coms.Count == 0)
             {
                 return;
             }
             foreach (var com in coms)
             {
-                var str = Obe.Es(com);
+                var str = StringExtensions2.Es(com);
                 Uri v = param.BaseUrl ?? param.ResUri;
-                var valurl = Obe.Tru(v, str);
+                var valurl = StringExtensions2.Tru(v, str);
                 if (!string.IsNullOrWhiteSpace(valurl))
                 {
                     dataModel.A2.Add(new D10() { ScriptGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, ScriptHref = com, ScriptUrl = valurl, HtmlAttribute = null, ScriptType = 3, IsDownload = false });
@@ -498,19 +499,19 @@ namespace Tool.Parse
             }
         }
 
-        private static void GetScriptUrlDetail(D3 param, D4 querySelector, ref D1 dataModel)
+        private static void GetScriptUrlDetail(HtmlParseContext param, SelectorRule querySelector, ref DataModel dataModel)
         {
 
             IEnumerable<HtmlNode>? nodes = param.Doc.QuerySelectorAll(querySelector.Selector);
 
             foreach (var node in nodes)
             {
-                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => Obe.IsEqual(attr.Name, querySelector.Attribute));
+                HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => StringExtensions2.IsEqual(attr.Name, querySelector.Attribute));
                 if (atr is not null)
                 {
                     string? val = atr.Value;
                     Uri v = param.BaseUrl ?? param.ResUri;
-                    string? valurl = Obe.Tru(v, val);
+                    string? valurl = StringExtensions2.Tru(v, val);
 
                     if (!string.IsNullOrWhiteSpace(valurl))
                     {
@@ -525,18 +526,18 @@ namespace Tool.Parse
         /// </summary>
         /// <param name="param"></param>
         /// <param name="dataModel"></param>
-        private static void GetCommentScriptUrlDetail(D3 param, ref D1 dataModel)
+        private static void GetCommentScriptUrlDetail(HtmlParseContext param, ref DataModel dataModel)
         {
             // Comment-sourced entries keep the comment node instead of an attribute, since the
             // address lives inside the comment's text.
-            List<HtmlNode>? comments = Fhe.GetComments(param.Doc);
+            List<HtmlNode>? comments = CommentLinkParser.GetComments(param.Doc);
             foreach (HtmlNode comment in comments)
             {
-                List<string>? cs = Fhe.GetCommentScriptSrc(comment.InnerHtml);
+                List<string>? cs = CommentLinkParser.GetCommentScriptSrc(comment.InnerHtml);
                 foreach (string c in cs)
                 {
                     Uri v = param.BaseUrl ?? param.ResUri;
-                    string? valurl = Obe.Tru(v, c);
+                    string? valurl = StringExtensions2.Tru(v, c);
                     if (!string.IsNullOrWhiteSpace(valurl))
                     {
                         dataModel.A2.Add(new D10() { ScriptGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, ScriptHref = c, ScriptUrl = valurl, HtmlNode = comment, ScriptType = 2, IsDownload = false });
@@ -550,18 +551,18 @@ namespace Tool.Parse
         /// Attribute names are compared exactly here, unlike in the selector-driven methods, which
         /// use StringExtensions2.IsEqual.
         /// </summary>
-        internal static void GetLinkUrl(D3 param, ref D1 dataModel)
+        internal static void GetLinkUrl(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
 
-            var nodes = param.Doc.QuerySelectorAll(Cx.Mv);
+            var nodes = param.Doc.QuerySelectorAll(ParseConstants.LinkHrefSelector);
             foreach (var node in nodes)
             {
                 HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.HrefAttribute);
                 if (atr is not null)
                 {
                     bool isPre = false;
-                    HtmlAttribute? ppreatr = node.Attributes.FirstOrDefault(attr => attr.Name == Cx.En);
+                    HtmlAttribute? ppreatr = node.Attributes.FirstOrDefault(attr => attr.Name == ParseConstants.RelAttribute);
                     if (ppreatr is not null)
                     {
                         if (AppSettings.PreloadRels.Contains(ppreatr.Value))
@@ -572,7 +573,7 @@ namespace Tool.Parse
 
                     string? val = atr.Value;
                     Uri v = param.BaseUrl ?? param.ResUri;
-                    string? valurl = Obe.Tru(v, val);
+                    string? valurl = StringExtensions2.Tru(v, val);
 
                     if (!string.IsNullOrWhiteSpace(valurl))
                     {
@@ -590,28 +591,28 @@ namespace Tool.Parse
 
         }
 
-        private static void GetCssMatchLink(D3 param, ref D1 dataModel)
+        private static void GetCssMatchLink(HtmlParseContext param, ref DataModel dataModel)
         {
             if (!Gv.A19)
             {
                 return;
             }
 
-            if (Tol.Gc is null)
+            if (AccessRuleStore.Gc is null)
             {
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Gc, ElementKind.D);
+            var coms = TermExtractor.A(param.Html, AccessRuleStore.Gc, ElementKind.D);
             if (coms is null || coms.Count == 0)
             {
                 return;
             }
             foreach (var com in coms)
             {
-                var str = Obe.Es(com);
+                var str = StringExtensions2.Es(com);
                 Uri v = param.BaseUrl ?? param.ResUri;
-                var valurl = Obe.Tru(v, str);
+                var valurl = StringExtensions2.Tru(v, str);
                 if (!string.IsNullOrWhiteSpace(valurl))
                 {
                     dataModel.A1.Add(new D8() { LinkGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, LinkHref = com, LinkUrl = valurl, HtmlNode = null, LinkType = 3, IsDownload = false });
@@ -619,16 +620,16 @@ namespace Tool.Parse
             }
         }
 
-        private static void GetCommentLinkUrl(D3 param, D1 dataModel)
+        private static void GetCommentLinkUrl(HtmlParseContext param, DataModel dataModel)
         {
-            List<HtmlNode>? comments = Fhe.GetComments(param.Doc);
+            List<HtmlNode>? comments = CommentLinkParser.GetComments(param.Doc);
             foreach (HtmlNode comment in comments)
             {
-                List<string>? cs = Fhe.GetCommentLinkHref(comment.InnerHtml);
+                List<string>? cs = CommentLinkParser.GetCommentLinkHref(comment.InnerHtml);
                 foreach (string c in cs)
                 {
                     Uri v = param.BaseUrl ?? param.ResUri;
-                    string? valurl = Obe.Tru(v, c);
+                    string? valurl = StringExtensions2.Tru(v, c);
                     if (!string.IsNullOrWhiteSpace(valurl))
                     {
                         dataModel.A1.Add(new D8() { LinkGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, LinkHref = c, LinkUrl = valurl, HtmlNode = comment, LinkType = 2, IsDownload = false });
@@ -640,12 +641,12 @@ namespace Tool.Parse
         /// <summary>
         /// Only the Go.Wh attribute of nodes matching ParseConstants.EmbedSrcSelector is read. No filters apply.
         /// </summary>
-        internal static void GetFlashUrl(D3 param, ref D1 dataModel)
+        internal static void GetFlashUrl(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
 
 
-            var nodes = param.Doc.QuerySelectorAll(Cx.Md);
+            var nodes = param.Doc.QuerySelectorAll(ParseConstants.EmbedSrcSelector);
             foreach (var node in nodes)
             {
                 HtmlAttribute? atr = node.Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.SrcAttribute);
@@ -653,7 +654,7 @@ namespace Tool.Parse
                 {
                     string? val = atr.Value;
                     Uri v = param.BaseUrl ?? param.ResUri;
-                    string? valurl = Obe.Tru(v, val);
+                    string? valurl = StringExtensions2.Tru(v, val);
                     if (!string.IsNullOrWhiteSpace(valurl))
                     {
                         dataModel.A6.Add(new D14() { FlashGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, FlashHref = val, FlashUrl = valurl, HtmlAttribute = atr });
@@ -666,7 +667,7 @@ namespace Tool.Parse
         /// File addresses come only from regex matches, so nothing is found when Gv.A19 is off or
         /// no pattern is set.
         /// </summary>
-        internal static void GetFileUrl(D3 param, ref D1 dataModel)
+        internal static void GetFileUrl(HtmlParseContext param, ref DataModel dataModel)
         {
             SetBaseHref(ref param);
 
@@ -674,28 +675,28 @@ namespace Tool.Parse
             GetFileMatchLink(param, ref dataModel);
         }
 
-        internal static void GetFileMatchLink(D3 param, ref D1 dataModel)
+        internal static void GetFileMatchLink(HtmlParseContext param, ref DataModel dataModel)
         {
             if (!Gv.A19)
             {
                 return;
             }
 
-            if (Tol.Ge is null)
+            if (AccessRuleStore.Ge is null)
             {
                 return;
             }
 
-            var coms = Hlh.A(param.Html, Tol.Ge, ElementKind.E);
+            var coms = TermExtractor.A(param.Html, AccessRuleStore.Ge, ElementKind.E);
             if (coms is null || coms.Count == 0)
             {
                 return;
             }
             foreach (var com in coms)
             {
-                var str = Obe.Es(com);
+                var str = StringExtensions2.Es(com);
                 Uri v = param.BaseUrl ?? param.ResUri;
-                var valurl = Obe.Tru(v, str);
+                var valurl = StringExtensions2.Tru(v, str);
                 if (!string.IsNullOrWhiteSpace(valurl))
                 {
                     dataModel.A16.Add(new D20A() { FileGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, FileHref = com, FileUrl = valurl, FileType = 1 });

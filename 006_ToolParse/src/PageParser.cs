@@ -4,17 +4,18 @@ using System.Linq;
 using System.Data.SqlTypes;
 using Tool.Models;
 using Tool.Common;
+using JWT;
 namespace Tool.Parse
 {
-    abstract class Phr
+    abstract class PageParser
     {
         static bool? IsR { get; set; }
-        internal static D1 GetPageUrl(D60 model)
+        internal static DataModel GetPageUrl(ResourceRecord model)
         {
 
-            var result = new D1();
+            var result = new DataModel();
             // Every early return yields an empty DataModel, never null.
-            if(!Ndf.G.IsDf)
+            if(!SettingsLoader.G.IsDf)
             {
                 return result;
             }
@@ -22,45 +23,45 @@ namespace Tool.Parse
             {
                 return result;
             }
-            var html = Obe.ReadHtmlSheet(model);
+            var html = StringExtensions2.ReadHtmlSheet(model);
             if(string.IsNullOrWhiteSpace(html))
             {
                 return result;
             }
-            var doc = Obe.AsHtmlDocument(html);
+            var doc = StringExtensions2.AsHtmlDocument(html);
             if(doc == null)
             {
                 return result;
             }
-            var data = new D3
+            var data = new HtmlParseContext
             {
                  Doc = doc,
                   Html = html,
                    Guid = model.PageGuid,
                     Url = model.ObjectUrl,
-                     ResUri = Obe.ToBothUri(model.ResUrl, model.ObjectUrl)
+                     ResUri = StringExtensions2.ToBothUri(model.ResUrl, model.ObjectUrl)
             };
-            var by = Ndf.G;
+            var by = SettingsLoader.G;
             if (by.A2)
             {
-                Fph.GetLinkUrl(data, ref result);
+                HyperLinkParser.GetLinkUrl(data, ref result);
             }
             if (by.A3)
             {
-                Fph.GetScriptUrl(data, ref result);
+                HyperLinkParser.GetScriptUrl(data, ref result);
             }
             if (by.IsPi)
             {
-                Fph.GetPictureUrl(data, ref result);
+                HyperLinkParser.GetPictureUrl(data, ref result);
                 // Srcset links are collected only when pictures are enabled.
                 if (Gv.A19)
                 {
-                    Fph.GetPictureUrlSrcset(data, ref result);
+                    HyperLinkParser.GetPictureUrlSrcset(data, ref result);
                 }
             }
             if (by.A5)
             {
-                Fph.GetFlashUrl(data, ref result);
+                HyperLinkParser.GetFlashUrl(data, ref result);
             }
             // Cached in a static, so the licence check runs only on the first call in the process;
             // later calls skip this block.
@@ -80,10 +81,10 @@ namespace Tool.Parse
                         var zsc = Gv.A8;
                         // Sorted by SqlGuid order, which compares bytes differently from Guid, so
                         // the same entries are picked whatever the input order.
-                        var p2 = Gv.A9.OrderBy(r => Obe.ToSqlGui(r.Id)).ToList();
+                        var p2 = Gv.A9.OrderBy(r => StringExtensions2.ToSqlGui(r.Id)).ToList();
                         var ka = p2[Ns.O].A;
                         var ba = zsc[Ns.T] + p2[Ns.T].B;
-                        var vsp = new Dej(new Fg(Obe.ToMd(pc.McId)[Ns.R] % (Ns.I + Ns.W)), new F6()).GetModel<Rif>(ka, ba);
+                        var vsp = new TokenDecoder(new Fg(StringExtensions2.ToMd(pc.McId)[Ns.R] % (Ns.I + Ns.W)), new JwtBase64UrlEncoder()).GetModel<TimeSpanRecord>(ka, ba);
                         // Fails when the decoded model belongs to another McId or its End is at or
                         // before the current ticks.
                         if (vsp.McId != pc.McId || vsp.End <= pc.Ticks)
@@ -94,16 +95,16 @@ namespace Tool.Parse
                 }
                 if (IsR == false)
                 {
-                    Loh.Log(Sg.Hw);
+                    Logger.Log(Sg.Hw);
                     // Returns what was collected so far, without file or CSS document links.
                     return result;
                 }
             }
             if (by.A6)
             {
-                Fph.GetFileUrl(data, ref result);
+                HyperLinkParser.GetFileUrl(data, ref result);
             }
-            Fph.GetCssDocUrl(data, ref result, Ndf.B);
+            HyperLinkParser.GetCssDocUrl(data, ref result, SettingsLoader.B);
             return result;
         }
     }

@@ -12,16 +12,16 @@ namespace Tool.Parse
     /// <summary>
     /// 样式解析：网页中的 style 和样式表文件里的背景图片、字体和导入的样式表。
     /// </summary>
-    internal class Chd
+    internal class CssLinkParser
     {
-        static readonly Regex RegexUrl = new Regex(@"url\(\s*(['""]?)(.*?)\1\s*\)", Co.Sic);
+        static readonly Regex RegexUrl = new Regex(@"url\(\s*(['""]?)(.*?)\1\s*\)", ComparerConstants.Sic);
 
         /// <summary>
         /// 按 pm 的开关，把样式中的背景图片（A3，BgImgType 1）、@font-face 的字体（A5）和 @import
         /// 的样式表（A1，LinkType 4）加入 dataModel。地址按 param.Uri 解析，同一原地址只记一次；
         /// 内嵌的 base64 图片不记。
         /// </summary>
-        internal static void Gu(D5 param, ref D1 dataModel, Cdp pm)
+        internal static void CollectLinks(StyleSheetContext param, ref DataModel dataModel, ResourceOptions pm)
         {
             if (param?.Doc == null || pm == null)
             {
@@ -37,7 +37,7 @@ namespace Tool.Parse
             {
                 foreach (var href in imgs.Distinct())
                 {
-                    string url = Obe.Tru(param.Uri, href);
+                    string url = StringExtensions2.Tru(param.Uri, href);
                     if (!url.IsWhiteSpace())
                     {
                         dataModel.A3.Add(new BackgroundImage() { BgImgGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, BgImgHref = href, BgImgUrl = url, BgImgType = 1 });
@@ -49,7 +49,7 @@ namespace Tool.Parse
             {
                 foreach (var href in fonts.Distinct())
                 {
-                    string url = Obe.Tru(param.Uri, href);
+                    string url = StringExtensions2.Tru(param.Uri, href);
                     if (!url.IsWhiteSpace())
                     {
                         dataModel.A5.Add(new FontElement() { FontGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, FontHref = href, FontUrl = url });
@@ -61,7 +61,7 @@ namespace Tool.Parse
             {
                 foreach (var href in links.Distinct())
                 {
-                    string url = Obe.Tru(param.Uri, href);
+                    string url = StringExtensions2.Tru(param.Uri, href);
                     if (!url.IsWhiteSpace())
                     {
                         dataModel.A1.Add(new D8() { LinkGuid = Guid.NewGuid(), PageGuid = param.Guid, PageUrl = param.Url, LinkHref = href, LinkUrl = url, LinkType = 4, IsDownload = false });
@@ -106,7 +106,7 @@ namespace Tool.Parse
 
             return RegexUrl.Matches(value).Cast<Match>()
                 .Select(m => m.Groups[2].Value.Trim())
-                .Where(p => !p.IsWhiteSpace() && !Obe.IsBase64Img(p));
+                .Where(p => !p.IsWhiteSpace() && !StringExtensions2.IsBase64Img(p));
         }
     }
 }
