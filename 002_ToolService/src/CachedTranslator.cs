@@ -91,13 +91,13 @@ namespace Tool.Service
             {
                 req.Accept = "text/html;charset=UTF-8";
             });
-            var request = new RestRequest(TranslateApi.Dt, Method.POST);
-            request.AddParameter(TranslateApi.Rm, text);
-            request.AddParameter(TranslateApi.El, from);
-            request.AddParameter(TranslateApi.Mh, to);
-            request.AddParameter(TranslateApi.Ed, AppId);
-            request.AddParameter(TranslateApi.Uk, salt);
-            request.AddParameter(TranslateApi.Js, signMd5);
+            var request = new RestRequest(TranslateApi.Url, Method.POST);
+            request.AddParameter(TranslateApi.QueryParam, text);
+            request.AddParameter(TranslateApi.FromParam, from);
+            request.AddParameter(TranslateApi.ToParam, to);
+            request.AddParameter(TranslateApi.AppIdParam, AppId);
+            request.AddParameter(TranslateApi.SaltParam, salt);
+            request.AddParameter(TranslateApi.SignParam, signMd5);
 
             var res = client.Execute(request);
             if (!res.IsSuccessful || res.Content.IsWhiteSpace())
@@ -155,7 +155,7 @@ namespace Tool.Service
         {
             // Every failure is logged with TranslateApi.FailurePrefix before the reason and returns false, so
             // callers can return Fail(...) directly.
-            msg = TranslateApi.Xe + reason;
+            msg = TranslateApi.FailurePrefix + reason;
             Logger.Log(msg, ex);
             return false;
         }

@@ -5,6 +5,6 @@ namespace Tool.Service
     /// </summary>
     internal static class Encodings
     {
-        internal const string Xy = "utf-8";
+        internal const string Utf8 = "utf-8";
     }
 }

@@ -1,9 +1,6 @@
 // 类型另名：指向项目中已有的完整类型。
 global using HttpService = Tool.Service.HttpDownloader;
 global using ApiClient = Tool.Service.FailoverHttpClient;
-global using ConversionService = Tool.Service.CachedTranslator;
-global using ProxyPool = Tool.Common.IdSlotAllocator;
 global using GlobalSettings = Tool.Models.AppGlobals;
 global using IDownloadItem = Tool.Models.IDownloadObject;
 global using TranslateRequest = Tool.Models.LanguagePair;
-global using AppConfig = Tool.Common.AppSettings;

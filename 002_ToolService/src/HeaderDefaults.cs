@@ -6,6 +6,6 @@ namespace Tool.Service
     internal static class HeaderDefaults
     {
         // Accept
-        internal const string Th = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
+        internal const string HtmlAccept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
     }
 }

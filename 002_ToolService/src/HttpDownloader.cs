@@ -39,12 +39,12 @@ namespace Tool.Service
         internal static IRestResponse FetchPage(string url, string ua, string cookie, Action<ProgressInfo> report, int times = 0, int npi = -1)
         {
             // A retry passes its slot back in, so its progress lands on the same entry.
-            var pi = npi > -1 ? npi : ProxyPool.Get();
+            var pi = npi > -1 ? npi : IdSlotAllocator.Get();
             report.ReportProgress(pi, url);
 
             // Content is decoded with Encodings.Utf8. Progress goes both to the report callback and
             // to TrafficMeter.
-            var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Xy, Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); } };
+            var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Utf8, Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); } };
             if (AppSettings.TimeoutSeconds > 0)
             {
                 // G10 is multiplied by 10000 here, so G10 = 3 gives 30000.
@@ -69,7 +69,7 @@ namespace Tool.Service
             {
                 return FetchPage(url, ua, cookie, report, times + 1, pi);
             }
-            Logger.Log(LogSettings.Nt + "1: " + url);
+            Logger.Log(LogSettings.TimeoutRetryFailed + "1: " + url);
             return null;
         }
 
@@ -94,7 +94,7 @@ namespace Tool.Service
             {
                 return NotFound;
             }
-            var pi = npi > -1 ? npi : ProxyPool.Get();
+            var pi = npi > -1 ? npi : IdSlotAllocator.Get();
             report.ReportProgress(pi, url);
 
             // Referer falls back to the URL itself. The public overload passes url as its own
@@ -103,7 +103,7 @@ namespace Tool.Service
             {
                 UserAgent = AppState.RequestModel.UserAgent,
                 Referer = referer ?? url,
-                Accept = HeaderDefaults.Th,
+                Accept = HeaderDefaults.HtmlAccept,
                 Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); }
             };
             if (AppSettings.TimeoutSeconds > 0)
@@ -147,7 +147,7 @@ namespace Tool.Service
                         var htmlSheetEncoding = response.GetResponseEncodingThenGuess();
                         // The bytes are decoded with the detected charset and re-encoded as UTF-8,
                         // so RawBytes and Content hold the same text afterwards.
-                        if (!htmlSheetEncoding.IsEquals(Encodings.Xy))
+                        if (!htmlSheetEncoding.IsEquals(Encodings.Utf8))
                         {
                             response.Content = Encoding.GetEncoding(htmlSheetEncoding).GetString(response.RawBytes);
                             response.RawBytes = Encoding.UTF8.GetBytes(response.Content ?? "");
@@ -178,7 +178,7 @@ namespace Tool.Service
                 {
                     return FetchPageCore(url, times + 1, param.Referer, report, -1);
                 }
-                Logger.Log(LogSettings.Nt + "2: " + url);
+                Logger.Log(LogSettings.TimeoutRetryFailed + "2: " + url);
                 // This new response marks two timeouts and carries no content or bytes.
                 return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
@@ -204,7 +204,7 @@ namespace Tool.Service
             {
                 return NotFound;
             }
-            var pi = npi > -1 ? npi : ProxyPool.Get();
+            var pi = npi > -1 ? npi : IdSlotAllocator.Get();
             report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
@@ -239,7 +239,7 @@ namespace Tool.Service
                     }
                     //判断编码是否有差异
                     var cssSheetEncoding = response.GetResponseEncodingThenGuess();
-                    if (!cssSheetEncoding.IsEquals(Encodings.Xy))
+                    if (!cssSheetEncoding.IsEquals(Encodings.Utf8))
                     {
                         response.Content = Encoding.GetEncoding(cssSheetEncoding).GetString(response.RawBytes);
                     }
@@ -260,7 +260,7 @@ namespace Tool.Service
                 {
                     return FetchModelContent(model, times + 1, report, pi);
                 }
-                Logger.Log(LogSettings.Nt + "4: " + model.ObjectUrl);
+                Logger.Log(LogSettings.TimeoutRetryFailed + "4: " + model.ObjectUrl);
                 return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
             catch (Exception)
@@ -276,7 +276,7 @@ namespace Tool.Service
             {
                 return NotFound;
             }
-            var pi = npi > -1 ? npi : ProxyPool.Get();
+            var pi = npi > -1 ? npi : IdSlotAllocator.Get();
             report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
@@ -307,7 +307,7 @@ namespace Tool.Service
                     {
                         //判断编码是否有差异
                         var jsSheetEncoding = response.GetResponseEncodingThenGuess();
-                        if (!jsSheetEncoding.IsEquals(Encodings.Xy))
+                        if (!jsSheetEncoding.IsEquals(Encodings.Utf8))
                         {
                             response.Content = Encoding.GetEncoding(jsSheetEncoding).GetString(response.RawBytes);
                             response.RawBytes = Encoding.UTF8.GetBytes(response.Content ?? "");
@@ -325,7 +325,7 @@ namespace Tool.Service
                 {
                     return FetchModelRaw(model, times + 1, report, pi);
                 }
-                Logger.Log(LogSettings.Nt + "2: " + model.ObjectUrl);
+                Logger.Log(LogSettings.TimeoutRetryFailed + "2: " + model.ObjectUrl);
                 return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout };
             }
             catch (Exception)
@@ -345,7 +345,7 @@ namespace Tool.Service
             {
                 return NotFound;
             }
-            var pi = npi > -1 ? npi : ProxyPool.Get();
+            var pi = npi > -1 ? npi : IdSlotAllocator.Get();
             report.ReportProgress(pi, model.ObjectUrl);
 
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), AppState.RequestModel.Cookies, model.ObjectUrl)
@@ -377,7 +377,7 @@ namespace Tool.Service
                 {
                     return FetchModelOrFail(model, times + 1, report, pi);
                 }
-                Logger.Log(LogSettings.Nt + "3: " + model.ObjectUrl);
+                Logger.Log(LogSettings.TimeoutRetryFailed + "3: " + model.ObjectUrl);
                 // After two failures the result is GatewayTimeout with null RawBytes, whatever
                 // status the server sent.
                 return new RestResponse { StatusCode = HttpStatusCode.GatewayTimeout, RawBytes = null };
@@ -405,7 +405,7 @@ namespace Tool.Service
             {
                 return;
             }
-            TrafficMonitor.Ad(res.RawBytes.Length);
+            TrafficMonitor.Add(res.RawBytes.Length);
         }
 
         private static void ApplyProxy(HttpParam param, ProxyKind type)
@@ -433,7 +433,7 @@ namespace Tool.Service
             // address is built.
             if (!host.IsHttpUrl())
             {
-                host = UrlDefaults.Yk + host;
+                host = UrlDefaults.HttpScheme + host;
             }
             var proxy = new WebProxy($"{host}:{port}");
             // Credentials are attached when either field is non-blank.
@@ -452,7 +452,7 @@ namespace Tool.Service
             foreach (var u in urls)
             {
                 var res = httpRequest.GetHttpRequest(u);
-                if (res.IsSuccessful && res.StatusCode == HttpStatusCode.OK && res.Content.IsContains(TranslateApi.Dv))
+                if (res.IsSuccessful && res.StatusCode == HttpStatusCode.OK && res.Content.IsContains(TranslateApi.ProxyTestMarker))
                 {
                     flag = true;
                     break;

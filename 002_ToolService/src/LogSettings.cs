@@ -5,6 +5,6 @@ namespace Tool.Service
     /// </summary>
     internal static class LogSettings
     {
-        internal const string Nt = "请求超时，重试后仍失败 ";
+        internal const string TimeoutRetryFailed = "请求超时，重试后仍失败 ";
     }
 }

@@ -14,7 +14,7 @@ namespace Tool.Service
         /// </summary>
         internal static long Total => Interlocked.Read(ref _total);
 
-        internal static void Ad(long length)
+        internal static void Add(long length)
         {
             Interlocked.Add(ref _total, length);
         }

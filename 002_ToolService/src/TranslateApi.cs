@@ -6,16 +6,16 @@ namespace Tool.Service
     internal static class TranslateApi
     {
         // 翻译接口：程序设置 ServerUrl 下的 api/trans/vip/translate（只读一次设置）
-        internal static readonly string Dt = Tool.Common.WebResourceHelper.GetConfigValue("ServerUrl").TrimEndSlash() + "/api/trans/vip/translate";
+        internal static readonly string Url = Tool.Common.WebResourceHelper.GetConfigValue("ServerUrl").TrimEndSlash() + "/api/trans/vip/translate";
         // 待翻译文本
-        internal const string Rm = "q";
-        internal const string El = "from";
-        internal const string Mh = "to";
-        internal const string Ed = "appid";
-        internal const string Uk = "salt";
-        internal const string Js = "sign";
-        internal const string Xe = "翻译失败：";
+        internal const string QueryParam = "q";
+        internal const string FromParam = "from";
+        internal const string ToParam = "to";
+        internal const string AppIdParam = "appid";
+        internal const string SaltParam = "salt";
+        internal const string SignParam = "sign";
+        internal const string FailurePrefix = "翻译失败：";
         // 测试代理时页面应包含的内容
-        internal const string Dv = "<html";
+        internal const string ProxyTestMarker = "<html";
     }
 }

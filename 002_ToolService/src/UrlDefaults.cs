@@ -5,6 +5,6 @@ namespace Tool.Service
     /// </summary>
     internal static class UrlDefaults
     {
-        internal const string Yk = "http://";
+        internal const string HttpScheme = "http://";
     }
 }

@@ -31,7 +31,7 @@ namespace Tool.Handler
 			{
 				return;
 			}
-			ConversionService client = new ConversionService(c.H1, c.H2);
+			CachedTranslator client = new CachedTranslator(c.H1, c.H2);
 			int delay = HtmlConversionService.GetDelay(c);
 			Translator translator = new Translator(client, delay);
 			// Translation runs only in this mode; every other mode returns without converting.

@@ -22,7 +22,7 @@ namespace Tool.Handler
         /// <summary>
         /// 翻译Biz
         /// </summary>
-        static ConversionService Biz { get; set; }
+        static CachedTranslator Biz { get; set; }
         /// <summary>
         /// 等待时间
         /// </summary>
@@ -32,7 +32,7 @@ namespace Tool.Handler
         /// Biz and Ms are static, so each new Translator replaces the service and the delay for
         /// every instance. Translation runs against whichever one was constructed last.
         /// </summary>
-        internal Translator(ConversionService a, int ms)
+        internal Translator(CachedTranslator a, int ms)
         {
             Biz = a;
             Ms = ms;
