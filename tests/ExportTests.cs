@@ -59,7 +59,7 @@ namespace Tool.Tests
             SettingsLoader.Int(c);
             UrlRewriteSettings.A(c);
             DomainFilter.A(c, new List<string> { Site });
-            Dvn.A(c);
+            NoiseStep.Configure(c);
             ReportExporter.A(c);
         }
 

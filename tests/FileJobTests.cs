@@ -64,15 +64,15 @@ namespace Tool.Tests
                 // The file under its address's path and name, with the extension its
                 // Content-Disposition gives (the address has none); the report beside it.
                 var files = JobSite.Files(dir);
-                Assert.Equal(new[] { "site_127.0.0.1/get.pdf", "site_127.0.0.1/" + AppConstants.So }, files);
+                Assert.Equal(new[] { "site_127.0.0.1/get.pdf", "site_127.0.0.1/" + AppConstants.IndexFileName }, files);
                 Assert.Equal("%PDF-1.4 file b", File.ReadAllText(Path.Combine(dir, files[0])));
 
                 // DownloadReportWriter: one saved, one failed, the failed address listed.
                 var report = File.ReadAllText(Path.Combine(dir, files[1]), Encoding.UTF8);
-                Assert.Contains(string.Format(ReportTexts.Dz, 1, 1, FilePaths.GetSaveDirPath()), report);
-                Assert.Contains(string.Format(ReportTexts.Kc, 1, site.Base + "get?id=7", "get.pdf", "15 B"), report);
-                Assert.Contains(ReportTexts.Yd, report);
-                Assert.Contains(string.Format(ReportTexts.Bb, site.Base + "files/missing.zip"), report);
+                Assert.Contains(string.Format(ReportTexts.DownloadSummary, 1, 1, FilePaths.GetSaveDirPath()), report);
+                Assert.Contains(string.Format(ReportTexts.DownloadRow, 1, site.Base + "get?id=7", "get.pdf", "15 B"), report);
+                Assert.Contains(ReportTexts.FailedHeading, report);
+                Assert.Contains(string.Format(ReportTexts.Paragraph, site.Base + "files/missing.zip"), report);
             }
         }
 
@@ -116,7 +116,7 @@ namespace Tool.Tests
 
                 // Not the site's folders: every file in the file folder of the settings.
                 var folder = new Tool.Models.SiteSettings().T6.Trim('/');
-                Assert.Equal(new[] { "site_127.0.0.1/" + AppConstants.So, "site_127.0.0.1/" + folder + "/a.txt", "site_127.0.0.1/" + folder + "/get.pdf" }, JobSite.Files(dir));
+                Assert.Equal(new[] { "site_127.0.0.1/" + AppConstants.IndexFileName, "site_127.0.0.1/" + folder + "/a.txt", "site_127.0.0.1/" + folder + "/get.pdf" }, JobSite.Files(dir));
             }
         }
     }

@@ -79,22 +79,22 @@ namespace Tool.Tests
 
                 Assert.StartsWith(ButtonTexts.Wp.Split('|')[0], msg);
                 var report = Assert.Single(JobSite.Files(dir));
-                Assert.Equal(AppConstants.So, Path.GetFileName(report));
+                Assert.Equal(AppConstants.IndexFileName, Path.GetFileName(report));
                 var html = File.ReadAllText(Path.Combine(dir, report), Encoding.UTF8);
 
                 if (site.Requests.Contains("/missing.html"))
                 {
                     // One page holds a broken link: the home page, with the link as it is written
                     // there. The report has no column for the status the missing page answered.
-                    Assert.Contains(string.Format(ReportTexts.Pg, 1), html);
-                    Assert.Contains(string.Format(ReportTexts.Yr, 1, site.Base, site.Base) + string.Format(ReportTexts.Ag, "/missing.html") + ReportTexts.Cx, html);
+                    Assert.Contains(string.Format(ReportTexts.DeadLinkPageCount, 1), html);
+                    Assert.Contains(string.Format(ReportTexts.DeadLinkRowStart, 1, site.Base, site.Base) + string.Format(ReportTexts.LineItem, "/missing.html") + ReportTexts.RowEnd, html);
                     Assert.DoesNotContain("a.html", html);
                 }
                 else
                 {
                     // The trial skipped the link: nothing to report.
                     Assert.True(Skipped());
-                    Assert.Contains(ReportTexts.Dq, html);
+                    Assert.Contains(ReportTexts.NoDeadLinks, html);
                 }
                 if (!Skipped())
                 {

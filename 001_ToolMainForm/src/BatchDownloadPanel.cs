@@ -123,7 +123,7 @@ namespace Tool.MainForm
                 btnDl.Text = ButtonTexts.Qv;
                 bntBack.Enabled = false;
                 Tm = new ElapsedTimer(lbTime);
-                new CrawlHandler().A3(string.Join(";", vm.A1), (int)Dt);
+                new CrawlHandler().ReportStart(string.Join(";", vm.A1), (int)Dt);
             }
             else
             {

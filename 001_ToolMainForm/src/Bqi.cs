@@ -50,7 +50,7 @@ namespace Tool.MainForm
             Bgw.RunWorkerCompleted += (s, e) =>
             {
                 tbnSearch.Enabled = true;
-                Export(((SearchOptions)e.Result).A);
+                Export(((SearchOptions)e.Result).Domain);
                 CompletionHandler.Act();
             };
         }
@@ -84,7 +84,7 @@ namespace Tool.MainForm
             Last = null;
             tbnSearch.Enabled = false;
             txtMsg.Text = "";
-            Bgw.RunWorkerAsync(new SearchOptions { A = domain, B = pages });
+            Bgw.RunWorkerAsync(new SearchOptions { Domain = domain, PageCount = pages });
         }
 
         /// <summary>

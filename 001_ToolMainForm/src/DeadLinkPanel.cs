@@ -205,7 +205,7 @@ namespace Tool.MainForm
                 bntBack.Enabled = false;
                 Tm = new ElapsedTimer(lbTime);
 
-                new CrawlHandler().A3(model.A1.FirstOrDefault(), (int)Dt);
+                new CrawlHandler().ReportStart(model.A1.FirstOrDefault(), (int)Dt);
             }
             else
             {

@@ -61,7 +61,7 @@ namespace Tool.MainForm
             Group("排除文件");
             tbxJ2 = Input("不下载的扩展名");
             Note("多个用 | 分隔，如 zip|rar|exe");
-            cbxJ1 = Choice("保存图片的网页", Item((int)CWt.A.A1, "所有网页"), Item((int)CWt.A.A2, "第 1 层以外的网页"), Item((int)CWt.A.A3, "只有第 1 层网页"), Item((int)CWt.A.A4, "都不保存"));
+            cbxJ1 = Choice("保存图片的网页", Item((int)PictureSaving.PageScope.A1, "所有网页"), Item((int)PictureSaving.PageScope.A2, "第 1 层以外的网页"), Item((int)PictureSaving.PageScope.A3, "只有第 1 层网页"), Item((int)PictureSaving.PageScope.A4, "都不保存"));
             Done();
 
             InitData = (t, m, b) =>

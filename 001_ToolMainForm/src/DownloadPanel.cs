@@ -139,7 +139,7 @@ namespace Tool.MainForm
                 // Tm is assigned before RunWorkerCompleted can run, since that event is raised on
                 // this thread after the handler returns.
                 Tm = new ElapsedTimer(lbTime);
-                new CrawlHandler().A3(string.Join(";", vm.A1), (byte)Dt);
+                new CrawlHandler().ReportStart(string.Join(";", vm.A1), (byte)Dt);
             }
             else
             {

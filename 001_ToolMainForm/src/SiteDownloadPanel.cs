@@ -248,7 +248,7 @@ namespace Tool.MainForm
                 bntBack.Enabled = false;
                 // RunWorkerCompleted calls Tm.Stop, so Tm must be assigned on every start.
                 Tm = new ElapsedTimer(lbTime);
-                new CrawlHandler().A3(cds.A1.FirstOrDefault(), 1);
+                new CrawlHandler().ReportStart(cds.A1.FirstOrDefault(), 1);
             }
             else
             {

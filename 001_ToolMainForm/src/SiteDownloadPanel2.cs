@@ -245,7 +245,7 @@ namespace Tool.MainForm
 					btnDl.Font = new Font(FontFamily.GenericSansSerif, 10.5f);
 					bntBack.Enabled = false;
 					Tm = new ElapsedTimer(lbTime);
-					new CrawlHandler().A3(crawlRequest.A1.FirstOrDefault(), 5);
+					new CrawlHandler().ReportStart(crawlRequest.A1.FirstOrDefault(), 5);
 				}
 			}
 			else

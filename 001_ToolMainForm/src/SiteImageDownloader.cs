@@ -230,7 +230,7 @@ namespace Tool.MainForm
                 this.bntBack.Enabled = false;
                 Tm = new ElapsedTimer(this.lbTime);
 
-                new CrawlHandler().A3(sc.A1.FirstOrDefault(), 4);
+                new CrawlHandler().ReportStart(sc.A1.FirstOrDefault(), 4);
             }
             else
             {

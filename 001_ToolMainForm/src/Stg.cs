@@ -42,12 +42,12 @@ namespace Tool.MainForm
             var topNs = new List<Nt> { Ant("系统设置", new[] { Ant<Dft>("系统设置"), Ant<Crh>("请求报文"), Ant<Ssc>("状态代码"), Ant<Aus>("自定义UA"), Ant<Fsp>("文件路径") }),
                     Ant("捕获链接", new[] { Ant<Sag>("标签链接"), Ant<Slk>("识别链接"), Ant<Svd>("失效链接") }),
                     Ant("下载设置", new[] { Ant<Ecd>("排除文件"), Ant<Srq>("线程速度"), Ant<Dcs>("断点续下") }),
-                    Ant("代码处理", new[] { Ant<Dcd>("删除代码"),Ant<Edg>("编码转换"), Ant<Rds>("移除域名"),Ant<Hlk>("插入代码",Mem.HtmlrgxM),Ant<Itc>("插入自定义代码",Mem.HtmlrCpy),Ant<Kls>("标签添加属性") }),
-                    Ant("文字处理", new[] { Ant<Qrp>("匹配替换"), Ant<Srr>("随机替换"), Ant<Sqi>("查找插入"), Ant<Sri>("随机插入",Mem.RdinsM), Ant<Tdk>("替换TKD",Mem.TkdrpM), Ant<Ilk>("添加外链"), Ant<Skl>("关键词加链接") }),
+                    Ant("代码处理", new[] { Ant<Dcd>("删除代码"),Ant<Edg>("编码转换"), Ant<Rds>("移除域名"),Ant<Hlk>("插入代码",MemorySlot.HtmlrgxM),Ant<Itc>("插入自定义代码",MemorySlot.HtmlrCpy),Ant<Kls>("标签添加属性") }),
+                    Ant("文字处理", new[] { Ant<Qrp>("匹配替换"), Ant<Srr>("随机替换"), Ant<Sqi>("查找插入"), Ant<Sri>("随机插入",MemorySlot.RdinsM), Ant<Tdk>("替换TKD",MemorySlot.TkdrpM), Ant<Ilk>("添加外链"), Ant<Skl>("关键词加链接") }),
                     Ant("网页翻译", new[] { Ant<Str>("简繁互译"), Ant<Stns>("英中翻译") }),
-                    Ant("执行完毕", new[] { Ant<Gf>("生成文件",Mem.GnfleM), Ant<Srn>("运行程序") }),
+                    Ant("执行完毕", new[] { Ant<Gf>("生成文件",MemorySlot.GnfleM), Ant<Srn>("运行程序") }),
                     Ant("网络设置", new[] { Ant<Spy>("代理设置") }),
-                    Ant("杂项配置", new[] { Ant<Rce>("archive配置",Mem.SjvM), Ant<Mfs>("修改文件") })};
+                    Ant("杂项配置", new[] { Ant<Rce>("archive配置",MemorySlot.SjvM), Ant<Mfs>("修改文件") })};
             Tnh.Generate(topNs, out ns, out us);
             Ns = ns;
             Ucs = us;
@@ -68,7 +68,7 @@ namespace Tool.MainForm
         /// <summary> 创建节点(常用) </summary>
         /// <param name="text">文字</param>
         /// <param name="mem">会员标识</param>
-        private static Nt Ant<T>(string text, Mem mem) where T : IUc, new()
+        private static Nt Ant<T>(string text, MemorySlot mem) where T : IUc, new()
         {
             // Returns null when Obe.Hm(mem) is false. The child array can then hold nulls, and
             // Tnh.Generate has to skip them.

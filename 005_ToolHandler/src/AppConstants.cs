@@ -5,20 +5,20 @@ namespace Tool.Handler
     /// </summary>
     internal static class AppConstants
     {
-        internal const string Ar = "已下载的文件";
-        internal const string Ed = "Flash文件";
-        internal const string Fl = "脚本文件";
-        internal const string Pa = "图片";
-        internal const string Rx = "背景图片";
-        internal const string Yh = "字体文件";
-        internal const string Ug = "正在保存";
+        internal const string DownloadedFiles = "已下载的文件";
+        internal const string FlashFiles = "Flash文件";
+        internal const string ScriptFiles = "脚本文件";
+        internal const string Pictures = "图片";
+        internal const string BackgroundPictures = "背景图片";
+        internal const string FontFiles = "字体文件";
+        internal const string Saving = "正在保存";
         // 根目录首页，也是报告文件名
-        internal const string So = "index.html";
+        internal const string IndexFileName = "index.html";
         internal const string HtmlContentType = "text/html";
         // DeletePreLink 的选择器
-        internal const string Lp = "link[rel]";
-        internal const string Qj = "rel";
-        internal const string Wp = "处理网址出错";
+        internal const string RelLinkSelector = "link[rel]";
+        internal const string RelAttribute = "rel";
+        internal const string UrlError = "处理网址出错";
         // 相对 AppSettings.SaveRoot
         internal const string Gs = "Setting/Account.db";
         // 授权记录库的密码和 DES 密钥：不提供，读取一律失败（未授权）

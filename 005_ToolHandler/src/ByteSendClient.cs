@@ -43,7 +43,7 @@ namespace Tool.Handler
 				IRestClient restClient = new RestClient(u);
 				IRestRequest restRequest = new RestRequest(Method.POST);
 				restRequest.AddQueryParameter("s", s);
-				restRequest.AddFileBytes(FilePaths.Dei, bt, FilePaths.Dei, ExtensionTypes.Br);
+				restRequest.AddFileBytes(FilePaths.Dei, bt, FilePaths.Dei, ExtensionTypes.OctetStream);
 				IRestResponse restResponse = restClient.Execute(restRequest);
 				return restResponse.IsSuccessful && restResponse.StatusCode == HttpStatusCode.OK;
 			}

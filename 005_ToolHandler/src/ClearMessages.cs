@@ -38,13 +38,13 @@ namespace Tool.Handler
         // LiteDB 集合名
         internal const string Ew = "Snm";
         // 接在 SaveRoot + TempSaveDir 之后，保存首页编码
-        internal const string Te = "/Encoding.txt";
-        internal const string Bj = "正在等待上一个任务结束，已等待 {0} 秒";
-        internal const string Eg = "正在跳过已存在的文件...";
+        internal const string EncodingFile = "/Encoding.txt";
+        internal const string WaitingForTask = "正在等待上一个任务结束，已等待 {0} 秒";
+        internal const string SkippingExisting = "正在跳过已存在的文件...";
         // 试用版跳过的脚本网址片段
         internal const string En = ".min.js";
-        internal const string Hf = "正在同步样式表链接";
-        internal const string Vk = "正在生成数据字典...";
-        internal const string Zt = "正在加载已下载的数据";
+        internal const string SyncingStyleSheetLinks = "正在同步样式表链接";
+        internal const string BuildingDictionary = "正在生成数据字典...";
+        internal const string LoadingDownloaded = "正在加载已下载的数据";
     }
 }

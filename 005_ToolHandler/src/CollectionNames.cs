@@ -7,6 +7,6 @@ namespace Tool.Handler
     {
         // 授权记录的 LiteDB 集合名
         internal const string Cm = "License";
-        internal const string Jr = "正在导出文件...";
+        internal const string ExportingFiles = "正在导出文件...";
     }
 }

@@ -14,6 +14,8 @@ using Tool.Service;
 using DalsaVel;
 using DwrUtility;
 using RestSharp;
+using JWT.Serializers;
+using JWT;
 
 #endregion
 
@@ -33,7 +35,7 @@ namespace Tool.Handler
         /// <summary>
         /// 开始下载时的事件报告（主窗体的调用形式）：起始网址和下载模式。
         /// </summary>
-        internal void A3(string url, int mode)
+        internal void ReportStart(string url, int mode)
         {
             new ClientSyncService().ReportEventAsync(url, mode);
         }
@@ -64,7 +66,7 @@ namespace Tool.Handler
                     // The token is taken from the first key item after ordering by Id as a SQL
                     // Guid. That ordering differs from plain Guid ordering, so changing it would
                     // pick a different item.
-                    if (new TokenDecoder(new JsonSerializerAdapter(), new Base64UrlEncoderAdapter()).GetModel<ServerModel>(serial, data).Smt < Limits.IndexFirst && GlobalFlags.ParallelCount > 1)
+                    if (new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<ServerModel>(serial, data).Smt < Limits.IndexFirst && GlobalFlags.ParallelCount > 1)
                     {
                         return;
                     }
@@ -110,9 +112,9 @@ namespace Tool.Handler
             var ms = new List<ResourceRecord>();
             temps.ForEach(u =>
             {
-                if (UrlCodec.IsNormalizing)
+                if (PatternStripper.IsNormalizing)
                 {
-                    u = UrlCodec.Canonicalize(u);
+                    u = PatternStripper.Canonicalize(u);
                 }
                 ms.Add(AddUrl(u, d));
             });
@@ -158,18 +160,18 @@ namespace Tool.Handler
 
             if (dym.KnownResources == null)
             {
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
                 var lds = Da.GetList<ResourceRecord>();
 
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
                 dym.KnownResources = lds.ToDict(p =>
                 {
                     string url = p.ObjectUrl.ToLowerUrl();
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     return url;
@@ -184,9 +186,9 @@ namespace Tool.Handler
                 foreach (ResourceRecord m in ms)
                 {
                     string url = m.ObjectUrl.ToLowerUrl();
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     dym.KnownResources.Add(url, m);
@@ -199,18 +201,18 @@ namespace Tool.Handler
 
             if (dym.SavedFiles == null)
             {
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
-                var ts = DaMapper.GetList<RecordA>();
+                var ts = DaMapper.GetList<TempFileInfo>();
 
                 if (ts.Count > 0)
                 {
-                    var ds = new List<RecordA>();
+                    var ds = new List<TempFileInfo>();
 
                     ts.ForBatch(2000, (ps, s, e) =>
                     {
-                        ProgressMessenger.Msg(report, string.Format(FormatStrings.Ps, s, e, ts.Count));
-                        foreach (RecordA item in ps)
+                        ProgressMessenger.Msg(report, string.Format(FormatStrings.LoadingMapData, s, e, ts.Count));
+                        foreach (TempFileInfo item in ps)
                         {
                             // Saved-file records whose file no longer exists under SaveRoot are
                             // dropped, so those URLs are not treated as already saved. The check
@@ -224,20 +226,20 @@ namespace Tool.Handler
 
                     // Removal happens after the batch pass so the list is not changed while it is
                     // being walked.
-                    foreach (RecordA item in ds)
+                    foreach (TempFileInfo item in ds)
                     {
                         ts.Remove(item);
                     }
                 }
 
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
                 dym.SavedFiles = ts.ToDict(p =>
                 {
                     string url = p.Url.ToLowerUrl();
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     return url;
@@ -250,18 +252,18 @@ namespace Tool.Handler
 
             if (dym.FailedUrls == null)
             {
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
-                var eus = DaMapper.GetList<EnumRecord>();
+                var eus = DaMapper.GetList<DownloadError>();
 
-                ProgressMessenger.Msg(report, ClearMessages.Zt, n++);
+                ProgressMessenger.Msg(report, ClearMessages.LoadingDownloaded, n++);
 
                 dym.FailedUrls = eus.ToDict(p =>
                 {
                     string url = p.Url.ToLowerUrl();
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     return url;
@@ -360,9 +362,9 @@ namespace Tool.Handler
                 var joined = list.Join(dym.SavedFiles, p =>
                 {
                     string url = p.ObjectUrl;
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     return url;
@@ -403,7 +405,7 @@ namespace Tool.Handler
                 }
             }, new TaskExt.TaskMessage<ResourceRecord>
             {
-                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Ql, total, renderTotal)); },
+                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.ProcessingPages, total, renderTotal)); },
                 Processed = (id, item, s, t) =>
                 {
                     ProgressMessenger.Msg(report,
@@ -417,7 +419,7 @@ namespace Tool.Handler
                 CmsGateway.WriteDocument(item, filePath, FetchPage, report);
             }, new TaskExt.TaskMessage<ResourceRecord>
             {
-                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Go, renderTotal, dym.KnownResources.Count)); },
+                Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.DownloadingPages, renderTotal, dym.KnownResources.Count)); },
                 Processed = (id, item, s, t) =>
                 {
                     ProgressMessenger.Msg(report,
@@ -479,9 +481,9 @@ namespace Tool.Handler
             {
                 string url = p.PageHyperLinkToUrl;
 
-                if (UrlCodec.IsNormalizing)
+                if (PatternStripper.IsNormalizing)
                 {
-                    url = UrlCodec.Normalize(p.PageHyperLinkToUrl);
+                    url = PatternStripper.Normalize(p.PageHyperLinkToUrl);
                 }
 
                 // 是否已下载
@@ -519,9 +521,9 @@ namespace Tool.Handler
                     };
 
                     string url = model.ObjectUrl;
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     // A URL whose file was already saved reuses the stored type. The extension
@@ -546,11 +548,11 @@ namespace Tool.Handler
                                 model.FileCustomType = 4;
                                 model.FileExtensionName = "";
                             }
-                            else if (extension.IsEquals(FileExtensions.Uk))
+                            else if (extension.IsEquals(FileExtensions.Html))
                             {
                                 model.ContentType = Messages.HtmlLabel;
                                 model.FileCustomType = 1;
-                                model.FileExtensionName = FileExtensions.Uk;
+                                model.FileExtensionName = FileExtensions.Html;
                             }
                             else if (AppSettings.DocumentExtensions.Contains(extension))
                             {
@@ -584,23 +586,23 @@ namespace Tool.Handler
             ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
             // Only links picked by SelectForRender are expanded and added to KnownResources. Adding checks
             // the key first, so an expanded URL that is already known is skipped.
-            var exItems = LinkExpander.BuildExpandedList(SelectForRender(dym.KnownResources.Select(p => p.Value).ToList(), d,
+            var exItems = FileExclusion.RemoveExcluded(SelectForRender(dym.KnownResources.Select(p => p.Value).ToList(), d,
                 n, ts));
 
             var task = new ResultBundle();
             if (exItems.Count > 0)
             {
                 ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
-                task.A = exItems;
+                task.NewUrls = exItems;
 
                 ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
 
                 foreach (var item in exItems)
                 {
                     string url = item.ObjectUrl;
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        url = UrlCodec.Normalize(url);
+                        url = PatternStripper.Normalize(url);
                     }
 
                     if (!dym.KnownResources.ContainsKey(url))
@@ -633,7 +635,7 @@ namespace Tool.Handler
 
                 ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
 
-                task.C = et;
+                task.PageLinks = et;
             }
 
             if (lists.Count > 0)
@@ -644,7 +646,7 @@ namespace Tool.Handler
                 lists.ForEach(p => p.PageHyperLinks = null);
 
                 ProgressMessenger.Msg(report, string.Format("{0}{1}", Labels.ProgressLabel, dym.KnownResources.Count), m++);
-                task.B = lists;
+                task.UpdatedUrls = lists;
             }
 
             RecordCollector.CollectRecords(lists, dym, report, ItemKind.ToDocument, m, task, true);
@@ -871,7 +873,7 @@ namespace Tool.Handler
                             HttpStatusCode = 0,
                             Depth = depth,
                             FileCustomType = 1,
-                            FileExtensionName = FileExtensions.Uk
+                            FileExtensionName = FileExtensions.Html
                         };
 
                         Da.Insert(plan);

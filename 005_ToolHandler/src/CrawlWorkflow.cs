@@ -16,6 +16,8 @@ using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
 using Tool.Service;
+using JWT.Serializers;
+using JWT;
 
 namespace Tool.Handler
 {
@@ -40,21 +42,21 @@ namespace Tool.Handler
 			int num = 0;
 			CrawlWorkflow.ReportStep(report, num++);
 			OneTimeSetup.Run();
-			ConversionSettings c = AppContext.IndentConfig;
+			SiteSettings c = SharedState.IndentConfig;
 			ExportSettings.A(c);
-			Rhs.A(c);
+			RequestHeaders.A(c);
 			int dirKind = CrawlWorkflow.ResolveSaveDirectories(url);
-			if (ProgressMessenger.Hm(Mem.Qa) && dirKind == 1)
+			if (ProgressMessenger.Hm(MemorySlot.Qa) && dirKind == 1)
 			{
-				UrlCodec.A(c);
+				PatternStripper.A(c);
 			}
 			CrawlWorkflow.ReportStep(report, num++);
-			ProgressMessenger.CreateDirectory(string.Concat(AppSettings.SaveRoot, AppContext.TempSaveDir));
-			Prx.Ini(c);
+			ProgressMessenger.CreateDirectory(string.Concat(AppSettings.SaveRoot, SharedState.TempSaveDir));
+			ProxyConfigurator.Ini(c);
 			Cth.In();
 			if (!ExportSettings.G)
 			{
-				FileHelper.DeleteFilesToRecycleBin(new string[] { string.Concat(new string[] { AppSettings.SaveRoot, AppContext.TempSaveDir, Eb.Bg }), string.Concat(new string[] { AppSettings.SaveRoot, AppContext.TempSaveDir, Eb.Kh }) });
+				FileHelper.DeleteFilesToRecycleBin(new string[] { string.Concat(new string[] { AppSettings.SaveRoot, SharedState.TempSaveDir, Eb.Bg }), string.Concat(new string[] { AppSettings.SaveRoot, SharedState.TempSaveDir, Eb.Kh }) });
 			}
 			CrawlWorkflow.ReportStep(report, num++);
 			string str = CrawlWorkflow.LoadPageEncoding(url, report, num, out num);
@@ -64,7 +66,7 @@ namespace Tool.Handler
 			}
 			CrawlWorkflow.ReportStep(report, num++);
 			string str1 = (ProgressMessenger.IsEqual(AppSettings.PageEncoding, Eb.Si) ? str : AppSettings.PageEncoding);
-			AppContext.RequestModel = new RequestSettings()
+			SharedState.RequestModel = new RequestSettings()
 			{
 				FileEncoding = (ProgressMessenger.IsEqual(str1, HtmlNames.DefaultEncoding) ? new UTF8Encoding(false) : Encoding.GetEncoding(str1)),
 				FileEncodingName = str1,
@@ -80,35 +82,35 @@ namespace Tool.Handler
 				string ghs = (c.A13 ? CmsGateway.Ghs(url) : ProgressMessenger.ToUri(url).Host);
 				strs.Add(ghs);
 			}
-			AppContext.Hosts = strs.OrderBy<string, string>((string p) => p).ToList<string>();
+			SharedState.Hosts = strs.OrderBy<string, string>((string p) => p).ToList<string>();
 			CrawlWorkflow.DeleteErrorRecord();
 			CrawlWorkflow.ReportStep(report, num++);
-			LinkExpander.A(c.J2);
-			Qik.A(c);
-			Prd.A(c);
-			Lc.Ini(c);
-			Ct.A(c);
+			FileExclusion.LoadExtensions(c.J2);
+			SplitJoinReplacer.A(c);
+			RuleReplacer.A(c);
+			RandomLineReplacer.Ini(c);
+			KeywordReplacer.A(c);
 			UrlResolver.A(c);
-			Dr.Ini(c);
+			RegexRemover.Ini(c);
 			CrawlWorkflow.ReportStep(report, num++);
-			Rq.Ini(c);
+			ThrottleInitializer.Ini(c);
 			ParserSettings.Int(c);
 			AccessRuleStore.Si(c);
-			Diy.A(c);
-			Dvn.A(c);
+			MarkerMasker.A(c);
+			NoiseStep.Configure(c);
 			ContentTransformer.A(c, urls);
 			KeywordLinker.A(c);
-			Taa.A(c);
-			Iaa.A(c);
-			GraphBuilder.A(c);
-			Tkd.A(c);
-			Rpa.A(c);
-			Rit.A(c);
-			Ice.A(c);
-			Ink.A(c);
-			Cfp.X(c);
+			RandomClassInjector.A(c);
+			HtmlAttributeInjector.A(c);
+			ReportExporter.A(c);
+			MetaTagInjector.A(c);
+			PhraseInjector.A(c);
+			HtmlPhraseInserter.A(c);
+			ReplacementBuilder.A(c);
+			ScriptInjector.A(c);
+			ConfigSnapshot.X(c);
 			FileUtil.A(c);
-			Dce.A(c);
+			PatternFilter.A(c);
 			StatusChecker.Si(c);
 			return true;
 		}
@@ -118,31 +120,31 @@ namespace Tool.Handler
 			if (GlobalFlags.IsTrial && (AppSettings.CurrentMode == CrawlMode.Qa || AppSettings.CurrentMode == CrawlMode.Ia) && Cus.Gn(url, out var urlByExt))
 			{
 				string host = ProgressMessenger.ToUri2(urlByExt).Host;
-				AppContext.TempSaveDir = Dms.Gtd(host);
-				AppContext.SaveDir = Dms.Gsd(host);
+				SharedState.TempSaveDir = DirectoryNaming.Gtd(host);
+				SharedState.SaveDir = DirectoryNaming.Gsd(host);
 				return 1;
 			}
-			string str = Dms.Gdn(ProgressMessenger.ToUri2(url).Host);
-			AppContext.TempSaveDir = Dms.Gtd(str);
-			AppContext.SaveDir = Dms.Gsd(str);
+			string str = DirectoryNaming.Gdn(ProgressMessenger.ToUri2(url).Host);
+			SharedState.TempSaveDir = DirectoryNaming.Gtd(str);
+			SharedState.SaveDir = DirectoryNaming.Gsd(str);
 			return 0;
 		}
 
 		private static void DeleteErrorRecord()
 		{
-			List<EnumRecord> list = CrawlWorkflow.DaTemp.GetList<EnumRecord>();
+			List<DownloadError> list = CrawlWorkflow.DaTemp.GetList<DownloadError>();
 			if (list == null)
 			{
 				return;
 			}
 			List<int> nums = new List<int>();
-			list.ForEach((EnumRecord p) => {
+			list.ForEach((DownloadError p) => {
 				if (!StatusChecker.IsSuccessStatus(p.HttpStatusCode))
 				{
 					nums.Add(p._id);
 				}
 			});
-			CrawlWorkflow.DaTemp.Delete<EnumRecord>(nums);
+			CrawlWorkflow.DaTemp.Delete<DownloadError>(nums);
 		}
 
 		internal static CrawlConfig GetSetting(CrawlOptions pv, CrawlMode pl)
@@ -195,7 +197,7 @@ namespace Tool.Handler
 						select p).ToList<KeyRecord>();
 					string str = list[Limits.IndexSecond].A;
 					string str1 = a[Limits.W] + list[Limits.IndexSecond].B;
-					ServerModel rif = (new TokenDecoder(new It(), new C1())).GetModel<ServerModel>(str, str1);
+					ServerModel rif = (new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder())).GetModel<ServerModel>(str, str1);
 					if (!(rif.McId == nums.McId && rif.End > nums.Ticks))
 					{
 						Logger.Log(LogMessages.Dr, null);
@@ -205,7 +207,7 @@ namespace Tool.Handler
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Vu));
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Ja));
 						cfm.A14.Add(new SelectorRule(Vms.Ww, Vms.Dt));
-						List<TagLinkRule> c1 = AppContext.IndentConfig?.C1;
+						List<TagLinkRule> c1 = SharedState.IndentConfig?.C1;
 						if (c1 != null && c1.Count > 0)
 						{
 							List<TagLinkRule> list1 = (
@@ -290,7 +292,7 @@ namespace Tool.Handler
 		private static void ReportStep(Action<ReportMessage> report, int i)
 		{
 			string str = i.Gp();
-			report.Msg(string.Concat(Dg.Og, str));
+			report.Msg(string.Concat(PreparingMessages.StepPrefix, str));
 		}
 
 		private static void ReportStep(Action<ReportMessage> report, int i, string mg)
@@ -302,7 +304,7 @@ namespace Tool.Handler
 		private static string LoadPageEncoding(string url, Action<ReportMessage> report, int i, out int n)
 		{
 			n = i;
-			string str = string.Concat(AppSettings.SaveRoot, AppContext.TempSaveDir, ClearMessages.Te);
+			string str = string.Concat(AppSettings.SaveRoot, SharedState.TempSaveDir, ClearMessages.EncodingFile);
 			if (File.Exists(str))
 			{
 				try
@@ -327,7 +329,7 @@ namespace Tool.Handler
 					Action<ReportMessage> action = report;
 					int num = i;
 					i = num + 1;
-					CrawlWorkflow.ReportStep(action, num, ReportTexts.Cr);
+					CrawlWorkflow.ReportStep(action, num, ReportTexts.LoadingHomePage);
 				});
 				IRestResponse result = task.Result;
 				if (result == null)

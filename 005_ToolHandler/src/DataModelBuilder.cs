@@ -27,7 +27,7 @@ namespace Tool.Handler
         internal static void BuildDataModel(Action<ReportMessage> report)
         {
             /*1.初始化*/
-            ProgressMessenger.Msg(report, FormatStrings.Cl);
+            ProgressMessenger.Msg(report, FormatStrings.BuildingDataModel);
 
             // Each list keeps only records whose FileCustomType matches its kind; A10 is filtered
             // to type 6 only when GlobalFlags.OnlyScriptResponses is set, otherwise every EmbedElement is kept. A14
@@ -101,7 +101,7 @@ namespace Tool.Handler
             {
                 // When minifying is on and the indent setting is off, stored paths lose their
                 // leading slash.
-                bool IsMin = AppSettings.D2 && !AppContext.IndentConfig.B1;
+                bool IsMin = AppSettings.D2 && !SharedState.IndentConfig.B1;
 
                 var subScript = DaUrl.GetList<ScriptLink>().Where(p => p.ScriptType == 4).ToList();
                 // Each link record joins its saved resource by URL; links with no saved resource
@@ -137,36 +137,36 @@ namespace Tool.Handler
             var arc = ResourceExporter.Page(dataModel, report);
             HtmlConversionService.ConvertFiles(arc, report);
             HtmlMinifyService.ProcessFiles(arc, report);
-            GraphBuilder.B(arc, report);
+            ReportExporter.B(arc, report);
         }
 
         private static void BuildDict(DataModel dataModel, Action<ReportMessage> report)
         {
-            ProgressMessenger.Msg(report, ClearMessages.Vk);
+            ProgressMessenger.Msg(report, ClearMessages.BuildingDictionary);
             SavedFileLookup dict = new SavedFileLookup() {
                 A8ObjectUrl = dataModel.A8.Where(p => p.FilePath != null && p.FileName != null).ToDict(p =>
                 {
                     var objectUrl = p.ObjectUrl;
                     // Page keys are normalized the same way lookups are, so differently encoded
                     // forms of one address still match.
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        objectUrl = UrlCodec.Normalize(objectUrl);
+                        objectUrl = PatternStripper.Normalize(objectUrl);
                     }
 
                     return objectUrl;
 
-                }, p => p.FilePath + p.FileName, true, Scof.DictSc),
-                A9ObjectUrl = dataModel.A9.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A12ObjectUrl = dataModel.A12.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A13ObjectUrl = dataModel.A13.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A10ObjectUrl = dataModel.A10.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A11ObjectUrl = dataModel.A11.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A15ObjectUrl = dataModel.A15.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                A14ObjectUrl = dataModel.A14.ToDict(p => p.ObjectUrl, p => p, true, Scof.DictSc),
-                DjsLink = dataModel.Djs.ToDict(p => p.Link, p => p, true, Scof.DictSc),
-                DpicLink = dataModel.Dpic.ToDict(p => p.Link, p => p, true, Scof.DictSc),
-                DcssLink = dataModel.Dcss.ToDict(p => p.Link, p => p, true, Scof.DictSc),
+                }, p => p.FilePath + p.FileName, true, UrlComparers.DictSc),
+                A9ObjectUrl = dataModel.A9.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A12ObjectUrl = dataModel.A12.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A13ObjectUrl = dataModel.A13.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A10ObjectUrl = dataModel.A10.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A11ObjectUrl = dataModel.A11.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A15ObjectUrl = dataModel.A15.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                A14ObjectUrl = dataModel.A14.ToDict(p => p.ObjectUrl, p => p, true, UrlComparers.DictSc),
+                DjsLink = dataModel.Djs.ToDict(p => p.Link, p => p, true, UrlComparers.DictSc),
+                DpicLink = dataModel.Dpic.ToDict(p => p.Link, p => p, true, UrlComparers.DictSc),
+                DcssLink = dataModel.Dcss.ToDict(p => p.Link, p => p, true, UrlComparers.DictSc),
             };
             dataModel.Dict = dict;
         }

@@ -27,7 +27,7 @@ namespace Tool.Handler
                 //检查线程是否结束
                 if (!RunningTask.IsCompleted)
                 {
-                    RunningTask.TaskStatus(1000, n => { ProgressMessenger.Msg(report, BatchLabels.Cu, n); });
+                    RunningTask.TaskStatus(1000, n => { ProgressMessenger.Msg(report, BatchLabels.WaitingForBatch, n); });
                 }
 
                 Task.WaitAll(RunningTask);
@@ -51,12 +51,12 @@ namespace Tool.Handler
             lock (Obj)
             {
                 var d = new TableDataAccess();
-                d.InsertBulk(m.A);
-                d.Update(m.B);
-                d.InsertBulk(m.C);
+                d.InsertBulk(m.NewUrls);
+                d.Update(m.UpdatedUrls);
+                d.InsertBulk(m.PageLinks);
                 var dm = new MainDataAccessor();
-                dm.InsertBulk(m.D);
-                dm.InsertBulk(m.E);
+                dm.InsertBulk(m.TempFiles);
+                dm.InsertBulk(m.Errors);
             }
         }
     }

@@ -36,7 +36,7 @@ namespace Tool.Handler
             }
 
             // Blocks until the running task completes, reporting progress about once a second.
-            ObjectExt.TaskStatus(RunningTask, 1000, num => { ProgressMessenger.Msg(report, string.Format(ClearMessages.Bj, num)); });
+            ObjectExt.TaskStatus(RunningTask, 1000, num => { ProgressMessenger.Msg(report, string.Format(ClearMessages.WaitingForTask, num)); });
         }
 
         protected static void InsertData<[SuppressMessage("ReSharper", "StaticMemberInGenericType")] T>(List<T> list,
@@ -141,8 +141,8 @@ namespace Tool.Handler
                 items => { RecordCollector.CollectRecords(items, dym, report, typeEnum); }
                 , new TaskMessage<T>()
                 {
-                    Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.Xx, typeName, downTotal, total)); },
-                    Processed = (id, item, s, t) => { ProgressMessenger.Msg(report, $"{MessagePrefixes.Cp}{typeName}{downTotal + s}~{downTotal + t}/{total}：{item.ObjectUrl}"); }
+                    Start = () => { ProgressMessenger.Msg(report, string.Format(FormatStrings.DownloadingItems, typeName, downTotal, total)); },
+                    Processed = (id, item, s, t) => { ProgressMessenger.Msg(report, $"{MessagePrefixes.Downloading}{typeName}{downTotal + s}~{downTotal + t}/{total}：{item.ObjectUrl}"); }
                 });
             #endregion
         }

@@ -25,7 +25,7 @@ namespace Tool.Handler
         internal static void WriteDownloadReport(Action<ReportMessage> report)
         {
 
-            ProgressMessenger.Msg(report, ReportTexts.Cd);
+            ProgressMessenger.Msg(report, ReportTexts.BuildingDownloadReport);
             var toPath = FilePaths.GetSaveDirPath();
 
             var actionTasks = DaDt.GetList<ResourceRecord>();
@@ -35,15 +35,15 @@ namespace Tool.Handler
             var fails = actionTasks.Except(resource, p => p.ObjectUrl, p => p.ObjectUrl).ToList();
 
             //写文件
-            var txtPath = toPath + "/" + AppConstants.So;
+            var txtPath = toPath + "/" + AppConstants.IndexFileName;
             txtPath.CreateDirByFilePath();
 
             var sb = new StringBuilder();
 
-            sb.AppendLine(ReportTexts.Qy);
-            sb.AppendLine(string.Format(ReportTexts.Dz, resource.Count, fails.Count, toPath));
+            sb.AppendLine(ReportTexts.HtmlStart);
+            sb.AppendLine(string.Format(ReportTexts.DownloadSummary, resource.Count, fails.Count, toPath));
 
-            sb.AppendLine(ReportTexts.Jy);
+            sb.AppendLine(ReportTexts.DownloadTableStart);
 
             var o = 0;
             foreach (var item in resource)
@@ -53,15 +53,15 @@ namespace Tool.Handler
                 // Files listed as downloaded but absent from the save folder, for example skipped
                 // or failed copies, show "-" instead of a size.
                 var fz = File.Exists(p) ? DirectoryHelper.HumanFilesize(FileHelper.GetFileSize(p), 1) : "-";
-                sb.Append(string.Format(ReportTexts.Kc, o, item.ObjectUrl, item.FileName, fz));
+                sb.Append(string.Format(ReportTexts.DownloadRow, o, item.ObjectUrl, item.FileName, fz));
             }
-            sb.AppendLine(ReportTexts.Yo);
+            sb.AppendLine(ReportTexts.TableEnd);
             if (fails.Count > 0)
             {
-                sb.AppendLine(ReportTexts.Yd);
+                sb.AppendLine(ReportTexts.FailedHeading);
                 foreach (var item in fails)
                 {
-                    sb.AppendLine(string.Format(ReportTexts.Bb, item.ObjectUrl));
+                    sb.AppendLine(string.Format(ReportTexts.Paragraph, item.ObjectUrl));
                 }
             }
             File.WriteAllText(txtPath, sb.ToString(), Encoding.UTF8);

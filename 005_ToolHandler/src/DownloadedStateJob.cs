@@ -16,11 +16,11 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ar);
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.DownloadedFiles);
 
             var a0 = DaUrl.GetList<DownloadFile>();
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ar + "..");
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.DownloadedFiles + "..");
 
             //检查已经下载的文件是否真正存在，要是文件不存着则重新下载
             var dbDown = Database.GetList<ResourceRecord>().Where(p => p.HttpStatusCode == 200 && p.IsDown
@@ -45,7 +45,7 @@ namespace Tool.Handler
                               return p;
                           }).ToList();
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Ar);
+            ProgressMessenger.Msg(report, ExtensionTypes.Downloading + AppConstants.DownloadedFiles);
 
             // Downloads only the a0 entries that the join did not mark as downloaded.
             var alist = Start(a0, ItemKind.File, report, ps, dym);

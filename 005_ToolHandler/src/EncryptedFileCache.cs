@@ -8,12 +8,12 @@ namespace Tool.Handler
 {
     internal class EncryptedFileCache
     {
-        private static readonly string EncryptionKey = Labels.Ap;
+        private static readonly string EncryptionKey = Labels.CacheKey;
 
         internal static string GetCachePath(string a)
         {
             var md5 = a.ToMd5();
-            var path = AppSettings.DataFolderTrimmed + Labels.Dr + ReportTexts.Os + md5 + Labels.Oh;
+            var path = AppSettings.DataFolderTrimmed + Labels.SettingDir + ReportTexts.PageCacheDir + md5 + Labels.CacheExtension;
             path.CreateDirByFilePath();
             return path;
         }

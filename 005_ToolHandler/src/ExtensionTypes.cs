@@ -5,17 +5,17 @@ namespace Tool.Handler
     /// </summary>
     internal static class ExtensionTypes
     {
-        internal const string Vx = "正在整理";
-        internal const string Aa = "正在下载";
-        internal const string Xw = "正在匹配";
-        internal const string Ec = "的保存路径";
+        internal const string Organizing = "正在整理";
+        internal const string Downloading = "正在下载";
+        internal const string Matching = "正在匹配";
+        internal const string SavePathSuffix = "的保存路径";
         // 与 Wa.Ql 相同
         internal const string Ql = "0";
         // 与 Wa.Aw 相同
         internal const string Aw = "99999";
         // 与 Wa.Jc 相同
         internal const string Jc = "99999999";
-        internal const string Br = "application/octet-stream";
+        internal const string OctetStream = "application/octet-stream";
         internal const string DocumentContentType = "application/octet-stream";
         internal const string TextContentType = "text/plain";
         internal const string XmlContentType = "xml";

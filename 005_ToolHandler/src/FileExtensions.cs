@@ -5,6 +5,6 @@ namespace Tool.Handler
     /// </summary>
     internal static class FileExtensions
     {
-        internal const string Uk = ".html";
+        internal const string Html = ".html";
     }
 }

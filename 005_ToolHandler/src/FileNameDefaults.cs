@@ -5,6 +5,6 @@ namespace Tool.Handler
     /// </summary>
     internal static class FileNameDefaults
     {
-        internal const string Idn = "index.html";
+        internal const string IndexPage = "index.html";
     }
 }

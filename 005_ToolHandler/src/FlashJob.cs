@@ -15,12 +15,12 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Ed);
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.FlashFiles);
 
             // Removes duplicate Flash URLs, comparing them according to UrlComparers.ScFlash. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
             var alist = DaUrl.GetList<FlashElement>()
-                .ToDict(p => p.FlashUrl ?? "", p => p, true, Scof.ScFlash).Select(p => new FlashRecord
+                .ToDict(p => p.FlashUrl ?? "", p => p, true, UrlComparers.ScFlash).Select(p => new FlashRecord
                 {
                     FlashUrlGuid = Guid.NewGuid(),
                     ObjectUrl = p.Key,
@@ -28,7 +28,7 @@ namespace Tool.Handler
                 })
                 .ToList();
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Ed);
+            ProgressMessenger.Msg(report, ExtensionTypes.Downloading + AppConstants.FlashFiles);
 
             var list = Start(alist, ItemKind.Flash, report, ps, dym);
 
@@ -36,7 +36,7 @@ namespace Tool.Handler
 
             // Inserts only new URLs. When the mode is Compare.Sc, the comparison ignores case,
             // matching the key comparison above.
-            InsertData(Scof.ScFlash == Compare.Sc
+            InsertData(UrlComparers.ScFlash == Compare.Sc
                 ? list.Except(tlist, p => p.ObjectUrl.ToLower(), p => p.ObjectUrl.ToLower()).ToList()
                 : list.Except(tlist, p => p.ObjectUrl, p => p.ObjectUrl).ToList(), report);
         }

@@ -15,12 +15,12 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Yh);
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.FontFiles);
 
             // Removes duplicate font URLs, comparing them according to UrlComparers.ScFont. A null URL
             // becomes an empty key. A null value gives a null PageUrl.
             var alist = DaUrl.GetList<FontElement>()
-                .ToDict(p => p.FontUrl ?? "", p => p, true, Scof.ScFont).Select(p => new FontRecord
+                .ToDict(p => p.FontUrl ?? "", p => p, true, UrlComparers.ScFont).Select(p => new FontRecord
                 {
                     FontUrlGuid = Guid.NewGuid(),
                     ObjectUrl = p.Key,
@@ -28,7 +28,7 @@ namespace Tool.Handler
                 })
                 .ToList();
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Yh);
+            ProgressMessenger.Msg(report, ExtensionTypes.Downloading + AppConstants.FontFiles);
 
             var list = Start(alist, ItemKind.Font, report, ps, dym);
 
@@ -36,7 +36,7 @@ namespace Tool.Handler
 
             // When the mode is Compare.Sc, the comparison ignores case. Null URLs compare as null
             // instead of throwing.
-            InsertData(Scof.ScFont == Compare.Sc
+            InsertData(UrlComparers.ScFont == Compare.Sc
                 ? list.Except(tlist, p => p.ObjectUrl?.ToLower(), p => p.ObjectUrl?.ToLower()).ToList()
                 : list.Except(tlist, p => p.ObjectUrl, p => p.ObjectUrl).ToList(), report);
         }

@@ -26,15 +26,15 @@ namespace Tool.Handler
     /// </summary>
     internal class ResultBundle
     {
-        public List<ResourceRecord> A { get; set; }
+        public List<ResourceRecord> NewUrls { get; set; }
 
-        public List<ResourceRecord> B { get; set; }
+        public List<ResourceRecord> UpdatedUrls { get; set; }
 
-        public List<PageLinkRecord> C { get; set; }
+        public List<PageLinkRecord> PageLinks { get; set; }
 
-        public List<TempFileInfo> D { get; set; }
+        public List<TempFileInfo> TempFiles { get; set; }
 
-        public List<DownloadError> E { get; set; }
+        public List<DownloadError> Errors { get; set; }
     }
 
     /// <summary>
@@ -42,9 +42,9 @@ namespace Tool.Handler
     /// </summary>
     internal class RunStepHandlers
     {
-        public Action<int> Pte { get; set; }
+        public Action<int> PictureStep { get; set; }
 
-        public Func<int, List<PageLink3>> Oth { get; set; }
+        public Func<int, List<PageLink3>> OtherStep { get; set; }
     }
 
     /// <summary>
@@ -76,9 +76,9 @@ namespace Tool.Handler
     /// </summary>
     internal class SearchOptions
     {
-        public string A { get; set; }
+        public string Domain { get; set; }
 
-        public int B { get; set; }
+        public int PageCount { get; set; }
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ namespace Tool.Handler
     /// <summary>
     /// 解析失败时最后收到的内容。
     /// </summary>
-    internal class Key
+    internal class LastResponse
     {
         public string Value { get; set; }
     }

@@ -50,9 +50,9 @@ namespace Tool.Handler
     /// <summary>
     /// 各类网址的比较方式：设置区分大小写（SiteSettings.B2）时按原样比较，否则忽略大小写（Compare.Sc）。
     /// </summary>
-    internal static class Scof
+    internal static class UrlComparers
     {
-        private static IEqualityComparer<string> Current => AppContext.IndentConfig != null && AppContext.IndentConfig.B2 ? StringComparer.Ordinal : Compare.Sc;
+        private static IEqualityComparer<string> Current => SharedState.IndentConfig != null && SharedState.IndentConfig.B2 ? StringComparer.Ordinal : Compare.Sc;
 
         internal static IEqualityComparer<string> DictSc => Current;
 
@@ -73,12 +73,12 @@ namespace Tool.Handler
         internal static IEqualityComparer<string> ScFile => Current;
     }
 
-    internal static class CWt
+    internal static class PictureSaving
     {
         /// <summary>
         /// 保存哪些深度的网页中的图片（SiteSettings.J1）：A1 全部，A2 第 1 层以外，A3 只第 1 层，A4 不保存。
         /// </summary>
-        internal enum A
+        internal enum PageScope
         {
             A1 = 0,
             A2 = 1,
@@ -125,6 +125,6 @@ namespace Tool.Handler
     {
         internal const string BatchLabel = "正在整理网页链接";
 
-        internal const string Cu = "正在等待上一批数据写入，已等待 {0} 秒";
+        internal const string WaitingForBatch = "正在等待上一批数据写入，已等待 {0} 秒";
     }
 }

@@ -26,7 +26,7 @@ namespace Tool.Handler
 			{
 				return;
 			}
-			ConversionSettings c = AppContext.IndentConfig;
+			SiteSettings c = SharedState.IndentConfig;
 			if (!c.H4)
 			{
 				return;
@@ -60,17 +60,17 @@ namespace Tool.Handler
 			{
 				FileItem d = list[i];
 				int idx = i + 1;
-				ProgressMessenger.Msg(report, string.Format(RunMessages.Vt, list.Count, idx, d.FilePath + d.FileName));
+				ProgressMessenger.Msg(report, string.Format(RunMessages.TranslatingFile, list.Count, idx, d.FilePath + d.FileName));
 				string text = FilePaths.GetSaveDirPath() + d.FilePath + d.FileName;
 				if (File.Exists(text))
 				{
-					string text2 = File.ReadAllText(text, AppContext.RequestModel.FileEncoding);
+					string text2 = File.ReadAllText(text, SharedState.RequestModel.FileEncoding);
 					if (!text2.IsWhiteSpace())
 					{
 						string text3;
 						if (translator.TranslateText(text2, out text3, language, delegate(string m)
 						{
-							ProgressMessenger.Msg(report, string.Format(RunMessages.Bg, new object[]
+							ProgressMessenger.Msg(report, string.Format(RunMessages.TranslatingFileStep, new object[]
 							{
 								list.Count,
 								idx,
@@ -81,11 +81,11 @@ namespace Tool.Handler
 						{
 							try
 							{
-								File.WriteAllText(text, text3, AppContext.RequestModel.FileEncoding);
+								File.WriteAllText(text, text3, SharedState.RequestModel.FileEncoding);
 							}
 							catch (Exception ex)
 							{
-								Logger.Log(RunMessages.Nu + "\r\n" + ex.Message, null);
+								Logger.Log(RunMessages.WriteTranslationFailed + "\r\n" + ex.Message, null);
 							}
 							// Waits only after a successful translation, to pace calls to the
 							// service; failures move on at once.
@@ -93,7 +93,7 @@ namespace Tool.Handler
 						}
 						else
 						{
-							Logger.Log(RunMessages.Bx, null);
+							Logger.Log(RunMessages.TranslateFailed, null);
 						}
 					}
 				}
@@ -103,7 +103,7 @@ namespace Tool.Handler
 		/// <summary>
 		/// H3 values 1, 2 and 3 give 1000, 100 and 10 ms; any other value falls back to 1000 ms.
 		/// </summary>
-		private static int GetDelay(ConversionSettings m)
+		private static int GetDelay(SiteSettings m)
 		{
 			int result;
 			switch (m.H3)

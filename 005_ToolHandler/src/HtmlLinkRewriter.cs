@@ -31,11 +31,11 @@ namespace Tool.Handler
             // When no charset is declared, or it differs from the requested file encoding, the
             // page's charset is rewritten to the requested encoding before any other processing.
             string enEncodingName = html.GetEncodingByHtml();
-            if (enEncodingName == null || !ProgressMessenger.IsEqual(enEncodingName, AppContext.RequestModel.FileEncodingName))
+            if (enEncodingName == null || !ProgressMessenger.IsEqual(enEncodingName, SharedState.RequestModel.FileEncodingName))
             {
-                html = html.ReplateHtmlCharsetEncoding(AppContext.RequestModel.FileEncodingName);
+                html = html.ReplateHtmlCharsetEncoding(SharedState.RequestModel.FileEncodingName);
             }
-            html = Dr.Dc(html);
+            html = RegexRemover.Dc(html);
             html = Dcd.A(html);
             // A page that is empty or only whitespace after the cleanup steps is skipped, and
             // nothing is written for it.
@@ -96,9 +96,9 @@ namespace Tool.Handler
 
             // This runs after the base tag is removed, so it works on a page that no longer has a
             // base URL.
-            Taa.B(ref doc);
+            RandomClassInjector.B(ref doc);
 
-            Iaa.B(ref doc);
+            HtmlAttributeInjector.B(ref doc);
 
             // From here on the page is handled as text; any DOM edit after this line would be
             // lost.
@@ -135,17 +135,17 @@ namespace Tool.Handler
             // during the DOM pass.
             if (doHtmlAgilityPacksave)
             {
-                result = Diy.C(result);
+                result = MarkerMasker.C(result);
             }
 
-            result = Qik.Ar(result);
-            result = Lc.Rp(result);
-            result = Ct.Rp(result);
-            result = Prd.B(result);
-            result = Dslc.A(result, ParserSettings.G);
-            result = Dvn.B(result);
-            result = Csh.A(result);
-            result = Dce.B(result);
+            result = SplitJoinReplacer.Ar(result);
+            result = RandomLineReplacer.Rp(result);
+            result = KeywordReplacer.Rp(result);
+            result = RuleReplacer.B(result);
+            result = AssetStripper.A(result, ParserSettings.G);
+            result = NoiseStep.Apply(result);
+            result = TextStripper.A(result);
+            result = PatternFilter.B(result);
             // This step is optional and depends on the ContentTransformer.D switch.
             if (ContentTransformer.D)
             {
@@ -155,20 +155,20 @@ namespace Tool.Handler
 
             // MetaTagInjector applies only to the IndexFileName file at the site root; PhraseInjector applies to every file whose
             // name is not IndexFileName. An IndexFileName file below the root therefore gets neither step.
-            if (obj.FilePath == "/" && ProgressMessenger.IsEqual(obj.FileName, AppConstants.So))
+            if (obj.FilePath == "/" && ProgressMessenger.IsEqual(obj.FileName, AppConstants.IndexFileName))
             {
-                result = Tkd.B(result);
+                result = MetaTagInjector.B(result);
             }
-            if (!ProgressMessenger.IsEqual(obj.FileName, AppConstants.So))
+            if (!ProgressMessenger.IsEqual(obj.FileName, AppConstants.IndexFileName))
             {
-                result = Rpa.B(result);
+                result = PhraseInjector.B(result);
             }
 
-            result = Rit.B(result);
-            result = Ice.B(result);
+            result = HtmlPhraseInserter.B(result);
+            result = ReplacementBuilder.B(result);
             // ScriptInjector receives the page's own site path, for example "/docs/" + "a.html" gives
             // "/docs/a.html".
-            result = Ink.B(result, obj.FilePath + obj.FileName);
+            result = ScriptInjector.B(result, obj.FilePath + obj.FileName);
 
             // The text is written only after every step has finished, so a page that returned
             // early above is left as it was.
@@ -181,12 +181,12 @@ namespace Tool.Handler
         /// <param name="doc"></param>
         private static void DeletePreLink(ref HtmlDocument doc)
         {
-            List<HtmlNode> links = doc.QuerySelectorAll(AppConstants.Lp).ToList();
+            List<HtmlNode> links = doc.QuerySelectorAll(AppConstants.RelLinkSelector).ToList();
             foreach (var link in links)
             {
                 // This assumes every node returned by the selector has the attribute; nodes are
                 // removed only when both conditions hold.
-                var linkRel = link.Attributes[AppConstants.Qj].Value;
+                var linkRel = link.Attributes[AppConstants.RelAttribute].Value;
                 if (AppSettings.PreloadRels.Contains(linkRel) && GlobalFlags.IsTrial)
                 {
                     link.Remove();
@@ -256,9 +256,9 @@ namespace Tool.Handler
                         string pageHyperLinkToUrl = item.PageHyperLinkToUrl;
                         // The lookup key is normalized only when PatternStripper normalization is on, so
                         // it matches the form used for the keys in A8ObjectUrl.
-                        if (UrlCodec.IsNormalizing)
+                        if (PatternStripper.IsNormalizing)
                         {
-                            pageHyperLinkToUrl = UrlCodec.Normalize(pageHyperLinkToUrl);
+                            pageHyperLinkToUrl = PatternStripper.Normalize(pageHyperLinkToUrl);
                         }
 
                         //站内页面
@@ -266,7 +266,7 @@ namespace Tool.Handler
                         {
                             // The part kept from the original value is appended after the relative
                             // path to the saved page.
-                            string invalidUrl = FilePaths.Gav(item.HtmlAttribute.Value);
+                            string invalidUrl = FilePaths.GetUrlFragment(item.HtmlAttribute.Value);
                             item.HtmlAttribute.Value = ProgressMessenger.AddMap(ProgressMessenger.Trp(obj.FilePath + obj.FileName, targetUrl) + invalidUrl, mum);
                             continue;
                         }
@@ -274,7 +274,7 @@ namespace Tool.Handler
                         //站外网址
                         if (AppSettings.DownloadExternalLinks && ProgressMessenger.TryParseUri(obj.ObjectUrl.ToUri2(), item.PageHyperLink, out value2))
                         {
-                            item.HtmlAttribute.Value = ProgressMessenger.AddMap(Ff.A1() + $"('{value2}');", mum);
+                            item.HtmlAttribute.Value = ProgressMessenger.AddMap(Ff.OpenInNewWindow() + $"('{value2}');", mum);
                             continue;
                         }
                         if (IsR == false)
@@ -338,7 +338,7 @@ namespace Tool.Handler
             {
                 // The flag is evaluated for every LinkType 1 item before its URL is resolved, so
                 // it is set even when the rewrite fails.
-                if (Diy.B(item.HtmlAttribute))
+                if (MarkerMasker.B(item.HtmlAttribute))
                 {
                     result = true;
                 }
@@ -354,9 +354,9 @@ namespace Tool.Handler
                     }
 
                     string tempUrl = linkUrl;
-                    if (UrlCodec.IsNormalizing)
+                    if (PatternStripper.IsNormalizing)
                     {
-                        tempUrl = UrlCodec.Normalize(tempUrl);
+                        tempUrl = PatternStripper.Normalize(tempUrl);
                     }
 
                     //存在页面直接替换
@@ -431,7 +431,7 @@ namespace Tool.Handler
             bool result = false;
             scriptUrlModel.ForEach(item =>
             {
-                if (Diy.B(item.HtmlAttribute))
+                if (MarkerMasker.B(item.HtmlAttribute))
                 {
                     result = true;
                 }

@@ -15,7 +15,7 @@ namespace Tool.Handler
 
         private static readonly Regex StyleBlocks = new Regex(@"<(style)\b[^>]*>.*?</\1\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
-        internal static string E(string html, bool withStyles, List<ReplacementRule> rules)
+        internal static string Minify(string html, bool withStyles, List<ReplacementRule> rules)
         {
             if (html.IsWhiteSpace() || rules == null || rules.Count == 0)
             {

@@ -21,7 +21,7 @@ namespace Tool.Handler
 			{
 				return;
 			}
-			if (AppContext.IndentConfig.L1 < 1 || AppContext.IndentConfig.L1 > 4)
+			if (SharedState.IndentConfig.L1 < 1 || SharedState.IndentConfig.L1 > 4)
 			{
 				return;
 			}
@@ -55,7 +55,7 @@ namespace Tool.Handler
 					object lck = Lock;
 					lock (lck)
 					{
-						html = File.ReadAllText(text, AppContext.RequestModel.FileEncoding);
+						html = File.ReadAllText(text, SharedState.RequestModel.FileEncoding);
 					}
 					if (html.IsWhiteSpace())
 					{
@@ -68,16 +68,16 @@ namespace Tool.Handler
 					{
 						try
 						{
-							File.WriteAllText(text, text2, AppContext.RequestModel.FileEncoding);
+							File.WriteAllText(text, text2, SharedState.RequestModel.FileEncoding);
 						}
 						catch (Exception)
 						{
 							// A write failure does not stop the batch; it only changes the
 							// progress text for that file.
-							result = ReportTexts.Gf;
+							result = ReportTexts.WriteFailed;
 						}
 					}
-					ProgressMessenger.Msg(report, string.Format(ReportTexts.Da, new object[]
+					ProgressMessenger.Msg(report, string.Format(ReportTexts.Compressing, new object[]
 					{
 						start,
 						end,
@@ -96,27 +96,27 @@ namespace Tool.Handler
 		/// </summary>
 		private static string Minify(string html, FileItem obj, List<ReplacementRule> rules)
 		{
-			if (AppContext.IndentConfig.L1 == 1)
+			if (SharedState.IndentConfig.L1 == 1)
 			{
 				if (obj.Depth == 1)
 				{
-					html = HtmlMinifier.E(html, true, rules);
+					html = HtmlMinifier.Minify(html, true, rules);
 				}
 			}
-			else if (AppContext.IndentConfig.L1 == 2)
+			else if (SharedState.IndentConfig.L1 == 2)
 			{
-				html = HtmlMinifier.E(html, true, rules);
+				html = HtmlMinifier.Minify(html, true, rules);
 			}
-			else if (AppContext.IndentConfig.L1 == 3)
+			else if (SharedState.IndentConfig.L1 == 3)
 			{
 				if (obj.Depth == 1)
 				{
-					html = HtmlMinifier.E(html, false, rules);
+					html = HtmlMinifier.Minify(html, false, rules);
 				}
 			}
-			else if (AppContext.IndentConfig.L1 == 4)
+			else if (SharedState.IndentConfig.L1 == 4)
 			{
-				html = HtmlMinifier.E(html, false, rules);
+				html = HtmlMinifier.Minify(html, false, rules);
 			}
 			return html;
 		}

@@ -9,7 +9,7 @@ namespace Tool.Handler
     {
         internal static void LoadIndex()
         {
-            AppContext.IndentConfig = new SettingsStore<ConversionSettings>().Get();
+            SharedState.IndentConfig = new SettingsStore<SiteSettings>().Get();
         }
     }
 }

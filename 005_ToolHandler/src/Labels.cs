@@ -6,10 +6,10 @@ namespace Tool.Handler
     internal static class Labels
     {
         // 接在 AppSettings.D6 之后，与 Sn.Dr 相同
-        internal const string Dr = "/Setting/";
-        internal const string Oh = ".dat";
+        internal const string SettingDir = "/Setting/";
+        internal const string CacheExtension = ".dat";
         // 缓存文件的加密密钥（8 个字符）
-        internal const string Ap = "PvCache8";
+        internal const string CacheKey = "PvCache8";
         internal const string ProgressLabel = "正在保存网页数据，网页总数：";
     }
 }

@@ -16,23 +16,23 @@ namespace Tool.Handler
 
         internal static void WriteBrokenLinkReport(Action<ReportMessage> report)
         {
-            ProgressMessenger.Msg(report, ReportTexts.Ae);
+            ProgressMessenger.Msg(report, ReportTexts.BuildingDeadLinkReport);
 
             var list = Da.GetList<ResourceRecord>();
 
             var distinctList = list.Where(p => p.IsDown && p.HttpStatusCode != 200).Select(p => p.ObjectUrl).Distinct().OrderBy(p => p).ToList();
 
-            var path = FilePaths.GetSaveDirPath() + "/" + AppConstants.So;
+            var path = FilePaths.GetSaveDirPath() + "/" + AppConstants.IndexFileName;
 
             path.CreateDirByFilePath();
 
             var txt = new StringBuilder();
 
-            txt.AppendLine(ReportTexts.Qy);
+            txt.AppendLine(ReportTexts.HtmlStart);
 
             if (distinctList.Count == 0)
             {
-                txt.AppendLine(ReportTexts.Dq);
+                txt.AppendLine(ReportTexts.NoDeadLinks);
 
                 File.WriteAllText(path, txt.ToString(), Encoding.UTF8);
                 return;
@@ -49,24 +49,24 @@ namespace Tool.Handler
                          // ReSharper disable once UseDeconstruction
                          select new UrlLinks<string, List<string>>(page.ObjectUrl, g.Links.Select(p => p.HyperLink).Distinct().ToList())).ToList();
 
-            txt.AppendLine(string.Format(ReportTexts.Pg, pages.Count));
-            txt.AppendLine(ReportTexts.Ln);
+            txt.AppendLine(string.Format(ReportTexts.DeadLinkPageCount, pages.Count));
+            txt.AppendLine(ReportTexts.DeadLinkTableStart);
 
             var index = 0;
             foreach (var item in pages)
             {
                 index++;
-                txt.Append(string.Format(ReportTexts.Yr, index, item.PageUrl, item.PageUrl));
+                txt.Append(string.Format(ReportTexts.DeadLinkRowStart, index, item.PageUrl, item.PageUrl));
 
                 foreach (var p in item.Links)
                 {
-                    txt.Append(string.Format(ReportTexts.Ag, p));
+                    txt.Append(string.Format(ReportTexts.LineItem, p));
                 }
 
-                txt.AppendLine(ReportTexts.Cx);
+                txt.AppendLine(ReportTexts.RowEnd);
             }
 
-            txt.AppendLine(ReportTexts.Yo);
+            txt.AppendLine(ReportTexts.TableEnd);
 
             File.WriteAllText(path, txt.ToString(), Encoding.UTF8);
         }

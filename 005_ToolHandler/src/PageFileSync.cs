@@ -29,7 +29,7 @@ namespace Tool.Handler
             var rows = Da.GetList<ResourceRecord>();
             if (AppSettings.CurrentMode != CrawlMode.Qr)
             {
-                ProgressMessenger.Msg(report, MessagePrefixes.Ia);
+                ProgressMessenger.Msg(report, MessagePrefixes.CollectingPageResources);
                 CollectPageResources(rows, report, dym);
             }
 
@@ -85,7 +85,7 @@ namespace Tool.Handler
                 // Entries whose URL is already in the download table are dropped, so running again
                 // does not queue duplicates. The match ignores case only when ScFile is set to
                 // Compare.Sc; a null URL is compared as null, as in the case-sensitive match.
-                var result = (Scof.ScFile == Compare.Sc ?
+                var result = (UrlComparers.ScFile == Compare.Sc ?
                     files.Except(urldb, p => p.ObjectUrl?.ToLower(), p => p.ObjectUrl?.ToLower()) :
                     files.Except(urldb, p => p.ObjectUrl, p => p.ObjectUrl)).ToList();
 
@@ -96,7 +96,7 @@ namespace Tool.Handler
         private static void CollectPageResources(List<ResourceRecord> rows, Action<ReportMessage> report, CrawlState dym)
         {
             if (!CmsGateway.Cdi()) return;
-            ProgressMessenger.Msg(report, FormatStrings.Ak);
+            ProgressMessenger.Msg(report, FormatStrings.CollectingResources);
             var data = DaUrl.GetList<PageRecord>()
                 .Select(p => p.PageGuid)
                 .Distinct()
@@ -107,7 +107,7 @@ namespace Tool.Handler
             var pLists = rows.Except(data, p => p.PageGuid, p => p).ToList()
                 .Where(p => p.FileCustomType == 1 && System.IO.File.Exists($"{AppSettings.SaveRoot}{p.TempFilePath}{p.TempFileName}"))
                 .ToList();
-            ProgressMessenger.Msg(report, FormatStrings.Pm);
+            ProgressMessenger.Msg(report, FormatStrings.SelectingPages);
             // Each page's own URL is a key, with an empty value. MergeResults uses these keys to
             // drop links, scripts and objects that point at another saved page, so a page is not
             // queued again as a resource.
@@ -167,33 +167,33 @@ namespace Tool.Handler
 
                     Start = () =>
                     {
-                        ProgressMessenger.Msg(report, string.Format(FormatStrings.Li, st, total));
+                        ProgressMessenger.Msg(report, string.Format(FormatStrings.AnalysingFrom, st, total));
                     },
                     Processed = (id, item, s, t) =>
                      {
                          // The counters are offset by st, the index of this outer batch, so
                          // progress runs over the whole page list, for example "51..100 of 230"
                          // for the second batch of 50.
-                         ProgressMessenger.Msg(report, string.Format(FormatStrings.At, st + s, st + t, total, item.Key.ObjectUrl));
+                         ProgressMessenger.Msg(report, string.Format(FormatStrings.AnalysingRange, st + s, st + t, total, item.Key.ObjectUrl));
                      }
                 });
         }
 
         internal static void SyncLinkedResources(Action<ReportMessage> report, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ClearMessages.Hf);
+            ProgressMessenger.Msg(report, ClearMessages.SyncingStyleSheetLinks);
             var linkdb = DaUrl.GetList<CssLink>();
             var linkdb1 = linkdb.Where(p => p.IsDownload == false).ToList();
-            ProgressMessenger.Msg(report, ClearMessages.Hf + "..");
+            ProgressMessenger.Msg(report, ClearMessages.SyncingStyleSheetLinks + "..");
             var scriptdb = DaUrl.GetList<CssFile>();
-            ProgressMessenger.Msg(report, ClearMessages.Hf + "....");
+            ProgressMessenger.Msg(report, ClearMessages.SyncingStyleSheetLinks + "....");
             // The GUIDs are taken before DownloadStyleSheets changes the model. Afterwards only entries whose GUID
             // was not present before are inserted.
             var linkGuid = linkdb.Select(p => p.LinkGuid).ToList();
             var scriptGuid = scriptdb.Select(p => p.LinkUrlGuid).ToList();
             var model = new DataModel
             { A1 = linkdb, A9 = scriptdb };
-            ResourceCollector.Gcl(ref model, HttpService.FetchModelContent<IDownloadable>, report, (items, type) =>
+            ResourceCollector.DownloadStyleSheets(ref model, HttpService.FetchModelContent<IDownloadable>, report, (items, type) =>
             {
                 RecordCollector.CollectRecords(items, dym, report, type);
             }, dym);
@@ -406,19 +406,19 @@ namespace Tool.Handler
             }
             else
             {
-                switch ((CWt.A)AppContext.IndentConfig.J1)
+                switch ((PictureSaving.PageScope)SharedState.IndentConfig.J1)
                 {
-                    case CWt.A.A1:
+                    case PictureSaving.PageScope.A1:
                         result = true;
                         break;
-                    case CWt.A.A2:
+                    case PictureSaving.PageScope.A2:
                         result = depth == 1 ? false : true;
                         break;
 
-                    case CWt.A.A3:
+                    case PictureSaving.PageScope.A3:
                         result = depth == 1 ? true : false;
                         break;
-                    case CWt.A.A4:
+                    case PictureSaving.PageScope.A4:
                         result = false;
                         break;
 

@@ -46,8 +46,8 @@ namespace Tool.Handler
         {
             // Cache folder is per site (Options.Domain), so results for different sites never share
             // page files.
-            AppContext.TempSaveDir = $"Cache/Qi_{pm.A}";
-            Path = AppSettings.SaveRoot + AppContext.TempSaveDir + "/";
+            SharedState.TempSaveDir = $"Cache/Qi_{pm.Domain}";
+            Path = AppSettings.SaveRoot + SharedState.TempSaveDir + "/";
             ObjectExt.CreateDir(Path);
 
             Da = new SearchResultStore<UrlRecord>();
@@ -69,7 +69,7 @@ namespace Tool.Handler
             var s = false;
             var msg = string.Empty;
             List<string> li = null;
-            while (pn < Options.B)
+            while (pn < Options.PageCount)
             {
                 var pv = pn;
                 pn++;
@@ -86,7 +86,7 @@ namespace Tool.Handler
                 {
                     if (pn == 1)
                     {
-                        u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.A}&pn={0}&rn={size}&ie=utf-8";
+                        u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.Domain}&pn={0}&rn={size}&ie=utf-8";
                     }
                     else
                     {
@@ -100,7 +100,7 @@ namespace Tool.Handler
                         }
                         else
                         {
-                            u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.A}&pn={(pn - 1) * size}&rn={size}&ie=utf-8";
+                            u = $"{ApiEndpoints.Base}s?wd=site%3A{Options.Domain}&pn={(pn - 1) * size}&rn={size}&ie=utf-8";
                         }
                     }
                 }
@@ -146,7 +146,7 @@ namespace Tool.Handler
                 for (var i = 0; i < bs.Count; i++)
                 {
                     var po = bs[i];
-                    var k = new Key();
+                    var k = new LastResponse();
                     var do2 = ResolveTarget(po.A, ref k);
                     if (do2 == null)
                     {
@@ -169,7 +169,7 @@ namespace Tool.Handler
 
             // Records for pages beyond the current limit, kept from earlier runs, are left out of
             // the totals.
-            var ls = Da.GetList().Where(p => p.C <= Options.B).OrderBy(p => p.C).ToList();
+            var ls = Da.GetList().Where(p => p.C <= Options.PageCount).OrderBy(p => p.C).ToList();
             if (s)
             {
                 if (ls.Count > 0)
@@ -211,7 +211,7 @@ namespace Tool.Handler
         /// Follows one redirect link to its target; ts counts attempts, so at most two requests (ts
         /// 0 and 1) are made before null is returned.
         /// </summary>
-        private string ResolveTarget(string u, ref Key msg, int ts = 0)
+        private string ResolveTarget(string u, ref LastResponse msg, int ts = 0)
         {
             if (ts > 1)
             {
@@ -282,7 +282,7 @@ namespace Tool.Handler
             }
             else
             {
-                if (pn > Options.B)
+                if (pn > Options.PageCount)
                     return false;
             }
             Msg($"第{pn}页：开始加载页面");

@@ -104,21 +104,21 @@ namespace Tool.Handler
                 return p;
             }).ToList();
 
-            ProgressMessenger.Msg(report, MessagePrefixes.Pa);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingPagePaths);
 
             if (AppSettings.CurrentMode == CrawlMode.B || AppSettings.CurrentMode == CrawlMode.A || AppSettings.CurrentMode == CrawlMode.C)
             {
-                if (AppContext.IndentConfig.B3)
+                if (SharedState.IndentConfig.B3)
                 {
                     var firstUrl = pages.FirstOrDefault();
-                    if (firstUrl != null && !pages.Exists(p => p.FilePath.IsEquals(firstUrl.FilePath) && p.FileName.IsEquals(FileNameDefaults.Idn)))
+                    if (firstUrl != null && !pages.Exists(p => p.FilePath.IsEquals(firstUrl.FilePath) && p.FileName.IsEquals(FileNameDefaults.IndexPage)))
                     {
-                        firstUrl.FileName = FileNameDefaults.Idn;
+                        firstUrl.FileName = FileNameDefaults.IndexPage;
                         foreach (var page in pages)
                         {
                             if(page.Md5Value == firstUrl.Md5Value)
                             {
-                                page.FileName = FileNameDefaults.Idn;
+                                page.FileName = FileNameDefaults.IndexPage;
                                 page.FilePath = firstUrl.FilePath;
                             }
                         }
@@ -146,7 +146,7 @@ namespace Tool.Handler
 
             var styleLinks = loadedPages.Where(p => p.FileCustomType == 7).ToList();
             GeneratePathName(ref styleLinks, ItemSaver.SaveItemType2, ItemKind.B, p => ExtensionDefaults.StyleExtension, report);
-            ProgressMessenger.Msg(report, MessagePrefixes.Gf);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingStyleSheetPaths);
             DaUrl.Upserts(styleLinks);
         }
 
@@ -160,7 +160,7 @@ namespace Tool.Handler
             }
 
             GeneratePathName(ref scriptFiles, ItemSaver.SaveItemType3, ItemKind.C, p => ExtensionDefaults.ScriptExtension, report);
-            ProgressMessenger.Msg(report, MessagePrefixes.Wv);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingScriptPaths);
             if (RunState.A3 == null)
             {
                 scriptFiles = scriptFiles.Take(scriptFiles.Count / Limits.LimitTwo).ToList();
@@ -187,7 +187,7 @@ namespace Tool.Handler
                 GenerateImgPath(ref pictures);
             }
 
-            ProgressMessenger.Msg(report, MessagePrefixes.Ww);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingPicturePaths);
 
             DaUrl.Updates(pictures);
         }
@@ -210,7 +210,7 @@ namespace Tool.Handler
                 GenerateImgPath(ref bgImgs);
             }
 
-            ProgressMessenger.Msg(report, MessagePrefixes.Jb);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingBackgroundPicturePaths);
             DaUrl.Updates(bgImgs);
         }
 
@@ -237,7 +237,7 @@ namespace Tool.Handler
 
                 return "";
             }, report);
-            ProgressMessenger.Msg(report, MessagePrefixes.Ry);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingFontPaths);
 
             DaUrl.Updates(fonts);
         }
@@ -255,7 +255,7 @@ namespace Tool.Handler
                 var extensionName = ProgressMessenger.GetUrlExtension(p.ObjectUrl);
                 return string.IsNullOrWhiteSpace(extensionName) ? ExtensionDefaults.FlashExtension : extensionName;
             }, report);
-            ProgressMessenger.Msg(report, MessagePrefixes.Qj);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingFlashPaths);
 
             DaUrl.Updates(flashs);
         }
@@ -288,7 +288,7 @@ namespace Tool.Handler
                 GenerateImgPath(ref files);
             }
 
-            ProgressMessenger.Msg(report, MessagePrefixes.Dk);
+            ProgressMessenger.Msg(report, MessagePrefixes.SavingFilePaths);
 
             DaUrl.Updates(files);
         }
@@ -324,7 +324,7 @@ namespace Tool.Handler
             var total = urls.Count;
             var batchCount = 2000;
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Xw + typeEnumName + ExtensionTypes.Ec);
+            ProgressMessenger.Msg(report, ExtensionTypes.Matching + typeEnumName + ExtensionTypes.SavePathSuffix);
 
             urlsfilter.Join(daUrlPathList, p => p.ObjectUrl, p => p.Url, (p, q) =>
             {
@@ -341,7 +341,7 @@ namespace Tool.Handler
 
             urlsfilter.ForBatch(batchCount, (rs, start, end) =>
             {
-                ProgressMessenger.Msg(report, $"{MessagePrefixes.Ja}{typeEnumName}{ExtensionDefaults.FileNameWord}: {start}-{end}/{total}");
+                ProgressMessenger.Msg(report, $"{MessagePrefixes.Generating}{typeEnumName}{ExtensionDefaults.FileNameWord}: {start}-{end}/{total}");
 
                 foreach (var item in rs)
                 {

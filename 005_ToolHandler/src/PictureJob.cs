@@ -16,12 +16,12 @@ namespace Tool.Handler
     {
         internal static void Run(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Pa);
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.Pictures);
 
             // Removes duplicate picture URLs, comparing them according to UrlComparers.ScPic. A null URL
             // becomes an empty key. Each unique URL gets a new Guid.
             var a = DaUrl.GetList<PictureElement>()
-                .ToDict(p => p.PictureUrl ?? "", p => p, true, Scof.ScPic).Select(p => new PictureRecord
+                .ToDict(p => p.PictureUrl ?? "", p => p, true, UrlComparers.ScPic).Select(p => new PictureRecord
                 {
                     PictureUrlGuid = Guid.NewGuid(),
                     ObjectUrl = p.Key,
@@ -30,7 +30,7 @@ namespace Tool.Handler
                 .ToList();
 
 
-            ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Pa);
+            ProgressMessenger.Msg(report, ExtensionTypes.Downloading + AppConstants.Pictures);
 
             var alist = Start(a, ItemKind.ImgR, report, ps, dym);
 
@@ -48,7 +48,7 @@ namespace Tool.Handler
 
             // Inserts only pictures not already stored. When the mode is Compare.Sc, the
             // comparison ignores case, matching the key comparison above.
-            InsertData(Scof.ScPic == Compare.Sc
+            InsertData(UrlComparers.ScPic == Compare.Sc
                 ? alist.Except(tlist, p => p.ObjectUrl.ToLower(), p => p.ObjectUrl.ToLower()).ToList()
                 : alist.Except(tlist, p => p.ObjectUrl, p => p.ObjectUrl).ToList(), report);
         }

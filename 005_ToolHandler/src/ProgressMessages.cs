@@ -5,7 +5,7 @@ namespace Tool.Handler
     /// </summary>
     internal static class ProgressMessages
     {
-        internal const string Hv = "资源采集完成";
-        internal const string Gt = "保存路径生成完成";
+        internal const string ResourcesCollected = "资源采集完成";
+        internal const string SavePathsBuilt = "保存路径生成完成";
     }
 }

@@ -19,7 +19,7 @@ namespace Tool.Handler
         /// </summary>
         internal static List<PageLink3> CollectAndSaveResources(Action<ReportMessage> report, int ps, CrawlState dym)
         {
-            ProgressMessenger.Msg(report, ExtensionTypes.Vx + AppConstants.Fl);
+            ProgressMessenger.Msg(report, ExtensionTypes.Organizing + AppConstants.ScriptFiles);
             var ext = new List<PageLink3>();
             while (true)
             {
@@ -32,14 +32,14 @@ namespace Tool.Handler
                 // Duplicate script URLs collapse to one entry, and the UrlComparers.ScJs setting decides
                 // whether that comparison ignores case. Each remaining URL gets a fresh
                 // ScriptUrlGuid.
-                var data = items.ToDict(p => p.ScriptUrl ?? "", p => p, true, Scof.ScJs).Select(p => new EmbedElement
+                var data = items.ToDict(p => p.ScriptUrl ?? "", p => p, true, UrlComparers.ScJs).Select(p => new EmbedElement
                 {
                     ScriptUrlGuid = Guid.NewGuid(),
                     ObjectUrl = p.Key,
                     PageGuid = p.Value.PageGuid,
                     PageUrl = p.Value.PageUrl
                 }).ToList();
-                ProgressMessenger.Msg(report, ExtensionTypes.Aa + AppConstants.Fl);
+                ProgressMessenger.Msg(report, ExtensionTypes.Downloading + AppConstants.ScriptFiles);
                 var source = Start(data, ItemKind.Js, report, ps, dym);
                 // Only responses with status 200 are kept. When GlobalFlags.OnlyScriptResponses is set,
                 // FileCustomType must also be 6.
@@ -47,7 +47,7 @@ namespace Tool.Handler
                 var dbData = DaUrl.GetList<EmbedElement>();
                 // Stored elements are compared by ObjectUrl, ignoring case only when ScJs equals
                 // Compare.Sc, so a URL already saved is not inserted twice.
-                var insertData = Scof.ScJs == Compare.Sc ? link.Except(dbData, p => p.ObjectUrl.ToLower(), p => p.ObjectUrl.ToLower()).ToList() : link.Except(dbData, p => p.ObjectUrl, p => p.ObjectUrl).ToList();
+                var insertData = UrlComparers.ScJs == Compare.Sc ? link.Except(dbData, p => p.ObjectUrl.ToLower(), p => p.ObjectUrl.ToLower()).ToList() : link.Except(dbData, p => p.ObjectUrl, p => p.ObjectUrl).ToList();
                 InsertData(insertData, report);
                 // The batch is marked downloaded before parsing. A null or empty parse result
                 // therefore still ends the loop instead of fetching the same scripts again.
@@ -83,10 +83,10 @@ namespace Tool.Handler
         /// FileCustomType 为 7），再按 ParserSettings.C 的开关分析样式表中的背景图片（A3）、字体（A5）和
         /// @import 的样式表（A1），直到没有新的样式表链接。已下载过的文件（dym.SavedFiles）不再下载。
         /// </summary>
-        internal static void Gcl(ref DataModel model, Func<IDownloadable, Action<ReportMessage>, IRestResponse> fetch, Action<ReportMessage> report, Action<List<CssFile>, ItemKind> collect, CrawlState dym)
+        internal static void DownloadStyleSheets(ref DataModel model, Func<IDownloadable, Action<ReportMessage>, IRestResponse> fetch, Action<ReportMessage> report, Action<List<CssFile>, ItemKind> collect, CrawlState dym)
         {
             var filePath = ItemKind.Css.ToTempPath();
-            var known = new HashSet<string>(model.A9.Where(p => p.ObjectUrl != null).Select(p => p.ObjectUrl), Scof.ScCss);
+            var known = new HashSet<string>(model.A9.Where(p => p.ObjectUrl != null).Select(p => p.ObjectUrl), UrlComparers.ScCss);
             while (true)
             {
                 var links = model.A1.Where(p => !p.IsDownload).ToList();
@@ -115,7 +115,7 @@ namespace Tool.Handler
                 var todo = files.ExpList(dym, report, out _);
                 for (var i = 0; i < todo.Count; i++)
                 {
-                    ProgressMessenger.Msg(report, $"{MessagePrefixes.Cp}{ItemKind.Css.ToTypeName()}{i + 1}/{todo.Count}：{todo[i].ObjectUrl}");
+                    ProgressMessenger.Msg(report, $"{MessagePrefixes.Downloading}{ItemKind.Css.ToTypeName()}{i + 1}/{todo.Count}：{todo[i].ObjectUrl}");
                     CmsGateway.WriteDocument(todo[i], filePath, (item, rp) => fetch(item, rp), report);
                 }
 
@@ -130,7 +130,7 @@ namespace Tool.Handler
                         continue;
                     }
 
-                    Gu(new StyleSheetContext
+                    ParseStyleSheet(new StyleSheetContext
                     {
                         Doc = ProgressMessenger.AsStyleSheet(text),
                         Guid = css.Guid,
@@ -144,7 +144,7 @@ namespace Tool.Handler
         /// <summary>
         /// 分析一个样式表（CssLinkParser.CollectLinks）。
         /// </summary>
-        internal static void Gu(StyleSheetContext param, ref DataModel model, ResourceOptions pm)
+        internal static void ParseStyleSheet(StyleSheetContext param, ref DataModel model, ResourceOptions pm)
         {
             CssLinkParser.CollectLinks(param, ref model, pm);
         }
@@ -241,10 +241,10 @@ namespace Tool.Handler
             // Only type 4 links are used for de-duplication, so the same URL stored under another
             // type is still inserted.
             var dbData = DaUrl.GetList<ScriptLink>().Where(p => p.ScriptType == 4).ToList();
-            var list2 = Scof.ScJs == Compare.Sc ? list.Except(dbData, p => p.ScriptUrl.ToLower(), p => p.ScriptUrl.ToLower()).ToList() : list.Except(dbData, p => p.ScriptUrl, p => p.ScriptUrl).ToList();
+            var list2 = UrlComparers.ScJs == Compare.Sc ? list.Except(dbData, p => p.ScriptUrl.ToLower(), p => p.ScriptUrl.ToLower()).ToList() : list.Except(dbData, p => p.ScriptUrl, p => p.ScriptUrl).ToList();
             // In trial mode with IndentConfig.G2 set, URLs that contain ClearMessages.En are
             // dropped.
-            if (GlobalFlags.IsTrial && (AppContext.IndentConfig?.G2 == true))
+            if (GlobalFlags.IsTrial && (SharedState.IndentConfig?.G2 == true))
             {
                 list2 = list2.Where(p => !ProgressMessenger.IsContain(p.ScriptUrl, ClearMessages.En)).ToList();
             }
@@ -269,7 +269,7 @@ namespace Tool.Handler
                 BgImgType = 4
             }).ToList();
             var dbData = DaUrl.GetList<BackgroundImage>().Where(p => p.BgImgType == 4).ToList();
-            var items = Scof.ScBgImg == Compare.Sc ? list.Except(dbData, p => p.BgImgUrl.ToLower(), p => p.BgImgUrl.ToLower()).ToList() : list.Except(dbData, p => p.BgImgUrl, p => p.BgImgUrl).ToList();
+            var items = UrlComparers.ScBgImg == Compare.Sc ? list.Except(dbData, p => p.BgImgUrl.ToLower(), p => p.BgImgUrl.ToLower()).ToList() : list.Except(dbData, p => p.BgImgUrl, p => p.BgImgUrl).ToList();
             InsertData(items, report);
         }
 
@@ -295,7 +295,7 @@ namespace Tool.Handler
                 IsDownload = false
             }).ToList();
             var dbData = DaUrl.GetList<CssLink>().Where(p => p.LinkType == 5).ToList();
-            var items = Scof.ScCss == Compare.Sc ? list.Except(dbData, p => p.LinkUrl.ToLower(), p => p.LinkUrl.ToLower()).ToList() : list.Except(dbData, p => p.LinkUrl, p => p.LinkUrl).ToList();
+            var items = UrlComparers.ScCss == Compare.Sc ? list.Except(dbData, p => p.LinkUrl.ToLower(), p => p.LinkUrl.ToLower()).ToList() : list.Except(dbData, p => p.LinkUrl, p => p.LinkUrl).ToList();
             InsertData(items, report);
             return true;
         }

@@ -35,7 +35,7 @@ namespace Tool.Handler
         {
             if (objectUrlModels.Count == 0) return;
             var typeName = ProgressMessenger.ToTypeName(typeEnum);
-            ProgressMessenger.Msg(report, $@"{AppConstants.Ug}{typeName}");
+            ProgressMessenger.Msg(report, $@"{AppConstants.Saving}{typeName}");
             if (IsKeyValid == null)
             {
                 // Starts as false, so an offline early return below leaves the result settled as
@@ -58,7 +58,7 @@ namespace Tool.Handler
             // Items lacking a target path or name are dropped, since no output file path can be
             // built for them.
             var objectUrlModels_ = objectUrlModels.Where(obj => obj.FilePath != null && obj.FileName != null).ToList();
-            ProgressMessenger.Msg(report, $@"{CollectionNames.Jr}");
+            ProgressMessenger.Msg(report, $@"{CollectionNames.ExportingFiles}");
             // Images, backgrounds, fonts and other binary copies run 15 at a time; pages run 3 and
             // stylesheets or scripts run 8.
             var num = 15; //图片、背景、字体
@@ -67,7 +67,7 @@ namespace Tool.Handler
             objectUrlModels_.RunTaskLimited(num, (id, a) =>
             {
                 action?.Invoke(a);
-            }, new TaskExt.TaskMessage<T>() { Processed = (p, t, s, total) => ProgressMessenger.Msg(report, $"{AppConstants.Ug}{typeName}: {s}/{objectUrlModels_.Count} -- {t.FilePath}{t.FileName}") });
+            }, new TaskExt.TaskMessage<T>() { Processed = (p, t, s, total) => ProgressMessenger.Msg(report, $"{AppConstants.Saving}{typeName}: {s}/{objectUrlModels_.Count} -- {t.FilePath}{t.FileName}") });
         }
 
         /// <summary>
@@ -122,8 +122,8 @@ namespace Tool.Handler
                         // checked for before reading.
                         if (System.IO.File.Exists(path))
                         {
-                            var read = System.IO.File.ReadAllText(path, AppContext.RequestModel.FileEncoding).Replace(ReplaceTokens.Yi, ReplaceTokens.Pj);
-                            System.IO.File.WriteAllText(path, read, AppContext.RequestModel.FileEncoding);
+                            var read = System.IO.File.ReadAllText(path, SharedState.RequestModel.FileEncoding).Replace(ReplaceTokens.Yi, ReplaceTokens.Pj);
+                            System.IO.File.WriteAllText(path, read, SharedState.RequestModel.FileEncoding);
                         }
                     }
                 }
@@ -138,7 +138,7 @@ namespace Tool.Handler
         private static List<T> SkipExisting<T>(List<T> list, Action<ReportMessage> report) where T : IDownloadable
         {
             if (!ExportSettings.G) return list;
-            ProgressMessenger.Msg(report, ClearMessages.Eg);
+            ProgressMessenger.Msg(report, ClearMessages.SkippingExisting);
             var path = FilePaths.GetSaveDirPath();
             return list.Where(p => !System.IO.File.Exists(path + p.FilePath + p.FileName)).ToList();
         }
@@ -218,7 +218,7 @@ namespace Tool.Handler
             {
                 try
                 {
-                    System.IO.File.WriteAllText(p, FileUtil.B1(c), AppContext.RequestModel.FileEncoding);
+                    System.IO.File.WriteAllText(p, FileUtil.B1(c), SharedState.RequestModel.FileEncoding);
                     return true;
                 }
                 catch (Exception)
@@ -354,7 +354,7 @@ namespace Tool.Handler
                     }
                 }
 
-                str = ContentPostProcessor.A(str);
+                str = ContentPostProcessor.EmptyIfScriptsStripped(str);
 
                 if (ContentTransformer.D) str = ContentTransformer.B(str);
 

@@ -14,7 +14,7 @@ namespace Tool.Handler
         {
             return RunSteps(new RunStepHandlers
             {
-                Oth = (int ps) => ResourceCollector.CollectAndSaveResources(report, ps, dym)
+                OtherStep = (int ps) => ResourceCollector.CollectAndSaveResources(report, ps, dym)
             }, report);
         }
 
@@ -22,7 +22,7 @@ namespace Tool.Handler
         {
             RunSteps(new RunStepHandlers
             {
-                Pte = delegate (int ps)
+                PictureStep = delegate (int ps)
                 {
                     // In mode D, background images run only when G17 is set and run before
                     // pictures. Fonts and Flash are not run in this mode.
@@ -34,7 +34,7 @@ namespace Tool.Handler
                     PictureJob.Run(report, ps, dym);
                     DownloadedStateJob.Run(report, ps, dym);
                 },
-                Oth = delegate (int ps)
+                OtherStep = delegate (int ps)
                 {
                     PictureJob.Run(report, ps, dym);
                     BgImageJob.Run(report, ps, dym);
@@ -69,11 +69,11 @@ namespace Tool.Handler
             List<PageLink3> result = null;
             if (AppSettings.CurrentMode == CrawlMode.D)
             {
-                handlers.Pte?.Invoke(ps);
+                handlers.PictureStep?.Invoke(ps);
             }
             else
             {
-               result = handlers.Oth?.Invoke(ps);
+               result = handlers.OtherStep?.Invoke(ps);
             }
 
             DownloadJobBase.ReportProgress(report);

@@ -350,7 +350,7 @@ namespace Tool.Handler
         /// <summary>
         /// 链接中 # 及其后的部分。
         /// </summary>
-        internal static string Gav(string url) => UrlHelper.GetUrlFragment(url);
+        internal static string GetUrlFragment(string url) => UrlHelper.GetUrlFragment(url);
     }
 
     /// <summary>

@@ -94,11 +94,11 @@ namespace Tool.Handler
         /// </summary>
         internal static void ResetSettings()
         {
-            var a = new SettingsStore<ConversionSettings>();
+            var a = new SettingsStore<SiteSettings>();
             var m = a.Get();
             if (m == null)
                 return;
-            var n = new ConversionSettings(true);
+            var n = new SiteSettings(true);
             m.N1 = n.N1;
             m.N2 = n.N2;
             a.Upone(m);

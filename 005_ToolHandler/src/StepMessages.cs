@@ -5,8 +5,8 @@ namespace Tool.Handler
     /// </summary>
     internal static class StepMessages
     {
-        internal const string Uu = "开始采集网页...";
-        internal const string Xu = "网页采集完成";
-        internal const string Ys = "网页同步完成";
+        internal const string CrawlStarted = "开始采集网页...";
+        internal const string CrawlDone = "网页采集完成";
+        internal const string SyncDone = "网页同步完成";
     }
 }

@@ -51,28 +51,28 @@ namespace Tool.Handler
             if (null == Biz)
                 return false;
             // 1.声明判断模型
-            List<Kdm> items = Tm.Kd(text);
+            List<MetaRecord> items = TextProcessor.Kd(text);
             // 2.翻译规则数据
-            List<Tx> xts = null;
+            List<TextSegment> xts = null;
             // 2.2 匹配正则替换
-            List<Tl> tls;
-            xts = Tm.Ts(ref text, out tls);
+            List<TagEntry> tls;
+            xts = TextProcessor.Ts(ref text, out tls);
             // 2.3 获取数据库翻译替换
-            TranslationStore<Trs> sda = new TranslationStore<Trs>(); List<Trs> slist = sda.GetList();
+            TranslationStore<TranslationRecord> sda = new TranslationStore<TranslationRecord>(); List<TranslationRecord> slist = sda.GetList();
             // Join is lazy, and its result selector is what marks matched texts as translated.
             // ToList forces it to run. The joined list itself is discarded.
             if (slist.Count > 0)
                 xts.Join(slist, p => p.OriginalText, p => p.A, (p, q) => { p.TranText = q.B; p.IsTran = true; return p; }).ToList();
             // 2.4 其他文案处理
-            List<Tx> mxts = Tm.Dl(xts);
+            List<TextSegment> mxts = TextProcessor.Dl(xts);
 
             // 3.2 对响应Css进行声明模型匹配
-            List<Kdm> kdms = new List<Kdm>();
+            List<MetaRecord> kdms = new List<MetaRecord>();
             #region 查找存在的声明，不存在的Add到kdms
             if (slist.Count > 0)
                 items.ForEach(item =>
                 {
-                    Trs temp = slist.Find(p => p.A.IsEquals(item.Cv));
+                    TranslationRecord temp = slist.Find(p => p.A.IsEquals(item.Cv));
                     if (null != temp)
                         item.Tcv = temp.B;
                     else
@@ -85,21 +85,21 @@ namespace Tool.Handler
             // value is sent to the service only once. DealText is trimmed, while OriginalText
             // keeps the untrimmed value for matching back.
             if (kdms.Count > 0)
-                mxts.AddRange(kdms.ToDist((p, q) => { return p.Cv.IsEquals(q.Cv); }).Select(p => { return new Tx { OriginalText = p.Cv, DealText = p.Cv.Trim() }; }));
+                mxts.AddRange(kdms.ToDist((p, q) => { return p.Cv.IsEquals(q.Cv); }).Select(p => { return new TextSegment { OriginalText = p.Cv, DealText = p.Cv.Trim() }; }));
 
             #region 接口翻译及结果替换
             // 判断文本是否存在
             if (mxts.Count > 0)
             {
                 // 1.执行翻译
-                List<Tx> tts = new List<Tx>();
-                List<Tx> tes = new List<Tx>();
+                List<TextSegment> tts = new List<TextSegment>();
+                List<TextSegment> tes = new List<TextSegment>();
                 // 1.1 翻译队列
                 int n = 1;
                 // Items are sent one at a time with a pause of Ms after each, including failures.
                 // Total time grows by roughly count × Ms; for example, 50 texts with Ms = 200 add
                 // 10 seconds.
-                foreach (Tx item in mxts)
+                foreach (TextSegment item in mxts)
                 {
                     if (null != act)
                         act(string.Format("{0}/{1}", n++, mxts.Count));
@@ -127,10 +127,10 @@ namespace Tool.Handler
                 }
                 // 2.2 翻译异常队列
                 n = 1;
-                foreach (Tx item in tes)
+                foreach (TextSegment item in tes)
                 {
                     if (null != act)
-                        act(string.Format("{0}{1}/{2}", RunMessages.Ti, n++, tes.Count));
+                        act(string.Format("{0}{1}/{2}", RunMessages.RetryTranslation, n++, tes.Count));
                     string tx, temp;
                     // 2.3 执行翻译
                     bool b = Biz.Translate(item.DealText, out temp, out tx, val);
@@ -144,7 +144,7 @@ namespace Tool.Handler
                     Thread.Sleep(Ms);
                 }
                 // 3.对翻译结果执行存储
-                sda.Add(tts.Select(p => { return new Trs { A = p.OriginalText, B = p.TranText }; }).ToList());
+                sda.Add(tts.Select(p => { return new TranslationRecord { A = p.OriginalText, B = p.TranText }; }).ToList());
                 // Same pattern as above: ToList runs the join so each rule text gets its new
                 // translation. Matching is by OriginalText, so duplicate originals all receive it.
                 xts.Join(tts, p => p.OriginalText, p => p.OriginalText, (p, q) => { p.IsTran = true; p.TranText = q.TranText; return p; }).ToList();
@@ -152,17 +152,17 @@ namespace Tool.Handler
             #endregion
 
             #region 替换内容匹配文本
-            Tm.Rb(ref text, xts, tls, m =>
+            TextProcessor.Rb(ref text, xts, tls, m =>
             {
-                return string.Concat(RunMessages.Ou, m.TranText, RunMessages.Rp);
+                return string.Concat(RunMessages.SpanStart, m.TranText, RunMessages.SpanEnd);
             });
             // Declarations without a stored translation take the one just obtained. If neither
             // exists, the declaration is skipped and its Meta stays unchanged in the text.
-            foreach (Kdm item in items)
+            foreach (MetaRecord item in items)
             {
                 if (item.Tcv.IsWhiteSpace())
                 {
-                    Tx itx = mxts.Find(p => p.OriginalText.IsEquals(item.Cv));
+                    TextSegment itx = mxts.Find(p => p.OriginalText.IsEquals(item.Cv));
                     if (null == itx)
                         continue;
                     item.Tcv = itx.TranText;
@@ -206,13 +206,13 @@ namespace Tool.Handler
             int type = (int)typeEnum;
             // File records are built only for items where IsSuccessStatus is false, whose
             // normalised URL is not already in SavedFiles, and whose saved file exists under SaveRoot.
-            List<RecordA> d25 = lists.Where(p =>
+            List<TempFileInfo> d25 = lists.Where(p =>
             {
                 if (StatusChecker.IsSuccessStatus(p.HttpStatusCode))
                     return false;
                 string url = p.ObjectUrl;
-                if (UrlCodec.IsNormalizing)
-                    url = UrlCodec.Normalize(url);
+                if (PatternStripper.IsNormalizing)
+                    url = PatternStripper.Normalize(url);
                 if (dym.SavedFiles.ContainsKey(url))
                     return false;
                 if (!System.IO.File.Exists(AppSettings.SaveRoot + p.TempFilePath + p.TempFileName))
@@ -220,7 +220,7 @@ namespace Tool.Handler
                 return true;
             }).Select(m =>
             {
-                return new RecordA
+                return new TempFileInfo
                 {
                     ContentType = m.ContentType,
                     FileExtensionName = m.FileExtensionName,
@@ -236,15 +236,15 @@ namespace Tool.Handler
             }).ToList();
             if (d25.Count > 0)
             {
-                List<RecordA> d26 = new List<RecordA>();
+                List<TempFileInfo> d26 = new List<TempFileInfo>();
                 // The filter above checks only against earlier batches. This loop also drops
                 // repeats inside the current list, so SavedFiles never receives a duplicate key. For
                 // example, two items with the same URL produce one record.
-                foreach (RecordA item in d25)
+                foreach (TempFileInfo item in d25)
                 {
                     string url = item.Url;
-                    if (UrlCodec.IsNormalizing)
-                        url = UrlCodec.Normalize(url);
+                    if (PatternStripper.IsNormalizing)
+                        url = PatternStripper.Normalize(url);
                     if (!dym.SavedFiles.ContainsKey(url))
                     {
                         dym.SavedFiles.Add(url, item);
@@ -253,7 +253,7 @@ namespace Tool.Handler
                 }
                 // D is assigned only when at least one record passed. Otherwise the bundle keeps
                 // whatever D it already held.
-                dm.D = d26;
+                dm.TempFiles = d26;
             }
         }
 
@@ -263,15 +263,15 @@ namespace Tool.Handler
                 return;
             // Error records are the opposite set: items where IsSuccessStatus is true and the URL
             // is non-null and not yet in FailedUrls.
-            List<EnumRecord> eums = lists.Where(p =>
+            List<DownloadError> eums = lists.Where(p =>
             {
                 if (!StatusChecker.IsSuccessStatus(p.HttpStatusCode))
                     return false;
                 string url = p.ObjectUrl;
                 if (null == url)
                     return false;
-                if (UrlCodec.IsNormalizing)
-                    url = UrlCodec.Normalize(url);
+                if (PatternStripper.IsNormalizing)
+                    url = PatternStripper.Normalize(url);
                 if (dym.FailedUrls.ContainsKey(url))
                     return false;
                 return true;
@@ -279,25 +279,25 @@ namespace Tool.Handler
             {
                 // The stored Url is lower-cased. The dedupe key below is taken from that
                 // lower-cased form, while the filter above used the raw URL.
-                return new EnumRecord { CreateDate = DateTime.Now, HttpStatusCode = m.HttpStatusCode, Url = ProgressMessenger.ToLowerUrl(m.ObjectUrl) };
+                return new DownloadError { CreateDate = DateTime.Now, HttpStatusCode = m.HttpStatusCode, Url = ProgressMessenger.ToLowerUrl(m.ObjectUrl) };
             }).ToList();
             if (eums.Count > 0)
             {
-                List<EnumRecord> eds = new List<EnumRecord>();
-                foreach (EnumRecord item in eums)
+                List<DownloadError> eds = new List<DownloadError>();
+                foreach (DownloadError item in eums)
                 {
                     string url = item.Url;
                     if (null != url)
                     {
-                        if (UrlCodec.IsNormalizing)
-                            url = UrlCodec.Normalize(url);
+                        if (PatternStripper.IsNormalizing)
+                            url = PatternStripper.Normalize(url);
                         // TryAddDict rejects keys already present, so repeated URLs within the
                         // batch are recorded once.
                         if (dym.FailedUrls.TryAddDict(url, item))
                             eds.Add(item);
                     }
                 }
-                dm.E = eds;
+                dm.Errors = eds;
             }
         }
         #endregion
@@ -362,7 +362,7 @@ namespace Tool.Handler
     /// <summary>
     /// win窗口操作
     /// </summary>
-    class Winh
+    class NativeMethods
     {
         #region win api
         // 若函数成功，返回值为非零。如果函数失败，返回值为零。要获得更多错误信息，请调用 GetLastError
@@ -393,7 +393,7 @@ namespace Tool.Handler
         /// structure directly.
         /// </summary>
         [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        internal static extern IntPtr SendMessage(System.Runtime.InteropServices.HandleRef hWnd, int msg, int wParam, ref Pft lParam);
+        internal static extern IntPtr SendMessage(System.Runtime.InteropServices.HandleRef hWnd, int msg, int wParam, ref ParagraphFormat lParam);
         #endregion
     }
     #endregion
@@ -416,7 +416,7 @@ namespace Tool.Handler
                 {
                     // 若未延迟200毫秒，SetForegroundWindow会报“初始化激活活动操作失败，无法获取 SCA 服务接口”
                     System.Threading.Thread.Sleep(200);
-                    Winh.SetForegroundWindow(hWnd);
+                    NativeMethods.SetForegroundWindow(hWnd);
                 });
             }
             catch (Exception) { }
@@ -453,8 +453,8 @@ namespace Tool.Handler
                     int cmdShow = 1;
                     if (null != proces)
                     {
-                        Winh.ShowWindowAsync(proces.MainWindowHandle, cmdShow);
-                        Winh.SetForegroundWindow(proces.MainWindowHandle);
+                        NativeMethods.ShowWindowAsync(proces.MainWindowHandle, cmdShow);
+                        NativeMethods.SetForegroundWindow(proces.MainWindowHandle);
                         // Result codes passed to act: 1 means an existing window was activated, 2
                         // means several open copies were found, 3 means continue starting, and 4
                         // means the check threw. After 1, 2 and 4 the process exits.

@@ -22,7 +22,7 @@ namespace Tool.Handler
         internal static void WriteUrlList(Action<ReportMessage> report)
         {
             /*1.初始化*/
-            ProgressMessenger.Msg(report, ReportTexts.Fg);
+            ProgressMessenger.Msg(report, ReportTexts.BuildingUrlList);
 
             // At most 5000 addresses go into each file.
             int subLen = 5000;
@@ -33,7 +33,7 @@ namespace Tool.Handler
             // empty file.
             if (sub.Count <= subLen)
             {
-                string filePath = string.Format(ReportTexts.Pi, FilePaths.GetSaveDirPath());
+                string filePath = string.Format(ReportTexts.UrlListFile, FilePaths.GetSaveDirPath());
 
                 filePath.CreateDirByFilePath();
                 File.WriteAllText(filePath, string.Join("\r\n", sub), Encoding.UTF8);
@@ -45,9 +45,9 @@ namespace Tool.Handler
                 int x = 0; int ps = sub.Count / subLen + ((sub.Count % subLen) > 0 ? 1 : 0);
                 sub.ForBatch(subLen, (items, start, end) =>
                 {
-                    ProgressMessenger.Msg(report, string.Format(ReportTexts.Em, ++x, ps, start, end));
+                    ProgressMessenger.Msg(report, string.Format(ReportTexts.WritingFile, ++x, ps, start, end));
 
-                    string filePath = string.Format(ReportTexts.Nn, FilePaths.GetSaveDirPath(), x);
+                    string filePath = string.Format(ReportTexts.UrlListPartFile, FilePaths.GetSaveDirPath(), x);
 
                     filePath.CreateDirByFilePath();
                     File.WriteAllText(filePath, string.Join("\r\n", items), Encoding.UTF8);

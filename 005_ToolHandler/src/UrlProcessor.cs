@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
+using JWT.Serializers;
+using JWT;
 
 namespace Tool.Handler
 {
@@ -68,7 +70,7 @@ namespace Tool.Handler
 					return false;
 				}
 			}
-			ProgressMessenger.Msg(report, StepMessages.Uu, 0);
+			ProgressMessenger.Msg(report, StepMessages.CrawlStarted, 0);
 			if (!UrlProcessor.RunCrawlPhase(urls, report))
 			{
 				return false;
@@ -100,7 +102,7 @@ namespace Tool.Handler
 			{
 				report(p, 4);
 			});
-			ProgressMessenger.Msg(report, ProgressMessages.Gt, 4);
+			ProgressMessenger.Msg(report, ProgressMessages.SavePathsBuilt, 4);
 			if (GlobalFlags.A10 == Limits.LimitOne)
 			{
 				if (GlobalFlags.IsOffline)
@@ -124,9 +126,9 @@ namespace Tool.Handler
 				report(p, 5);
 			});
 			// Resets the shared set for the next run, using the Compare.Sc comparer.
-			AppContext.Hs = new HashSet<string>(Compare.Sc);
+			SharedState.Hs = new HashSet<string>(Compare.Sc);
 			// Fires a 5000 ms notification only if a handler is set.
-			MetaDefaults.NtfNone?.Invoke(5000, RunMessages.Jl, RunMessages.Jh);
+			MetaDefaults.NtfNone?.Invoke(5000, RunMessages.NoticeTitle, RunMessages.DownloadFinished);
 			return true;
 		}
 
@@ -145,7 +147,7 @@ namespace Tool.Handler
 			{
 				report(p, 3);
 			});
-			ProgressMessenger.Msg(report, ProgressMessages.Hv, 3);
+			ProgressMessenger.Msg(report, ProgressMessages.ResourcesCollected, 3);
 			return true;
 		}
 
@@ -159,7 +161,7 @@ namespace Tool.Handler
 			{
 				report(p, crawlStep);
 			}, depth, state);
-			ProgressMessenger.Msg(report, StepMessages.Xu, crawlStep);
+			ProgressMessenger.Msg(report, StepMessages.CrawlDone, crawlStep);
 			if (GlobalFlags.A10 == Limits.LimitOne)
 			{
 				if (GlobalFlags.IsOffline)
@@ -178,7 +180,7 @@ namespace Tool.Handler
 				string secret = array[Limits.E] + list[Limits.W].B;
 				// The token is checked against the machine id and must still be valid after
 				// LastTicks; otherwise the crawl stops here.
-				ServerModel model = new TokenDecoder(new Ca(), new B1()).GetModel<ServerModel>(token, secret);
+				ServerModel model = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<ServerModel>(token, secret);
 				if (!(model.McId == request.McId && model.End > request.Ticks))
 				{
 					Logger.Log(LogMessages.Mh, null);
@@ -195,7 +197,7 @@ namespace Tool.Handler
 			{
 				report(p, syncStep);
 			});
-			ProgressMessenger.Msg(report, StepMessages.Ys, syncStep);
+			ProgressMessenger.Msg(report, StepMessages.SyncDone, syncStep);
 			if (GlobalFlags.A10 == Limits.LimitOne)
 			{
 				if (GlobalFlags.IsOffline)
@@ -218,7 +220,7 @@ namespace Tool.Handler
 			// levels 1 to N + 1.
 			if (links != null && links.Count > 0 && depth <= ReadyGateSecondary.ValueOrFixed(GlobalFlags.DepthOption))
 			{
-				List<string> urls2 = links.Select((PageLink3 p) => p.ToUrl).Distinct<string>(Scof.ScPage).ToList<string>();
+				List<string> urls2 = links.Select((PageLink3 p) => p.ToUrl).Distinct<string>(UrlComparers.ScPage).ToList<string>();
 				List<ResourceRecord> records = new TableDataAccess().GetList<ResourceRecord>();
 				// Links already stored as resources are skipped, ignoring case, so a page is not
 				// fetched twice.
@@ -253,7 +255,7 @@ namespace Tool.Handler
 				}
 				catch (Exception)
 				{
-					Logger.Log(AppConstants.Wp + " " + url, null);
+					Logger.Log(AppConstants.UrlError + " " + url, null);
 				}
 			}
 			if (urls.Count != list.Count)
