@@ -92,7 +92,7 @@ namespace Tool.Tests
             File.WriteAllText(Path.Combine(files, "sub", "bad.json"), "not json {");
             var messages = new List<string>();
 
-            var result = Jve.Extract(new Jve.Jvp { Dir = files, Fields = new List<string> { "url" }, Sub = true }, messages.Add);
+            var result = JsonFieldExtractPanel.Extract(new JsonFieldExtractPanel.JsonExtractArgs { Dir = files, Fields = new List<string> { "url" }, Sub = true }, messages.Add);
 
             Assert.Equal(AppSettings.DataFolder + ToolTexts.WebsiteFolder + "JsonValues", result);
             Assert.Equal(new[] { "http://127.0.0.1/a.pdf", "http://127.0.0.1/b.pdf", "http://127.0.0.1/m", "http://127.0.0.1/c.zip" },

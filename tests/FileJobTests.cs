@@ -89,7 +89,7 @@ namespace Tool.Tests
                 var seen = new List<string>();
                 timer.Tick += (s, e) =>
                 {
-                    var cbs = Application.OpenForms.OfType<Cbs>().FirstOrDefault();
+                    var cbs = Application.OpenForms.OfType<CookieFetchForm>().FirstOrDefault();
                     if (cbs == null) return;
                     seen.Add(cbs.Controls.OfType<Control>().SelectMany(p => p.Controls.OfType<TextBox>()).First().Text);
                     cbs.Close();

@@ -82,7 +82,7 @@ namespace Tool.Tests
             {
                 using (var f = new Form())
                 {
-                    var bqi = new Bqi();
+                    var bqi = new IndexedUrlExportPanel();
                     f.Controls.Add(bqi);
                     f.Show();
                     bqi.txtDomain.Text = "127.0.0.1";

@@ -40,7 +40,7 @@ namespace Tool.Tests
                 using (var form = new Form())
                 {
                     var panel = JobSite.Next(form, new UrlEntryPanel(), site.Base);
-                    Assert.IsType<SiteDownloadPanel2>(panel);
+                    Assert.IsType<SiteUrlsPanel>(panel);
                     msg = site.Run(panel, dir);
                 }
 

@@ -22,7 +22,7 @@ namespace Tool.Tests
         private static readonly string Dir = Path.Combine(Path.GetTempPath(), "MainFormTests_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         // 启动（Program.Start 与它在后台开始的任务）和主窗体改动的全局状态：测试前记下，测试后放回
-        private static readonly Type[] Globals = { typeof(AppGlobals), typeof(AppSettings), typeof(SharedState), typeof(IdSlotAllocator), typeof(Rct), typeof(ClientSettings) };
+        private static readonly Type[] Globals = { typeof(AppGlobals), typeof(AppSettings), typeof(SharedState), typeof(IdSlotAllocator), typeof(CompletionHandler), typeof(ClientSettings) };
         private readonly List<KeyValuePair<FieldInfo, object>> _saved;
 
         public MainFormTests()
@@ -61,7 +61,7 @@ namespace Tool.Tests
         public void ModeIsSwitchedAndRestoredByTheNextWindow()
         {
             // 主窗体保存模式的文件，先删掉，即新安装
-            var file = (string)typeof(Mfm).GetField("Path", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var file = (string)typeof(MainWindow).GetField("Path", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             File.Delete(file);
             using (var first = Program.Start())
             {
@@ -72,13 +72,13 @@ namespace Tool.Tests
                 Assert.IsType<Pbh>(Page(first));
 
                 // 任务运行时不切换（提示后留在原页面）
-                Sta.R(() => Menu(first, "menuSiteImage").PerformClick(), DownloadMode.BatchPageDownload);
+                BackgroundRunner.Run(() => Menu(first, "menuSiteImage").PerformClick(), DownloadMode.BatchPageDownload);
                 Assert.IsType<Pbh>(Page(first));
             }
             // 保存的是 DES 加密后的模式
-            Assert.Equal(new Bcm { A = (int)DownloadMode.BatchPageDownload }.ToSerialize(), Encryption.DecryptDes(File.ReadAllText(file), Ja.Ru));
+            Assert.Equal(new SavedDownloadMode { A = (int)DownloadMode.BatchPageDownload }.ToSerialize(), Encryption.DecryptDes(File.ReadAllText(file), Ja.Ru));
 
-            using (var second = new Mfm())
+            using (var second = new MainWindow())
             {
                 Assert.IsType<Pbh>(Page(second));
             }
@@ -89,7 +89,7 @@ namespace Tool.Tests
         {
             // 任务运行时从通知栏菜单退出：回答弹出的确认框，第一次“确定”，之后“取消”
             var prompts = 0;
-            using (var f = new Mfm())
+            using (var f = new MainWindow())
             using (var timer = new Timer { Interval = 50 })
             {
                 f.Show();
@@ -99,8 +99,8 @@ namespace Tool.Tests
                     if (box != null) box.DialogResult = ++prompts == 1 ? DialogResult.OK : DialogResult.Cancel;
                 };
                 timer.Start();
-                var exit = (ToolStripMenuItem)typeof(Mfm).GetField("rmExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-                Sta.R(() => exit.PerformClick(), DownloadMode.BatchPageDownload);
+                var exit = (ToolStripMenuItem)typeof(MainWindow).GetField("rmExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                BackgroundRunner.Run(() => exit.PerformClick(), DownloadMode.BatchPageDownload);
                 // 只问一次，窗口关闭
                 Assert.Equal(1, prompts);
                 Assert.True(f.IsDisposed);
@@ -110,14 +110,14 @@ namespace Tool.Tests
         [Fact]
         public void EveryModeMenuOpensItsPanel()
         {
-            using (var f = new Mfm())
+            using (var f = new MainWindow())
             {
                 var pages = new (string, Type)[]
                 {
                     ("menuSiteAll", typeof(Smn)), ("menuPageBatch", typeof(Pbh)), ("menuSiteImage", typeof(SiteImageDownloadForm)),
-                    ("diGenerateLink", typeof(UrlEntryPanel)), ("diDealLink", typeof(Sdl)), ("diIncludeLink", typeof(Bqi)),
-                    ("diExtractLink", typeof(Eul)), ("diExtractJson", typeof(Jve)),
-                    ("diDownFile", typeof(UrlImportPanel)), ("diIntegrity", typeof(Ity)), ("diGeneLink", typeof(Gul)),
+                    ("diGenerateLink", typeof(UrlEntryPanel)), ("diDealLink", typeof(Sdl)), ("diIncludeLink", typeof(IndexedUrlExportPanel)),
+                    ("diExtractLink", typeof(FileLinkExtractPanel)), ("diExtractJson", typeof(JsonFieldExtractPanel)),
+                    ("diDownFile", typeof(UrlImportPanel)), ("diIntegrity", typeof(IntegrityCodePanel)), ("diGeneLink", typeof(DownloadLinkGeneratorPanel)),
                 };
                 foreach (var (name, type) in pages)
                 {

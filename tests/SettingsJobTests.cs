@@ -30,7 +30,7 @@ namespace Tool.Tests
                     File.WriteAllText(AppSettings.DataFolder + f, f);
                 }
 
-                using (var crd = new Crd())
+                using (var crd = new ClearCacheForm())
                 {
                     crd.Show();
                     // 勾选缓存和网站，不勾日志和设置，点“清除选择项”，等后台清理结束（按钮重新可用）

@@ -54,40 +54,40 @@ namespace Tool.Tests
         [Fact]
         public void LinkGeneratorExpandsNumberRangeAndLetterList()
         {
-            using (var gul = new Gul())
+            using (var gul = new DownloadLinkGeneratorPanel())
             {
                 var grx = gul.Grx;
                 // 与规则窗口的“添加”按钮相同：编辑器保存时由 Gue.AddRow 加入规则列表
-                using (var f = new Rmrg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                using (var f = new CharRepeatRuleForm(new RuleEditArgs { Type = RuleRowType.Match, Grouped = true, Action = m => PatternGrid.AddRow(grx, m) }))
                 {
                     f.rbnCr2.Checked = true; // 数字字符
                     f.rbnLong6A.Text = "1";  // 次数范围 1 到 1
                     f.rbnLong6B.Text = "1";
-                    Teu.Save(f);
+                    CharRepeatRuleSetup.Save(f);
                 }
-                using (var s = new Srg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                using (var s = new TextRuleForm(new RuleEditArgs { Type = RuleRowType.Match, Grouped = true, Action = m => PatternGrid.AddRow(grx, m) }))
                 {
                     s.tbxRegexs.Text = "a" + Environment.NewLine + "b";
-                    Sue.Save(s);
+                    TextRuleSetup.Save(s);
                 }
-                Assert.Equal(2, grx.Gvms.Count);
+                Assert.Equal(2, grx.Rows.Count);
                 Assert.Equal("([0-9]{1,1})((?:a|b))", grx.tbxRegex.Text);
                 // 每行的“编辑”“删除”链接有文字（Mono 不把列的 UseColumnTextForLinkValue 带给新行）
                 Assert.All(grx.dgvData.Rows.Cast<System.Windows.Forms.DataGridViewRow>(), r => Assert.Equal(new object[] { "编辑", "删除" }, new[] { r.Cells[ToolTexts.EditColumnName].FormattedValue, r.Cells[ToolTexts.DeleteColumnName].FormattedValue }));
 
                 gul.tbxUrl.Text = "http://127.0.0.1/p(*)_(*).html";
-                var list = Gul.Generate(gul.tbxUrl.Text, Gue.GetList(grx), out var msg);
+                var list = DownloadLinkGeneratorPanel.Generate(gul.tbxUrl.Text, PatternGrid.GetList(grx), out var msg);
                 Assert.Null(msg);
                 var expected = Enumerable.Range(0, 10).SelectMany(n => new[] { "a", "b" }.Select(c => "http://127.0.0.1/p" + n + "_" + c + ".html")).ToList();
                 Assert.Equal(expected, list);
 
                 // 常用正则（Urg/Uum）没有上限，不能生成链接
-                using (var u = new Urg(new Tep { Type = Gvt.Match, Akh = true, Action = m => Gue.AddRow(grx, m) }))
+                using (var u = new CommonRegexForm(new RuleEditArgs { Type = RuleRowType.Match, Grouped = true, Action = m => PatternGrid.AddRow(grx, m) }))
                 {
                     u.rbnQq.Checked = true;
-                    Uum.Save(u);
+                    CommonRegexSetup.Save(u);
                 }
-                Assert.Null(Gul.Generate("http://127.0.0.1/p(*)_(*)_(*).html", Gue.GetList(grx), out msg));
+                Assert.Null(DownloadLinkGeneratorPanel.Generate("http://127.0.0.1/p(*)_(*)_(*).html", PatternGrid.GetList(grx), out msg));
                 Assert.False(string.IsNullOrEmpty(msg));
             }
         }
@@ -95,10 +95,10 @@ namespace Tool.Tests
         [Fact]
         public void RuleRowIsDeletedWhenNoRowIsSelected()
         {
-            using (var gul = new Gul())
+            using (var gul = new DownloadLinkGeneratorPanel())
             {
                 var grx = gul.Grx;
-                foreach (var code in new[] { "(a)", "(b)" }) Gue.AddRow(grx, new Gvm { Guid = Guid.NewGuid(), Type = Gvt.Match, Code = code });
+                foreach (var code in new[] { "(a)", "(b)" }) PatternGrid.AddRow(grx, new RuleRow { Guid = Guid.NewGuid(), Type = RuleRowType.Match, Code = code });
                 // 没有选中的行时点第一行的“删除”
                 grx.dgvData.ClearSelection();
                 typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -113,20 +113,20 @@ namespace Tool.Tests
         {
             var data = Encoding.UTF8.GetBytes("console.log('integrity');\n");
             var url = Serve(1, r => data, "application/javascript") + "lib/a.js";
-            var tag = Ity.Generate(url, "sha384", out var msg);
+            var tag = IntegrityCodePanel.Generate(url, "sha384", out var msg);
             string expected;
             using (var h = SHA384.Create()) expected = "sha384-" + Convert.ToBase64String(h.ComputeHash(data));
             Assert.Null(msg);
             Assert.Equal("<script src=\"" + url + "\" integrity=\"" + expected + "\" crossorigin=\"anonymous\"></script>", tag);
 
             // 空地址与取不到的地址都报告原因
-            Assert.Null(Ity.Generate("", "sha384", out msg));
+            Assert.Null(IntegrityCodePanel.Generate("", "sha384", out msg));
             Assert.False(string.IsNullOrEmpty(msg));
             var tl = new TcpListener(IPAddress.Loopback, 0);
             tl.Start();
             var closed = ((IPEndPoint)tl.LocalEndpoint).Port;
             tl.Stop();
-            Assert.Null(Ity.Generate("http://127.0.0.1:" + closed + "/a.css", "sha256", out msg));
+            Assert.Null(IntegrityCodePanel.Generate("http://127.0.0.1:" + closed + "/a.css", "sha256", out msg));
             Assert.False(string.IsNullOrEmpty(msg));
         }
 
@@ -139,14 +139,14 @@ namespace Tool.Tests
             var config = SharedState.IndentConfig;
             try
             {
-                using (var stg = new Stg())
+                using (var stg = new SettingsForm())
                 {
                     stg.Show();
                     // 未授权时，只对授权版开放的设置页不显示
                     Assert.False(AppGlobals.A19);
                     foreach (var hidden in new[] { "Hlk", "Itc", "Sri", "Tdk", "Gf", "ArchiveOptionsPanel" })
                         Assert.Empty(stg.Controls.Find(hidden, true));
-                    var page = (Ssc)stg.Controls.Find("Ssc", true).Single();
+                    var page = (StatusCodesPage)stg.Controls.Find("Ssc", true).Single();
                     page.tbxB4.Text = "302 | 999";
                     Assert.Equal("状态代码应为 100 到 599 的数字：999", Save(stg));
 
@@ -182,10 +182,10 @@ namespace Tool.Tests
         }
 
         /// <summary> 点“保存”：返回提示的错误，保存成功时为 null </summary>
-        private static string Save(Stg stg)
+        private static string Save(SettingsForm stg)
         {
             string error = null;
-            var pages = (List<IUserControl>)typeof(Stg).GetProperty("Ucs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stg);
+            var pages = (List<IUserControl>)typeof(SettingsForm).GetProperty("Ucs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(stg);
             foreach (var p in pages)
             {
                 var r = p.SetValue(p, new SiteSettings());
@@ -195,7 +195,7 @@ namespace Tool.Tests
                     break;
                 }
             }
-            typeof(Stg).GetMethod("btnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stg, new object[] { null, EventArgs.Empty });
+            typeof(SettingsForm).GetMethod("btnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(stg, new object[] { null, EventArgs.Empty });
             return error;
         }
 
@@ -210,9 +210,9 @@ namespace Tool.Tests
                 return Encoding.UTF8.GetBytes(answers.Dequeue());
             });
 
-            Assert.True(Ugd.Check(url, "1.2.0.0", out var newest));
+            Assert.True(UpgradeForm.Check(url, "1.2.0.0", out var newest));
             Assert.Equal("9.9.9.9", newest);
-            Assert.False(Ugd.Check(url, "1.2.0.0", out newest));
+            Assert.False(UpgradeForm.Check(url, "1.2.0.0", out newest));
             Assert.Equal("1.2.0.0", newest);
             Assert.Equal(new[] { "/api/upgrade", "/api/upgrade" }, paths);
         }

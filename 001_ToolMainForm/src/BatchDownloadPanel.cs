@@ -9,6 +9,7 @@ using Tool.Common;
 using Tool.DataAccess;
 using Tool.Handler;
 using Tool.Models;
+using DwrUi.Controls;
 
 namespace Tool.MainForm
 {
@@ -41,7 +42,7 @@ namespace Tool.MainForm
             // 试用版只保留前两个网址；RichTextBox 的换行是 "\n"（Mono 下 "\r\n" 会使 Lines 出错）
             tbUrl.Text = string.Join("\n", AppState.A19 ? urls : urls.Take(2).ToList());
             if (!AppState.A19) UiHelper.Tip(tbUrl, Dt == DownloadMode.BatchSiteDownload ? Qk.Ar : Qk.He);
-            DownloadSession.Rd(Dt, this.Settings(true));
+            CrawlSettingsBinder.Bind(Dt, this.Settings(true));
         }
 
         /// <summary>
@@ -79,7 +80,7 @@ namespace Tool.MainForm
             var dir = txtPath.Text.Trim();
             if (dir.IsWhiteSpace())
             {
-                UiHelper.Message(this.ParentForm, UiMessages2.Is, 1000);
+                UiHelper.Message(this.ParentForm, DownloadPanelMessages.Is, 1000);
                 txtPath.Focus();
                 return;
             }
@@ -91,7 +92,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    UiHelper.Message(this.ParentForm, UiMessages2.Ph, 1000);
+                    UiHelper.Message(this.ParentForm, DownloadPanelMessages.Ph, 1000);
                     txtPath.Focus();
                     return;
                 }
@@ -116,7 +117,7 @@ namespace Tool.MainForm
                     return;
                 }
 
-                var vm = DownloadSession.Gd(Dt, this.Settings(false));
+                var vm = CrawlSettingsBinder.GetConfig(Dt, this.Settings(false));
                 AppState.A13 = vm.A9;
                 AppState.A14 = vm.A11;
                 Bgw.RunWorkerAsync(vm);
@@ -134,7 +135,7 @@ namespace Tool.MainForm
 
         private void Bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundRunner.R(p =>
+            BackgroundRunner.Run(p =>
             {
                 var arg = (CrawlRequest)p.Argument;
                 JobPreparer.Scs(arg);

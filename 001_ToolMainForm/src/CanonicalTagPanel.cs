@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Tool.Common;
 using Tool.Models;
+using DwrUi.Controls;
 
 namespace Tool.MainForm
 {
@@ -48,7 +49,7 @@ namespace Tool.MainForm
         {
             InitializeComponent();
             // InitData picks the item by SelectedValue, so the list has to be filled first.
-            ComboBoxBinder.Set<Lcx>(cbxPage);
+            ComboBoxBinder.Set<IndexPageMode>(cbxPage);
             tbxDm.Tip(UiMessages.Vg);
             Controls.AddTip();
         }

@@ -17,7 +17,7 @@ namespace Tool.MainForm
             // Files deleted, each relative to E.D5.
             var arr = new[] { 
                 ToolTexts.SettingDbFile, ToolTexts.TranslationDbFile, ToolTexts.SettingIniFile, ToolTexts.ModeFile
-                , Srs.Df
+                , NoticeTexts.Df
             };
 
             foreach (var item in arr)

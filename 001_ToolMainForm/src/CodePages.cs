@@ -8,7 +8,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary> 删除代码：按正则删除，删除指定的标签与属性（G1–G7） </summary>
-    internal class Dcd : SettingsPage
+    internal class RemoveCodePage : SettingsPage
     {
         internal readonly TextBox tbxG1;
         internal readonly CheckBox cbxG2;
@@ -18,7 +18,7 @@ namespace Tool.MainForm
         internal readonly CheckBox cbxG6;
         internal readonly CheckBox cbxG7;
 
-        public Dcd() : base("Dcd")
+        public RemoveCodePage() : base("Dcd")
         {
             Group("删除标签与属性");
             cbxG2 = Check("删除注释、noscript、iframe、object、embed、svg 等标签");
@@ -34,7 +34,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Dcd)t;
+                var self = (RemoveCodePage)t;
                 self.tbxG1.Text = m.G1;
                 self.cbxG2.Checked = m.G2;
                 self.cbxG3.Checked = m.G3;
@@ -45,11 +45,11 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Dcd)t;
+                var self = (RemoveCodePage)t;
                 var ls = self.tbxG1.Lines.Where(p => !p.IsWhiteSpace()).ToList();
                 foreach (var l in ls)
                 {
-                    if (!l.Creg(out var msg)) return Fail(msg + "：" + l, self.tbxG1);
+                    if (!l.IsValidRegex(out var msg)) return Fail(msg + "：" + l, self.tbxG1);
                 }
                 m.G1 = string.Join("\r\n", ls);
                 m.G2 = self.cbxG2.Checked;
@@ -64,7 +64,7 @@ namespace Tool.MainForm
     }
 
     /// <summary> 编码转换：按词库替换文字、插入不可见字符（干扰字符，V1–V9） </summary>
-    internal class Edg : SettingsPage
+    internal class ObfuscateTextPage : SettingsPage
     {
         internal readonly CheckBox cbxV1;
         internal readonly NumericUpDown nudV3;
@@ -76,7 +76,7 @@ namespace Tool.MainForm
         internal readonly NumericUpDown nudV8;
         internal readonly CheckBox cbxV9;
 
-        public Edg() : base("Edg")
+        public ObfuscateTextPage() : base("Edg")
         {
             Group("按词库替换文字");
             cbxV1 = Check("开启（按程序目录中的词库替换文字）");
@@ -93,7 +93,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Edg)t;
+                var self = (ObfuscateTextPage)t;
                 self.cbxV1.Checked = m.V1;
                 Set(self.nudV3, m.V3);
                 Set(self.nudV4, m.V4);
@@ -106,7 +106,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Edg)t;
+                var self = (ObfuscateTextPage)t;
                 if (self.cbxV1.Checked && Value(self.nudV3) > Value(self.nudV4)) return new ConfigResult("间隔最少不能大于最多") { NumberBox = self.nudV3 };
                 if (self.cbxV2.Checked && Value(self.nudV5) > Value(self.nudV6)) return new ConfigResult("间隔最少不能大于最多") { NumberBox = self.nudV5 };
                 if (self.cbxV2.Checked && Value(self.nudV7) > Value(self.nudV8)) return new ConfigResult("个数最少不能大于最多") { NumberBox = self.nudV7 };
@@ -125,13 +125,13 @@ namespace Tool.MainForm
     }
 
     /// <summary> 移除域名：去掉链接中的域名（P1、P2），网址替换（A11） </summary>
-    internal class Rds : SettingsPage
+    internal class RemoveDomainPage : SettingsPage
     {
         internal readonly CheckBox cbxP1;
         internal readonly TextBox tbxP2;
         internal readonly TextBox tbxA11;
 
-        public Rds() : base("Rds")
+        public RemoveDomainPage() : base("Rds")
         {
             Group("移除域名");
             cbxP1 = Check("去掉下载网址的域名（链接改为 / 开头）");
@@ -144,14 +144,14 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Rds)t;
+                var self = (RemoveDomainPage)t;
                 self.cbxP1.Checked = m.P1;
                 self.tbxP2.Text = m.P2;
                 self.tbxA11.Text = m.A11;
             };
             SetValue = (t, m) =>
             {
-                var self = (Rds)t;
+                var self = (RemoveDomainPage)t;
                 var urls = self.tbxA11.Lines.Where(p => !p.IsWhiteSpace()).Select(p => p.Trim()).ToList();
                 var bad = urls.FirstOrDefault(p => p.Split('|').Length != 2);
                 if (bad != null) return Fail("格式应为“原网址|新网址”：" + bad, self.tbxA11);
@@ -164,12 +164,12 @@ namespace Tool.MainForm
     }
 
     /// <summary> 插入自定义代码：head 中的 meta、样式表，body 末尾的链接（E30–E37） </summary>
-    internal class Itc : SettingsPage
+    internal class CustomCodePage : SettingsPage
     {
         internal readonly CheckBox cbxE30;
         internal readonly TextBox[] tbxs;
 
-        public Itc() : base("Itc")
+        public CustomCodePage() : base("Itc")
         {
             Group("插入自定义代码");
             cbxE30 = Check("开启");
@@ -185,14 +185,14 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Itc)t;
+                var self = (CustomCodePage)t;
                 self.cbxE30.Checked = m.E30;
                 var vs = new[] { m.E31, m.E32, m.E33, m.E34, m.E35, m.E36, m.E37 };
                 for (var i = 0; i < vs.Length; i++) self.tbxs[i].Text = vs[i];
             };
             SetValue = (t, m) =>
             {
-                var self = (Itc)t;
+                var self = (CustomCodePage)t;
                 var vs = self.tbxs.Select(p => p.Text.Trim()).ToArray();
                 if (self.cbxE30.Checked && vs.All(p => p.Length == 0)) return Fail("请填写要插入的代码", self.tbxs[0]);
                 m.E30 = self.cbxE30.Checked;
@@ -203,7 +203,7 @@ namespace Tool.MainForm
     }
 
     /// <summary> 标签添加属性：随机 id/class（R1–R6），图片属性（R10–R13） </summary>
-    internal class Kls : SettingsPage
+    internal class TagAttributesPage : SettingsPage
     {
         internal readonly CheckBox cbxR1;
         internal readonly TextBox tbxR2;
@@ -216,7 +216,7 @@ namespace Tool.MainForm
         internal readonly CheckBox cbxR12;
         internal readonly CheckBox cbxR13;
 
-        public Kls() : base("Kls")
+        public TagAttributesPage() : base("Kls")
         {
             Group("随机 id/class");
             cbxR1 = Check("开启");
@@ -235,7 +235,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Kls)t;
+                var self = (TagAttributesPage)t;
                 self.cbxR1.Checked = m.R1;
                 self.tbxR2.Text = m.R2;
                 self.cbxR3.Checked = m.R3;
@@ -249,7 +249,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Kls)t;
+                var self = (TagAttributesPage)t;
                 var keys = self.tbxR2.Text.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).Where(p => p.Length > 0).Distinct().ToList();
                 if (self.cbxR1.Checked)
                 {

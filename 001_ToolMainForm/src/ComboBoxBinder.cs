@@ -50,7 +50,7 @@ namespace Tool.MainForm
         /// </summary>
         internal static void SetLink(ComboBox cbx)
         {
-            Bind(cbx, new[] { Kv(0, "不识别"), Kv(1, "识别"), Kv(Cbx.Sv, "自定义规则") });
+            Bind(cbx, new[] { Kv(0, "不识别"), Kv(1, "识别"), Kv(CustomRuleToggle.CustomValue, "自定义规则") });
         }
 
         /// <summary>
@@ -80,17 +80,17 @@ namespace Tool.MainForm
         /// <summary>
         /// 页面结构：与原站一致，或压缩代码
         /// </summary>
-        internal static void SetCds(this ComboBox cbx) => Texts(cbx, Inh.Same, "压缩代码");
+        internal static void SetCds(this ComboBox cbx) => Texts(cbx, SourceSiteOption.Same, "压缩代码");
 
         /// <summary>
         /// 文件结构：与原站一致，或统一保存
         /// </summary>
-        internal static void SetSt(this ComboBox cbx) => Texts(cbx, Inh.Same, "按类型统一保存");
+        internal static void SetSt(this ComboBox cbx) => Texts(cbx, SourceSiteOption.Same, "按类型统一保存");
 
         /// <summary>
         /// 文件结构：与原站一致，或按类型统一保存（文件都放在设置的文件目录中）
         /// </summary>
-        internal static void SetFt(this ComboBox cbx) => Texts(cbx, Inh.Same, "按类型统一保存");
+        internal static void SetFt(this ComboBox cbx) => Texts(cbx, SourceSiteOption.Same, "按类型统一保存");
 
         /// <summary>
         /// 编码：与原站一致（不转换）或转换成的编码
@@ -108,21 +108,21 @@ namespace Tool.MainForm
         internal static void SetCb(this ComboBox cbx, TextBox ua)
         {
             cbx.Items.Clear();
-            cbx.Items.Add(new Ci("Chrome", ClientSettings.UserAgent));
-            cbx.Items.Add(new Ci("Firefox", "Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:121.0) Gecko/20100101 Firefox/121.0"));
-            cbx.Items.Add(new Ci("手机", "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.0.0 Mobile Safari/537.36"));
-            cbx.Items.Add(new Ci(FormTexts.CustomUserAgentItem, ""));
+            cbx.Items.Add(new ComboItem("Chrome", ClientSettings.UserAgent));
+            cbx.Items.Add(new ComboItem("Firefox", "Mozilla/5.0 (Windows NT 10.0; Win64; x64; rv:121.0) Gecko/20100101 Firefox/121.0"));
+            cbx.Items.Add(new ComboItem("手机", "Mozilla/5.0 (Linux; Android 13; Pixel 7) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.0.0 Mobile Safari/537.36"));
+            cbx.Items.Add(new ComboItem(FormTexts.CustomUserAgentItem, ""));
             cbx.SelectedIndex = 0;
-            if (ua != null && ua.Text.IsWhiteSpace()) ua.Text = ((Ci)cbx.SelectedItem).RealValue;
+            if (ua != null && ua.Text.IsWhiteSpace()) ua.Text = ((ComboItem)cbx.SelectedItem).RealValue;
         }
     }
 
     /// <summary>
     /// 下拉框的一项：显示文字和实际值。
     /// </summary>
-    internal class Ci
+    internal class ComboItem
     {
-        internal Ci(string text, string realValue)
+        internal ComboItem(string text, string realValue)
         {
             Text = text;
             RealValue = realValue;

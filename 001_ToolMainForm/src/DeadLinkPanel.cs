@@ -8,6 +8,8 @@ using System.Windows.Forms;
 using Tool.Common;
 using Tool.Handler;
 using Tool.Models;
+using JWT;
+using JWT.Serializers;
 
 namespace Tool.MainForm
 {
@@ -77,7 +79,7 @@ namespace Tool.MainForm
                 var list = AppState.A9.OrderBy(p => p.Id.ToSqlGuid()).ToList();
                 var a = list[IndexConstants.T].A;
                 var key = kls[IndexConstants.Y + IndexConstants.P] + list[IndexConstants.O].B;
-                var md = new TokenDecoder(new JsonNetSerializer(), new Base64UrlEncoder()).GetModel<LicenseToken>(a, key);
+                var md = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<LicenseToken>(a, key);
                 // The licence is accepted only if it names this machine and its end ticks are
                 // later than the stored ticks. Otherwise the constructor returns before the
                 // settings are bound, leaving a panel whose controls do nothing.
@@ -92,7 +94,7 @@ namespace Tool.MainForm
 
             Flag = false;
 
-            DownloadSession.Rd(Dt, new CrawlSettingsPanel(this, tbUrl)
+            CrawlSettingsBinder.Bind(Dt, new CrawlSettingsPanel(this, tbUrl)
             {
                 BtnBack = bntBack,
                 BackControl = () => new Sdl(),
@@ -119,7 +121,7 @@ namespace Tool.MainForm
             string dir = txtPath.Text.Trim();
             if (dir.IsWhiteSpace())
             {
-                UiHelper.Message(ParentForm, UiMessages2.Is, 1000);
+                UiHelper.Message(ParentForm, DownloadPanelMessages.Is, 1000);
                 txtPath.Focus();
                 return;
             }
@@ -132,7 +134,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    UiHelper.Message(ParentForm, UiMessages2.Ph, 1000);
+                    UiHelper.Message(ParentForm, DownloadPanelMessages.Ph, 1000);
                     txtPath.Focus();
                     return;
                 }
@@ -218,7 +220,7 @@ namespace Tool.MainForm
 
         private void Bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundRunner.R(p =>
+            BackgroundRunner.Run(p =>
             {
                 var a = (CrawlRequest)p.Argument;
                 JobPreparer.Scs(a);
@@ -304,7 +306,7 @@ namespace Tool.MainForm
             }
             else
             {
-                txtMsg.Text = UiMessages2.Ep;
+                txtMsg.Text = DownloadPanelMessages.Ep;
             }
 
             // Runs on both success and failure.
@@ -315,7 +317,7 @@ namespace Tool.MainForm
 
         private CrawlRequest Gst()
         {
-            return DownloadSession.Gd(Dt, new CrawlSettingsPanel(this, tbUrl)
+            return CrawlSettingsBinder.GetConfig(Dt, new CrawlSettingsPanel(this, tbUrl)
             {
                 Domain = tbDomain,
                 Include = tbInclude,

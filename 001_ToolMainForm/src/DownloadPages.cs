@@ -9,12 +9,12 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary> 标签链接：按“选择器:属性”另外识别的链接（C1） </summary>
-    internal class Sag : SettingsPage
+    internal class TagLinksPage : SettingsPage
     {
         /// <summary> 种类（TagLinkRule.C2）与对应的输入框 </summary>
         private readonly List<KeyValuePair<int, TextBox>> boxes = new List<KeyValuePair<int, TextBox>>();
 
-        public Sag() : base("Sag")
+        public TagLinksPage() : base("Sag")
         {
             Group("标签链接");
             Note("每行一条，格式为“选择器:属性”，如 div.item:data-href");
@@ -26,7 +26,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                foreach (var kv in ((Sag)t).boxes)
+                foreach (var kv in ((TagLinksPage)t).boxes)
                 {
                     kv.Value.Text = string.Join(Environment.NewLine, (m.C1 ?? new List<TagLinkRule>()).Where(p => p.C2 == kv.Key).Select(p => p.C3));
                 }
@@ -34,7 +34,7 @@ namespace Tool.MainForm
             SetValue = (t, m) =>
             {
                 var list = new List<TagLinkRule>();
-                foreach (var kv in ((Sag)t).boxes)
+                foreach (var kv in ((TagLinksPage)t).boxes)
                 {
                     foreach (var line in kv.Value.Lines.Select(p => p.Trim()).Where(p => p.Length > 0).Distinct())
                     {
@@ -51,12 +51,12 @@ namespace Tool.MainForm
     }
 
     /// <summary> 排除文件：不下载的扩展名（J2）、保存哪些网页中的图片（J1） </summary>
-    internal class Ecd : SettingsPage
+    internal class ExcludeFilesPage : SettingsPage
     {
         internal readonly TextBox tbxJ2;
         internal readonly ComboBox cbxJ1;
 
-        public Ecd() : base("Ecd")
+        public ExcludeFilesPage() : base("Ecd")
         {
             Group("排除文件");
             tbxJ2 = Input("不下载的扩展名");
@@ -66,13 +66,13 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Ecd)t;
+                var self = (ExcludeFilesPage)t;
                 self.tbxJ2.Text = m.J2;
                 Set(self.cbxJ1, m.J1);
             };
             SetValue = (t, m) =>
             {
-                var self = (Ecd)t;
+                var self = (ExcludeFilesPage)t;
                 var exts = self.tbxJ2.Text.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)
                     .Select(p => p.Trim().TrimStart('.').ToLower()).Where(p => p.Length > 0).Distinct();
                 m.J2 = string.Join("|", exts);
@@ -83,12 +83,12 @@ namespace Tool.MainForm
     }
 
     /// <summary> 线程速度：同时下载数、限速 </summary>
-    internal class Srq : SettingsPage
+    internal class ThreadSpeedPage : SettingsPage
     {
         internal readonly NumericUpDown nudN2;
         internal readonly NumericUpDown nudN1;
 
-        public Srq() : base("Srq")
+        public ThreadSpeedPage() : base("Srq")
         {
             Group("线程速度");
             nudN2 = Number("同时下载数", 1, 100);
@@ -98,13 +98,13 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Srq)t;
+                var self = (ThreadSpeedPage)t;
                 Set(self.nudN2, m.N2);
                 Set(self.nudN1, m.N1);
             };
             SetValue = (t, m) =>
             {
-                var self = (Srq)t;
+                var self = (ThreadSpeedPage)t;
                 m.N2 = Value(self.nudN2);
                 m.N1 = Value(self.nudN1);
                 return new ConfigResult();

@@ -2,6 +2,7 @@ using Tool.Common;
 using Tool.DataAccess;
 using Tool.Models;
 using System.Windows.Forms;
+using DwrUi.Controls;
 
 namespace Tool.MainForm
 {

@@ -10,6 +10,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DwrUtility;
+using JWT;
+using JWT.Serializers;
 
 namespace Tool.MainForm
 {
@@ -43,7 +45,7 @@ namespace Tool.MainForm
                 var signData = AppState.A9.OrderBy(p => p.Id.ToSqlGuid()).ToList();
                 var data = signData[IndexConstants.T].A;
                 var sign = s[IndexConstants.Y + IndexConstants.P] + signData[IndexConstants.O].B;
-                var item = new TokenDecoder(new JsonNetSerializer(), new Base64UrlEncoder()).GetModel<LicenseToken>(data, sign);
+                var item = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<LicenseToken>(data, sign);
                 // End must be strictly later than the stored ticks; an equal value fails.
                 if (!(item.McId == jw.McId && item.End > jw.Ticks))
                 {
@@ -66,7 +68,7 @@ namespace Tool.MainForm
 
             #region 界面属性
 
-            DownloadSession.Rd(Dt, new CrawlSettingsPanel(this, tbUrl.rtb)
+            CrawlSettingsBinder.Bind(Dt, new CrawlSettingsPanel(this, tbUrl.rtb)
             {
                 BtnBack = bntBack,
                 BackControl = () => new UrlImportPanel(),
@@ -94,7 +96,7 @@ namespace Tool.MainForm
             var dir = txtPath.Text.Trim();
             if (dir.IsWhiteSpace())
             {
-                UiHelper.Message(this.ParentForm, UiMessages2.Is, 1000);
+                UiHelper.Message(this.ParentForm, DownloadPanelMessages.Is, 1000);
                 txtPath.Focus();
                 return;
             }
@@ -106,7 +108,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    UiHelper.Message(this.ParentForm, UiMessages2.Ph, 1000);
+                    UiHelper.Message(this.ParentForm, DownloadPanelMessages.Ph, 1000);
                     txtPath.Focus();
                     return;
                 }
@@ -154,7 +156,7 @@ namespace Tool.MainForm
 
         private void Bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundRunner.R(p =>
+            BackgroundRunner.Run(p =>
             {
                 var arg = (CrawlRequest)p.Argument;
 
@@ -258,7 +260,7 @@ namespace Tool.MainForm
             #region 获取下载参数
 
             // Only input controls are passed; the buttons are not needed to read settings.
-            return DownloadSession.Gd(Dt, new CrawlSettingsPanel(this, tbUrl.rtb)
+            return CrawlSettingsBinder.GetConfig(Dt, new CrawlSettingsPanel(this, tbUrl.rtb)
             {
                 Cookie = tbCookie,
                 Simulation = cbSimulation,

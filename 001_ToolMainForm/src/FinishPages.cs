@@ -5,7 +5,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary> 生成文件：下载完成后导出文件清单与首页文件（S1–S5） </summary>
-    internal class Gf : SettingsPage
+    internal class OutputFilesPage : SettingsPage
     {
         internal readonly CheckBox cbxS1;
         internal readonly NumericUpDown nudS4;
@@ -13,7 +13,7 @@ namespace Tool.MainForm
         internal readonly CheckBox cbxS2;
         internal readonly TextBox tbxS3;
 
-        public Gf() : base("Gf")
+        public OutputFilesPage() : base("Gf")
         {
             Group("文件清单");
             cbxS1 = Check("导出已下载文件的清单");
@@ -27,7 +27,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Gf)t;
+                var self = (OutputFilesPage)t;
                 self.cbxS1.Checked = m.S1;
                 Set(self.nudS4, m.S4);
                 self.tbxS5.Text = m.S5;
@@ -36,7 +36,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Gf)t;
+                var self = (OutputFilesPage)t;
                 var dm = self.tbxS5.Text.Trim().TrimEndSlash();
                 if (!dm.IsWhiteSpace() && !dm.IsHttpUrl()) return Fail(UiMessages.Lf, self.tbxS5);
                 m.S1 = self.cbxS1.Checked;
@@ -50,21 +50,21 @@ namespace Tool.MainForm
     }
 
     /// <summary> 运行程序：下载完成后打开的文件或程序（I1） </summary>
-    internal class Srn : SettingsPage
+    internal class RunProgramPage : SettingsPage
     {
         internal readonly TextBox tbxI1;
 
-        public Srn() : base("Srn")
+        public RunProgramPage() : base("Srn")
         {
             Group("运行程序");
             tbxI1 = FileBox("文件", "程序|*.exe;*.bat;*.cmd|所有文件|*.*");
             Note("下载完成后打开这个文件；留空时不打开");
             Done();
 
-            InitData = (t, m, b) => { ((Srn)t).tbxI1.Text = m.I1; };
+            InitData = (t, m, b) => { ((RunProgramPage)t).tbxI1.Text = m.I1; };
             SetValue = (t, m) =>
             {
-                var self = (Srn)t;
+                var self = (RunProgramPage)t;
                 var r = CheckFile(self.tbxI1);
                 if (r != null) return r;
                 m.I1 = self.tbxI1.Text.Trim();

@@ -12,7 +12,7 @@ namespace Tool.MainForm
         /// <summary>
         /// Pairs a tool definition with the button shown for it.
         /// </summary>
-        public ToolDefinition Definition { get; set; }
+        public ToolMenuEntry Definition { get; set; }
         public Button Btn { get; set; }
     }
 }

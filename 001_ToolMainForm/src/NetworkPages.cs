@@ -9,7 +9,7 @@ using Tool.Service;
 namespace Tool.MainForm
 {
     /// <summary> 代理设置：代理服务器（M1–M5）、代理用于哪些请求（M6–M9），可测试代理 </summary>
-    internal class Spy : SettingsPage
+    internal class ProxyPage : SettingsPage
     {
         internal readonly CheckBox cbxM1;
         internal readonly TextBox tbxM2;
@@ -24,7 +24,7 @@ namespace Tool.MainForm
         internal readonly Button btnTest;
         internal readonly Label lblTest;
 
-        public Spy() : base("Spy")
+        public ProxyPage() : base("Spy")
         {
             Group("代理服务器");
             cbxM1 = Check("使用 HTTP 代理");
@@ -64,7 +64,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Spy)t;
+                var self = (ProxyPage)t;
                 self.cbxM1.Checked = m.M1 > 0;
                 self.tbxM2.Text = m.M2;
                 Set(self.nudM3, m.M3);
@@ -77,7 +77,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Spy)t;
+                var self = (ProxyPage)t;
                 var host = self.tbxM2.Text.Trim();
                 if (self.cbxM1.Checked)
                 {

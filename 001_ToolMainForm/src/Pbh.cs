@@ -4,6 +4,7 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Tool.Models;
+using DwrUi.Controls;
 
 namespace Tool.MainForm
 {
@@ -36,7 +37,7 @@ namespace Tool.MainForm
     internal class AddressListStep : UserControl
     {
         private Label label1;
-        internal Lrt tbUrls;
+        internal LineTextBox tbUrls;
         private Button btnStart;
         private GroupBox groupBox1;
         private LinkLabel lbClear;
@@ -47,7 +48,7 @@ namespace Tool.MainForm
             InitializeComponent();
             this.groupBox1.Text = title;
             this.Name = GetType().Name;
-            tbUrls.SelRtb();
+            tbUrls.InitUrlBox();
             ControlBinder.A(new WizardStep
             {
                 Descriptor = mode,
@@ -69,7 +70,7 @@ namespace Tool.MainForm
         private void InitializeComponent()
         {
             this.label1 = new Label();
-            this.tbUrls = new Lrt();
+            this.tbUrls = new LineTextBox();
             this.btnStart = new Button();
             this.groupBox1 = new GroupBox();
             this.lbClear = new LinkLabel();

@@ -22,7 +22,7 @@ namespace Tool.MainForm
         /// <summary>
         /// 读取设置和授权数据，在后台开始启动任务（各页面等它们结束后再读授权状态），创建主窗体。
         /// </summary>
-        internal static Mfm Start()
+        internal static MainWindow Start()
         {
             AppInitializer.InitializeSettings();
             Gv.A12 = new[]
@@ -32,7 +32,7 @@ namespace Tool.MainForm
                 Run(ConfigBackup.BackupConfigIfChanged),
                 Run(() => new ClientSyncService().StartSync(out _)),
             };
-            return new Mfm();
+            return new MainWindow();
         }
 
         /// <summary>

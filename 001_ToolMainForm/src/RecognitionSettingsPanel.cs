@@ -15,11 +15,11 @@ namespace Tool.MainForm
         {
             InitializeComponent();
 
-            UiHelper.SelCtl(cbxLink, tbxLink, lblLink, lblLinkTip);
-            UiHelper.SelCtl(cbxJs, tbxJs, lblJs, lblJsTip);
-            UiHelper.SelCtl(cbxCss, tbxCss, lblCss, lblCssTip);
-            UiHelper.SelCtl(cbxImg, tbxImg, lblImg, lblImgTip);
-            UiHelper.SelCtl(cbxFile, tbxFile, lblFile, lblFileTip);
+            UiHelper.BindCustomRuleInput(cbxLink, tbxLink, lblLink, lblLinkTip);
+            UiHelper.BindCustomRuleInput(cbxJs, tbxJs, lblJs, lblJsTip);
+            UiHelper.BindCustomRuleInput(cbxCss, tbxCss, lblCss, lblCssTip);
+            UiHelper.BindCustomRuleInput(cbxImg, tbxImg, lblImg, lblImgTip);
+            UiHelper.BindCustomRuleInput(cbxFile, tbxFile, lblFile, lblFileTip);
 
             UiHelper.AddTip(this.Controls);
 
@@ -100,7 +100,7 @@ namespace Tool.MainForm
             var a = cbx.SelectedValue.ToString().ToInt();
             var mv = tbx.Text.Trim();
 
-            if (a == FlagValues.Sv)
+            if (a == CustomRuleToggle.CustomValue)
             {
                 if (DwrUtility.ObjectExt.IsWhiteSpace(mv)) return new ConfigItem { Enabled = false, Validation = new ConfigResult(ResultFileNames.Lb) { InputBox = tbx } };
             }

@@ -67,7 +67,7 @@ namespace Tool.MainForm
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return Oet.Esc(this, msg, keyData);
+            return UiHelper.Esc(this, msg, keyData);
         }
     }
 

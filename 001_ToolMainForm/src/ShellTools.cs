@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using System.Linq;
 using ZalmenexUtility;
 using Tool.Common;
-using Nz = Tool.Common.ToolTexts;
 using Tool.Models;
 using System.IO;
-using Wa = Tool.Common.FormTexts;
-using Sn = Tool.Common.PathNames;
 
 namespace Tool.MainForm
 {
@@ -73,7 +70,7 @@ namespace Tool.MainForm
 
         internal static void SelTxt(TextBox tbx)
         {
-            Sel(tbx, Tg.Nb, Tg.Xn);
+            Sel(tbx, DialogTexts.Nb, DialogTexts.Xn);
         }
         internal static void Sel(TextBox tbx, string t, string e, Action<string> action = null)
         {
@@ -131,9 +128,9 @@ namespace Tool.MainForm
         {
             using (OpenFileDialog ofd = new OpenFileDialog())
             {
-                ofd.Title = Tg.Nb;
+                ofd.Title = DialogTexts.Nb;
                 ofd.InitialDirectory = AppSettings.DataFolder;
-                ofd.Filter = Tg.Xn;
+                ofd.Filter = DialogTexts.Xn;
                 ofd.FilterIndex = 1;
                 ofd.RestoreDirectory = true;
 
@@ -158,7 +155,7 @@ namespace Tool.MainForm
         {
 
             if (!SelTxt(out string item)) return;
-            var urls = Fih.Rtl(item);
+            var urls = TextFileReader.Rtl(item);
             var errUrls = urls.Where(p => p.ToUri() == null).ToList();
             if (errUrls.Count > 0)
             {
@@ -168,12 +165,12 @@ namespace Tool.MainForm
                 System.IO.File.WriteAllText(of, string.Join(Environment.NewLine, errUrls));
                 if (System.IO.File.Exists(of))
                 {
-                    Oet.Message(form, MainWindowTexts.BadUrlsSavedText, 2000);
+                    UiHelper.Message(form, MainWindowTexts.BadUrlsSavedText, 2000);
                     ShellTools.OpenUrl(of);
                 }
                 else
                 {
-                    Oet.Message(form, MainWindowTexts.ErrorUrlsWriteFailedText, 2000);
+                    UiHelper.Message(form, MainWindowTexts.ErrorUrlsWriteFailedText, 2000);
                 }
 
             }

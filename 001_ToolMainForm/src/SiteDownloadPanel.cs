@@ -12,7 +12,8 @@ using Tool.Common;
 using Tool.Handler;
 using DwrUi.Forms;
 using Tool.Models;
-using Model = Tool.Models.AppGlobals;
+using JWT;
+using JWT.Serializers;
 
 namespace Tool.MainForm
 {
@@ -73,12 +74,12 @@ namespace Tool.MainForm
         {
             InitializeComponent();
             #region 授权验证
-            if (Model.IsAuthent)
+            if (AppGlobals.IsAuthent)
             {
                 #region 无授权时返回
                 // An expired licence stops here, with the same early return and unwired panel as a
                 // failed token check.
-                if (Model.IsExpired)
+                if (AppGlobals.IsExpired)
                 {
                     Logger.Log(LogMessages.Pg, null);
                     return;
@@ -95,7 +96,7 @@ namespace Tool.MainForm
                 List<SiteRecord> kls = AppState.Kls.OrderBy(p => p.Id.ToSqlGuid()).ToList();
                 string token = kls[IndexConstants.T].A;
                 string key = secret[IndexConstants.Secret + IndexConstants.Key] + kls[IndexConstants.O].B;
-                TokenDecoder jwt = new TokenDecoder(new JsonNetSerializer(), new Base64UrlEncoder());
+                TokenDecoder jwt = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder());
                 LicenseToken cx = jwt.GetModel<LicenseToken>(token, key);
                 // The licence is accepted only if the token names this machine and its end is
                 // later than the current ticks. Otherwise the constructor returns before tbUrl is
@@ -111,7 +112,7 @@ namespace Tool.MainForm
             // Flag is static and shared by all instances. It is reset here so an earlier success
             // does not carry into this panel.
             Flag = false;
-            DownloadSession.Rd(Dt, new CrawlSettingsPanel(this, tbUrl)
+            CrawlSettingsBinder.Bind(Dt, new CrawlSettingsPanel(this, tbUrl)
             {
                 BtnBack = bntBack,
                 BackControl = () => new Smn(),
@@ -144,7 +145,7 @@ namespace Tool.MainForm
             string dirPath = txtPath.Text.Trim();
             if (dirPath.IsWhiteSpace())
             {
-                UiHelper.Message(this.ParentForm, UiMessages2.Is, 1000);
+                UiHelper.Message(this.ParentForm, DownloadPanelMessages.Is, 1000);
                 txtPath.Focus();
                 return;
             }
@@ -158,7 +159,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    UiHelper.Message(this.ParentForm, UiMessages2.Ph, 1000);
+                    UiHelper.Message(this.ParentForm, DownloadPanelMessages.Ph, 1000);
                     txtPath.Focus();
                     return;
                 }
@@ -260,7 +261,7 @@ namespace Tool.MainForm
 
         private void Bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundRunner.R(p =>
+            BackgroundRunner.Run(p =>
             {
                 CrawlRequest cds = (CrawlRequest)p.Argument;
                 JobPreparer.Scs(cds);
@@ -366,7 +367,7 @@ namespace Tool.MainForm
             // gets "\n\r" pairs, after which the site URL is opened.
             txtMsg.Text = string.Format(warn, Environment.NewLine, Environment.NewLine);
             string url = tbUrl.Text.Trim();
-            UiHelper.Of(this, new MessageDialog(string.Format(warn, "\n\r\n\r", "\n\r")), null);
+            UiHelper.OpenChild(this, new MessageDialog(string.Format(warn, "\n\r\n\r", "\n\r")), null);
             ProcessLauncher.Ps(url);
         }
 
@@ -374,7 +375,7 @@ namespace Tool.MainForm
         {
             // Only the input controls are passed. Buttons, back navigation and progress stay as
             // wired by Rd.
-            return DownloadSession.Gd(Dt, new CrawlSettingsPanel(this, tbUrl)
+            return CrawlSettingsBinder.GetConfig(Dt, new CrawlSettingsPanel(this, tbUrl)
             {
                 Domain = tbDomain,
                 Include = tbInclude,

@@ -9,6 +9,8 @@ using Tool.Common;
 using Tool.Handler;
 using Tool.Models;
 using DwrUtility;
+using JWT;
+using JWT.Serializers;
 
 namespace Tool.MainForm
 {
@@ -99,7 +101,7 @@ namespace Tool.MainForm
                 var one = arr[IndexConstants.T].A;
                 var two = sArr[IndexConstants.Y + IndexConstants.P] + arr[IndexConstants.O].B;
 
-                var ym = new TokenDecoder(new JsonNetSerializer(), new Base64UrlEncoder()).GetModel<LicenseToken>(one, two);
+                var ym = new TokenDecoder(new JsonNetSerializer(), new JwtBase64UrlEncoder()).GetModel<LicenseToken>(one, two);
                 // The token must match this machine id and must end strictly after the stored
                 // ticks. An End equal to Ticks fails.
                 if (ym.McId != mc.McId || ym.End <= mc.Ticks)
@@ -111,7 +113,7 @@ namespace Tool.MainForm
             #endregion
             this.tbUrl.Text = url;
             Flag = false;
-            DownloadSession.Rd(Dt, new CrawlSettingsPanel(this, this.tbUrl)
+            CrawlSettingsBinder.Bind(Dt, new CrawlSettingsPanel(this, this.tbUrl)
             {
                 BtnBack = this.bntBack,
                 BackControl = () => new SiteImageDownloadForm(),
@@ -145,7 +147,7 @@ namespace Tool.MainForm
             var dir = this.txtPath.Text.Trim();
             if (dir.IsWhiteSpace())
             {
-                UiHelper.Message(this.ParentForm, UiMessages2.Is, 1000);
+                UiHelper.Message(this.ParentForm, DownloadPanelMessages.Is, 1000);
                 this.txtPath.Focus();
                 return;
             }
@@ -159,7 +161,7 @@ namespace Tool.MainForm
                 }
                 catch (Exception)
                 {
-                    UiHelper.Message(this.ParentForm, UiMessages2.Ph, 1000);
+                    UiHelper.Message(this.ParentForm, DownloadPanelMessages.Ph, 1000);
                     this.txtPath.Focus();
                     return;
                 }
@@ -243,7 +245,7 @@ namespace Tool.MainForm
 
         private void Bgw_DoWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundRunner.R(p =>
+            BackgroundRunner.Run(p =>
             {
                 var sc = (CrawlRequest)p.Argument;
                 JobPreparer.Scs(sc);
@@ -308,7 +310,7 @@ namespace Tool.MainForm
             }
             else
             {
-                this.txtMsg.Text = UiMessages2.Ep;
+                this.txtMsg.Text = DownloadPanelMessages.Ep;
             }
             StartupCheck.ProcessSelectedFile(ProcessLauncher.Ps);
             CompletionHandler.Act();
@@ -318,7 +320,7 @@ namespace Tool.MainForm
         {
             // This builds a fresh panel without buttons, so it only reads the current control
             // values.
-            return DownloadSession.Gd(Dt, new CrawlSettingsPanel(this, this.tbUrl)
+            return CrawlSettingsBinder.GetConfig(Dt, new CrawlSettingsPanel(this, this.tbUrl)
             {
                 Domain = this.tbDomain,
                 Include = this.tbInclude,

@@ -8,7 +8,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary> 系统设置：下载界面的默认值（A1–A8、A10），链接与保存（B1–B3、A13、L1） </summary>
-    internal class Dft : SettingsPage
+    internal class DefaultsPage : SettingsPage
     {
         internal readonly NumericUpDown nudA1;
         internal readonly NumericUpDown nudA2;
@@ -25,7 +25,7 @@ namespace Tool.MainForm
         internal readonly CheckBox cbxB3;
         internal readonly ComboBox cbxL1;
 
-        public Dft() : base("Dft")
+        public DefaultsPage() : base("Dft")
         {
             Group("下载默认值");
             nudA1 = Number("最大深度", 0, 1000);
@@ -40,7 +40,7 @@ namespace Tool.MainForm
             cbxA5.SetEncoding();
             cbxA6 = Choice("超时（秒）");
             cbxA6.DataSource = null;
-            cbxA6.Set<Tms>();
+            cbxA6.Set<IntervalSeconds>();
             cbxA7 = Check("下载外站链接");
             cbxA8 = Check("下载文件");
             tbxA10 = Input("本地目录", 440);
@@ -56,7 +56,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Dft)t;
+                var self = (DefaultsPage)t;
                 Set(self.nudA1, m.A1);
                 Set(self.nudA2, m.A2);
                 self.cbxA3.Checked = m.A3;
@@ -74,7 +74,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Dft)t;
+                var self = (DefaultsPage)t;
                 if (Gv.A19)
                 {
                     m.A1 = Value(self.nudA1);
@@ -98,11 +98,11 @@ namespace Tool.MainForm
     }
 
     /// <summary> 请求报文：下载时附加的请求头 </summary>
-    internal class Crh : SettingsPage
+    internal class RequestHeadersPage : SettingsPage
     {
         internal readonly TextBox tbxA12;
 
-        public Crh() : base("Crh")
+        public RequestHeadersPage() : base("Crh")
         {
             Group("请求报文");
             tbxA12 = Lines(null, 420);
@@ -110,10 +110,10 @@ namespace Tool.MainForm
             Done();
 
             // User-Agent 在“自定义UA”页编辑，这里不显示
-            InitData = (t, m, b) => { ((Crh)t).tbxA12.Text = string.Join("\r\n", Aus.Others(m.A12)); };
+            InitData = (t, m, b) => { ((RequestHeadersPage)t).tbxA12.Text = string.Join("\r\n", UserAgentPage.Others(m.A12)); };
             SetValue = (t, m) =>
             {
-                var self = (Crh)t;
+                var self = (RequestHeadersPage)t;
                 var s = self.tbxA12.Text.Trim();
                 if (s.Length > 0 && !s.TryParseHeaders(out _, out var error)) return Fail("格式应为“名称: 值”：" + error, self.tbxA12);
                 m.A12 = s;
@@ -123,21 +123,21 @@ namespace Tool.MainForm
     }
 
     /// <summary> 状态代码：4xx、5xx 以外另外视为下载错误的状态代码（B4） </summary>
-    internal class Ssc : SettingsPage
+    internal class StatusCodesPage : SettingsPage
     {
         internal readonly TextBox tbxB4;
 
-        public Ssc() : base("Ssc")
+        public StatusCodesPage() : base("Ssc")
         {
             Group("状态代码");
             tbxB4 = Input("视为错误的状态代码", 300);
             Note("4xx、5xx 总是视为错误，这里填写另外的，多个用 | 分隔；视为错误的网页不保存");
             Done();
 
-            InitData = (t, m, b) => { ((Ssc)t).tbxB4.Text = m.B4; };
+            InitData = (t, m, b) => { ((StatusCodesPage)t).tbxB4.Text = m.B4; };
             SetValue = (t, m) =>
             {
-                var self = (Ssc)t;
+                var self = (StatusCodesPage)t;
                 var codes = self.tbxB4.Text.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).Where(p => p.Length > 0).Distinct().ToList();
                 var bad = codes.FirstOrDefault(p => !int.TryParse(p, out var v) || v < 100 || v > 599);
                 if (bad != null) return Fail("状态代码应为 100 到 599 的数字：" + bad, self.tbxB4);
@@ -148,14 +148,14 @@ namespace Tool.MainForm
     }
 
     /// <summary> 自定义UA：请求报文（A12）中的 User-Agent 一行 </summary>
-    internal class Aus : SettingsPage
+    internal class UserAgentPage : SettingsPage
     {
         private const string Ua = "User-Agent";
         internal readonly ComboBox cbxUa;
         internal readonly TextBox tbxUa;
         private bool loading;
 
-        public Aus() : base("Aus")
+        public UserAgentPage() : base("Aus")
         {
             Group("自定义UA");
             cbxUa = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Size = new System.Drawing.Size(260, 20) };
@@ -168,7 +168,7 @@ namespace Tool.MainForm
             cbxUa.SelectedIndexChanged += (s, e) =>
             {
                 if (loading) return;
-                var ci = (Ci)cbxUa.SelectedItem;
+                var ci = (ComboItem)cbxUa.SelectedItem;
                 tbxUa.Text = ci.RealValue;
                 if (ci.RealValue.IsWhiteSpace()) tbxUa.Focus();
             };
@@ -177,13 +177,13 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Aus)t;
+                var self = (UserAgentPage)t;
                 var ua = Value(m.A12);
                 self.loading = true;
                 var index = self.cbxUa.Items.Count - 1;
                 for (var i = 0; i < self.cbxUa.Items.Count; i++)
                 {
-                    if (((Ci)self.cbxUa.Items[i]).RealValue == ua && ua.Length > 0) { index = i; break; }
+                    if (((ComboItem)self.cbxUa.Items[i]).RealValue == ua && ua.Length > 0) { index = i; break; }
                 }
                 self.cbxUa.SelectedIndex = index;
                 self.tbxUa.Text = ua;
@@ -191,7 +191,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Aus)t;
+                var self = (UserAgentPage)t;
                 var ua = string.Join(" ", self.tbxUa.Lines.Select(p => p.Trim()).Where(p => p.Length > 0));
                 var ls = Others(m.A12);
                 if (ua.Length > 0) ls.Add(Ua + ": " + ua);
@@ -221,11 +221,11 @@ namespace Tool.MainForm
     }
 
     /// <summary> 文件路径：各类资源保存到的站内文件夹 </summary>
-    internal class Fsp : SettingsPage
+    internal class FilePathsPage : SettingsPage
     {
         internal readonly TextBox[] tbxs;
 
-        public Fsp() : base("Fsp")
+        public FilePathsPage() : base("Fsp")
         {
             Group("资源保存的文件夹");
             tbxs = new[]
@@ -238,13 +238,13 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Fsp)t;
+                var self = (FilePathsPage)t;
                 var vs = new[] { m.T1, m.T2, m.T3, m.T4, m.T5, m.T6 };
                 for (var i = 0; i < vs.Length; i++) self.tbxs[i].Text = vs[i];
             };
             SetValue = (t, m) =>
             {
-                var self = (Fsp)t;
+                var self = (FilePathsPage)t;
                 var vs = new string[6];
                 for (var i = 0; i < vs.Length; i++)
                 {

@@ -6,21 +6,21 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary> 匹配替换：网页文字按“原文|新文”替换（E1） </summary>
-    internal class Qrp : SettingsPage
+    internal class MatchReplacePage : SettingsPage
     {
         internal readonly TextBox tbxE1;
 
-        public Qrp() : base("Qrp")
+        public MatchReplacePage() : base("Qrp")
         {
             Group("匹配替换");
             tbxE1 = Lines(null, 440);
             Note("每行一条，格式为“原文|新文”");
             Done();
 
-            InitData = (t, m, b) => { ((Qrp)t).tbxE1.Text = m.E1; };
+            InitData = (t, m, b) => { ((MatchReplacePage)t).tbxE1.Text = m.E1; };
             SetValue = (t, m) =>
             {
-                var self = (Qrp)t;
+                var self = (MatchReplacePage)t;
                 var ls = self.tbxE1.Lines.Where(p => !p.IsWhiteSpace()).Select(p => p.Trim()).ToList();
                 var bad = ls.FirstOrDefault(p => p.Split('|').Length < 2 || p.Split('|')[0].Trim().Length == 0);
                 if (bad != null) return Fail("格式应为“原文|新文”：" + bad, self.tbxE1);
@@ -31,13 +31,13 @@ namespace Tool.MainForm
     }
 
     /// <summary> 随机替换：网页中出现的敏感词换成随机的替代词（Q1–Q3） </summary>
-    internal class Srr : SettingsPage
+    internal class RandomReplacePage : SettingsPage
     {
         internal readonly TextBox tbxQ1;
         internal readonly TextBox tbxQ2;
         internal readonly ComboBox cbxQ3;
 
-        public Srr() : base("Srr")
+        public RandomReplacePage() : base("Srr")
         {
             Group("随机替换");
             tbxQ1 = FileBox("敏感词文件");
@@ -48,14 +48,14 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Srr)t;
+                var self = (RandomReplacePage)t;
                 self.tbxQ1.Text = m.Q1;
                 self.tbxQ2.Text = m.Q2;
                 Set(self.cbxQ3, m.Q3);
             };
             SetValue = (t, m) =>
             {
-                var self = (Srr)t;
+                var self = (RandomReplacePage)t;
                 var r = CheckFile(self.tbxQ1) ?? CheckFile(self.tbxQ2);
                 if (r != null) return r;
                 m.Q1 = self.tbxQ1.Text.Trim();
@@ -67,13 +67,13 @@ namespace Tool.MainForm
     }
 
     /// <summary> 查找插入：在网页中找到的词后插入随机的词（D1–D3） </summary>
-    internal class Sqi : SettingsPage
+    internal class FindInsertPage : SettingsPage
     {
         internal readonly TextBox tbxD1;
         internal readonly TextBox tbxD2;
         internal readonly ComboBox cbxD3;
 
-        public Sqi() : base("Sqi")
+        public FindInsertPage() : base("Sqi")
         {
             Group("查找插入");
             tbxD1 = FileBox("查找词文件");
@@ -84,14 +84,14 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Sqi)t;
+                var self = (FindInsertPage)t;
                 self.tbxD1.Text = m.D1;
                 self.tbxD2.Text = m.D2;
                 Set(self.cbxD3, m.D3);
             };
             SetValue = (t, m) =>
             {
-                var self = (Sqi)t;
+                var self = (FindInsertPage)t;
                 var r = CheckFile(self.tbxD1) ?? CheckFile(self.tbxD2);
                 if (r != null) return r;
                 m.D1 = self.tbxD1.Text.Trim();
@@ -103,7 +103,7 @@ namespace Tool.MainForm
     }
 
     /// <summary> 随机插入：按间隔插入短语（D20–D23），按概率插入短语（D30–D32） </summary>
-    internal class Sri : SettingsPage
+    internal class RandomInsertPage : SettingsPage
     {
         internal readonly TextBox tbxD20;
         internal readonly NumericUpDown nudD21;
@@ -113,7 +113,7 @@ namespace Tool.MainForm
         internal readonly NumericUpDown nudD31;
         internal readonly NumericUpDown nudD32;
 
-        public Sri() : base("Sri")
+        public RandomInsertPage() : base("Sri")
         {
             Group("按间隔插入");
             tbxD20 = FileBox("短语文件");
@@ -129,7 +129,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Sri)t;
+                var self = (RandomInsertPage)t;
                 self.tbxD20.Text = m.D20;
                 Set(self.nudD21, m.D21);
                 Set(self.nudD22, m.D22);
@@ -140,7 +140,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Sri)t;
+                var self = (RandomInsertPage)t;
                 var r = CheckFile(self.tbxD20) ?? CheckFile(self.tbxD30);
                 if (r != null) return r;
                 if (self.tbxD20.Text.Trim().Length > 0 && Value(self.nudD21) > Value(self.nudD22))
@@ -158,7 +158,7 @@ namespace Tool.MainForm
     }
 
     /// <summary> 替换TKD：网页的标题、关键词、描述（E20–E24） </summary>
-    internal class Tdk : SettingsPage
+    internal class TdkReplacePage : SettingsPage
     {
         internal readonly CheckBox cbxE20;
         internal readonly TextBox tbxE21;
@@ -166,7 +166,7 @@ namespace Tool.MainForm
         internal readonly TextBox tbxE23;
         internal readonly CheckBox cbxE24;
 
-        public Tdk() : base("Tdk")
+        public TdkReplacePage() : base("Tdk")
         {
             Group("替换TKD");
             cbxE20 = Check("开启");
@@ -179,7 +179,7 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Tdk)t;
+                var self = (TdkReplacePage)t;
                 self.cbxE20.Checked = m.E20;
                 self.tbxE21.Text = m.E21;
                 self.tbxE22.Text = m.E22;
@@ -188,7 +188,7 @@ namespace Tool.MainForm
             };
             SetValue = (t, m) =>
             {
-                var self = (Tdk)t;
+                var self = (TdkReplacePage)t;
                 m.E20 = self.cbxE20.Checked;
                 m.E21 = self.tbxE21.Text.Trim();
                 m.E22 = self.tbxE22.Text.Trim();
@@ -200,13 +200,13 @@ namespace Tool.MainForm
     }
 
     /// <summary> 添加外链：网页中随机插入文件中的外链（F1–F3） </summary>
-    internal class Ilk : SettingsPage
+    internal class OutboundLinksPage : SettingsPage
     {
         internal readonly TextBox tbxF1;
         internal readonly NumericUpDown nudF2;
         internal readonly CheckBox cbxF3;
 
-        public Ilk() : base("Ilk")
+        public OutboundLinksPage() : base("Ilk")
         {
             Group("添加外链");
             tbxF1 = FileBox("外链文件");
@@ -217,14 +217,14 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Ilk)t;
+                var self = (OutboundLinksPage)t;
                 self.tbxF1.Text = m.F1;
                 Set(self.nudF2, m.F2);
                 self.cbxF3.Checked = m.F3;
             };
             SetValue = (t, m) =>
             {
-                var self = (Ilk)t;
+                var self = (OutboundLinksPage)t;
                 var r = CheckFile(self.tbxF1);
                 if (r != null) return r;
                 m.F1 = self.tbxF1.Text.Trim();

@@ -8,12 +8,12 @@ namespace Tool.MainForm
     /// 简繁互译：与英中翻译用同一个翻译接口（H1–H3），开启时 H4 为真、H5 为简繁方向。
     /// 两个翻译页只能开启一个（Stg 先写本页，再写英中翻译页）。
     /// </summary>
-    internal class Str : SettingsPage
+    internal class ChineseConvertPage : SettingsPage
     {
         internal readonly CheckBox cbxOn;
         internal readonly ComboBox cbxH5;
 
-        public Str() : base("Str")
+        public ChineseConvertPage() : base("Str")
         {
             Group("简繁互译");
             cbxOn = Check("开启（下载完成后翻译网页）");
@@ -23,13 +23,13 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Str)t;
+                var self = (ChineseConvertPage)t;
                 self.cbxOn.Checked = m.H4 && IsOwn(m.H5);
                 if (IsOwn(m.H5)) Set(self.cbxH5, m.H5);
             };
             SetValue = (t, m) =>
             {
-                var self = (Str)t;
+                var self = (ChineseConvertPage)t;
                 if (self.cbxOn.Checked)
                 {
                     m.H4 = true;
@@ -50,7 +50,7 @@ namespace Tool.MainForm
     }
 
     /// <summary> 英中翻译：翻译接口的 appid、密钥（H1、H2），速度（H3），开启（H4），方向（H5） </summary>
-    internal class Stns : SettingsPage
+    internal class TranslatePage : SettingsPage
     {
         internal readonly CheckBox cbxH4;
         internal readonly ComboBox cbxH5;
@@ -58,7 +58,7 @@ namespace Tool.MainForm
         internal readonly TextBox tbxH2;
         internal readonly ComboBox cbxH3;
 
-        public Stns() : base("Stns")
+        public TranslatePage() : base("Stns")
         {
             Group("英中翻译");
             cbxH4 = Check("开启（下载完成后翻译网页）");
@@ -72,20 +72,20 @@ namespace Tool.MainForm
 
             InitData = (t, m, b) =>
             {
-                var self = (Stns)t;
-                self.cbxH4.Checked = m.H4 && !Str.IsOwn(m.H5);
-                if (!Str.IsOwn(m.H5)) Set(self.cbxH5, m.H5);
+                var self = (TranslatePage)t;
+                self.cbxH4.Checked = m.H4 && !ChineseConvertPage.IsOwn(m.H5);
+                if (!ChineseConvertPage.IsOwn(m.H5)) Set(self.cbxH5, m.H5);
                 self.tbxH1.Text = m.H1;
                 self.tbxH2.Text = m.H2;
                 Set(self.cbxH3, m.H3);
             };
             SetValue = (t, m) =>
             {
-                var self = (Stns)t;
+                var self = (TranslatePage)t;
                 var id = self.tbxH1.Text.Trim();
                 var key = self.tbxH2.Text.Trim();
                 // 简繁互译页已在本次保存中开启
-                var other = m.H4 && Str.IsOwn(m.H5);
+                var other = m.H4 && ChineseConvertPage.IsOwn(m.H5);
                 if (self.cbxH4.Checked && other) return new ConfigResult("简繁互译与英中翻译只能开启一个");
                 if ((self.cbxH4.Checked || other) && id.Length == 0) return Fail("请填写翻译接口的 appid", self.tbxH1);
                 if ((self.cbxH4.Checked || other) && key.Length == 0) return Fail("请填写翻译接口的密钥", self.tbxH2);

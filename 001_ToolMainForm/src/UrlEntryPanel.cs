@@ -36,7 +36,7 @@ namespace Tool.MainForm
 					// The URL is read before Controls.Clear, which removes tbxUrl from this panel.
 					string url = tbxUrl.Text.Trim();
 					Controls.Clear();
-					Controls.Add(new SiteDownloadPanel2(url));
+					Controls.Add(new SiteUrlsPanel(url));
 					return true;
 				},
 				InputBox = tbxUrl,

@@ -4,6 +4,7 @@ using Tool.Handler;
 using Tool.Models;
 using System.Drawing;
 using System.Windows.Forms;
+using DwrUi.Controls;
 
 namespace Tool.MainForm
 {

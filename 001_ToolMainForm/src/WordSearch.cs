@@ -7,10 +7,6 @@ using Tool.Handler;
 using ZalmenexUtility;
 using Tool.Common;
 using Tool.Models;
-using ToolTexts = Tool.Common.ToolTexts;
-using LinkSearchExtensions = Tool.Common.LinkSearchExtensions;
-using Wa = Tool.Common.FormTexts;
-using MiscTexts = Tool.Common.MiscTexts;
 using Ku = Tool.Models.EncodedStrings;
 
 namespace Tool.MainForm
@@ -25,7 +21,7 @@ namespace Tool.MainForm
         public static void Search(System.Windows.Forms.UserControl self, WordSearchModel m)
         {
 
-            m.BtnFolder.Click += (object a, EventArgs b) => Oet.SelectFolder(m.TbxDir);
+            m.BtnFolder.Click += (object a, EventArgs b) => UiHelper.SelectFolder(m.TbxDir);
             m.TbxWord.Tip(ToolTexts.KeywordsTip);
 
             var bgw = new BackgroundWorker();
@@ -35,7 +31,7 @@ namespace Tool.MainForm
             {
 
 
-                var arg = (Eup)b.Argument;
+                var arg = (FileLinkExtractArgs)b.Argument;
 
                 bgw.ReportProgress(80, ToolTexts.FindingFilesText);
                 // Keeps files whose lowercased extension is in Exts; an empty entry matches files
@@ -160,7 +156,7 @@ namespace Tool.MainForm
                 if (type.Count == 0)
                 {
 
-                    Oet.Message(self.ParentForm, ToolTexts.ChooseFileTypePrompt, 1000);
+                    UiHelper.Message(self.ParentForm, ToolTexts.ChooseFileTypePrompt, 1000);
                     return;
                 }
 
@@ -173,7 +169,7 @@ namespace Tool.MainForm
 
                 if (!System.IO.Directory.Exists(dir))
                 {
-                    Oet.Message(self.ParentForm, ToolTexts.FolderMissingText, 1000);
+                    UiHelper.Message(self.ParentForm, ToolTexts.FolderMissingText, 1000);
                     m.TbxDir.Select();
                     return;
                 }
@@ -181,11 +177,11 @@ namespace Tool.MainForm
                 var words = m.TbxWord.Text.Trim();
                 if (words.IsWhiteSpace())
                 {
-                    Oet.Message(self.ParentForm, ToolTexts.EnterKeywordPrompt, 1000);
+                    UiHelper.Message(self.ParentForm, ToolTexts.EnterKeywordPrompt, 1000);
                     m.TbxWord.Select();
                     return;
                 }
-                var arg = new Eup() { Exts = type, Dir = dir, Word = words, Ph = m.CbxPh.Checked };
+                var arg = new FileLinkExtractArgs() { Exts = type, Dir = dir, Word = words, Ph = m.CbxPh.Checked };
                 bgw.RunWorkerAsync(arg);
                 // Disabled while the search runs, so the worker, which cannot run twice at once,
                 // is never restarted mid-run.
