@@ -1,7 +1,7 @@
 namespace Tool.Common
 {
     /// <summary>
-    /// 数据库文件名和网页压缩规则（Ar 与 In 按下标成对：正则，替换内容）。
+    /// 数据库文件名和网页压缩规则（MinifyPatterns 与 MinifyReplacements 按下标成对：正则，替换内容）。
     /// </summary>
     internal static class DbFilesAndMinifyRules
     {

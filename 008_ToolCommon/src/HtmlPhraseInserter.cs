@@ -28,7 +28,7 @@ namespace Tool.Common
         /// <summary>
         /// Clears all state first. Any invalid setting leaves insertion off: a missing or empty
         /// phrase file, spans that are not positive or with minimum above maximum, or a count mode
-        /// not defined in Rnb.
+        /// not defined in ItemCountOption.
         /// </summary>
         internal static void Load(ScanModel m)
         {

@@ -11,7 +11,7 @@ namespace Tool.Common
     internal class ResourceNames
     {
         /// <summary>
-        /// Each getter forwards a value from Nz unchanged; these names give stable handles to those
+        /// Each getter forwards a value from ToolTexts unchanged; these names give stable handles to those
         /// values.
         /// </summary>
         internal static string LabelOne

@@ -978,7 +978,7 @@ namespace Tool.Common
             }
         }
         /// <summary>
-        /// Never returns null. Blank input or a parse failure gives an empty StyleSheet, so callers
+        /// Never returns null. Blank input or a parse failure gives an empty Stylesheet, so callers
         /// can walk its rules without a null check.
         /// </summary>
         internal static Stylesheet AsStyleSheet(this string cssDocument)
