@@ -245,7 +245,7 @@ namespace Tool.Models
         internal static int ConfigValue { get; set; }
 
         /// <summary>
-        /// 授权文件所在目录（AppSettings.D6）
+        /// 授权文件所在目录（AppSettings.DataFolderTrimmed）
         /// </summary>
         internal static string BaseDirectory { get; set; }
 

@@ -46,7 +46,7 @@ namespace Tool.Models
         public string FileHeaderName { get; set; }
 
         /// <summary>
-        /// The ResourceType value; DmDa looks files up by it (field name Qk.Ne).
+        /// The ResourceType value; MainStore looks files up by it (field name Qk.Ne).
         /// </summary>
         public int TypeEnum { get; set; }
 

@@ -1,7 +1,7 @@
 namespace Tool.Models
 {
     /// <summary>
-    /// Seven numbered slots starting at 1, with the names the settings pages (Mem) use.
+    /// Seven numbered slots starting at 1, with the names the settings pages use.
     /// </summary>
     internal enum MemorySlot
     {
@@ -19,7 +19,7 @@ namespace Tool.Models
 
         Slot7 = 7,
 
-        // 设置页和下载流程的名称（Mem）
+        // 设置页和下载流程的名称
         HtmlrgxM = Slot1,
 
         HtmlrCpy = Slot2,

@@ -359,7 +359,7 @@ namespace Tool.Models
         public string T6 { get => FileFolder; set => FileFolder = value; }
 
         /// <summary>
-        /// 下载界面的默认值（Mtd.Def 填入，配置选项“系统设置”页编辑）：层级、最多页面、页面结构压缩、
+        /// 下载界面的默认值（DefaultValueLoader.Load 填入，配置选项“系统设置”页编辑）：层级、最多页面、页面结构压缩、
         /// 文件按类型保存、编码、超时秒数、下载外站链接、下载文件、本地目录
         /// </summary>
         public int A1 { get => CrawlDepth; set => CrawlDepth = value; }

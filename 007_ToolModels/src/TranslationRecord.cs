@@ -11,10 +11,10 @@ namespace Tool.Models
 
         public int _id { get; set; }
 
-        /// <summary>Other name of Source (Translator: Trs.A).</summary>
+        /// <summary>Other name of Source (Translator: TranslationRecord.A).</summary>
         public string A { get => Source; set => Source = value; }
 
-        /// <summary>Other name of Target (Translator: Trs.B).</summary>
+        /// <summary>Other name of Target (Translator: TranslationRecord.B).</summary>
         public string B { get => Target; set => Target = value; }
 
     }
