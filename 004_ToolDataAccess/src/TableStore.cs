@@ -25,7 +25,7 @@ namespace Tool.DataAccess
     }
 
     /// <summary>
-    /// Front for DtDa&lt;T&gt;; each call builds a new store on the same file.
+    /// Front for TableStore&lt;T&gt;; each call builds a new store on the same file.
     /// </summary>
     internal class TableDataAccess
     {
