@@ -74,7 +74,7 @@ namespace Tool.Parse
                 string mi = item.Value;
                 try
                 {
-                    // Same rule as the script case, but for Go.Gp.
+                    // Same rule as the script case, but for HtmlNames.HrefAttribute.
                     var att = HtmlAgilityPack.HtmlNode.CreateNode(mi).Attributes.FirstOrDefault(attr => attr.Name == HtmlNames.HrefAttribute);
                     if (att is null)
                     {

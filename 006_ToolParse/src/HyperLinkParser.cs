@@ -175,7 +175,7 @@ namespace Tool.Parse
                 if (atr is not null)
                 {
                     string? val = atr.Value;
-                    // Values that start with any prefix in E.G4 are skipped before resolution.
+                    // Values that start with any prefix in AppSettings.UnparsedPrefixes are skipped before resolution.
                     if (!AppSettings.UnparsedPrefixes.Exists(p => val.IsStartsWith(p)))
                     {
                         // Only this exact selector string marks an iframe. Iframe links then skip
@@ -262,7 +262,7 @@ namespace Tool.Parse
 
         /// <summary>
         /// Attribute matches are collected first, with PicutureType 1, then regex matches, with
-        /// type 3. Images use only the E.A3 exclusion list. There is no domain or inclusion filter.
+        /// type 3. Images use only the AppSettings.ImageExcludeWords exclusion list. There is no domain or inclusion filter.
         /// </summary>
         internal static void GetPictureUrl(HtmlParseContext param, ref DataModel dataModel)
         {
@@ -547,7 +547,7 @@ namespace Tool.Parse
         }
 
         /// <summary>
-        /// A link is marked IsPreFile when the value of its ParseConstants.RelAttribute attribute is listed in E.G7.
+        /// A link is marked IsPreFile when the value of its ParseConstants.RelAttribute attribute is listed in AppSettings.PreloadRels.
         /// Attribute names are compared exactly here, unlike in the selector-driven methods, which
         /// use StringExtensions2.IsEqual.
         /// </summary>
@@ -639,7 +639,7 @@ namespace Tool.Parse
         }
 
         /// <summary>
-        /// Only the Go.Wh attribute of nodes matching ParseConstants.EmbedSrcSelector is read. No filters apply.
+        /// Only the HtmlNames.SrcAttribute attribute of nodes matching ParseConstants.EmbedSrcSelector is read. No filters apply.
         /// </summary>
         internal static void GetFlashUrl(HtmlParseContext param, ref DataModel dataModel)
         {
