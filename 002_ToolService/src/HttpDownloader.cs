@@ -47,7 +47,7 @@ namespace Tool.Service
             var param = new HttpParam(new RequestHeader(RequestHeaders.B), cookie, url) { UserAgent = ua, ByteEncoding = Encodings.Utf8, Progress = (v, t) => { report.ReportProgress(pi, url, v, t); TrafficMeter.AddBytes(v, t); } };
             if (AppSettings.TimeoutSeconds > 0)
             {
-                // G10 is multiplied by 10000 here, so G10 = 3 gives 30000.
+                // TimeoutSeconds is multiplied by 10000 here, so TimeoutSeconds = 3 gives 30000.
                 param.DownloadTimeout = AppSettings.TimeoutSeconds * 10000;
             }
             ApplyProxy(param, ProxyKind.F1);
@@ -337,7 +337,7 @@ namespace Tool.Service
 
         /// <summary>
         /// Anything but a successful 200 counts as failure, so error statuses are retried once as
-        /// well as timeouts. The timeout here is G10 × 2000, so 5 gives 10000.
+        /// well as timeouts. The timeout here is TimeoutSeconds × 2000, so 5 gives 10000.
         /// </summary>
         internal static IRestResponse FetchModelOrFail<T>(T model, int times, Action<ProgressInfo> report, int npi) where T : IDownloadItem
         {
