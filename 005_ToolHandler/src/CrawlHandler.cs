@@ -103,7 +103,7 @@ namespace Tool.Handler
 
             #endregion
 
-            #region 插入Dls
+            #region 插入KnownResources
 
             var temp = Da.GetList<ResourceRecord>();
             // Start URLs already stored as records are removed, comparing case-insensitively. A

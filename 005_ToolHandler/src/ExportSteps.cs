@@ -8,7 +8,6 @@ namespace Tool.Handler
 {
     /// <summary>
     /// 删除代码（MarkupStripper）：A 处理网页，B 设定是否启用。
-    /// 001 的设置页也叫 Dcd，所以这里不用全局另名，由这个小类转交。
     /// </summary>
     internal static class Dcd
     {

@@ -9,11 +9,11 @@ namespace Tool.Handler
         internal const string Downloading = "正在下载";
         internal const string Matching = "正在匹配";
         internal const string SavePathSuffix = "的保存路径";
-        // 与 Wa.Ql 相同
+        // 与 FormTexts.Ql 相同
         internal const string Ql = "0";
-        // 与 Wa.Aw 相同
+        // 与 FormTexts.Aw 相同
         internal const string Aw = "99999";
-        // 与 Wa.Jc 相同
+        // 与 FormTexts.Jc 相同
         internal const string Jc = "99999999";
         internal const string OctetStream = "application/octet-stream";
         internal const string DocumentContentType = "application/octet-stream";

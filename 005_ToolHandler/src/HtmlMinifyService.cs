@@ -31,7 +31,7 @@ namespace Tool.Handler
 			}
 			int bufferSize = 100;
 			List<ReplacementRule> rules = new List<ReplacementRule>();
-			// Du.Ar and Du.In are paired by index, so they must have the same length.
+			// DbFilesAndMinifyRules.MinifyPatterns and DbFilesAndMinifyRules.MinifyReplacements are paired by index, so they must have the same length.
 			for (int i = 0; i < DbFilesAndMinifyRules.MinifyPatterns.Length; i++)
 			{
 				rules.Add(new ReplacementRule

@@ -5,7 +5,7 @@ namespace Tool.Handler
     /// </summary>
     internal static class Labels
     {
-        // 接在 AppSettings.D6 之后，与 Sn.Dr 相同
+        // 接在 AppSettings.DataFolderTrimmed 之后，与 PathNames.SettingFolder 相同
         internal const string SettingDir = "/Setting/";
         internal const string CacheExtension = ".dat";
         // 缓存文件的加密密钥（8 个字符）

@@ -261,7 +261,7 @@ namespace Tool.Handler
             switch (AppSettings.CurrentMode)
             {
                 // Qe mode stores pictures and A11 only, and stores links, background images, A9
-                // and A12 only when G17 is set.
+                // and A12 only when DownloadBackgroundImages is set.
                 case CrawlMode.Qe:
 
                     if (AppSettings.DownloadBackgroundImages) {

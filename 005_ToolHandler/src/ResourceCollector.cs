@@ -302,7 +302,7 @@ namespace Tool.Handler
 
         /// <summary>
         /// Returns null when there are no rows or the mode is neither A nor C. Otherwise it keeps
-        /// domain URLs, drops any that contain an E5 entry and, when A2 is not empty, keeps only
+        /// domain URLs, drops any that contain an ExcludeWords entry and, when A2 is not empty, keeps only
         /// those that contain an A2 entry.
         /// </summary>
         private static List<PageLink3> PageHandler(List<PageLink3> rows)

@@ -24,7 +24,7 @@ namespace Tool.Handler
             {
                 PictureStep = delegate (int ps)
                 {
-                    // In mode D, background images run only when G17 is set and run before
+                    // In mode D, background images run only when DownloadBackgroundImages is set and run before
                     // pictures. Fonts and Flash are not run in this mode.
                     if (AppSettings.DownloadBackgroundImages)
                     {

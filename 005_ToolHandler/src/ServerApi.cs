@@ -12,7 +12,7 @@ namespace Tool.Handler
 
     /// <summary>
     /// 注册服务器。地址来自程序设置 ServerUrl（App.config），路径接在其后：
-    /// GetC1 为注册码验证，GetC2 为下载授权文件；日志（Zz.Zi）和上传（AppConstants.Ip）也用这些地址。
+    /// GetC1 为注册码验证，GetC2 为下载授权文件；日志（MiscTexts.LogUploadPath）和上传（AppConstants.Ip）也用这些地址。
     /// </summary>
     internal static class ApiEndpoints
     {

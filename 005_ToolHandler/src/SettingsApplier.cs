@@ -13,7 +13,7 @@ namespace Tool.Handler
 
         internal static void ApplySettings(CrawlConfig m)
         {
-            // 上一次停止下载（CancelState.E1）留下的停止标志，在新的一次开始时清除
+            // 上一次停止下载（AppSettings.E1）留下的停止标志，在新的一次开始时清除
             AppSettings.IsStopped = false;
             AppSettings.MaxDepth = m.A9;
             AppSettings.Domains = m.A2.StringToList(new[] { '|' });
