@@ -19,7 +19,7 @@ namespace Tool.MainForm
         {
             try
             {
-                // Rv holds the running task type so IsRn can report that work is in progress. It
+                // Rv holds the running task type so IsRunning can report that work is in progress. It
                 // is reset to 0 whether the action finishes or throws, and exceptions are
                 // swallowed. The field is a single static value, so overlapping runs overwrite
                 // each other.
@@ -202,7 +202,7 @@ namespace Tool.MainForm
             if (c.J != null)
             {
                 // The stored directory is used only if it still exists. Otherwise the field falls
-                // back to D6 combined with the Uw folder name.
+                // back to DataFolderTrimmed combined with the WebsiteFolder folder name.
                 if (!m.A10.IsWhiteSpace() && System.IO.Directory.Exists(m.A10))
                     c.J.Text = m.A10;
                 else c.J.Text = Common.AppSettings.DataFolderTrimmed + "\\" + Common.FormTexts.WebsiteFolder;

@@ -15,12 +15,12 @@ namespace Tool.MainForm
 {
     /// <summary>
     /// 批量网页下载（Pbh）和批量整站下载（Sbt）的第二步：下载参数、保存地址、开始。
-    /// 批量网页下载把所有网址交给一次下载；批量整站下载逐个网址下载整站，每个结果记入 ResDa，最后汇总。
+    /// 批量网页下载把所有网址交给一次下载；批量整站下载逐个网址下载整站，每个结果记入 BatchResultStore，最后汇总。
     /// </summary>
     [ToolboxItem(false)]
     internal class BatchDownloadPanel : UserControl
     {
-        // 每次用时按当前的数据目录（E.D5）打开结果库
+        // 每次用时按当前的数据目录（AppSettings.DataFolder）打开结果库
         private static BatchResultStore<Res> DaRes => new BatchResultStore<Res>();
         private static ElapsedTimer Tm { get; set; }
 

@@ -9,7 +9,7 @@ namespace Tool.MainForm
 {
     /// <summary>
     /// 添加和编辑“字符与次数”规则：字符（单选预设，或多选加自定义字符）与匹配次数，生成如 [0-9]{1,3} 的代码。
-    /// 逻辑在 Teu（保存）、Ceu（字符）、Lue（次数）。
+    /// 逻辑在 CharRepeatRuleSetup（保存）、CharSetSection（字符）、RepeatCountSection（次数）。
     /// </summary>
     internal class CharRepeatRuleForm : BaseForm
     {
@@ -116,7 +116,7 @@ namespace Tool.MainForm
             var gbxChar = new GroupBox { Name = "gbxChar", Text = "字符", Location = new Point(12, 12), Size = new Size(420, 250) };
             var gbxLong = new GroupBox { Name = "gbxLong", Text = "次数", Location = new Point(12, 270), Size = new Size(420, 230) };
 
-            // 两个面板放在同一位置，按 rbnCharSel1/2 只显示一个；单选按钮直接放在 pn1 中（Tuy、Ceu 遍历它们）。
+            // 两个面板放在同一位置，按 rbnCharSel1/2 只显示一个；单选按钮直接放在 pn1 中（PatternEnumerator、CharSetSection 遍历它们）。
             rbnCharSel1 = Rbn(gbxChar, "rbnCharSel1", "单选字符", 20, 22);
             rbnCharSel2 = Rbn(gbxChar, "rbnCharSel2", "多选字符", 140, 22);
             pn1 = new Panel { Name = "pn1", Location = new Point(10, 48), Size = new Size(400, 100) };

@@ -94,7 +94,7 @@ internal class CharSetSection
     }
 
     /// <summary>
-    /// Expects a non-null model whose Pn matches Select: a Pn1 when Select is 1, a Pn2 when it is
+    /// Expects a non-null model whose Pn matches Select: a CharPresetChoice when Select is 1, a CharMixChoice when it is
     /// 2; any other Select value only restores the code text.
     /// </summary>
     internal static void Edit(CharRepeatRuleForm self, CharSetSpec? m)
@@ -156,7 +156,7 @@ internal class CharSetSection
         {
             if (ctrl is RadioButton { Checked: true } rbn)
             {
-                // A checked radio button with no matching entry in Cnvs is skipped and the search
+                // A checked radio button with no matching entry in Options is skipped and the search
                 // goes on.
                 var target = self.Options.Find(p => p.Name == rbn.Name);
                 if (target != null)
@@ -190,7 +190,7 @@ internal class CharSetSection
         if (self.cbxCr2.Checked) names.Add(self.cbxCr2.Name);
         if (self.cbxCr3.Checked) names.Add(self.cbxCr3.Name);
         if (self.cbxCr4.Checked) names.Add(self.cbxCr4.Name);
-        // Join keeps Cnvs order, not checkbox order, and drops names with no matching entry.
+        // Join keeps Options order, not checkbox order, and drops names with no matching entry.
         var searched = self.Options.Join(names, p => p.Name, p => p, (p, _) => p).ToList();
 
         var cs = self.tbxCrCs.Text;
@@ -218,7 +218,7 @@ internal class CharSetSection
         var tempCode = string.Join("", searched.Select(p => p.Code));
         if (!string.IsNullOrEmpty(cs))
         {
-            // Custom characters go through Re with Crx.Gc before being appended, so they are not
+            // Custom characters go through Re with CommonRegexPatterns.CharClassEscapes before being appended, so they are not
             // inserted raw.
             var csc = cs.Re(CommonRegexPatterns.CharClassEscapes, false);
             tempCode += string.Join("", csc);

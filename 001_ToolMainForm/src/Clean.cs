@@ -5,7 +5,7 @@ using Tool.Common;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// Removes stored configuration files in E.D5.
+    /// Removes stored configuration files in AppSettings.DataFolder.
     /// </summary>
     static class Clean
     {
@@ -14,7 +14,7 @@ namespace Tool.MainForm
         public static void ClearConfig()
         {
 
-            // Files deleted, each relative to E.D5.
+            // Files deleted, each relative to AppSettings.DataFolder.
             var arr = new[] { 
                 ToolTexts.SettingDbFile, ToolTexts.TranslationDbFile, ToolTexts.SettingIniFile, ToolTexts.ModeFile
                 , NoticeTexts.Df

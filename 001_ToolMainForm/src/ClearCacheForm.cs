@@ -137,7 +137,7 @@ namespace Tool.MainForm
                 // list; changing it here or there alone silences the popup.
                 backgroundWorker1.ReportProgress(93, string.Join("、", failArr) + " " + MainWindowTexts.CleanFailedText);
                 // Waits 1500 ms, matching the popup duration, before handing the root folder on to
-                // CrdHadler.Ps.
+                // ShellTools.Ps.
                 Thread.Sleep(1500);
                 ShellTools.Ps(Root);
             }

@@ -46,7 +46,7 @@ namespace Tool.MainForm
         }
 
         /// <summary>
-        /// 链接识别：值为 Cbx.Sv 时用自定义规则
+        /// 链接识别：值为 CustomRuleToggle.CustomValue 时用自定义规则
         /// </summary>
         internal static void SetLink(ComboBox cbx)
         {

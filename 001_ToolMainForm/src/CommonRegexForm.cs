@@ -99,7 +99,7 @@ namespace Tool.MainForm
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // Key handling is handed to Oet.Esc, whose result decides whether the key counts as
+            // Key handling is handed to UiHelper.Esc, whose result decides whether the key counts as
             // handled.
             return UiHelper.Esc(this, msg, keyData);
         }
@@ -433,7 +433,7 @@ namespace Tool.MainForm
             this.label2.TabIndex = 4;
             this.label2.Text = "-----------------------------------------------------------";
             // 
-            // Urg
+            // CommonRegexForm
             // 
             this.AcceptButton = this.btnSave;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;

@@ -1,7 +1,7 @@
 namespace Tool.MainForm
 {
     /// <summary>
-    /// 常用正则表达式（添加常用正则窗口 Urg 的各选项，以及自定义字符的转义）。
+    /// 常用正则表达式（添加常用正则窗口 CommonRegexForm 的各选项，以及自定义字符的转义）。
     /// </summary>
     internal static class CommonRegexPatterns
     {

@@ -37,7 +37,7 @@ namespace Tool.MainForm
         public ComboBox ChoiceBox { get; set; }
         public NumericUpDown NumberBox { get; set; }
 
-        // Stg（Rcm）读的名字
+        // SettingsForm 读的名字
         public bool Ok { get => Succeeded; set => Succeeded = value; }
         public TextBox Tbx { get => InputBox; set => InputBox = value; }
         public ComboBox Cbx { get => ChoiceBox; set => ChoiceBox = value; }

@@ -181,7 +181,7 @@ namespace Tool.MainForm
                 // with its own message.
                 var uri = new Uri(url);
                 var h = uri.Host;
-                // Hosts matching any entry in Cof.Us are refused and the box is emptied.
+                // Hosts matching any entry in BlockedHosts.Hosts are refused and the box is emptied.
                 if (BlockedHosts.Hosts.Exists(p => h.IsContains(p)))
                 {
                     UiHelper.Message(m.Uc.ParentForm, NoticeTexts.Xk, 1500);

@@ -99,7 +99,7 @@ namespace Tool.MainForm
                 K = m.Ft,
             });
 
-            // Saved options are looked up by the same key Gd saves under, so they only come back
+            // Saved options are looked up by the same key GetConfig saves under, so they only come back
             // when the URL text (and, for multiline input, the set of non-blank lines) matches.
             // When nothing is stored, ds is null and every field keeps its default.
             var ds = SavedInputStore.Load<CrawlOptions>(Key(m.Urls, dte));
@@ -279,8 +279,8 @@ namespace Tool.MainForm
             }
 
             if (m.WidthFrom != null && ds != null) m.WidthFrom.Text = ds.WidthFrom.ToString();
-            // A stored upper bound of zero or less is shown as the Wa.Aw text rather than as a
-            // number. The same applies to height, and to size with Wa.Jc.
+            // A stored upper bound of zero or less is shown as the FormTexts.Aw text rather than as a
+            // number. The same applies to height, and to size with FormTexts.Jc.
             if (m.WidthTo != null && ds != null) m.WidthTo.Text = ds.WidthTo <= 0 ? FormTexts.Aw : ds.WidthTo.ToString();
 
             if (m.HeightFrom != null && ds != null) m.HeightFrom.Text = ds.HeightFrom.ToString();
@@ -410,7 +410,7 @@ namespace Tool.MainForm
                 m.BtnDl.TextImageRelation = TextImageRelation.ImageBeforeText;
                 m.BtnDl.Click += (a, b) =>
                 {
-                    // Download only starts once Oet.Cfp accepts the folder; otherwise focus
+                    // Download only starts once UiHelper.CheckSystemDrive accepts the folder; otherwise focus
                     // returns to the folder box.
                     if (m.DirPath != null && !UiHelper.CheckSystemDrive(m.Self, m.DirPath.Text))
                     {
@@ -427,7 +427,7 @@ namespace Tool.MainForm
                 m.BtnAu.Text = Tz.Nd;
                 m.BtnAu.Tip(Tz.Ru);
                 // The button's Tag keeps the chosen file path together with the list read from it.
-                // Gd later merges that list into the URLs, and Tag is cleared when the pick is
+                // GetConfig later merges that list into the URLs, and Tag is cleared when the pick is
                 // cancelled.
                 var invoke = new Action<string>(ph =>
                 {
@@ -505,8 +505,8 @@ namespace Tool.MainForm
             if (m.ExpUrl != null) ds.ExpUrl = m.ExpUrl.Text.Trim();
             if (m.Depth != null) ds.Depth = m.Depth.Text.Trim().ToInt();
             if (m.Pn != null) ds.Pn = m.Pn.Text.Trim().ToInt();
-            // A combo holding anything other than Inh.Same maps to true, so Rd's SelectedIndex 1
-            // must be the option that differs from Inh.Same.
+            // A combo holding anything other than SourceSiteOption.Same maps to true, so Bind's SelectedIndex 1
+            // must be the option that differs from SourceSiteOption.Same.
             if (m.Cds != null) ds.Cds = m.Cds.Text.Trim() != SourceSiteOption.Same;
             if (m.St != null) ds.St = m.St.Text.Trim() != SourceSiteOption.Same;
             if (m.Ft != null) ds.Ft = m.Ft.Text.Trim() != SourceSiteOption.Same;

@@ -75,7 +75,7 @@ namespace Tool.MainForm
         public ProgressBar MainProgress { get; set; }
         public ProgressBar SubProgress { get; set; }
 
-        // DownloadSession（Stu）读取的名称
+        // CrawlSettingsBinder 读取的名称
         public TextBox Pn => this.PageNumber;
         public ComboBox Cds => this.CdsChoice;
         public ComboBox St => this.SortType;

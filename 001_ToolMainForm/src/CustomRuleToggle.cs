@@ -19,7 +19,7 @@ namespace Tool.MainForm
             cbx.SelectedIndexChanged += (object a, EventArgs b) =>
             {
                 var item = (ComboBox)a;
-                // Assumes SelectedValue is never null; the value comes from Cbe.SetLink.
+                // Assumes SelectedValue is never null; the value comes from ComboBoxBinder.SetLink.
                 var val = item.SelectedValue.ToString().ToInt();
                 SetCbxVisible(tbx, lbl, val,tip);
             };

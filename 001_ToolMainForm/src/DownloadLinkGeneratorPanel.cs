@@ -14,7 +14,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// 下载链接生成器：链接格式中的每个 (*) 依次由一条规则（Grx 中的字符与次数、字符串列表）展开，
+    /// 下载链接生成器：链接格式中的每个 (*) 依次由一条规则（PatternBuilderForm 中的字符与次数、字符串列表）展开，
     /// 得到全部链接；可保存为文本文件，或交给批量文件下载。
     /// </summary>
     [ToolboxItem(false)]
@@ -35,7 +35,7 @@ namespace Tool.MainForm
         internal Button btnSave;
         internal Button btnDown;
 
-        /// <summary> 规则窗口（关闭后只隐藏，规则行留在 Grx.Gvms） </summary>
+        /// <summary> 规则窗口（关闭后只隐藏，规则行留在 PatternBuilderForm.Rows） </summary>
         internal PatternBuilderForm Grx { get; }
 
         public DownloadLinkGeneratorPanel()

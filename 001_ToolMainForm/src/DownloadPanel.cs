@@ -30,7 +30,7 @@ namespace Tool.MainForm
         {
             InitializeComponent();
             // Either early return below leaves only the designer controls: no URLs are filled in
-            // and DownloadSession.Rd is never called.
+            // and CrawlSettingsBinder.Bind is never called.
             if (AppState.A19)
             {
                 if (AppState.A15)
@@ -145,7 +145,7 @@ namespace Tool.MainForm
             }
             else
             {
-                // Cancellation is signalled only through CancelState.E1; Bgw.CancelAsync is not
+                // Cancellation is signalled only through AppSettings.E1; Bgw.CancelAsync is not
                 // used.
                 AppSettings.E1 = true;
                 btnDl.Enabled = false;

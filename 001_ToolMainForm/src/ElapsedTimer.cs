@@ -32,7 +32,7 @@ namespace Tool.MainForm
         /// </summary>
         internal void Stop()
         {
-            // Once disposed the timer cannot be restarted; a new Tmr must be created.
+            // Once disposed the timer cannot be restarted; a new ElapsedTimer must be created.
             Tm.Enabled = false; Tm.Dispose();
         }
     }

@@ -6,7 +6,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// Controls and callbacks for one input page set up by Btn.
+    /// Controls and callbacks for one input page set up by ControlBinder.
     /// </summary>
     public class InputPageControls
     {

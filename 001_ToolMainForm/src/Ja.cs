@@ -18,7 +18,7 @@ namespace Tool.MainForm
         internal const string Ms = "最多下载的网页数量";
         internal const string Nm = "试用版不能修改最多页面";
         internal const string Jm = "模拟浏览器访问时使用的 UserAgent";
-        // 上次选择的下载模式，保存在 E.D6 + Sn.Dr 下
+        // 上次选择的下载模式，保存在 AppSettings.DataFolderTrimmed + PathNames.SettingFolder 下
         internal const string To = "Mode.dat";
         // 保存下载模式用的 DES 密钥（8 个字符）
         internal const string Ru = "MdSel#21";

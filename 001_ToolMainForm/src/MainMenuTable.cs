@@ -14,7 +14,7 @@ namespace Tool.MainForm
     {
 
         /// <summary>
-        /// Each Mm ties a menu item to its page type and a factory making a fresh page control;
+        /// Each ToolMenuEntry ties a menu item to its page type and a factory making a fresh page control;
         /// factories defer creation until the item is used.
         /// </summary>
         internal static MenuRegistry Load(MainWindow self)

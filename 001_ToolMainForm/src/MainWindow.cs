@@ -31,7 +31,7 @@ namespace Tool.MainForm
             this.InitializeComponent();
             // Mono 只在菜单项已在菜单栏上时登记快捷键，而设计器先加入菜单栏再设快捷键：重新设一次（Ctrl+D、Ctrl+F）
             foreach (var mi in new[] { this.menuClean, this.menuOpt }) { var k = mi.ShortcutKeys; mi.ShortcutKeys = Keys.None; mi.ShortcutKeys = k; }
-            // Def runs before Event, so the saved mode is restored before the menu handlers are
+            // RestoreMode runs before Event, so the saved mode is restored before the menu handlers are
             // attached.
             var my = MainMenuTable.Load(this);
             this.RestoreMode(my);
@@ -54,7 +54,7 @@ namespace Tool.MainForm
                 }
             };
             UiHelper.Tip(this.tsslSpeed, "点击打开进度窗口");
-            // Rct.A is given a callback that hides the progress window, so other code can close it
+            // CompletionHandler.Callback is given a callback that hides the progress window, so other code can close it
             // without a reference to this form.
             CompletionHandler.Callback = () => download.Hide();
             this.Tip();
@@ -211,7 +211,7 @@ namespace Tool.MainForm
                 }
             };
             // Hiding removes the taskbar button and leaves only the tray icon. From then on,
-            // Mts.NtfNone routes notifications to tray balloons. ShowInTaskbar comes first: under
+            // ClientSettings.NtfNone routes notifications to tray balloons. ShowInTaskbar comes first: under
             // Mono it makes a new window handle, which would lose the minimized state.
             this.HideWin.Click += (s, e) =>
             {
@@ -602,7 +602,7 @@ namespace Tool.MainForm
             this.panel2.Name = "panel2";
             this.panel2.Size = new Size(1018, 695);
             this.panel2.TabIndex = 4;
-            // Mfm
+            // MainWindow
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.FromArgb(27, 123, 210);
             this.ClientSize = new Size(1024, 728);

@@ -11,7 +11,7 @@ namespace Tool.MainForm
 {
     /// <summary>
     /// 规则列表：开头、中间的各段（字符与次数、字符串、常用正则）、结尾，合成的代码显示在 tbxRegex。
-    /// 列表的编辑与删除在 Gue。
+    /// 列表的编辑与删除在 PatternGrid。
     /// </summary>
     internal class PatternBuilderForm : BaseForm
     {

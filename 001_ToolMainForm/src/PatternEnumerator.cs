@@ -6,7 +6,7 @@ using Tool.Models;
 namespace Tool.MainForm
 {
     /// <summary>
-    /// Drives a hidden Rmrg builder form through its character and length options and records every
+    /// Drives a hidden CharRepeatRuleForm through its character and length options and records every
     /// pattern it produces.
     /// </summary>
     internal class PatternEnumerator

@@ -112,7 +112,7 @@ internal class PatternGrid
             var sc = string.Empty;
             var ec = string.Empty;
             var firstM = list.FirstOrDefault();
-            // Start padding is added unless the first row is a Start row whose Estr.Mc is true;
+            // Start padding is added unless the first row is a Start row whose Strings.Mc is true;
             // the same holds for the end.
             if (firstM?.Type != RuleRowType.Start || firstM.Strings.Mc == false) sc = ToolTexts.StartAnchor;
             var lastM = list.LastOrDefault();

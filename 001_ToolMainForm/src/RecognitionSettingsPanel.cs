@@ -90,7 +90,7 @@ namespace Tool.MainForm
         };
 
         /// <summary>
-        /// Checks one combo and text box pair. When the combo value equals FlagValues.Sv, the
+        /// Checks one combo and text box pair. When the combo value equals CustomRuleToggle.CustomValue, the
         /// trimmed match text must not be blank. Otherwise the text is dropped and stored as null.
         /// Enabled false here means the check failed, and Validation carries the error pointing at
         /// this text box.

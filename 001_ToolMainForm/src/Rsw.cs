@@ -12,7 +12,7 @@ namespace Tool.MainForm
     /// <summary>
     /// 输入注册码：注册码交给授权服务器验证（EventArgsExtensions → SiteVerifier），
     /// 服务器不认可时按离线注册码（RegistrationService.AddReg）处理；都不成立则注册失败。
-    /// 控件由 Oet.RegLayout → Rui.A 排列并绑定。
+    /// 控件由 UiHelper.RegLayout → Rui.A 排列并绑定。
     /// </summary>
     internal class Rsw : BaseForm
     {

@@ -16,16 +16,16 @@ namespace Tool.MainForm
         /// <summary> 匹配（中间的一段） </summary>
         Match = 1,
 
-        /// <summary> 字符与次数（Rmrg） </summary>
+        /// <summary> 字符与次数（CharRepeatRuleForm） </summary>
         Sd = Match,
 
-        /// <summary> 常用正则（Urg） </summary>
+        /// <summary> 常用正则（CommonRegexForm） </summary>
         Function = Match,
 
         /// <summary> 预生成用 </summary>
         Pri = Match,
 
-        /// <summary> 文本或正则（Srg） </summary>
+        /// <summary> 文本或正则（TextRuleForm） </summary>
         匹配 = Match,
 
         /// <summary> 正则 </summary>
@@ -39,7 +39,7 @@ namespace Tool.MainForm
     }
 
     /// <summary>
-    /// 一条规则行：代码（正则）、说明，以及生成它的编辑器的数据（只有一种不为空，开头/结尾行为 Estr）。
+    /// 一条规则行：代码（正则）、说明，以及生成它的编辑器的数据（只有一种不为空，开头/结尾行为 Strings）。
     /// </summary>
     internal class RuleRow
     {
@@ -50,16 +50,16 @@ namespace Tool.MainForm
         public string LongDesc { get; set; }
         public string SimDesc { get; set; }
 
-        /// <summary> 字符（Rmrg，与 Elong 一起） </summary>
+        /// <summary> 字符（CharRepeatRuleForm，与 Repeat 一起） </summary>
         public CharSetSpec CharSet { get; set; }
 
-        /// <summary> 次数（Rmrg） </summary>
+        /// <summary> 次数（CharRepeatRuleForm） </summary>
         public QuantifierSetting Repeat { get; set; }
 
-        /// <summary> 字符串或表达式（Srg） </summary>
+        /// <summary> 字符串或表达式（TextRuleForm） </summary>
         public StringSpec Strings { get; set; }
 
-        /// <summary> 常用正则（Urg） </summary>
+        /// <summary> 常用正则（CommonRegexForm） </summary>
         public CommonRegexSpec CommonRegex { get; set; }
     }
 
@@ -75,7 +75,7 @@ namespace Tool.MainForm
     }
 
     /// <summary>
-    /// 字符：Select 1 为单选预设（Pn 为 Pn1），2 为多选加自定义字符（Pn 为 Pn2）。
+    /// 字符：Select 1 为单选预设（Pn 为 CharPresetChoice），2 为多选加自定义字符（Pn 为 CharMixChoice）。
     /// </summary>
     internal class CharSetSpec
     {

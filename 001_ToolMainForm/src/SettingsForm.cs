@@ -70,8 +70,8 @@ namespace Tool.MainForm
         /// <param name="mem">会员标识</param>
         private static PageNode Ant<T>(string text, MemorySlot mem) where T : IUserControl, new()
         {
-            // Returns null when Obe.Hm(mem) is false. The child array can then hold nulls, and
-            // Tnh.Generate has to skip them.
+            // Returns null when StringExtensions2.Hm(mem) is false. The child array can then hold nulls, and
+            // SettingsTreeBuilder.Generate has to skip them.
             return StringExtensions2.Hm(mem) ? Ant<T>(text) : null;
         }
 
@@ -81,7 +81,7 @@ namespace Tool.MainForm
         {
             var ucc = new T();
             // The node name is the control's Name. Suc later uses that name with Controls.Find to
-            // pick the panel, so each IUc control needs a distinct Name.
+            // pick the panel, so each IUserControl control needs a distinct Name.
             var indexN = (ucc as UserControl)?.Name;
             return new PageNode
             {
@@ -452,7 +452,7 @@ namespace Tool.MainForm
             this.panel2.Size = new System.Drawing.Size(876, 628);
             this.panel2.TabIndex = 11;
             // 
-            // Stg
+            // SettingsForm
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(900, 680);

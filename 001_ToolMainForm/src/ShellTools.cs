@@ -74,7 +74,7 @@ namespace Tool.MainForm
         }
         internal static void Sel(TextBox tbx, string t, string e, Action<string> action = null)
         {
-            // Start folder is E.D5 for empty text, web addresses and paths GetFullPath rejects;
+            // Start folder is AppSettings.DataFolder for empty text, web addresses and paths GetFullPath rejects;
             // otherwise the typed path.
             var initialDirectory = tbx.Text.IsWhiteSpace() ? AppSettings.DataFolder : tbx.Text.Trim();
             if (tbx.Text.IsWhiteSpace())

@@ -21,7 +21,7 @@ namespace Tool.MainForm
     internal class SiteDownloadPanel : UserControl
     {
         /// <summary>
-        /// Rd, Gd and BackgroundRunner.R all receive this same mode.
+        /// Bind, GetConfig and BackgroundRunner.Run all receive this same mode.
         /// </summary>
         private const DownloadMode Dt = DownloadMode.SiteDownload;
         private IContainer components;
@@ -100,7 +100,7 @@ namespace Tool.MainForm
                 LicenseToken cx = jwt.GetModel<LicenseToken>(token, key);
                 // The licence is accepted only if the token names this machine and its end is
                 // later than the current ticks. Otherwise the constructor returns before tbUrl is
-                // set and before DownloadSession.Rd runs, so the panel stays unwired.
+                // set and before CrawlSettingsBinder.Bind runs, so the panel stays unwired.
                 if (!(cx.McId == ckx.McId && cx.End > ckx.Ticks))
                 {
                     Logger.Log(LogMessages.Gc, null);

@@ -85,7 +85,7 @@ namespace Tool.MainForm
             InitializeComponent();
             #region 检查是否授权
             // If either early return below is taken, the panel is never passed to
-            // DownloadSession.Rd, so BtnClick is not hooked to the download button.
+            // CrawlSettingsBinder.Bind, so BtnClick is not hooked to the download button.
             if (AppState.A19)
             {
                 if (AppState.A15)

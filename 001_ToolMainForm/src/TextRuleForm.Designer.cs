@@ -276,7 +276,7 @@ namespace Tool.MainForm
 			this.panel1.Size = new System.Drawing.Size(356, 375);
 			this.panel1.TabIndex = 9;
 			// 
-			// Srg
+			// TextRuleForm
 			// 
 			this.AcceptButton = this.btnSave;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;

@@ -43,7 +43,7 @@ namespace Tool.MainForm
 	}
 
 	/// <summary>
-	/// 规则设置（Srg）：每行一个字符串或表达式，多行为“或”；可按文本自动转义元字符。
+	/// 规则设置（TextRuleForm）：每行一个字符串或表达式，多行为“或”；可按文本自动转义元字符。
 	/// </summary>
 	internal class TextRuleSetup
 	{

@@ -6,7 +6,7 @@ namespace Tool.MainForm
 {
     /// <summary>
     /// 简繁互译：与英中翻译用同一个翻译接口（H1–H3），开启时 H4 为真、H5 为简繁方向。
-    /// 两个翻译页只能开启一个（Stg 先写本页，再写英中翻译页）。
+    /// 两个翻译页只能开启一个（SettingsForm 先写本页，再写英中翻译页）。
     /// </summary>
     internal class ChineseConvertPage : SettingsPage
     {

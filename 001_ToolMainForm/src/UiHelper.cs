@@ -43,7 +43,7 @@ namespace Tool.MainForm
         internal static bool TryGetCode(this string s, bool isConv, bool isMc, RuleRowType type, int n, out string msg, out string code)
         {
             msg = null;
-            // When the count is greater than 1, the input is first wrapped by the Cl format before
+            // When the count is greater than 1, the input is first wrapped by MiscTexts.NonCapturingGroupFormat before
             // any type-specific formatting is applied.
             if (n > 1)
             {
@@ -67,7 +67,7 @@ namespace Tool.MainForm
             }
 
             // Regex validation is skipped when isConv is set. The default branch leaves code null,
-            // and then Creg throws NullReferenceException unless isConv skips it.
+            // and then IsValidRegex throws NullReferenceException unless isConv skips it.
             if (!isConv && !code.IsValidRegex(out msg)) return false;
             return true;
         }
@@ -79,7 +79,7 @@ namespace Tool.MainForm
             try
             {
                 // The Regex is built only to check that the pattern parses. Any construction
-                // failure returns the Yr message instead of throwing.
+                // failure returns MiscTexts.BadRegexMessage instead of throwing.
                 Regex r = new Regex(s);
                 msg = null;
                 return true;
@@ -407,7 +407,7 @@ namespace Tool.MainForm
         {
             if (form is UpgradeForm)
             {
-                // Only one Ugd dialog may be open at a time: a second request returns at once,
+                // Only one UpgradeForm dialog may be open at a time: a second request returns at once,
                 // before any hook is registered, and the counter goes back down after ShowDialog
                 // returns.
                 if (_ug > 0) return;
@@ -534,7 +534,7 @@ namespace Tool.MainForm
             if (sys.IsWhiteSpace()) return;
 
             var fp = string.Format(NoticeTexts.Nq, AppSettings.DataFolder);
-            // Same drive-letter check as in Cfp, but against the stored path. This method only
+            // Same drive-letter check as in CheckSystemDrive, but against the stored path. This method only
             // warns and never blocks.
             if (sys.First().ToString().IsEqual(ph.Trim().First().ToString()))
             {
@@ -668,7 +668,7 @@ namespace Tool.MainForm
             lrt.rtb.KeyUp += (sender, e) =>
             {
                 // Ctrl+A is handled on key-up, and double-click also selects all. The tooltip
-                // always ends with the Ng hint, with the caller's text placed above it when given.
+                // always ends with the ToolTexts.SelectAllTip hint, with the caller's text placed above it when given.
                 if (e.Control && e.KeyCode == Keys.A)
                 {
                     lrt.rtb.SelectAll();
