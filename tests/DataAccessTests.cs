@@ -12,8 +12,8 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// The LiteDB stores of 004_ToolDataAccess, each in a fresh data folder (E.D5) under the temp
-    /// folder. The stores read E.D5 and SharedState.TempSaveDir on every call, so the tests of this
+    /// The LiteDB stores of 004_ToolDataAccess, each in a fresh data folder (AppSettings.DataFolder) under the temp
+    /// folder. The stores read AppSettings.DataFolder and SharedState.TempSaveDir on every call, so the tests of this
     /// class run one at a time.
     /// </summary>
     public class DataAccessTests : IDisposable
@@ -47,7 +47,7 @@ namespace Tool.Tests
         [Fact]
         public void LinksAreWrittenToTheUrlStoreAndReadBack()
         {
-            // The page's attribute is kept in memory only: Scg tells LiteDB to leave it out.
+            // The page's attribute is kept in memory only: OneTimeSetup tells LiteDB to leave it out.
             OneTimeSetup.Run();
             var doc = new HtmlDocument();
             doc.LoadHtml("<link rel=\"stylesheet\" href=\"a.css\">");

@@ -21,7 +21,7 @@ namespace Tool.Tests
     /// The export side of the download pipeline (005_ToolHandler): saved-file path names, links in a
     /// page and a stylesheet rewritten to the saved files, and one page translated through the
     /// translation API's protocol by a local HttpListener on 127.0.0.1.
-    /// Each test works in a fresh data folder (E.D5) under the temp folder.
+    /// Each test works in a fresh data folder (AppSettings.DataFolder) under the temp folder.
     /// </summary>
     public class ExportTests : IDisposable
     {
@@ -244,7 +244,7 @@ namespace Tool.Tests
                 var first = _calls;
                 Assert.True(first >= 3);
 
-                // The translation memory (TslDa) answers the second time: no call reaches the API.
+                // The translation memory (TranslationStore) answers the second time: no call reaches the API.
                 Assert.True(translator.TranslateText(html, out var again, language));
                 Assert.Equal(result, again);
                 Assert.Equal(first, _calls);

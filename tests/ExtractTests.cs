@@ -70,7 +70,7 @@ namespace Tool.Tests
 
                 // css、js 与无扩展名的文件（.txt 不在其中）都读了
                 Assert.Contains(string.Format(ToolTexts.FilesFoundText, 3), messages);
-                // 取词（Hlh.A）要授权：未授权时不收集链接，结果目录里没有编号文件
+                // 取词（TermExtractor.A）要授权：未授权时不收集链接，结果目录里没有编号文件
                 var result = AppSettings.DataFolder + ToolTexts.WebsiteFolder + MiscTexts.SearchLinksFolder;
                 Assert.Equal(string.Format(ToolTexts.LinksFoundText, 0, result), m.TbxMsg.Text);
                 Assert.Empty(Directory.GetFiles(result));

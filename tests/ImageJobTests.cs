@@ -52,7 +52,7 @@ namespace Tool.Tests
 
         /// <summary>
         /// The data folder, one for the whole test run: a panel's results store (DownloadPanel's
-        /// static ResDa) keeps the folder it was first made in, as the program, whose data folder
+        /// static BatchResultStore) keeps the folder it was first made in, as the program, whose data folder
         /// never changes.
         /// </summary>
         private static readonly string Data = Path.Combine(Path.GetTempPath(), "jobdata_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;

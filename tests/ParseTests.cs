@@ -7,7 +7,7 @@ using Tool.Models;
 using Tool.Parse;
 using Xunit;
 
-// The jobs keep their state in static classes (AppGlobals, E, SharedState); tests that set it must
+// The jobs keep their state in static classes (AppGlobals, AppSettings, SharedState); tests that set it must
 // not run at the same time as others that read it.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 

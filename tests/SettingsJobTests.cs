@@ -67,7 +67,7 @@ namespace Tool.Tests
         [Fact]
         public void ChoiceSavedOnAPageIsShownAgainAndSavedBackUnchanged()
         {
-            // 插入代码页（Hlk）的“页面”选项：载入保存的值（整数），再保存时不变
+            // 插入代码页（CanonicalTagPanel）的“页面”选项：载入保存的值（整数），再保存时不变
             using (var page = new CanonicalTagPanel())
             {
                 var m = new SiteSettings { E41 = (int)IndexPageMode.AllPages };

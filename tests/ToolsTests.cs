@@ -57,7 +57,7 @@ namespace Tool.Tests
             using (var gul = new DownloadLinkGeneratorPanel())
             {
                 var grx = gul.Grx;
-                // 与规则窗口的“添加”按钮相同：编辑器保存时由 Gue.AddRow 加入规则列表
+                // 与规则窗口的“添加”按钮相同：编辑器保存时由 PatternGrid.AddRow 加入规则列表
                 using (var f = new CharRepeatRuleForm(new RuleEditArgs { Type = RuleRowType.Match, Grouped = true, Action = m => PatternGrid.AddRow(grx, m) }))
                 {
                     f.rbnCr2.Checked = true; // 数字字符
@@ -81,7 +81,7 @@ namespace Tool.Tests
                 var expected = Enumerable.Range(0, 10).SelectMany(n => new[] { "a", "b" }.Select(c => "http://127.0.0.1/p" + n + "_" + c + ".html")).ToList();
                 Assert.Equal(expected, list);
 
-                // 常用正则（Urg/Uum）没有上限，不能生成链接
+                // 常用正则（CommonRegexForm/CommonRegexSetup）没有上限，不能生成链接
                 using (var u = new CommonRegexForm(new RuleEditArgs { Type = RuleRowType.Match, Grouped = true, Action = m => PatternGrid.AddRow(grx, m) }))
                 {
                     u.rbnQq.Checked = true;
@@ -133,7 +133,7 @@ namespace Tool.Tests
         [Fact]
         public void SettingSavedThroughItsPageIsWhatTheDownloadReads()
         {
-            // Stg 的数据层在第一次用到 Stg 时定下文件（E.D5 + Du.Tp），所以不改 E.D5：先留下原来的设置文件，最后放回
+            // SettingsForm 的数据层在第一次用到 SettingsForm 时定下文件（AppSettings.DataFolder + DbFilesAndMinifyRules.SettingDbFile），所以不改 AppSettings.DataFolder：先留下原来的设置文件，最后放回
             var db = AppSettings.DataFolder + DbFilesAndMinifyRules.SettingDbFile;
             var saved = File.Exists(db) ? File.ReadAllBytes(db) : null;
             var config = SharedState.IndentConfig;
@@ -162,7 +162,7 @@ namespace Tool.Tests
                     }
                 }
 
-                // 保存后，本次运行的下一次下载读的就是它（Stg 把读回的配置交给 SharedState）
+                // 保存后，本次运行的下一次下载读的就是它（SettingsForm 把读回的配置交给 SharedState）
                 Assert.Equal("302", SharedState.IndentConfig.B4);
                 // 下次启动时读取保存的配置（IndexLoader），下载开始时状态代码由 StatusChecker.Si 读入
                 SharedState.IndentConfig = new SiteSettings();

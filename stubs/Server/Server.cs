@@ -194,7 +194,7 @@ namespace StandInServer
             return -1;
         }
 
-        // Upgrade check (Ugd: GET api/upgrade?v=current version): the newest version from --newest, as plain text.
+        // Upgrade check (UpgradeForm: GET api/upgrade?v=current version): the newest version from --newest, as plain text.
         private static int Upgrade(HttpListenerContext ctx)
         {
             return Reply(ctx, 200, "text/plain", Newest);
