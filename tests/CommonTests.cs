@@ -9,7 +9,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// Rules of 008_ToolCommon that the download jobs rest on. Most processors apply only to a
+    /// Rules of Tool.Common that the download jobs rest on. Most processors apply only to a
     /// licensed install (AppGlobals.A19); a test that needs one sets it through Licensed and puts it
     /// back. Every test starts from an unlicensed install and the default settings.
     /// </summary>

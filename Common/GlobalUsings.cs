@@ -1,4 +1,4 @@
-// 008_ToolCommon 中的类型另名：指向项目中已有的完整类型。
+// Tool.Common 中的类型另名：指向项目中已有的完整类型。
 global using ScanModel = Tool.Models.SiteSettings;
 global using AppState = Tool.Models.AppGlobals;
 global using IResource = Tool.Models.IDownloadObject;
