@@ -12,7 +12,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// The LiteDB stores of 004_ToolDataAccess, each in a fresh data folder (AppSettings.DataFolder) under the temp
+    /// The LiteDB stores of Tool.DataAccess, each in a fresh data folder (AppSettings.DataFolder) under the temp
     /// folder. The stores read AppSettings.DataFolder and SharedState.TempSaveDir on every call, so the tests of this
     /// class run one at a time.
     /// </summary>
