@@ -14,7 +14,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 006_ToolParse: the links, scripts, styles and images found in a page, as 005 asks for them
+    /// Tool.Parse: the links, scripts, styles and images found in a page, as Tool.Handler asks for them
     /// (HyperLinkParser, PageParser, ResourceParser). Links are resolved against
     /// the page address, or against the base tag when the page has one.
     /// </summary>
