@@ -13,7 +13,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// 002_ToolService against a local HttpListener on 127.0.0.1 (a free port per test class):
+    /// Tool.Service against a local HttpListener on 127.0.0.1 (a free port per test class):
     /// HttpDownloader fetching pages and files, FailoverHttpClient moving to the next server.
     /// </summary>
     public class ServiceTests : IDisposable
