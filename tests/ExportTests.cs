@@ -18,7 +18,7 @@ using Xunit;
 namespace Tool.Tests
 {
     /// <summary>
-    /// The export side of the download pipeline (005_ToolHandler): saved-file path names, links in a
+    /// The export side of the download pipeline (Tool.Handler): saved-file path names, links in a
     /// page and a stylesheet rewritten to the saved files, and one page translated through the
     /// translation API's protocol by a local HttpListener on 127.0.0.1.
     /// Each test works in a fresh data folder (AppSettings.DataFolder) under the temp folder.

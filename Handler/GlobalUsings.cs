@@ -1,4 +1,4 @@
-// 005_ToolHandler 中的类型另名：指向项目中已有的完整类型。
+// Tool.Handler 中的类型另名：指向项目中已有的完整类型。
 global using TaskExt = DwrUtility.TaskExt;
 global using GlobalFlags = Tool.Models.AppGlobals;
 global using ProgressMessenger = Tool.Common.StringExtensions2;
