@@ -4,7 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 exe=bin/Release/net48/Tool.exe
-if [ ! -f "$exe" ] || [ -n "$(find 00*_*/src Common Models DalsaVel DataAccess Parse Service Handler stubs Tool.csproj App.config GlobalUsings.cs -newer "$exe" -print -quit)" ]; then
+if [ ! -f "$exe" ] || [ -n "$(find Common Models DalsaVel DataAccess Parse Service Handler MainForm stubs Tool.csproj App.config GlobalUsings.cs -newer "$exe" -print -quit)" ]; then
   dotnet build Tool.csproj -c Release -nologo -v q
 fi
 if [ -n "${DISPLAY:-}" ]; then

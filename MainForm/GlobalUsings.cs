@@ -1,4 +1,4 @@
-// 001_ToolMainForm 中的类型另名：指向项目中已有的完整类型。
+// Tool.MainForm 中的类型另名：指向项目中已有的完整类型。
 global using Deh = Tool.Models.AppGlobals;
 global using ProcessLauncher = Tool.MainForm.ShellTools;
 global using DisplayHelper = Tool.Common.IdSlotAllocator;
